@@ -1,0 +1,9 @@
+namespace GARNOTRO.Base.Drawing.Reactor.AutocadSpecific
+{
+    public class AutocadEntityReactor : EntityReactor
+    {
+        public AutocadEntityReactor()
+        {
+        }
+    }
+}

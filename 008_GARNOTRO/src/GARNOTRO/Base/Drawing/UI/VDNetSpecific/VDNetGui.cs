@@ -1,0 +1,28 @@
+using VectorDraw.Professional.vdObjects;
+using VectorDraw.Professional.Dialogs;
+using System.Windows.Forms;
+using GARNOTRO.Base.Drawing.VDNetSpecific;
+
+namespace GARNOTRO.Base.Drawing.UI.VDNetSpecific {
+    public class VDNetGui : GUIInterface{
+
+        private vdDocument vddoc;
+
+        public VDNetGui(vdDocument vddoc) {
+            this.vddoc = vddoc;
+        }
+
+        public DialogResult ChooseColorDialog(ref RenderColor result, 
+            bool includeByLayerByBlock, RenderColor current, bool trueColor) {
+            VectorDraw.Professional.Dialogs.frmColor colorForm =
+                    new VectorDraw.Professional.Dialogs.frmColor(VDNetConvert.Conv(current, vddoc),
+                        includeByLayerByBlock);
+
+            DialogResult dr = colorForm.ShowDialog();
+            if (dr == System.Windows.Forms.DialogResult.OK) {
+                vddoc.Redraw(true);
+            }
+            return dr;
+        }
+    }
+}

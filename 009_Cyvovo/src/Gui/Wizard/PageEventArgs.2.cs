@@ -1,0 +1,4 @@
+namespace Gui.Wizard
+{
+	public delegate void PageEventHandler(object sender, PageEventArgs e);
+}
