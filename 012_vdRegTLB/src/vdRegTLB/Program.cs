@@ -9,7 +9,7 @@ namespace vdRegTLB
         private static string getApplicationDir()
         {
             Uri uri1;
-            uri1 = new Uri(Path.GetDirectoryName(typeof(Program).Assembly.GetName().CodeBase) + @"\");
+            uri1 = new Uri(new Uri(typeof(Program).Assembly.GetName().CodeBase), ".");
             return Path.GetFullPath(uri1.LocalPath);
         }
 
