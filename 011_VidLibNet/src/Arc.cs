@@ -220,7 +220,7 @@ namespace VidLibNet
 		public void ReleaseHandle()
 		{
 			GC.SuppressFinalize(this);
-			Finalize();
+			ReleaseNative();
 		}
 	}
 }

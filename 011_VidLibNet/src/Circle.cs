@@ -13,6 +13,10 @@ namespace VidLibNet
 		}
 		public unsafe Point3d Center
 		{
+			get
+			{
+				return new Point3d(&native->center);
+			}
 			set
 			{
 				Circle_SetCenter(native, value.WrappedObj());
@@ -53,7 +57,7 @@ namespace VidLibNet
 		public void ReleaseHandle()
 		{
 			GC.SuppressFinalize(this);
-			Finalize();
+			ReleaseNative();
 		}
 	}
 }

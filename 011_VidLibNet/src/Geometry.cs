@@ -226,11 +226,15 @@ namespace VidLibNet
 
         public Point3d Point1
         {
+            get => new Point3d(X1, Y1, Z1);
+
             set => l->set_point1(value.WrappedObj());
         }
 
         public Point3d Point2
         {
+            get => new Point3d(X2, Y2, Z2);
+
             set => l->set_point2(value.WrappedObj());
         }
 

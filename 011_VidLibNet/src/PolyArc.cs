@@ -339,7 +339,7 @@ namespace VidLibNet
 		public void ReleaseHandle()
 		{
 			GC.SuppressFinalize(this);
-			Finalize();
+			ReleaseNative();
 		}
 	}
 }
