@@ -5,13 +5,13 @@ set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Cyvovo.sln -nologo -v q -clp:ErrorsOnly
-db=stubs/OracleClient/mariadb.sh
-[ -x $db ] && $db start
+export TNS_ADMIN="$PWD/out/mariadb"
+trap 'stubs/OracleClient/mariadb.sh stop' EXIT
+stubs/OracleClient/mariadb.sh start
 rm -f out/results.xml out/summary.txt
 status=0
 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
 	out/Tests/Tests.dll -noshadow -xml out/results.xml "$@" || status=$?
-[ -x $db ] && $db stop
 python3 - out/results.xml <<'PY' | tee out/summary.txt
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().findall("assembly")
