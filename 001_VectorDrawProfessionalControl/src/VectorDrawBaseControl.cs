@@ -1401,7 +1401,7 @@ namespace VectorDraw.Professional.Control
 			mSelectionsAddItem -= value;
 			}
 			}
-			private bool RaiseSelectionsAddItem(vdSelections  sender,vdSelection item)
+			private bool RaiseSelectionsAddItem(vdSelections  sender,vdCollections.vdSelection item)
 			{
 			 bool cancel=false;
 			if (mSelectionsAddItem!=null)
@@ -1422,7 +1422,7 @@ namespace VectorDraw.Professional.Control
 			mSelectionsRemoveItem -= value;
 			}
 			}
-			private  void RaiseSelectionsRemoveItem(vdSelections  sender,vdSelection item)
+			private  void RaiseSelectionsRemoveItem(vdSelections  sender,vdCollections.vdSelection item)
 			{
 			if (mSelectionsRemoveItem!=null)
 			mSelectionsRemoveItem(sender,item);
@@ -2055,13 +2055,13 @@ namespace VectorDraw.Professional.Control
 		private void Selections_OnRemoveItem(object sender, object item)
 		{
 			vdSelections  selction=sender as vdSelections;
-			this.RaiseSelectionsRemoveItem(selction,item as vdSelection);
+			this.RaiseSelectionsRemoveItem(selction,item as vdCollections.vdSelection);
 		}
 
 		private void Selections_OnAddItem(object sender, object item, ref bool cancel)
 		{
 			vdSelections  selction=sender as vdSelections;
-			cancel=this.RaiseSelectionsAddItem(selction,item as vdSelection);
+			cancel=this.RaiseSelectionsAddItem(selction,item as vdCollections.vdSelection);
 		}
 
 		private void OnSaveUnknownFileName(object sender, string fileName,out bool  success)
@@ -2235,6 +2235,7 @@ namespace VectorDraw.Professional.Control
 					stream.Close();
 					return;
 				}
+				stream.Close();
 			}
 
 			if (!this.DisableFenberelDxf && fileName.EndsWith(".dxf",StringComparison.CurrentCultureIgnoreCase))

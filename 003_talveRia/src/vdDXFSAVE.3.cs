@@ -369,7 +369,7 @@ namespace talveRia
 
             AddRecord(0, "OLE2FRAME");
 
-            addcommonproperties(myimage, owner, "AcDbOle2Frame", add67);
+            addcommonproperties(myimage, owner, "AcDbOle2Frame", add67, "");
 
             AddRecord(70, "2");
             AddRecord(3, "Bitmap Image");
@@ -416,7 +416,7 @@ namespace talveRia
             }
             AddRecord(0, "IMAGE");
 
-            addcommonproperties(image, owner, "AcDbRasterImage", add67);
+            addcommonproperties(image, owner, "AcDbRasterImage", add67, "");
 
             AddRecord(90, "0");
 
@@ -506,7 +506,7 @@ namespace talveRia
             vdRect rect = entity as vdRect;
 
             AddRecord(0, "LWPOLYLINE");
-            addcommonproperties(rect, owner, "AcDbPolyline", add67);
+            addcommonproperties(rect, owner, "AcDbPolyline", add67, "");
             if (rect.Thickness != 0.0)
                 AddRecord(39, rect.Thickness);
             AddRecord(90, "4");
@@ -551,7 +551,7 @@ namespace talveRia
         {
             vdPoint point = entity as vdPoint;
             AddRecord(0, "POINT");
-            addcommonproperties(point, owner, "AcDbPoint", add67);
+            addcommonproperties(point, owner, "AcDbPoint", add67, "");
             gPoint insertionpoint = point.InsertionPoint;
 
             AddRecord(10, insertionpoint.x);
@@ -581,7 +581,7 @@ namespace talveRia
 
             AddRecord(0, "3DFACE");
 
-            addcommonproperties(face, owner, "AcDbFace", add67);
+            addcommonproperties(face, owner, "AcDbFace", add67, "");
 
             AddRecord(10, points[0].x);
             AddRecord(20, points[0].y);
@@ -616,7 +616,7 @@ namespace talveRia
             double elevation = points[0].z;
             AddRecord(0, "POLYLINE");
 
-            addcommonproperties(face, owner, "AcDbPolyFaceMesh", add67);
+            addcommonproperties(face, owner, "AcDbPolyFaceMesh", add67, "");
             AddRecord(66, "1");
             AddRecord(10, 0.0);
             AddRecord(20, 0.0);

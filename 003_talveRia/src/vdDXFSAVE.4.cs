@@ -1,19 +1,7 @@
 namespace talveRia
 {
-    public class vdDXFSAVE
+    public partial class vdDXFSAVE
 {
-    private System.IO.StreamWriter @file;
-    private VectorDraw.Professional.vdObjects.vdDocument MainDoc;
-    private System.Collections.SortedList Handlelist;
-    private string doubleformat;
-    private RecordList BlockHandles;
-    private RecordList viewporthandles;
-    private ImageRecordList imagedefarray;
-    private int version;
-    private string m_plothandle;
-    private string generalhandle;
-    private VectorDraw.Professional.vdCollections.StringArray shxfonts;
-    private VectorDraw.Professional.vdCollections.StringArray ttffonts;
         
     private void AddEntityViewport(VectorDraw.Professional.vdPrimaries.vdFigure entity,string owner,int count, bool add67)
     {

@@ -24,7 +24,6 @@ namespace talveRia
 {
 	public partial class vdDXFSAVE 
 	{
-        VectorDraw.Professional.vdObjects.vdDocument MainDoc;
 
         private void AddPolyface12(vdFigure entity, string owner, bool add67)
         {
@@ -377,7 +376,6 @@ namespace talveRia
         public vdDXFSAVE()
         {
         }
-        public enum figuretype {Leader, Infinity,line, circle, arc, ellipse, polyline, text, Mtext, dimension, insert, attrib, attdef, polyhatch, image, rect, point, vd3dface, polyface, viewport,Proxy, unknown };
     }
     
     /// <summary>

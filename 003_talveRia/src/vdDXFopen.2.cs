@@ -388,6 +388,8 @@ namespace talveRia
                         switch (rec.CodeStr)
                         {
                             case 1000:
+                                if (ent == null)
+                                    break;
                                 if (url)
                                 {
                                     ent.ToolTip = rec.ValueStr;
@@ -486,7 +488,7 @@ namespace talveRia
                                 prop.TransformID = vdXProperty.TransformationType.Elevation;
                                 break;
                             case 1042:
-                                prop = ent.XProperties.Add(res);
+                                prop = entity.XProperties.Add(res);
                                 prop.PropValue = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                                 prop.TransformID = vdXProperty.TransformationType.Thickness;
                                 break;

@@ -112,7 +112,7 @@ namespace talveRia
 					case(331):
 						//frozen layer
                         vdLayer lay = MainDoc.FindFromHandle(new vdHandle(rc.ValueStr), typeof(vdLayer)) as vdLayer;
-						if (lay!=null)
+						if (lay!=null && v!=null)
 						{
 							v.FrozenLayerList.AddItem(lay.Name);
 						}

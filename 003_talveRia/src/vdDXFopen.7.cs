@@ -19,10 +19,6 @@ namespace talveRia
 {
     public partial class vdDXFopen
     {
-        VectorDraw.Professional.vdObjects.vdDocument MainDoc;
-        VectorDraw.Professional.vdFigures.vdLeader Leader;
-        public Record CurrentRecord;
-        string LeaderMtextHandle;
 
         void AddHatch(VectorDraw.Professional.vdCollections.vdEntities addto, vdFigure hatchedfig)
         {
@@ -239,7 +235,7 @@ namespace talveRia
                 }
             } while (csrec.CodeStr != 470);
         }
-        void AddMtext(vdCollections.vdEntities addto)
+        void AddMtext(vdEntities addto)
         {
             vdMText mymtext = new vdMText();
             mymtext.SetUnRegisterDocument(MainDoc);
@@ -373,9 +369,9 @@ namespace talveRia
             }
 
         }
-        void AddProxy(vdCollections.vdEntities addto)
+        void AddProxy(vdEntities addto)
         {
-            vdFigures.vdLine fig = new vdLine();
+            vdLine fig = new vdLine();
             fig.SetUnRegisterDocument(MainDoc);
             fig.setDocumentDefaults();
             InitFigureValues(fig);
@@ -414,7 +410,7 @@ namespace talveRia
             } while (csrec.CodeStr != 0);
 
             if (rasterdata == "") return;
-            vdCollections.vdEntities ent = ReadProxy.explodeProxies(rasterdata, MainDoc, fig);
+            vdEntities ent = ReadProxy.explodeProxies(rasterdata, MainDoc, fig);
 
             vdLayout lay = MainDoc.LayOuts.FindName(layername);
             if (lay != null)
@@ -426,9 +422,9 @@ namespace talveRia
                 foreach (vdFigure fg in ent) { addto.AddItem(fg); }
             }
         }
-        void AddAcis(vdCollections.vdEntities addto)
+        void AddAcis(vdEntities addto)
         {
-            vdFigures.vdLine fig = new vdLine();
+            vdLine fig = new vdLine();
             fig.SetUnRegisterDocument(MainDoc);
             fig.setDocumentDefaults();
             InitFigureValues(fig);
@@ -462,7 +458,7 @@ namespace talveRia
                 }
             } while (csrec.CodeStr != 0);
             var acisproxydata = vdxFcnv.ConversionUtilities.AcisDataToProxyRecords(acisData);
-            vdCollections.vdEntities ent = ReadProxy.explodeProxies(acisproxydata, MainDoc, fig);
+            vdEntities ent = ReadProxy.explodeProxies(acisproxydata, MainDoc, fig);
             if (ent == null) return;
             vdLayout lay = MainDoc.LayOuts.FindName(layername);
             if (lay != null)
@@ -474,7 +470,7 @@ namespace talveRia
                 foreach (vdFigure fg in ent) { addto.AddItem(fg); }
             }
         }
-        void AddTolerance(vdCollections.vdEntities addto)
+        void AddTolerance(vdEntities addto)
         {
             vdInsert fig = new vdInsert();
             fig.SetUnRegisterDocument(MainDoc);
@@ -525,7 +521,7 @@ namespace talveRia
             if (dimstyle == null) dimstyle = MainDoc.DimStyles.Standard;
             var acisproxydata = vdxFcnv.ConversionUtilities.ToleranceDataToProxyRecords(tolerancestr,
                 pt, myextr, vec, dimstyle.TextColor, dimstyle.TextHeight, dimstyle.ScaleFactor, dimstyle.DimLineColor);
-            vdCollections.vdEntities ent = ReadProxy.explodeProxies(acisproxydata, MainDoc, fig);
+            vdEntities ent = ReadProxy.explodeProxies(acisproxydata, MainDoc, fig);
 
             if (ent == null) return;
             foreach (vdFigure fg in ent) fig.Block.Entities.AddItem(fg);

@@ -93,6 +93,14 @@ namespace talveRia
                                 string strValue = tmp.ValueStr;
                                 switch (strValue)
                                 {
+                                    case "AC1032":
+                                        version = 32;
+                                        MainDoc.Version = "DXF2018";
+                                        break;
+                                    case "AC1027":
+                                        version = 27;
+                                        MainDoc.Version = "DXF2013";
+                                        break;
                                     case "AC1024":
                                         version = 24;
                                         MainDoc.Version = "DXF2010";
@@ -774,7 +782,7 @@ namespace talveRia
                         DimStyle.DimTp = ReadDouble(tmp.ValueStr, Activator.GetNumberFormat());
                         break;
                     case 48:
-                        DimStyle.DimTp = ReadDouble(tmp.ValueStr, Activator.GetNumberFormat());
+                        DimStyle.DimTm = ReadDouble(tmp.ValueStr, Activator.GetNumberFormat());
                         break;
                     case 78:
                         DimStyle.DimZin = (LUnits.LZeroSuppression)int.Parse(tmp.ValueStr, NumberStyles.Any);

@@ -720,9 +720,9 @@ namespace RenderFormats
                 this.mStream.WriteLine("/CreationDate(D:" + str + ")");
                 this.mStream.WriteLine("/ModDate(D:" + str + ")");
                 this.mStream.WriteLine("/Producer(VectorDraw Developer Framework 6.1.6019.0 -- www.renderer.example)");
-                this.mStream.WriteLine("/Title(" + this.Title + ")");
-                this.mStream.WriteLine("/Subject(" + this.Subject + ")");
-                this.mStream.WriteLine("/Author(" + this.Author + ")");
+                this.mStream.WriteLine("/Title(" + InfoString(this.Title) + ")");
+                this.mStream.WriteLine("/Subject(" + InfoString(this.Subject) + ")");
+                this.mStream.WriteLine("/Author(" + InfoString(this.Author) + ")");
                 this.mStream.WriteLine(">>");
                 this.mStream.WriteLine("endobj");
                 long position = this.mStream.BaseStream.Position;
@@ -1183,9 +1183,7 @@ namespace RenderFormats
                     this.mStream.WriteLine("/" + fontName + " 1.0 Tf");
                     this.mStream.WriteLine(str2 + " Tm");
                     this.mStream.WriteLine("0 0 Td");
-                    string str3 = str.Replace(")", "\\)");
-                    str3 = str3.Replace("(", "\\(");
-                    str3 = CharDesriptor.StringOctal(str3, style);
+                    string str3 = CharDesriptor.StringOctal(str, style);
                     this.mStream.WriteLine("(" + str3 + ") Tj");
                     this.mStream.WriteLine("ET");
                     this.mStream.WriteLine("Q");
@@ -1193,6 +1191,21 @@ namespace RenderFormats
             }
         }
 
+
+        private static string InfoString(string str)
+        {
+            string text = "";
+            foreach (char chr in (str ?? ""))
+            {
+                if (chr == '\\' || chr == '(' || chr == ')')
+                    text = text + "\\" + chr;
+                else if (chr < ' ' || chr > '\x007e')
+                    text = text + "\\" + Convert.ToString(chr <= '\x00ff' ? (int)chr : '?', 8).PadLeft(3, '0');
+                else
+                    text = text + chr;
+            }
+            return text;
+        }
 
         private static string DecimalToBase(int iDec, int numbase)
         {
@@ -1372,7 +1385,11 @@ namespace RenderFormats
                 char[] charArray = str.ToCharArray();
                 foreach (char chr in charArray)
                 {
-                    if (chr <= '\x007f')
+                    if (chr == '\\' || chr == '(' || chr == ')')
+                    {
+                        text = text + "\\" + chr;
+                    }
+                    else if (chr <= '\x007f')
                     {
                         string str3 = text;
                         text = str3 + new string(new char[] { chr });

@@ -98,10 +98,8 @@ namespace vdxFcnv
             else
             {
                 string tmpPath = global::VectorDraw.Serialize.Activator.GetAssemplyPath();
-                // Joined without a separator, so this only matches when the assembly path already
-                // ends with one.
-                if (File.Exists(tmpPath + name + ".dll"))
-                    dgnDllName = tmpPath + name + ".dll";
+                if (File.Exists(tmpPath + Path.DirectorySeparatorChar + name + ".dll"))
+                    dgnDllName = tmpPath + Path.DirectorySeparatorChar + name + ".dll";
             }
             try
             {

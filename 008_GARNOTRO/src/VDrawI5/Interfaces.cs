@@ -7,7 +7,7 @@ namespace VDrawI5
     using System.Reflection;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("8DD1AF68-F50C-4D99-8BE6-74F36DC41C2C"), TypeIdentifier]
+    [ComImport, Guid("8DD1AF68-F50C-4D99-8BE6-74F36DC41C2C")]
     public interface vdFigure
     {
         [DispId(6010)]
@@ -98,7 +98,7 @@ namespace VDrawI5
         }
     }
 
-    [ComImport, TypeIdentifier, Guid("7E5D16A5-72BC-491E-A423-461C7337475D")]
+    [ComImport, Guid("7E5D16A5-72BC-491E-A423-461C7337475D")]
     public interface vdFilterObject
     {
         [DispId(2)]
@@ -121,14 +121,14 @@ namespace VDrawI5
         }
     }
 
-    [ComImport, DefaultMember("Name"), Guid("8D50B72B-2934-453A-BF53-179170BF0D3F"), TypeIdentifier]
+    [ComImport, DefaultMember("Name"), Guid("8D50B72B-2934-453A-BF53-179170BF0D3F")]
     public interface vdImageDef
     {
         [DispId(6010)]
         object WrapperObject { [DispId(6010)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [Guid("EA8207F9-08E1-47FE-99FD-FF7F1B91EC95"), TypeIdentifier, ComImport]
+    [Guid("EA8207F9-08E1-47FE-99FD-FF7F1B91EC95"), ComImport]
     public interface vdImages
     {
         [DispId(0)]
@@ -144,7 +144,7 @@ namespace VDrawI5
         }
     }
 
-    [Guid("F672DA09-530D-497A-9519-D4FD985B9323"), DefaultMember("Attribute"), ComImport, TypeIdentifier]
+    [Guid("F672DA09-530D-497A-9519-D4FD985B9323"), DefaultMember("Attribute"), ComImport]
     public interface vdInsert : IEnumerable
     {
         [DispId(12)]
@@ -214,7 +214,7 @@ namespace VDrawI5
         string GetAttribValue([In, MarshalAs(UnmanagedType.BStr)] string TagString);
     }
 
-    [Guid("BCE761DE-0BDA-48D3-980A-A2C691C84E24"), TypeIdentifier, ComImport]
+    [Guid("BCE761DE-0BDA-48D3-980A-A2C691C84E24"), ComImport]
     public interface vdLayer
     {
         [DispId(2)]
@@ -229,7 +229,7 @@ namespace VDrawI5
         vdColor PenColor { [DispId(4)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [Guid("588DC7AB-5DEF-4E00-8E88-2B6755E6BEA3"), DefaultMember("Item"), TypeIdentifier, ComImport]
+    [Guid("588DC7AB-5DEF-4E00-8E88-2B6755E6BEA3"), DefaultMember("Item"), ComImport]
     public interface vdLayers : IEnumerable
     {
         [DispId(-4)]
@@ -248,7 +248,7 @@ namespace VDrawI5
         vdLayer FindName([In, MarshalAs(UnmanagedType.BStr)] string Name);
     }
 
-    [Guid("0B6AB958-C7E0-4EA9-9737-24A8A53453A9"), ComImport, TypeIdentifier]
+    [Guid("0B6AB958-C7E0-4EA9-9737-24A8A53453A9"), ComImport]
     public interface vdLayout
     {
         [DispId(0x11)]
@@ -274,7 +274,7 @@ namespace VDrawI5
         vdColor BkColorEx { [DispId(0xff5)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
-    [Guid("90052DCC-D584-46A1-88ED-A2FFF7C18666"), ComImport, TypeIdentifier]
+    [Guid("90052DCC-D584-46A1-88ED-A2FFF7C18666"), ComImport]
     public interface vdLine
     {
         [DispId(20)]
@@ -297,14 +297,14 @@ namespace VDrawI5
         }
     }
 
-    [ComImport, Guid("3B73A70F-CEE0-4F58-8D2E-17237AEA9F79"), TypeIdentifier]
+    [ComImport, Guid("3B73A70F-CEE0-4F58-8D2E-17237AEA9F79")]
     public interface vdObject
     {
         [DispId(6010)]
         object WrapperObject { [DispId(6010)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
 
-    [ComImport, TypeIdentifier, Guid("80559FF4-38BE-455A-9E7B-0EE1B1E8C381")]
+    [ComImport, Guid("80559FF4-38BE-455A-9E7B-0EE1B1E8C381")]
     public interface vdPoint
     {
         [DispId(20)]
@@ -318,7 +318,7 @@ namespace VDrawI5
         }
     }
 
-    [Guid("BBD168D0-9A59-41ED-9A03-8969E5760314"), ComImport, DefaultMember("Item"), TypeIdentifier]
+    [Guid("BBD168D0-9A59-41ED-9A03-8969E5760314"), ComImport, DefaultMember("Item")]
     public interface vdEntities : IEnumerable
     {
         [DispId(0x3ea)]
@@ -338,7 +338,7 @@ namespace VDrawI5
         vdInsert InsertBlock([In, MarshalAs(UnmanagedType.Struct)] object InsertionPoint, [In, MarshalAs(UnmanagedType.BStr)] string Name, [In] double Xscale, [In] double Yscale, [In] double Rotation);
     }
 
-    [Guid("133EE400-FB29-4842-B667-851C7CC718C7"), ComImport, TypeIdentifier]
+    [Guid("133EE400-FB29-4842-B667-851C7CC718C7"), ComImport]
     public interface vdDocument
     {
         [DispId(6010)]

@@ -1,7 +1,7 @@
 /*
  * Declares the enums and the vdArc interface of the VDrawI5 COM type library for use from .NET.
- * Each type carries ComImport or TypeIdentifier with a Guid, which lets the runtime treat it as
- * the same type as its counterpart in the library. The enum values cross the COM boundary as plain
+ * Each type carries a Guid (the interfaces also ComImport), which ties it to its counterpart in
+ * the library. The enum values cross the COM boundary as plain
  * integers, so each one must equal the library's constant exactly; renaming members is harmless,
  * but changing a value is not.
  */
@@ -18,8 +18,7 @@ namespace VDrawI5
     /// Each _Tp member equals its base member plus 128, for example dim_Aligned 1 and
     /// dim_Aligned_Tp 129; the value 2 is not listed, and default(VdConstDimType) is dim_Rotated.
     /// </summary>
-    [Guid("7596E7A0-A3DD-49B8-8275-813A03617301"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstDimType")]
+    [Guid("7596E7A0-A3DD-49B8-8275-813A03617301")]
     public enum VdConstDimType
     {
         dim_Rotated = 0,
@@ -38,8 +37,7 @@ namespace VDrawI5
     /// VDF and VDF501 share the value 501, so both names compare equal and converting 501 to text
     /// may give either name.
     /// </summary>
-    [Guid("5AFCB0E8-69AE-46C0-89F3-95A9BF851FD3"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstFileVer")]
+    [Guid("5AFCB0E8-69AE-46C0-89F3-95A9BF851FD3")]
     public enum VdConstFileVer
     {
         DefaultVersion = 100,
@@ -76,8 +74,7 @@ namespace VDrawI5
     /// <summary>
     /// default(VdConstFill) is VdFillModeNone, so an unset field of this type means no fill.
     /// </summary>
-    [Guid("3CB62B15-727E-40E2-BFD3-926619695343"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstFill")]
+    [Guid("3CB62B15-727E-40E2-BFD3-926619695343")]
     public enum VdConstFill
     {
         VdFillModeNone = 0,
@@ -98,8 +95,7 @@ namespace VDrawI5
     /// <summary>
     /// Members are not listed in numeric order; VdHightLightShowNormal = 0 is the default value.
     /// </summary>
-    [Guid("67CC729D-805F-40E2-82CF-BE6FC3C905E7"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstHighLight")]
+    [Guid("67CC729D-805F-40E2-82CF-BE6FC3C905E7")]
     public enum VdConstHighLight
     {
         VdHightLightDot = 1,
@@ -111,8 +107,7 @@ namespace VDrawI5
     /// VdTextHorLeft = 0 is the default value; the other values are not consecutive, so they cannot
     /// be used as array indexes.
     /// </summary>
-    [Guid("F56C2643-9281-45B0-8C4C-42AA15998B0C"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstHorJust")]
+    [Guid("F56C2643-9281-45B0-8C4C-42AA15998B0C")]
     public enum VdConstHorJust
     {
         VdTextHorCenter = 6,
@@ -126,8 +121,7 @@ namespace VDrawI5
     /// The three negative members stand apart from the numeric weights, which rise from LW_0 = 0 to
     /// LW_211 = 211; LW_0 is the default value.
     /// </summary>
-    [Guid("9A2FCC8A-CDF5-4DC8-B0E3-272F0C41E2D1"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstLineWeight")]
+    [Guid("9A2FCC8A-CDF5-4DC8-B0E3-272F0C41E2D1")]
     public enum VdConstLineWeight
     {
         LW_DOCUMENTDEFAULT = -3,
@@ -163,8 +157,7 @@ namespace VDrawI5
     /// VdPenSolid = 0 is the default value; the by-layer and by-block pens sit at 999 and 998, away
     /// from the two ranges of pens (0 to 5) and line types (100 to 123).
     /// </summary>
-    [Guid("56E2423C-65CF-400D-99B0-3AEDB877273C"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstPen")]
+    [Guid("56E2423C-65CF-400D-99B0-3AEDB877273C")]
     public enum VdConstPen
     {
         VdPenByLayer = 999,
@@ -204,8 +197,7 @@ namespace VDrawI5
     /// <summary>
     /// Model space is 0 and therefore the default value.
     /// </summary>
-    [Guid("04CABC08-3AED-4C06-AD23-7B480D92B9CC"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstSpaceMode")]
+    [Guid("04CABC08-3AED-4C06-AD23-7B480D92B9CC")]
     public enum VdConstSpaceMode
     {
         SPACEMOD_MODEL = 0,
@@ -215,8 +207,7 @@ namespace VDrawI5
     /// <summary>
     /// VdTextVerTop = 0 is the default value, and the members are not in numeric order.
     /// </summary>
-    [Guid("409066FB-8F40-409A-A5EC-3FE791AA3E79"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstVerJust")]
+    [Guid("409066FB-8F40-409A-A5EC-3FE791AA3E79")]
     public enum VdConstVerJust
     {
         VdTextVerBaseLine = 24,
@@ -229,8 +220,7 @@ namespace VDrawI5
     /// The string, real, int and long codes match Xdata.Types in Xdata.cs; the other codes have no
     /// Xdata.Types counterpart, so such items cannot be expressed through that enum.
     /// </summary>
-    [Guid("A171263B-3547-4CC1-8E07-91850C8D3F44"),
-     TypeIdentifier("2728e79c-b4f6-4823-b383-c873fe35fb97", "VDrawI5.VdConstXPropType")]
+    [Guid("A171263B-3547-4CC1-8E07-91850C8D3F44")]
     public enum VdConstXPropType
     {
         XD_STRING = 1000,
@@ -253,8 +243,7 @@ namespace VDrawI5
     /// A COM interface for an arc entity: each property's get and set share one DispId, so a
     /// late-bound call reaches the same member for reading and writing.
     /// </summary>
-    [ComImport, Guid("7479517A-07B7-4B00-AF05-6D8E18B4E85F"), 
-     TypeIdentifier()]
+    [ComImport, Guid("7479517A-07B7-4B00-AF05-6D8E18B4E85F")]
     public interface vdArc
     {
         /// <summary>

@@ -5,7 +5,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
 
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("3E2C115D-A904-4D86-B2BD-E72A7DBD25EA")]
     public interface vdPolyline {

@@ -5,7 +5,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
 
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("D5324C3C-2E18-402A-B2DB-28B88122BBF5")]
     public interface vdPrimary {

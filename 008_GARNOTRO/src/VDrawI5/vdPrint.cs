@@ -6,7 +6,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
 
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("168B06A3-38FB-469D-AD86-E5F5F94754DE")]
     [DefaultMember("PrinterName")]

@@ -7,7 +7,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
     
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("EA89E37E-A8B3-48AD-8EE6-82D6B098C53F")]
     [DefaultMember("Item")]

@@ -5,7 +5,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
     
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("AA2F8F3E-97CB-43D5-B9CA-62E1F1050428")]
     public interface vdText {

@@ -7,7 +7,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
     
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("B0829AEB-1263-4074-B5BE-14A8A7A09383")]
     [DefaultMember("Item")]

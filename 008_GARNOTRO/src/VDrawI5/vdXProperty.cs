@@ -6,7 +6,6 @@ namespace VDrawI5 {
     using System.Runtime.CompilerServices;
     
     [ComImport()]
-    [TypeIdentifier()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("BF034D52-5E8A-4972-97E8-BA70AB7B5C65")]
     [DefaultMember("Name")]

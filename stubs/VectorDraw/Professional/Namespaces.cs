@@ -1,0 +1,24 @@
+// Stands in for namespaces of the CAD engine that the DXF plug-in names in using lines without calling anything in them; each holds one empty marker type.
+namespace VectorDraw.Professional.ComponentModel { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.vdFigures.HatchLoops { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.vdSelection { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.vdOverrules { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.vdCommandLine { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.vdColor { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.ldrySavers { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.dlgControls { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.dlgCmdBase { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.dlgAux { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.dGraphics { internal static class NamespaceMarker { } }
+namespace VectorDraw.Structures.NativeDeclarations { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.ScriptWork { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.Modeler { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.ModelSpaceDlg { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.ImageObjects { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.ExceptionHandling { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.Ecs { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.BitmapEx { internal static class NamespaceMarker { } }
+namespace VectorDraw.Professional.Actions { internal static class NamespaceMarker { } }
+namespace VectorDraw.Actions { internal static class NamespaceMarker { } }
+namespace vdxf { internal static class NamespaceMarker { } }
+namespace vdGraphicsFormatConversion { internal static class NamespaceMarker { } }

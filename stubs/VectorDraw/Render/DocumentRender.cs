@@ -1,0 +1,119 @@
+// Stands in for the CAD engine's drawing of a document's figures through a render (VectorDraw.Professional.vdObjects.vdDocument's export to a render format).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using VectorDraw.Geometry;
+using VectorDraw.Render;
+using VectorDraw.Professional.Constants;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdPrimaries;
+
+namespace VectorDraw.Professional.vdObjects
+{
+	using vdColor = VectorDraw.Professional.vdPrimaries.vdColor;
+
+	public partial class vdDocument
+	{
+		/// <summary>
+		/// Renders the active layout's figures through the format into the file: one page of width x height pixels
+		/// showing the figures' extents on a white background.
+		/// </summary>
+		public bool RenderToFile(RenderFormat format, string fileName, int width, int height)
+		{
+			List<vdFigure> figures = ActiveLayOut.Entities.FindAll(f => !f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible);
+			Box ext = new Box();
+			foreach (vdFigure f in figures) ext.AddBox(ExtentsOf(f));
+			ext.AddWidth(Math.Max(ext.Width, ext.Height) * 0.05);
+			FigureDrawer drawer = new FigureDrawer();
+			Action<vdRender> page = r => { foreach (vdFigure f in figures) drawer.Draw(r, f); };
+			return format.RenderToFile(fileName, ext, width, height, Color.White, new Action<vdRender>[] { page });
+		}
+
+		internal static Box ExtentsOf(vdFigure f)
+		{
+			vdImage im = f as vdImage;
+			if (im == null) return f.BoundingBox;
+			Box b = new Box();
+			gPoint p = im.InsertionPoint, q = p.Polar(im.Rotation, im.Width);
+			foreach (gPoint c in new[] { p, q, q.Polar(im.Rotation + Math.PI / 2, im.Height), p.Polar(im.Rotation + Math.PI / 2, im.Height) })
+				b.AddPoint(c);
+			return b;
+		}
+	}
+
+	/// <summary>Draws figures with their colours, keeping one text style and one image per source across the render's passes.</summary>
+	internal class FigureDrawer
+	{
+		readonly Dictionary<string, grTextStyle> mStyles = new Dictionary<string, grTextStyle>();
+		readonly Dictionary<string, ImageBind> mImages = new Dictionary<string, ImageBind>();
+
+		static Color ColorOf(vdFigure f, vdColor c)
+		{
+			if (c.ByLayer && f.Layer != null) c = f.Layer.PenColor;
+			Color col = Color.FromArgb(c.Red, c.Green, c.Blue);
+			// white (the foreground colour) shows black on the white page
+			return col.ToArgb() == Color.White.ToArgb() ? Color.Black : col;
+		}
+
+		public void Draw(vdRender r, vdFigure f)
+		{
+			vdGdiPenStyle pen = new vdGdiPenStyle();
+			pen.color = ColorOf(f, f.PenColor);
+			pen.PenWidth = f.PenWidth;
+			r.PushPenstyle(pen);
+			if (f is vdText) DrawText(r, (vdText)f);
+			else if (f is vdImage) DrawImage(r, (vdImage)f);
+			else
+			{
+				gPoints pts = f.GetSamplePoints(r.CurveResolution, 0);
+				IvdHatchFigure h = f as IvdHatchFigure;
+				vdPolyline pl = f as vdPolyline;
+				if (h != null && h.HatchProperties != null && h.HatchProperties.FillMode == VdConstFill.VdFillModeSolid && pts.Count > 2)
+				{
+					vdGdiPenStyle fill = new vdGdiPenStyle();
+					fill.CopyFrom(pen);
+					fill.color = ColorOf(f, h.HatchProperties.FillColor);
+					r.PushPenstyle(fill);
+					r.DrawSolidPolygon(f, pts, vdRender.PolygonType.Polygon);
+					r.PopPenstyle();
+				}
+				if ((pl != null && pl.Flag == VdConstPlineFlag.PlFlagCLOSE) || f is vdRect || f is vdCircle && !(f is vdArc))
+					pts.makeClosed();
+				if (pts.Count > 1) r.DrawPLine(f, pts);
+			}
+			r.PopPenstyle();
+		}
+
+		void DrawText(vdRender r, vdText t)
+		{
+			string font = t.Style != null ? t.Style.FontFile : "Arial";
+			grTextStyle style;
+			if (!mStyles.TryGetValue(font, out style)) mStyles[font] = style = new grTextStyle(font);
+			Matrix m = new Matrix();
+			m.TranslateMatrix(0, style.Ascent, 0);
+			m.ScaleMatrix(t.Height / style.Ascent * t.WidthFactor, t.Height / style.Ascent, 1);
+			m.RotateZMatrix(t.Rotation);
+			m.TranslateMatrix(t.InsertionPoint);
+			r.PushMatrix(m);
+			r.DrawString(t, style, null, t.TextString, null);
+			r.PopMatrix();
+		}
+
+		void DrawImage(vdRender r, vdImage im)
+		{
+			string file = im.ImageDefinition != null ? im.ImageDefinition.FileName : null;
+			if (string.IsNullOrEmpty(file)) return;
+			ImageBind bind;
+			if (!mImages.TryGetValue(file, out bind))
+				mImages[file] = bind = File.Exists(file) ? new ImageBind(file) : null;
+			if (bind == null) return;
+			Matrix m = new Matrix();
+			m.RotateZMatrix(im.Rotation);
+			m.TranslateMatrix(im.InsertionPoint);
+			r.PushMatrix(m);
+			r.DrawImage(im, bind, im.Width, im.Height);
+			r.PopMatrix();
+		}
+	}
+}

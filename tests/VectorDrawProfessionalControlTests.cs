@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Windows.Forms;
+using VectorDraw.Geometry;
+using VectorDraw.Professional.Constants;
+using VectorDraw.Professional.Control;
+using VectorDraw.Professional.vdCollections;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdObjects;
+using VectorDraw.Professional.vdPrimaries;
+using Xunit;
+
+// vdxFcnvTests changes the converter's registry values: the two classes must not run side by side.
+[Collection("converter")]
+public class VectorDrawProfessionalControlTests
+{
+	static string TempFile(string ext) => Path.Combine(Path.GetTempPath(), "VectorDrawControlTests_" + Guid.NewGuid().ToString("N") + ext);
+
+	// The licence check refuses on this machine (see LicenceCheckRefusesTheControl), so the tests begin behind it:
+	// the control is built as a UserControl with its own components, its constructor is not run, and it gets a document.
+	static VectorDrawBaseControl Control(vdDocument doc)
+	{
+		VectorDrawBaseControl c = (VectorDrawBaseControl)FormatterServices.GetUninitializedObject(typeof(VectorDrawBaseControl));
+		typeof(UserControl).GetConstructor(Type.EmptyTypes).Invoke(c, null);
+		typeof(VectorDrawBaseControl).GetMethod("InitializeComponent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+		c.SetActiveDocument(doc);
+		return c;
+	}
+
+	static T Add<T>(vdDocument doc, T f) where T : vdFigure
+	{
+		f.SetUnRegisterDocument(doc);
+		f.setDocumentDefaults();
+		doc.Model.Entities.AddItem(f);
+		return f;
+	}
+
+	static vdDocument Drawing()
+	{
+		vdDocument doc = new vdDocument();
+		doc.ActiveLayer = doc.Layers.Add("Walls");
+		Add(doc, new vdLine { StartPoint = new gPoint(0, 0), EndPoint = new gPoint(10, 5) });
+		vdPolyline p = Add(doc, new vdPolyline { Flag = VdConstPlineFlag.PlFlagCLOSE });
+		p.VertexList.Add(new Vertex(0, 0, 0, 0.5));
+		p.VertexList.Add(new gPoint(4, 0));
+		p.VertexList.Add(new gPoint(4, 3));
+		p.HatchProperties = new vdHatchProperties(VdConstFill.VdFillModeSolid) { FillColor = new vdColor(Color.Red) };
+		Add(doc, new vdCircle { Center = new gPoint(2, 2), Radius = 1.5 }).PenColor = new vdColor(Color.Blue);
+		Add(doc, new vdText { TextString = "Kaivo (1)", InsertionPoint = new gPoint(1, 6), Height = 0.5, Rotation = 0.3 });
+		return doc;
+	}
+
+	static string Describe(vdDocument doc)
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (vdFigure f in doc.Model.Entities)
+		{
+			sb.Append(f.GetType().Name).Append(' ').Append(f.Layer?.Name).Append(' ').Append(f.PenColor.ByLayer ? "bylayer" : f.PenColor.ToInt32().ToString("X"));
+			foreach (gPoint p in f.GetSamplePoints(8, 0)) sb.Append(' ').Append(p);
+			if (f is vdText t) sb.Append(' ').Append(t.TextString).Append(' ').Append(t.Height).Append(' ').Append(t.Rotation);
+			if (f is vdPolyline pl) sb.Append(' ').Append(pl.Flag).Append(' ').Append(pl.VertexList[0].Bulge).Append(' ').Append(pl.HatchProperties?.FillColor.ToInt32().ToString("X"));
+			sb.Append('\n');
+		}
+		return sb.ToString();
+	}
+
+	[Fact]
+	public void LicenceCheckRefusesTheControl()
+	{
+		Assert.Throws<LicenseException>(() => new VectorDrawBaseControl());
+	}
+
+	[Fact]
+	public void DrawingSavedAndOpenedByNameHoldsTheSameFigures()
+	{
+		vdDocument doc = Drawing();
+		Control(doc);
+		foreach (string ext in new[] { ".vdf", ".vdi" })
+		{
+			string file = TempFile(ext);
+			Assert.True(doc.SaveAs(file));
+			vdDocument opened = new vdDocument();
+			VectorDrawBaseControl c = Control(opened);
+			List<string> events = new List<string>();
+			c.BeforeOpenDocument += s => events.Add("before");
+			c.AfterOpenDocument += s => events.Add("after");
+			Assert.True(opened.Open(file));
+			Assert.Equal(Describe(doc), Describe(opened));
+			Assert.Equal(4, opened.Model.Entities.Count);
+			Assert.Equal(new[] { "before", "after" }, events);
+			File.Delete(file);
+		}
+	}
+
+	[Fact]
+	public void LoadFromStreamPicksTheReaderByExtension()
+	{
+		string dxf = "0\nSECTION\n2\nENTITIES\n0\nLINE\n8\nRoads\n10\n1.5\n20\n2\n30\n0\n11\n7\n21\n8\n31\n0\n0\nCIRCLE\n8\n0\n10\n3\n20\n4\n30\n0\n40\n2.5\n0\nENDSEC\n0\nEOF\n";
+		vdDocument doc = new vdDocument();
+		Assert.True(VectorDrawBaseControl.LoadFromStream(doc, new MemoryStream(Encoding.ASCII.GetBytes(dxf)), "plan.dxf"));
+		vdLine line = Assert.IsType<vdLine>(doc.Model.Entities[0]);
+		Assert.Equal("1.5,2,0 7,8,0", line.StartPoint + " " + line.EndPoint);
+		Assert.Equal("Roads", line.Layer.Name);
+		Assert.Equal(2.5, Assert.IsType<vdCircle>(doc.Model.Entities[1]).Radius);
+
+		MemoryStream vdf = new MemoryStream();
+		vdDocument drawing = Drawing();
+		OpenVDF.StreamWriter.Write(new VectorDraw.Professional.Serialize.vdfWriter(vdf), drawing, false);
+		vdf.Position = 0;
+		Assert.True(VectorDrawBaseControl.LoadFromStream(doc, vdf, "plan.VDF"));
+		Assert.Equal(Describe(drawing), Describe(doc));
+
+		Assert.False(VectorDrawBaseControl.LoadFromStream(doc, new MemoryStream(Encoding.ASCII.GetBytes(dxf)), "plan.xyz"));
+		Assert.False(VectorDrawBaseControl.LoadFromStream(doc, new MemoryStream(new byte[] { 1, 2, 3 }), "plan.dwg"));
+		Assert.False(VectorDrawBaseControl.LoadFromStream(doc, new MemoryStream(new byte[] { 1, 2, 3 }), "plan.vdf"));
+		Assert.Equal(4, doc.Model.Entities.Count);
+	}
+
+	[Fact]
+	public void UnknownAndInvalidFilesAreRefused()
+	{
+		vdDocument doc = Drawing();
+		Control(doc);
+		List<string> errors = new List<string>();
+		doc.OnGenericError += (s, e) => errors.Add(e.MemberName + ": " + e.Error);
+		string unknown = TempFile(".abc"), invalid = TempFile(".vdf");
+		File.WriteAllText(unknown, "drawing");
+		File.WriteAllText(invalid, "not a drawing");
+		Assert.False(doc.Open(unknown));
+		Assert.False(doc.Open(invalid));
+		Assert.False(doc.SaveAs(TempFile(".abc")));
+		Assert.False(doc.SaveAs(TempFile(".dwg")));
+		Assert.Equal(4, doc.Model.Entities.Count);
+		Assert.Equal(new[] { "vdDocument.Open: FileUnsupported File Format", "vdDocument.Open: FileUnsupported File Format",
+			"vdDocument.Save: FileUnsupported File Format", "vdDocument.Save: FileUnsupported File Format", "vdDocument.Save: FileUnsupported File Format" }, errors);
+		// the refused file is closed again
+		using (FileStream fs = new FileStream(invalid, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+		File.Delete(unknown);
+		File.Delete(invalid);
+	}
+
+	[Fact]
+	public void FiltersOpenableFormatsAndPreview()
+	{
+		vdDocument doc = Drawing();
+		VectorDrawBaseControl c = Control(doc);
+		string open = doc.GetOpenFileFilterFormat();
+		Assert.StartsWith("All Drawing Files (*.vdml;*.vdcl;*.vdf;*.vdi;*.vdp;*.dxf;*.emf;*.wmf)|", open);
+		Assert.DoesNotContain("DWG", open);
+		string save = doc.GetSaveFileFilterFormat();
+		Assert.Contains("|PDF (*.pdf)|*.pdf|", save);
+		Assert.DoesNotContain("DWG", save);
+		Assert.True(doc.IsValidOpenFormat(".VDF"));
+		Assert.True(doc.IsValidOpenFormat(".dxf"));
+		Assert.False(doc.IsValidOpenFormat(".dwg"));
+		c.IsValidOpenFormat += (object s, string ext, ref bool ok) => ok = ext == ".dwg";
+		Assert.True(doc.IsValidOpenFormat(".dwg"));
+
+		string file = TempFile(".vdf");
+		Assert.True(doc.SaveAs(file));
+		using (Bitmap img = (Bitmap)doc.GetFileImagePreview(file))
+		{
+			Assert.Equal(new Size(128, 128), img.Size);
+			int red = 0;
+			for (int x = 0; x < 128; x++)
+				for (int y = 0; y < 128; y++)
+					if (img.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()) red++;
+			Assert.True(red > 100, "the red filled polygon shows in the preview");
+		}
+		Assert.Null(doc.GetFileImagePreview(TempFile(".txt")));
+		File.Delete(file);
+	}
+
+	[Fact]
+	public void InputAndDocumentEventsReachTheControlAndTheLayout()
+	{
+		vdDocument doc = Drawing();
+		VectorDrawBaseControl c = Control(doc);
+		vdLayout layout = doc.ActiveLayOut;
+		double size = layout.ViewSize;
+		MethodInfo wheel = typeof(VectorDrawBaseControl).GetMethod("OnMouseWheel", BindingFlags.Instance | BindingFlags.NonPublic);
+		MouseEventArgs up = new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120);
+		wheel.Invoke(c, new object[] { up });
+		Assert.Equal(size / 1.25, layout.ViewSize, 9);
+		bool cancel = true;
+		c.vdMouseWheel += (MouseEventArgs e, ref bool cn) => cn = cancel;
+		wheel.Invoke(c, new object[] { up });
+		Assert.Equal(size / 1.25, layout.ViewSize, 9);
+
+		// paint draws the layout's view (ViewCenter, ViewSize high): the red filled triangle shows
+		layout.ViewCenter = new gPoint(2, 1.5);
+		layout.ViewSize = 4;
+		c.Size = new Size(100, 100);
+		using (Bitmap b = new Bitmap(100, 100))
+		{
+			c.DrawToBitmap(b, new Rectangle(0, 0, 100, 100));
+			Assert.Equal(Color.Red.ToArgb(), b.GetPixel(75, 60).ToArgb());
+			Assert.Equal(c.BackColor.ToArgb(), b.GetPixel(10, 10).ToArgb());
+		}
+
+		List<string> seen = new List<string>();
+		c.SelectionsAddItem += (vdSelections s, vdSelection item, ref bool cn) => { seen.Add("add " + item.Name); cn = item.Name == "no"; };
+		c.SelectionsRemoveItem += (s, item) => seen.Add("remove " + item.Name);
+		vdSelection keep = new vdSelection("keep");
+		Assert.True(doc.Selections.AddItem(keep));
+		Assert.False(doc.Selections.AddItem(new vdSelection("no")));
+		doc.Selections.RemoveItem(keep);
+		Assert.Equal(new[] { "add keep", "add no", "remove keep" }, seen);
+		Assert.Empty(doc.Selections);
+	}
+}
