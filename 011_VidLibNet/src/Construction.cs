@@ -58,6 +58,9 @@ namespace VidLibNet
 		{
 		}
 
+		// The direction of the line, Point2 - Point1.
+		public Point3d AsVector => new Point3d(X2 - X1, Y2 - Y1, Z2 - Z1);
+
 		~Line()
 		{
 			ReleaseNative();

@@ -121,6 +121,7 @@ namespace AxVDrawLib5
         public void Invalidate() { doc.Invalidate(); }
         public bool StartSelectAtWindow(object RefPoint, bool RemoveMode = false)
         {
+            if (doc.owner == null) return false;
             object other = doc.owner.Utility.GetCorner(RefPoint);
             if (other == null) return false;
             SelectWindow(VdFigureObj.Pt(RefPoint), VdFigureObj.Pt(other));
@@ -263,7 +264,7 @@ namespace AxVDrawLib5
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(page))
                 {
                     g.Clear(System.Drawing.Color.White);
-                    doc.owner.PaintDrawing(g, new System.Drawing.Rectangle(40, 40, 747, 1089));
+                    if (doc.owner != null) doc.owner.PaintDrawing(g, new System.Drawing.Rectangle(40, 40, 747, 1089));
                 }
                 dlg.Text = "Print preview";
                 dlg.ClientSize = new System.Drawing.Size(420, 590);
@@ -320,13 +321,13 @@ namespace AxVDrawLib5
 
         internal string NextHandle() { return (nextHandle++).ToString("X"); }
         internal void Register(string handle, object o) { handles[handle] = o; }
-        internal void Invalidate() { owner.Invalidate(); }
+        internal void Invalidate() { if (owner != null) owner.Invalidate(); }
 
         // true when the erase may go on
         internal bool RaiseErase(VdFigureObj f)
         {
             short cancel = 0;
-            owner.OnEraseEntity(f, ref cancel);
+            if (owner != null) owner.OnEraseEntity(f, ref cancel);
             if (cancel != 0) return false;
             SetModifiedFlag(true);
             return true;
@@ -384,7 +385,7 @@ namespace AxVDrawLib5
         public vdFigure GetEntityFromPOINT(object point)
         {
             double[] p = VdFigureObj.Pt(point);
-            double tol = owner.PickTolerance;
+            double tol = owner == null ? 0.0 : owner.PickTolerance;
             VdFigureObj best = null;
             foreach (VdFigureObj f in entities.Live)
             {
@@ -439,7 +440,7 @@ namespace AxVDrawLib5
         public bool New()
         {
             Clear();
-            owner.ResetView();
+            if (owner != null) owner.ResetView();
             Invalidate();
             return true;
         }
@@ -496,7 +497,7 @@ namespace AxVDrawLib5
             }
             this.FileName = FileName;
             modified = false;
-            owner.ResetView();
+            if (owner != null) owner.ResetView();
             Invalidate();
             return true;
         }

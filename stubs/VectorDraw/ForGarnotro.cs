@@ -1,4 +1,5 @@
-// Stands in for the parts of the .NET drawing engine that 008_GARNOTRO calls: the print object (vdPrint),
+// Stands in for the parts of the .NET drawing engine that 008_GARNOTRO calls: the print object (vdPrint), the
+// image definition's bytes (vdImageDef),
 // the colour dialog (Dialogs.frmColor) and the
 // property grid control (vdPropertyGrid.vdPropertyGrid).
 using System;
@@ -32,6 +33,28 @@ namespace VectorDraw.Professional.vdObjects
             PreviewShowPageSetup = pageSetup;
             PreviewShowScale = scale;
             PreviewShowMargins = margins;
+        }
+    }
+}
+
+namespace VectorDraw.Professional.vdPrimaries
+{
+    /// <summary>An image definition's picture bytes; setting them embeds the image in the document.</summary>
+    public partial class vdImageDef
+    {
+        byte[] imageBytes;
+
+        public byte[] InternalGetBytes()
+        {
+            if (imageBytes == null && !string.IsNullOrEmpty(FileName) && System.IO.File.Exists(FileName))
+                return System.IO.File.ReadAllBytes(FileName);
+            return imageBytes;
+        }
+
+        public void InternalSetBytes(byte[] bytes)
+        {
+            imageBytes = bytes;
+            IsEmbeded = bytes != null;
         }
     }
 }

@@ -14,6 +14,7 @@ namespace VectorDraw.Render
 		{
 			None = 0, NONE = 0, LINEAR = 1, LeftRight = 1, INVERSEDLINEAR = 2, Diagonal = 2, SPHERICAL = 3, Sphirical = 3,
 			INVSPHERICAL = 4, InverseSphirical = 4, HEMISPHERICAL = 5, Curved = 5, INVHEMISPHERICAL = 6, InverseCurved = 6,
+			GT_None = 0, GT_Linear = 1, GT_LinearInverted = 2, GT_Spherical = 3, GT_SphericalInverted = 4, GT_HemiSpherical = 5, GT_HemiSphericalInverted = 6,
 		}
 	}
 

@@ -71,7 +71,7 @@ namespace GARNOTRO.Base.Drawing
         public void Move(Point3d howMuch)
         {
             // The normal, radius and height stay unchanged; only the center moves.
-            this.center += howMuch;
+            this.center = new Point3d(this.center.X + howMuch.X, this.center.Y + howMuch.Y, this.center.Z + howMuch.Z);
         }
         public void Scale(Point3d scaleVector)
         {

@@ -85,7 +85,7 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
         /// <param name="path"></param>
         /// <param name="layer"></param>
         internal static ObjectId InsertBlock(Mml.Point3d insertPt, string path,
-            double xScale, double yScale, double zScale, double rotRad, string layer, Entity.Attributes attributes)
+            double xScale, double yScale, double zScale, double rotRad, string layer, GARNOTRO.Base.Drawing.Attributes attributes)
         {
             // Insert the drawing
 
@@ -169,7 +169,7 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
                         AttributeDefinition attDef = th.CurTransaction.GetObject(objId, OpenMode.ForRead) as AttributeDefinition;
                         if (attDef == null) continue;
                         string tag = attDef.Tag;
-                        Entity.AttributeText txt = attributes.GetAttributeText(tag);
+                        GARNOTRO.Base.Drawing.AttributeText txt = attributes.GetAttributeText(tag);
                         if (txt != null)
                         {
                             AttributeReference attRef = new AttributeReference();

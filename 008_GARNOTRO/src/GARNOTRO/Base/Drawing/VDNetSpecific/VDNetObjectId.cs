@@ -1,5 +1,5 @@
 using System;
-using vdPrimary = VectorDraw.Professional.vdObjects.vdPrimary;
+using vdPrimary = VectorDraw.Professional.vdPrimaries.vdPrimary;
 using vdHandle = VectorDraw.Professional.vdObjects.vdHandle;
 
 namespace GARNOTRO.Base.Drawing.VDNetSpecific

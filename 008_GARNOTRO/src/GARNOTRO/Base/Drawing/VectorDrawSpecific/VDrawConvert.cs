@@ -9,7 +9,7 @@ using VidLibNet;
 
 namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
 {
-    public class VDrawConvert
+    public partial class VDrawConvert
     {
         public static RenderColor Conv(vdColor vdColor)
         {

@@ -3,7 +3,7 @@ using AxVDrawLib5;
 using GARNOTRO.Base.Drawing.Entity;
 using VDrawI5;
 using VdConstLnWt = VDrawI5.VdConstLineWeight;
-using LW = GARNOTRO.Base.Drawing.Renderer.RenderSettings.LW;
+using LW = GARNOTRO.Base.Drawing.RenderSettings.LW;
 
 namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
 {

@@ -15,7 +15,7 @@ using ZedGraph;
 
 namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
 {
-    public class VDrawUtility : Utility
+    public partial class VDrawUtility : Utility
     {
         private AxVDrawLib5.AxVDraw vdpro;
         private VectorCad vcad;
@@ -116,7 +116,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             fig = vdpro.Utility.GetEntity(ref obj);
             if ((fig != null) && (fig.Type == "VDPOLYLINE"))
             {
-                id = new VDrawObjectId(fig);
+                id = new VDrawObjectId((vdPrimary)fig);
                 settings = GetRenderSettings(id);
                 return Convert((vdPolyline)fig);
             }
@@ -144,7 +144,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             fig = vdpro.Utility.GetEntity(ref obj);
             if ((fig != null) && (fig.Type == "VDPOLYLINE"))
             {
-                id = new VDrawObjectId(fig);
+                id = new VDrawObjectId((vdPrimary)fig);
                 settings = GetRenderSettings(id);
                 return ConvertToPolyArc((vdPolyline)fig);
             }
@@ -167,7 +167,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             fig = vdpro.Utility.GetEntity(ref obj);
             if ((fig != null) && (fig.Type == "VDTEXT"))
             {
-                settings = GetRenderSettings(new VDrawObjectId(fig));
+                settings = GetRenderSettings(new VDrawObjectId((vdPrimary)fig));
                 return Convert((vdText)fig);
             }
             return null;
@@ -412,8 +412,8 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
         internal PolyArc ConvertToPolyArc(vdPolyline vdPoly)
         {
             PolyArc poly = new PolyArc(Convert(vdPoly));
-            for (uint i = 0; i < poly.Length; i++)
-                poly.SetBulgeAt(i, vdPoly.BulgeList[i]);
+            for (uint i = 0; i < poly.Count; i++)
+                poly.SetBulgeAt(i, ((double[])vdPoly.BulgeList)[i]);
             return poly;
         }
 
@@ -826,7 +826,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             if (vdpro.ActiveDocument.Layers.FindName(ls.Name) != null)
                 return null;
             vdLayer l1 = vdpro.ActiveDocument.Layers.Add(ls.Name);
-            VDrawObjectId id = new VDrawObjectId(l1);
+            VDrawObjectId id = new VDrawObjectId((vdPrimary)l1);
             return id;
         }
 

@@ -231,7 +231,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             if (!AskSaveDrawingChanges())
                 return;
 
-            int backupKind = 0; //no backup
+            short backupKind = 0; //no backup
             if (axVDPro.ActiveDocument.Open(filename, 0, backupKind))
             {
                 InitializePrinterSettings();
@@ -245,7 +245,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
         {
 
             //initialize these cached settings in vdPrint class
-            vdPrint print = axVDPro.ActiveDocument.Printer.WrapperObject as vdPrint;
+            VectorDraw.Professional.vdObjects.vdPrint print = axVDPro.ActiveDocument.Printer.WrapperObject as VectorDraw.Professional.vdObjects.vdPrint;
 
             print.InitializePreviewFormProperties(true, true, false, false);
         }

@@ -42,7 +42,7 @@ namespace GARNOTRO.Base.Drawing.Reactor.VectorDrawSpecific
             if (ent == null)
                 return;
 
-            VDrawObjectId id = new VDrawObjectId(ent);
+            VDrawObjectId id = new VDrawObjectId((VDrawI5.vdPrimary)ent);
 
             HybridDictionary events = dict[id] as HybridDictionary;
 
