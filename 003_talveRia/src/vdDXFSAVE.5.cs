@@ -268,6 +268,8 @@ namespace talveRia
             AddRecord(10, "1");
             AddRecord(20, "1");
             AddRecord(30, zcoor);
+            if (pPline.Flag == VdConstPlineFlag.PlFlagCLOSE)
+                AddRecord(70, "1");
             if (v.x != 0.0 || v.y != 0.0 || v.z != 1.0)
             {
                 AddRecord(210, v.x);

@@ -44,7 +44,9 @@ namespace talveRia
                 Addxproperties(entity);
             if (entity.URL != "" || entity.ToolTip != "")
                 AddURLTool(entity);
-            AddVDEXTRAPARAM(entity, owner, add67);
+            IvdHatchFigure hatchfig = entity as IvdHatchFigure;
+            if (hatchfig != null && hatchfig.HatchProperties != null)
+                AddVDEXTRAPARAM(entity, owner, add67);
         }
 
         /// <summary>

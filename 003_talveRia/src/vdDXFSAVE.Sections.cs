@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Collections.Generic;
 using VectorDraw.Geometry;
 using VectorDraw.Generics;
@@ -18,11 +17,6 @@ namespace talveRia
         string NewHandle()
         {
             return new vdHandle(MainDoc.CreateNewHandle()).ToStringValue();
-        }
-
-        string Deg(double rad)
-        {
-            return Globals.RadiansToDegrees(rad).ToString("R", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -79,12 +79,13 @@ namespace VectorDraw.Professional.vdCollections
 		public vdEntities(vdPrimary owner) { Owner = owner; }
 		public vdPrimary Owner { get; set; }
 		public vdFigure[] GetNotDeletedItems() { return FindAll(f => !f.Deleted).ToArray(); }
+		/// <summary>Extents of the figures; a box at the origin when there are none.</summary>
 		public Box GetBoundingBox(bool useLineWidth, bool ignoreInvisible)
 		{
 			Box b = new Box();
 			foreach (vdFigure f in this)
 				if (!f.Deleted && !(ignoreInvisible && f.visibility == vdFigure.VisibilityEnum.Invisible)) b.AddBox(f.BoundingBox);
-			return b;
+			return b.IsEmpty ? new Box(new gPoint(), new gPoint()) : b;
 		}
 		/// <summary>Exchanges the places of two figures.</summary>
 		public void swap(vdFigure a, vdFigure b)
@@ -114,6 +115,13 @@ namespace VectorDraw.Professional.vdCollections
 			foreach (T t in this)
 				if (!t.Deleted && string.Equals(NameOf(t), name, StringComparison.OrdinalIgnoreCase)) return t;
 			return null;
+		}
+		/// <summary>Adds the item; an item of the same name that the table holds gives it its place.</summary>
+		public new void AddItem(T item)
+		{
+			T old = FindName(NameOf(item));
+			if (old != null && old != item) this[IndexOf(old)] = item;
+			else if (old == null) Add(item);
 		}
 		/// <summary>The item of that name; a new one with the document's defaults when absent.</summary>
 		public T Add(string name)

@@ -50,8 +50,10 @@ namespace VectorDraw.Professional.vdFigures
 		}
 	}
 
-	public partial class vdArc : vdCircle
+	public partial class vdArc : vdCurve
 	{
+		public gPoint Center { get; set; } = new gPoint();
+		public double Radius { get; set; }
 		public double StartAngle { get; set; }
 		public double EndAngle { get; set; }
 		public override gPoints GetSamplePoints(int c, double a)

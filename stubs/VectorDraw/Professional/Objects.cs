@@ -93,7 +93,7 @@ namespace VectorDraw.Professional.vdObjects
 		public string Subject { get; set; }
 		public string Author { get; set; }
 		public StringArray CustomProperties { get; } = new StringArray();
-		public int DoublePrecision { get; set; } = -1;
+		public int DoublePrecision { get; set; } = 8;
 		public VectorDraw.Render.grTextStyle.VdConstCodePage DefaultDrawingCodePage { get; set; } = VectorDraw.Render.grTextStyle.VdConstCodePage.ANSI_1252;
 		/// <summary>Version a foreign format is written in: "DXF12", "DXF14", "DXF2000", "DXF2004" and the like.</summary>
 		public string ExternalFileVersion { get; set; } = "DXF2000";
@@ -132,7 +132,7 @@ namespace VectorDraw.Professional.vdObjects
 		readonly Dictionary<ulong, vdObject> mHandles = new Dictionary<ulong, vdObject>();
 		ulong mCurrentHandle;
 
-		public vdDocument() { ClearAll(); }
+		public vdDocument() { ClearAll(); EnsureDefaults(); }
 
 		public vdFileProperties FileProperties { get; } = new vdFileProperties();
 		public vdProgressMeter MeterProgress { get; } = new vdProgressMeter();
@@ -177,7 +177,7 @@ namespace VectorDraw.Professional.vdObjects
 		public double ViewSize { get { return ActiveLayOut.ViewSize; } set { ActiveLayOut.ViewSize = value; } }
 		public vdRender.Mode RenderMode { get { return ActiveLayOut.RenderMode; } set { ActiveLayOut.RenderMode = value; } }
 
-		/// <summary>Empties the document and makes the default tables (layer 0, the standard styles, the model).</summary>
+		/// <summary>Empties the document: empty tables and an empty model.</summary>
 		public void ClearAll()
 		{
 			mHandles.Clear();
@@ -198,7 +198,6 @@ namespace VectorDraw.Professional.vdObjects
 			ActiveLayer = null; ActiveLineType = null; ActiveTextStyle = null; ActiveDimStyle = null;
 			Limits = new Box();
 			BasePoint = new gPoint();
-			EnsureDefaults();
 		}
 
 		/// <summary>Makes sure layer 0, the ByLayer/ByBlock/Continuous line types and the standard styles exist and the active ones are set.</summary>

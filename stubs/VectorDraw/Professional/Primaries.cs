@@ -1,4 +1,4 @@
-// Stands in for the CAD engine's table records and figure base (VectorDraw.Professional.vdPrimaries): colours, layers, line types, styles, blocks, layouts, images, groups, hatch properties.
+// Stands in for the CAD engine's table records and figure base (VectorDraw.Professional.vdPrimaries): colours, layers, line types, styles, blocks, layouts, images, groups; and its hatch properties (VectorDraw.Professional.vdObjects).
 using System;
 using System.Collections.Generic;
 using VectorDraw.Geometry;
@@ -214,7 +214,7 @@ namespace VectorDraw.Professional.vdPrimaries
 	public partial class vdPrinterProperties
 	{
 		public string PrinterName { get; set; } = "";
-		public Box PrintWindow { get; set; } = new Box();
+		public Box PrintWindow { get; set; } = new Box(new gPoint(), new gPoint());
 		public bool LandScape { get; set; }
 		public System.Drawing.Rectangle paperSize { get; set; } = new System.Drawing.Rectangle(0, 0, 827, 1169);
 		public MARGINS margins { get; set; }
@@ -225,7 +225,7 @@ namespace VectorDraw.Professional.vdPrimaries
 	{
 		public string Name { get; set; } = "";
 		public vdEntities Entities { get; }
-		public Box Limits { get; set; } = new Box();
+		public Box Limits { get; set; } = new Box(new gPoint(), new gPoint());
 		public gPoint ViewCenter { get; set; } = new gPoint();
 		public double ViewSize { get; set; } = 10;
 		public double FocalLength { get; set; } = 50;
@@ -263,6 +263,11 @@ namespace VectorDraw.Professional.vdPrimaries
 		public IEnumerator<vdFigure> GetEnumerator() { return Items.GetEnumerator(); }
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return Items.GetEnumerator(); }
 	}
+}
+
+namespace VectorDraw.Professional.vdObjects
+{
+	using vdColor = VectorDraw.Professional.vdPrimaries.vdColor;
 
 	public partial class vdHatchPattern
 	{
