@@ -9,7 +9,7 @@ using VDrawI5;
 
 namespace AxVDrawLib5
 {
-    public class AxVDraw : UserControl, ISupportInitialize
+    public partial class AxVDraw : UserControl, ISupportInitialize
     {
         readonly VdDocumentObj doc;
         readonly VdCommandActionObj commands;

@@ -7,7 +7,7 @@ using VDrawI5;
 
 namespace AxVDrawLib5
 {
-    public class VdCommandActionObj : vdCommandAction
+    public partial class VdCommandActionObj : vdCommandAction
     {
         readonly AxVDraw ax;
         public VdCommandActionObj(AxVDraw ax) { this.ax = ax; }

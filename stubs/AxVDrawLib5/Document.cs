@@ -281,7 +281,7 @@ namespace AxVDrawLib5
         public short PrinterSetup() { return 0; }
     }
 
-    public class VdDocumentObj : vdDocument, vdDrawing
+    public partial class VdDocumentObj : vdDocument, vdDrawing
     {
         internal readonly AxVDraw owner;
         internal VdLayersObj layers;
@@ -333,7 +333,9 @@ namespace AxVDrawLib5
             return true;
         }
 
-        public object WrapperObject { get { return this; } }
+        // the .NET engine document behind this one (its settings, layout and printing)
+        VectorDraw.Professional.vdObjects.vdDocument wrapper;
+        public object WrapperObject { get { return wrapper ?? (wrapper = new VectorDraw.Professional.vdObjects.vdDocument()); } }
         public string FileName { get; set; }
         public bool OrthoMode { get; set; }
         public bool GridMode { get; set; }

@@ -5,7 +5,7 @@ namespace VDrawI5
 {
     [ComImport]
     [Guid("E3A91C5D-7F28-4B16-9D0A-48C6B2E1F753")]
-    public interface vdCommandAction
+    public partial interface vdCommandAction
     {
         [DispId(1)]
         bool Zoom([In][MarshalAs(UnmanagedType.Struct)] object Mode, [In][MarshalAs(UnmanagedType.Struct)] object Value1, [In][MarshalAs(UnmanagedType.Struct)] object Value2);

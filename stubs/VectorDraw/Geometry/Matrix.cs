@@ -55,7 +55,7 @@ namespace VectorDraw.Geometry
 				}
 			a = r;
 		}
-		static double[,] Identity()
+		static double[,] IdentityArray()
 		{
 			double[,] m = new double[4, 4];
 			for (int i = 0; i < 4; i++) m[i, i] = 1;
@@ -67,21 +67,21 @@ namespace VectorDraw.Geometry
 
 		public void TranslateMatrix(double x, double y, double z)
 		{
-			double[,] op = Identity();
+			double[,] op = IdentityArray();
 			op[0, 3] = x; op[1, 3] = y; op[2, 3] = z;
 			PreMultiply(op);
 		}
 		public void TranslateMatrix(gPoint p) { TranslateMatrix(p.x, p.y, p.z); }
 		public void ScaleMatrix(double sx, double sy, double sz)
 		{
-			double[,] op = Identity();
+			double[,] op = IdentityArray();
 			op[0, 0] = sx; op[1, 1] = sy; op[2, 2] = sz;
 			PreMultiply(op);
 		}
 		/// <summary>Counter-clockwise rotation about the Z axis by rad radians.</summary>
 		public void RotateZMatrix(double rad)
 		{
-			double[,] op = Identity();
+			double[,] op = IdentityArray();
 			double c = Math.Cos(rad), s = Math.Sin(rad);
 			op[0, 0] = c; op[0, 1] = -s; op[1, 0] = s; op[1, 1] = c;
 			PreMultiply(op);
@@ -107,7 +107,7 @@ namespace VectorDraw.Geometry
 			if (extrusion == null) return;
 			Vector ax, ay, az;
 			EcsAxes(extrusion, out ax, out ay, out az);
-			double[,] op = Identity();
+			double[,] op = IdentityArray();
 			op[0, 0] = ax.x; op[1, 0] = ax.y; op[2, 0] = ax.z;
 			op[0, 1] = ay.x; op[1, 1] = ay.y; op[2, 1] = ay.z;
 			op[0, 2] = az.x; op[1, 2] = az.y; op[2, 2] = az.z;
@@ -119,7 +119,7 @@ namespace VectorDraw.Geometry
 			if (extrusion == null) return;
 			Vector ax, ay, az;
 			EcsAxes(extrusion, out ax, out ay, out az);
-			double[,] op = Identity();
+			double[,] op = IdentityArray();
 			op[0, 0] = ax.x; op[0, 1] = ax.y; op[0, 2] = ax.z;
 			op[1, 0] = ay.x; op[1, 1] = ay.y; op[1, 2] = ay.z;
 			op[2, 0] = az.x; op[2, 1] = az.y; op[2, 2] = az.z;
@@ -165,7 +165,7 @@ namespace VectorDraw.Geometry
 		public bool Invert()
 		{
 			double[,] m = (double[,])a.Clone();
-			double[,] inv = Identity();
+			double[,] inv = IdentityArray();
 			for (int c = 0; c < 4; c++)
 			{
 				int piv = c;

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AxVDrawLib5;
+using GARNOTRO.Base.Drawing.VectorDrawSpecific;
+using Xunit;
+
+namespace VectorCadTests
+{
+    [Collection("WinForms")]
+    public class VectorCadTests : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        readonly VectorCad cad;
+        readonly AxVDraw ax;
+        readonly string tmp = Path.Combine(Path.GetTempPath(), "vectorcad-" + Guid.NewGuid().ToString("N"));
+
+        public VectorCadTests()
+        {
+            Directory.CreateDirectory(tmp);
+            cad = new VectorCad();
+            cad.Show();
+            Application.DoEvents();
+            ax = VectorCad.VDPro;
+        }
+
+        public void Dispose()
+        {
+            ax.ActiveDocument.SetModifiedFlag(false);
+            cad.Dispose();
+            Directory.Delete(tmp, true);
+        }
+
+        T Field<T>(string name) { return (T)typeof(VectorCad).GetField(name, Any).GetValue(cad); }
+        MenuItem Menu(string name) { return Field<MenuItem>(name); }
+
+        // runs a command; each time it waits for input the next point is clicked (null: right click, which ends input)
+        void Run(Action command, params double[][] points)
+        {
+            Queue<double[]> q = new Queue<double[]>(points);
+            FieldInfo pending = typeof(AxVDraw).GetField("pending", Any);
+            object answered = null;
+            MethodInfo down = typeof(Control).GetMethod("OnMouseDown", Any);
+            Timer t = new Timer { Interval = 20 };
+            t.Tick += (s, e) =>
+            {
+                // one click for each point request
+                object request = pending.GetValue(ax);
+                if (q.Count == 0 || request == null || request == answered) return;
+                answered = request;
+                double[] p = q.Dequeue();
+                double[] v = ax.ViewWindow;
+                int x = p == null ? 0 : (int)Math.Round((p[0] - v[0]) / (v[2] - v[0]) * ax.ClientSize.Width);
+                int y = p == null ? 0 : (int)Math.Round((v[3] - p[1]) / (v[3] - v[1]) * ax.ClientSize.Height);
+                down.Invoke(ax, new object[] { new MouseEventArgs(p == null ? MouseButtons.Right : MouseButtons.Left, 1, x, y, 0) });
+            };
+            t.Start();
+            try { command(); }
+            finally { t.Dispose(); }
+            Assert.Empty(q);
+        }
+
+        static double[] P(double x, double y) { return new double[] { x, y, 0 }; }
+
+        // clicks land on pixels: points agree to a quarter of a unit
+        static void Near(double[] expected, object actual)
+        {
+            double[] a = (double[])actual;
+            for (int i = 0; i < expected.Length; i++) Assert.InRange(a[i], expected[i] - 0.25, expected[i] + 0.25);
+        }
+
+        List<object> Entities() { return ax.ActiveDocument.Entities.Cast<object>().ToList(); }
+
+        // a window around the drawing, so that clicks land on whole units
+        void View() { ax.CommandAction.LookAt(P(-10, -10), P(30, 30)); }
+
+        [Fact]
+        public void OpensWithItsMenusToolbarsAndCommandLine()
+        {
+            Assert.Same(cad, VectorCad.CadForm);
+            Assert.Equal("VectorCad", cad.Text);
+            Assert.True(cad.MainMenu.MenuItems.Count > 5);
+            Assert.Empty(Entities());
+            Label label = Field<Label>("labelCurCommand");
+            TextBox box = Field<TextBox>("textBoxCmdLine");
+            View();
+            // a command typed by name runs its menu item; its prompt shows on the label
+            box.Text = "line";
+            Run(() => typeof(Control).GetMethod("OnKeyDown", Any).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) }), P(0, 0), P(10, 0), null);
+            Assert.Single(Entities());
+            box.Text = "nosuchcommand";
+            typeof(Control).GetMethod("OnKeyDown", Any).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+            Assert.Contains("Unknown command", label.Text);
+        }
+
+        [Fact]
+        public void DrawsLineAndCircleFromClicks_SavesNewReopensFromRecentFiles()
+        {
+            View();
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 0), P(10, 0), P(10, 10), null);
+            Run(() => Menu("mnuCircleCR").PerformClick(), P(5, 5), P(8, 5));
+            List<object> figs = Entities();
+            Assert.Equal(3, figs.Count);
+            VDrawI5.vdCircle c = figs.OfType<VDrawI5.vdCircle>().Single();
+            Assert.InRange(c.Radius, 2.9, 3.1);
+            Near(new double[] { 10, 0, 0 }, ((VDrawI5.vdLine)figs[1]).StartPoint);
+
+            string file = Path.Combine(tmp, "drawing.vdf");
+            ax.ActiveDocument.FileName = file;
+            Menu("mnuSave").PerformClick();
+            Assert.True(File.Exists(file));
+            Assert.False(ax.ActiveDocument.IsModified());
+
+            typeof(VectorCad).GetMethod("mnuNew_Click", Any).Invoke(cad, new object[] { null, EventArgs.Empty });
+            Assert.Empty(Entities());
+
+            MenuItem recent = Menu("mnuRecentFiles");
+            typeof(VectorCad).GetMethod("mnuRecentFiles_Popup", Any).Invoke(cad, new object[] { recent, EventArgs.Empty });
+            recent.MenuItems.Cast<MenuItem>().First(m => m.Text == file).PerformClick();
+            Assert.Equal(3, Entities().Count);
+            Assert.Equal(file, ax.ActiveDocument.FileName);
+        }
+
+        [Fact]
+        public void ErasesMovesMirrorsAndUndoesRedoes()
+        {
+            View();
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 0), P(10, 0), null);
+            Run(() => Menu("mnuCircle2p").PerformClick(), P(0, 5), P(4, 5));
+            Assert.Equal(2, Entities().Count);
+
+            // a window round the line only
+            Run(() => Menu("mnuErase").PerformClick(), P(-1, -1), P(11, 1));
+            VDrawI5.vdCircle circle = Entities().Cast<VDrawI5.vdCircle>().Single();
+            Run(() => Menu("mnuMove").PerformClick(), P(-1, 2), P(5, 8), P(0, 0), P(10, 0));
+            Near(new double[] { 12, 5, 0 }, circle.CenterPoint);
+            Run(() => Menu("mnuMirror").PerformClick(), P(-1, 2), P(15, 8), P(0, 0), P(0, 10));
+            Near(new double[] { -12, 5, 0 }, circle.CenterPoint);
+
+            Menu("mnuUndo").PerformClick();
+            Menu("mnuUndo").PerformClick();
+            Near(new double[] { 2, 5, 0 }, circle.CenterPoint);
+            Menu("mnuUndo").PerformClick();
+            Assert.Equal(2, Entities().Count);
+            Menu("mnuRedo").PerformClick();
+            Assert.Single(Entities());
+        }
+
+        [Fact]
+        public void CancelledAndUnsupportedCommandsLeaveTheDrawing()
+        {
+            View();
+            // Esc-like right click before the second point; three points on one line make no circle
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 0), null);
+            Run(() => Menu("mnuCircle3p").PerformClick(), P(0, 0), P(1, 1), P(2, 2));
+            Assert.Empty(Entities());
+            Run(() => Menu("mnuRectangle").PerformClick(), P(0, 0), P(4, 3));
+            Assert.Single(Entities());
+            // trim prompts as the engine would, then leaves everything as it was
+            Menu("mnuTrim").PerformClick();
+            Assert.Single(Entities());
+            Assert.Contains("Not available", Field<ListBox>("textWindowList").Items.Cast<string>().Last());
+            Menu("mnuUndo").PerformClick();
+            Assert.Empty(Entities());
+        }
+    }
+
+    // the AutoCAD backend of the drawing interface, on the AutoCAD stand-in's active document
+    public class AutocadBackendTests
+    {
+        [Fact]
+        public void DrawsEveryGeometryReadsItBackKeepsXdataZoomsAndErases()
+        {
+            GARNOTRO.Base.Drawing.AutocadInterface acad = new GARNOTRO.Base.Drawing.AutocadInterface();
+            GARNOTRO.Base.Drawing.RenderSettings rs = new GARNOTRO.Base.Drawing.RenderSettings("GEO");
+            VidLibNet.PolyLine pl = new VidLibNet.PolyLine();
+            pl.Append(new VidLibNet.Point3d(0, 0, 0));
+            pl.Append(new VidLibNet.Point3d(10, 0, 0));
+            pl.Append(new VidLibNet.Point3d(10, 5, 0));
+            VidLibNet.PolyArc pa = new VidLibNet.PolyArc(pl);
+            pa.SetBulgeAt(0, 1.0);
+
+            GARNOTRO.Base.Drawing.Renderer r = acad.Renderer;
+            GARNOTRO.Base.Drawing.Utility u = acad.Utility;
+            GARNOTRO.Base.Drawing.ObjectId pt = r.Draw(new VidLibNet.Point3d(1, 2, 3), rs);
+            GARNOTRO.Base.Drawing.ObjectId line = r.Draw(new VidLibNet.Line(new VidLibNet.Point3d(0, 0, 0), new VidLibNet.Point3d(4, 3, 0)), rs);
+            GARNOTRO.Base.Drawing.ObjectId poly = r.Draw(pl, rs);
+            GARNOTRO.Base.Drawing.ObjectId arcPoly = r.Draw(pa, rs);
+            GARNOTRO.Base.Drawing.ObjectId txt = r.Draw(new GARNOTRO.Base.Drawing.Entity.Text("Hello", new VidLibNet.Point3d(5, 5, 0), 2.0), rs);
+            GARNOTRO.Base.Drawing.ObjectId circle = r.Draw((VidLibNet.Geometry)new VidLibNet.Circle(new VidLibNet.Point3d(3, 3, 0), 2.0), rs);
+            GARNOTRO.Base.Drawing.ObjectId arc = r.Draw((VidLibNet.Geometry)new VidLibNet.Arc(5.0, new VidLibNet.Line(new VidLibNet.Point3d(5, 0, 0), new VidLibNet.Point3d(-5, 0, 0))), rs);
+            Assert.DoesNotContain(null, new[] { pt, line, poly, arcPoly, txt, circle, arc });
+
+            VidLibNet.Point3d p = (VidLibNet.Point3d)u.GetObjectFromId(pt);
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, new[] { p.X, p.Y, p.Z });
+            VidLibNet.Line l = (VidLibNet.Line)u.GetObjectFromId(line);
+            Assert.Equal(5.0, l.Point1.DistanceTo(l.Point2), 6);
+            Assert.Equal(3, ((VidLibNet.PolyLine)u.GetObjectFromId(poly)).Count);
+            Assert.Equal("Hello", ((GARNOTRO.Base.Drawing.Entity.Text)u.GetObjectFromId(txt)).TextString);
+            Assert.Equal("GEO", u.GetRenderSettings(circle).Layer);
+
+            Assert.True(u.AddXdata(new GARNOTRO.Base.Drawing.Xdata("NPAPP", "id", GARNOTRO.Base.Drawing.Xdata.Types.STRING, "A-1"), line));
+            GARNOTRO.Base.Drawing.Xdata x;
+            Assert.True(u.GetXdata("NPAPP", "id", line, out x));
+            Assert.Equal("A-1", x.Value);
+
+            u.ZoomExtends();
+            u.ZoomWindow(new VidLibNet.Point3d(0, 0, 0), new VidLibNet.Point3d(10, 10, 0));
+            Assert.True(u.EraseEntity(line));
+            // an erased entity cannot be opened any more, as in AutoCAD
+            Assert.ThrowsAny<Exception>(() => u.GetObjectFromId(line));
+            Assert.NotNull(u.GetObjectFromId(poly));
+        }
+    }
+}
