@@ -564,3 +564,157 @@ namespace GARNOTROTests
         }
     }
 }
+
+namespace GARNOTROTests
+{
+    using GARNOTRO.Base.Drawing.VDNetSpecific;
+    using VectorDraw.Geometry;
+    using VectorDraw.Professional.vdFigures;
+    using VectorDraw.Professional.vdObjects;
+    using VectorDraw.Professional.vdPrimaries;
+
+    public class VDNetBackendTests
+    {
+        readonly vdDocument doc = new vdDocument();
+        readonly VDNetInterface vd;
+
+        public VDNetBackendTests() { vd = new VDNetInterface(doc); }
+
+        vdFigure Fig(ObjectId id) { return (vdFigure)doc.FindFromHandle(((VDNetObjectId)id).Handle, typeof(vdFigure)); }
+
+        [Fact]
+        public void DrawsEveryGeometryAndReadsItBack()
+        {
+            RenderSettings rs = new RenderSettings("GEO", new RenderColor(10, 20, 30));
+            rs.LineWeight = RenderSettings.LW.LW_35;
+            rs.LineType = new LineType(LineTypeName.LT_DASHED);
+            rs.FillMode = RenderSettings.FillModeType.SOLID;
+            PolyLine pl = new PolyLine();
+            pl.Append(new Point3d(0, 0, 0));
+            pl.Append(new Point3d(10, 0, 0));
+            pl.Append(new Point3d(10, 5, 0));
+            PolyArc pa = new PolyArc(pl);
+            pa.SetBulgeAt(0, 1.0);
+
+            ObjectId pt = vd.Renderer.Draw(new Point3d(1, 2, 3), rs);
+            ObjectId line = vd.Renderer.Draw(new Line(new Point3d(0, 0, 0), new Point3d(4, 3, 0)), rs);
+            ObjectId poly = vd.Renderer.Draw(pl, rs);
+            ObjectId arcPoly = vd.Renderer.Draw(pa, rs);
+            GARNOTRO.Base.Drawing.Entity.Text text = new GARNOTRO.Base.Drawing.Entity.Text("Hello", new Point3d(5, 5, 0), 2.0);
+            text.HorJustify = GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.CENTER;
+            ObjectId txt = vd.Renderer.Draw(text, rs);
+            ObjectId circle = vd.Renderer.Draw((Geometry)new Circle(new Point3d(3, 3, 0), 2.0), rs);
+            ObjectId arc = vd.Renderer.Draw((Geometry)new Arc(5.0, new Line(new Point3d(5, 0, 0), new Point3d(-5, 0, 0))), rs);
+
+            Point3d p = (Point3d)vd.Utility.GetObjectFromId(pt);
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, new[] { p.X, p.Y, p.Z });
+            Line l = (Line)vd.Utility.GetObjectFromId(line);
+            Assert.Equal(5.0, l.Point1.DistanceTo(l.Point2), 6);
+            Assert.Equal(3, ((PolyLine)vd.Utility.GetObjectFromId(poly)).Count);
+            Assert.Equal(new[] { 1.0, 0.0, 0.0 }, ((vdPolyline)Fig(arcPoly)).VertexList.Select(v => v.Bulge));
+            GARNOTRO.Base.Drawing.Entity.Text t = (GARNOTRO.Base.Drawing.Entity.Text)vd.Utility.GetObjectFromId(txt);
+            Assert.Equal(new object[] { "Hello", 2.0, GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.CENTER }, new object[] { t.TextString, t.Height, t.HorJustify });
+            vdCircle c = (vdCircle)Fig(circle);
+            Assert.Equal(new[] { 3.0, 2.0 }, new[] { c.Center.x, c.Radius });
+            Assert.Equal(VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid, c.HatchProperties.FillMode);
+            Assert.Equal(5.0, ((vdArc)Fig(arc)).Radius, 6);
+            Assert.Null(vd.Utility.GetObjectFromId(circle));   // circles and arcs are drawn but not read back
+
+            RenderSettings back = vd.Utility.GetRenderSettings(arc);
+            Assert.Equal(new object[] { "GEO", RenderSettings.LW.LW_35, LineTypeName.LT_DASHED, (short)10, (short)30 },
+                new object[] { back.Layer, back.LineWeight, back.LineType.LType, back.ColorRgb.Red, back.ColorRgb.Blue });
+            Assert.Contains("GEO", vd.Utility.GetLayers());
+        }
+
+        [Fact]
+        public void InsertsBlocksWithAttributes()
+        {
+            vdBlock b = doc.Blocks.Add("SYMBOL");
+            b.Entities.AddItem(new vdAttribDef { TagString = "ID", ValueString = "?" });
+            b.Entities.AddItem(new vdAttribDef { TagString = "DEPTH", ValueString = "0.0" });
+            GARNOTRO.Base.Drawing.Entity.Block blk = new GARNOTRO.Base.Drawing.Entity.Block(new Point3d(100, 200, 0), "SYMBOL", 2, 2, 0);
+            blk.Attributes.Add("ID", "K12");
+            ObjectId id = vd.Renderer.Draw(blk, new RenderSettings("SYMBOLS"));
+
+            GARNOTRO.Base.Drawing.Entity.Block back = (GARNOTRO.Base.Drawing.Entity.Block)vd.Utility.GetObjectFromId(id);
+            Assert.Equal(new object[] { "SYMBOL", 100.0, 2.0 }, new object[] { back.Name, back.InsertPt.X, back.XScale });
+            Assert.Equal("K12", back.Attributes["ID"].Value);
+            Assert.Equal("0.0", back.Attributes["DEPTH"].Value);
+            // a block that is neither in the drawing nor in a readable file is not inserted
+            Assert.Null(vd.Utility.InsertBlock(new Point3d(0, 0, 0), "/nonexistent/missing.vdf", 1, 1, 0, "0", null));
+        }
+
+        [Fact]
+        public void ErasesOneByLayerAndAllAndTellsTheReactor()
+        {
+            ObjectId a = vd.Renderer.Draw(new Point3d(0, 0, 0), new RenderSettings("A"));
+            ObjectId b = vd.Renderer.Draw(new Point3d(1, 1, 0), new RenderSettings("B"));
+            ObjectId c = vd.Renderer.Draw(new Line(new Point3d(0, 0, 0), new Point3d(1, 0, 0)), new RenderSettings("B"));
+            List<ObjectId> erased = new List<ObjectId>();
+            vd.EntityReactor.Register(b, GARNOTRO.Base.Drawing.Reactor.EntityReactor.EventType.ERASED, (id, ev) => erased.Add(id));
+            Func<int> count = () => vd.Utility.GetFilterSelectionSet(new SelectionFilter(), true, null).Count;
+
+            Assert.True(vd.Utility.EraseEntity(c));
+            Assert.Equal(2, count());
+            vd.Utility.EraseFromLayer(new System.Text.RegularExpressions.Regex("^B$"));
+            Assert.Equal(new[] { b }, erased);
+            Assert.Null(vd.Utility.GetObjectFromId(b));
+            Assert.NotNull(vd.Utility.GetObjectFromId(a));
+            vd.Utility.EraseAllEntities();
+            Assert.Empty(doc.Model.Entities);
+            Assert.False(vd.Utility.EraseEntity(a));
+        }
+
+        [Fact]
+        public void Zooms()
+        {
+            vd.Renderer.Draw(new Line(new Point3d(0, 0, 0), new Point3d(100, 50, 0)), new RenderSettings("0"));
+            vd.Utility.ZoomExtends();
+            Assert.Equal(new[] { 50.0, 25.0, 100.0 }, new[] { doc.ActiveLayOut.ViewCenter.x, doc.ActiveLayOut.ViewCenter.y, doc.ActiveLayOut.ViewSize });
+            vd.Utility.ZoomWindow(new Point3d(10, 10, 0), new Point3d(20, 30, 0));
+            Assert.Equal(new[] { 15.0, 20.0, 20.0 }, new[] { doc.ActiveLayOut.ViewCenter.x, doc.ActiveLayOut.ViewCenter.y, doc.ActiveLayOut.ViewSize });
+            vd.Utility.ZoomScaled(2);
+            Assert.Equal(10.0, doc.ActiveLayOut.ViewSize);
+        }
+
+        [Fact]
+        public void KeepsXdataAndSelectsByIt()
+        {
+            ObjectId a = vd.Renderer.Draw(new Point3d(0, 0, 0), new RenderSettings("0"));
+            ObjectId b = vd.Renderer.Draw(new Point3d(1, 1, 0), new RenderSettings("0"));
+            Assert.True(vd.Utility.AddXdata(new Xdata("NP", "ID", Xdata.Types.STRING, "K12"), a));
+            Assert.True(vd.Utility.AddXdata(new Xdata("NP", "DEPTH", Xdata.Types.STRING, "3.5"), a));
+            Assert.True(vd.Utility.AddXdata(new Xdata("OTHER", "X", Xdata.Types.STRING, "1"), b));
+
+            Xdata x;
+            Assert.True(vd.Utility.GetXdata("NP", "DEPTH", a, out x));
+            Assert.Equal("3.5", x.Value);
+            Assert.False(vd.Utility.GetXdata("NP", "NOSUCH", a, out x));
+            SelectionFilter f = new SelectionFilter();
+            f.XdataAppNames.Add("NP");
+            Assert.Equal(new[] { a }, vd.Utility.GetFilterSelectionSet(f, true, null));
+            vd.Utility.EraseXdataByAppName("NP", a);
+            Assert.Empty(vd.Utility.GetXdataByAppName("NP", a));
+            Assert.Single(vd.Utility.GetXdataByAppName("OTHER", b));
+        }
+
+        [Fact]
+        public void MovesScalesAndAsksTheUser()
+        {
+            ObjectId p = vd.Renderer.Draw(new Point3d(1, 1, 0), new RenderSettings("0"));
+            ObjectId c = vd.Renderer.Draw((Geometry)new Circle(new Point3d(0, 0, 0), 1.0), new RenderSettings("0"));
+            vd.Utility.Move(p, new Point3d(0, 0, 0), new Point3d(2, 3, 0));
+            vd.Utility.ScaleAll(new Point3d(0, 0, 0), 2);
+            Point3d moved = (Point3d)vd.Utility.GetObjectFromId(p);
+            Assert.Equal(new[] { 6.0, 8.0 }, new[] { moved.X, moved.Y });
+            Assert.Equal(2.0, ((vdCircle)Fig(c)).Radius, 9);
+
+            doc.ActionUtility.Input.Enqueue(new gPoint(4, 5, 6));
+            Point3d got = vd.Utility.GetPoint("Pick:");
+            Assert.Equal(new[] { 4.0, 5.0, 6.0 }, new[] { got.X, got.Y, got.Z });
+            double val = 0;
+            Assert.False(vd.Utility.GetReal(ref val, null));   // nothing queued: cancelled
+            Assert.Null(vd.Utility.GetPoint(null));
+        }
+    }
+}

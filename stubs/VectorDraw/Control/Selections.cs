@@ -53,7 +53,7 @@ namespace VectorDraw.Professional.vdObjects
 	public partial class vdDocument
 	{
 		VectorDraw.Professional.vdCollections.vdSelections mSelections;
-		public VectorDraw.Professional.vdCollections.vdSelections Selections { get { return mSelections ?? (mSelections = new VectorDraw.Professional.vdCollections.vdSelections()); } }
+		public VectorDraw.Professional.vdCollections.vdSelections Selections { get { return mSelections ?? (mSelections = new VectorDraw.Professional.vdCollections.vdSelections { Document = this }); } }
 	}
 }
 

@@ -58,7 +58,6 @@ namespace VectorDraw.Professional.vdObjects
 		vdHandle mHandle = new vdHandle();
 		internal vdDocument mDocument;
 		public vdHandle Handle { get { return mHandle; } set { mHandle = value ?? new vdHandle(); } }
-		public bool Deleted { get; set; }
 		public vdDocument Document { get { return mDocument; } }
 		public virtual void SetUnRegisterDocument(vdDocument doc) { mDocument = doc; }
 		/// <summary>Takes the document's defaults and a fresh handle.</summary>
