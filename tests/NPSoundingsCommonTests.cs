@@ -84,7 +84,7 @@ public class NPSoundingsCommonTests
 		using (SelectDataBase f = new SelectDataBase(ref ol, "cyvovo", "CYVOVO"))
 		{
 			bool loaded = false;
-			f.FormLoadEvent += (s, e) => loaded = true;
+			f.FormLoadEvent += form => loaded = true;
 			f.Show();
 			f.textBoxSelectDataBasePassword.Text = "bad";
 			((IButtonControl)f.AcceptButton).PerformClick();

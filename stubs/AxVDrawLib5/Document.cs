@@ -17,6 +17,7 @@ namespace AxVDrawLib5
         public string LayerName { get; set; }
         public vdColor PenColor { get { return pen; } }
         public string Handle { get; set; }
+        public string Type { get { return "VDLAYER"; } }
         public vdXProperties XProperties { get { return xprops; } }
         public object WrapperObject { get { return this; } }
     }

@@ -8,7 +8,7 @@ namespace VDrawI5
     using System.Runtime.InteropServices;
 
     [ComImport, Guid("8DD1AF68-F50C-4D99-8BE6-74F36DC41C2C")]
-    public interface vdFigure
+    public partial interface vdFigure
     {
         [DispId(6010)]
         object WrapperObject { [return: MarshalAs(UnmanagedType.IDispatch)] [DispId(6010)] get; }
@@ -145,7 +145,7 @@ namespace VDrawI5
     }
 
     [Guid("F672DA09-530D-497A-9519-D4FD985B9323"), DefaultMember("Attribute"), ComImport]
-    public interface vdInsert : IEnumerable
+    public partial interface vdInsert : IEnumerable
     {
         [DispId(12)]
         void Update();
@@ -305,7 +305,7 @@ namespace VDrawI5
     }
 
     [ComImport, Guid("80559FF4-38BE-455A-9E7B-0EE1B1E8C381")]
-    public interface vdPoint
+    public partial interface vdPoint
     {
         [DispId(20)]
         object InsertionPoint { 
@@ -339,7 +339,7 @@ namespace VDrawI5
     }
 
     [Guid("133EE400-FB29-4842-B667-851C7CC718C7"), ComImport]
-    public interface vdDocument
+    public partial interface vdDocument
     {
         [DispId(6010)]
         object WrapperObject { 

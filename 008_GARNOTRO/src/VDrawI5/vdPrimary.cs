@@ -7,7 +7,7 @@ namespace VDrawI5 {
     [ComImport()]
     [SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
     [Guid("D5324C3C-2E18-402A-B2DB-28B88122BBF5")]
-    public interface vdPrimary {
+    public partial interface vdPrimary {
         [DispId(54)]
         string Handle {
             [return: MarshalAs(UnmanagedType.BStr)]

@@ -13,7 +13,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
     /// </summary>
     public class SelectDataBase : Form
     {
-        public delegate void FormLoadEventHandler(object sender, EventArgs e);
+        public delegate void FormLoadEventHandler(Form form);
         public event FormLoadEventHandler FormLoadEvent;
 
         public TextBox textBoxSelectDataBaseUser = new TextBox();
@@ -54,7 +54,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             base.OnLoad(e);
             if (FormLoadEvent != null)
             {
-                FormLoadEvent(this, e);
+                FormLoadEvent(this);
             }
         }
 

@@ -239,6 +239,43 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         }
 
         /// <summary>
+        /// Runs the statements (each with its bind variables :p0, :p1, ...) in order in one
+        /// transaction: all or none.
+        /// </summary>
+        internal bool ExecuteWithValues(List<KeyValuePair<string, object[]>> statements)
+        {
+            if (!CheckConnected())
+            {
+                return false;
+            }
+            OracleTransaction tr = conn.BeginTransaction();
+            try
+            {
+                foreach (KeyValuePair<string, object[]> st in statements)
+                {
+                    OracleCommand cmd = new OracleCommand(st.Key, conn);
+                    cmd.Transaction = tr;
+                    for (int i = 0; i < st.Value.Length; i++)
+                    {
+                        System.Data.Common.DbParameter p = cmd.CreateParameter();
+                        p.ParameterName = "p" + i;
+                        p.Value = st.Value[i] ?? DBNull.Value;
+                        cmd.Parameters.Add(p);
+                    }
+                    cmd.ExecuteNonQuery();
+                }
+                tr.Commit();
+                return true;
+            }
+            catch (Exception e)
+            {
+                tr.Rollback();
+                Error(e);
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Runs one statement on its own, committed at once.
         /// </summary>
         public bool ExecuteNonQueryWithoutTransaction(string query)

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 namespace Cyvovo.Beldalio.NPSoundings.Common
 {
     /// <summary>String helpers shared by the editor.</summary>
-    public static class Common
+    public static partial class Common
     {
         /// <summary>All parts of s that match pattern, joined: ("AB-12/3", "[0-9]+") gives "123".</summary>
         public static string RemoveEverythingButMatching(string s, string pattern)
@@ -63,7 +63,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
     /// an end whose Null flag is set is open.
     /// </summary>
     [Serializable]
-    public class DateInterval
+    public partial class DateInterval
     {
         public DateTime dt1 = DateTime.Today;
         public DateTime dt2 = DateTime.Today;

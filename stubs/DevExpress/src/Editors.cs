@@ -114,7 +114,7 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
-	public class LookUpEdit : ComboBox
+	public partial class LookUpEdit : ComboBox
 	{
 		object editValue;
 		List<object> values = new List<object>();

@@ -1,4 +1,4 @@
-namespace Gui.Wizard
+namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 {
 	using System;
 	using System.Collections;

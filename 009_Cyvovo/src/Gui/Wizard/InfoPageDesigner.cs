@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace Gui.Wizard
+namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 {
     public class InfoPageDesigner : ParentControlDesigner
     {

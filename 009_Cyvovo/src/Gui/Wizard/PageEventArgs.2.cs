@@ -1,4 +1,4 @@
-namespace Gui.Wizard
+namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 {
 	public delegate void PageEventHandler(object sender, PageEventArgs e);
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Gui.Wizard
+namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 {
     /// <summary>
     ///		PageChange event arguments

@@ -4,7 +4,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace Gui.Wizard
+namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 {
     /// <summary>
     /// Support class for the WizardPageDesigner.

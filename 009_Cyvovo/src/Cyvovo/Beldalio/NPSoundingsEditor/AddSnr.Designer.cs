@@ -9,7 +9,6 @@ using VectorDraw.Professional.vdObjects;
 using VectorDraw.Render;
 using System.Collections.Generic;
 using System.Data;
-using AxVDraw;
 using VidLibNet;
 using AxVDrawLib5;
 using Cyvovo.Beldalio.NPSoundings.Common;

@@ -53,6 +53,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     double knife;
                     foreach (DataRow row in dt.Rows)
                     {
+                        if (row.RowState == DataRowState.Deleted) continue;
                         knife = 0;
                         NpConverter.StringToDouble2(row[i].ToString(), ref knife);
                         knife = knife * 1000;

@@ -608,7 +608,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 foreach (TreeNode node in lst)
                 {
                     if (count > 0)
-                        mForm.geoImageForm.Diagram.SetProgressBarPercent(++ind / count);
+                        mForm.geoImageForm.Diagram.SetProgressBarPercent((double)++ind / count);
                     SoundingTreeTagObject stto = node.Tag as SoundingTreeTagObject;
                     if (!stto.HasSoundingDataSet)
                     {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Cyvovo.Beldalio.GARNOTRO.Base.Dialogs;
 using Cyvovo.Beldalio.NPSoundings.Common.Classes.DataTransfer;
 namespace Cyvovo.Beldalio.NPSoundingsEditor
 {

@@ -66,17 +66,6 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
         public DataSet mainDs;
 
-        public enum ExitStatus
-        {
-            returnOk = 0,
-            licenseMissing = 1,
-            versionMissing = 2,
-            licenseDllMissing = 3,
-            versionExpired = 4,
-            unexpectedShutdown = 5
-        }
-        public static ExitStatus exitStatus = ExitStatus.unexpectedShutdown;
-
         public NpTranslator translator;
         public MenuPersistenceObject addMenuPersistenceObject;
         public MenuPersistenceObject deleteMenuPersistenceObject;

@@ -5,7 +5,6 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         /// <summary>
         /// Required designer variable.
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -2465,251 +2464,50 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
         #endregion
 
-        private System.Windows.Forms.TreeView mainTree;
-        private System.Windows.Forms.Timer timerFixDiagramViewer;
 
-        private System.Windows.Forms.ToolStrip toolBarProjectVDraw;
 
-        private AxVDrawLib5.AxVDraw axVDProProject;
 
-        private System.Windows.Forms.ImageList imageListMain1;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomAll;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomExtends;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomWindow;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomIn;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomOut;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonZoomPan;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonOptions;
 
-        private DevExpress.XtraEditors.TextEdit textBoxProjectDate;
 
-        private DevExpress.XtraEditors.TextEdit textBoxProjectHeightSystem;
 
-        private DevExpress.XtraEditors.TextEdit textBoxProjectDescription;
 
-        private DevExpress.XtraEditors.TextEdit textBoxProjectName;
 
-        private System.Windows.Forms.Label labelProjectDate;
 
-        private System.Windows.Forms.Label labelProjectHeightSystem;
 
-        private System.Windows.Forms.Label labelProjectCoodinateSystem;
 
-        private System.Windows.Forms.Label labelProjectDescription;
 
-        private System.Windows.Forms.Label labelProjectName;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonSetDotType;
 
-        private DevExpress.XtraEditors.TextEdit textBoxProjectId;
 
-        private System.Windows.Forms.Label labelProjectId;
 
-        internal DevExpress.XtraTab.XtraTabControl mainTabControl;
 
-        internal DevExpress.XtraTab.XtraTabPage tabProject;
 
-        internal DevExpress.XtraTab.XtraTabPage tabDrillings;
 
-        internal DevExpress.XtraTab.XtraTabPage tabBaseInfo;
 
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridViewBaseInfo;
 
-        internal DevExpress.XtraGrid.GridControl gridControlBaseInfo;
 
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView10;
 
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView20;
 
-        internal DevExpress.XtraTab.XtraTabControl tabControlBaseInfo;
 
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoPersons;
 
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoSoilTypes;
 
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoInterpretationSoilTypes;
 
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoInterpretationLitofasies;
 
-        private System.Windows.Forms.ToolStripButton toolBarButtonDrawGeoImage;
-        private System.Windows.Forms.TextBox textBoxMainSearchReferenceWork;
-        private System.Windows.Forms.Label labelMainSearchReferenceWork;
-        private System.Windows.Forms.Label labelMainSearchLocationId;
-        private System.Windows.Forms.TextBox textBoxMainSearchLocationId;
-        private System.Windows.Forms.Label labelMainSearchSnr;
-        private System.Windows.Forms.TextBox textBoxMainSearchSnr;
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoInterpretationWaterConductivity;
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoCoordinateSystems;
-        internal DevExpress.XtraGrid.GridControl gridControlDataBase;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridViewDataBase;
-        internal DevExpress.XtraTab.XtraTabPage tabDataBase;
-        private DevExpress.XtraEditors.SimpleButton buttonClearSearches;
-        private DevExpress.XtraEditors.SimpleButton buttonMainSearchSelectArea;
-        private DevExpress.XtraEditors.SimpleButton buttonSelectDrillingTypes;
-        private System.Windows.Forms.ContextMenuStrip contextMenuProjectTree;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView2;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView3;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView4;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView5;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView6;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView12;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView13;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView14;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView15;
-        internal DevExpress.XtraGrid.Views.Grid.GridView gridView16;
-        private System.Windows.Forms.ToolStripButton toolStripButtonMeasureDistance;
-        private System.Windows.Forms.ToolStripButton toolStripButtonOsnap;
 		#region EditingMode
 		#region Create MenuItems
-		private System.Windows.Forms.MenuStrip mainMenu1;
-		private System.Windows.Forms.ToolStripMenuItem menuItemFile;
-        private System.Windows.Forms.ToolStripMenuItem menuItemConnect;
-        private System.Windows.Forms.ToolStripMenuItem menuItemConnectionClose;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorFile1;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataBaseRefresh;
-        private System.Windows.Forms.ToolStripMenuItem menuItemRefreshTree;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorFile2;
-        private System.Windows.Forms.ToolStripMenuItem menuItemSelectLanguage;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorFile3;
-        private System.Windows.Forms.ToolStripMenuItem menuItemExit;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEdit;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditing;
-        private System.Windows.Forms.ToolStripMenuItem menuItemCommitChanges;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDiscardChanges;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorEdit4;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditProject;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditSnr;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditSelectedDrilling;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditBaseInfo;
-        private System.Windows.Forms.ToolStripMenuItem menuItemEditCopy;
-        private System.Windows.Forms.ToolStripMenuItem menuItemView;
-        private System.Windows.Forms.ToolStripMenuItem menuItemViewClearSearches;
-        private System.Windows.Forms.ToolStripMenuItem menuItemViewClearAreaSearch;
-        private System.Windows.Forms.ToolStripMenuItem menuItemViewProjectStatistics;
-        private System.Windows.Forms.ToolStripMenuItem menuItemMeasureDistance;
-        private System.Windows.Forms.ToolStripMenuItem menuItemAdd;
-        private System.Windows.Forms.ToolStripMenuItem menuItemAddProject;
-		private System.Windows.Forms.ToolStripMenuItem menuItemAddSnr;
-		private System.Windows.Forms.ToolStripMenuItem menuItemAddDrilling;
-		private System.Windows.Forms.ToolStripMenuItem menuItemDelete;
-		private System.Windows.Forms.ToolStripMenuItem menuItemDeleteProject;
-		private System.Windows.Forms.ToolStripMenuItem menuItemDeleteSnr;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDeleteDrilling;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataTransfer;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataTransferRead2;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataTransferExport;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorDataTransfer;
-        private System.Windows.Forms.ToolStripMenuItem menuItemSearchFileSave;
-        private System.Windows.Forms.ToolStripMenuItem menuItemSearchFileLoad;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataTransferWebPublish;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDataTransferWebPublishAdmin;
-        private System.Windows.Forms.ToolStripMenuItem menuItemTools;
-        private System.Windows.Forms.ToolStripMenuItem menuItemToolsOptions;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorTools7;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImage;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImageClear;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImageSaveAsDefault;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImageDeleteDefault;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorTools8;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImageSaveAsProject;
-        private System.Windows.Forms.ToolStripMenuItem menuItemBackImageDeleteProject;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorTools9;
-        private System.Windows.Forms.ToolStripMenuItem menuItemToolsCheckProjectTable;
-        private System.Windows.Forms.ToolStripMenuItem menuItemHelp;
-        private System.Windows.Forms.ToolStripMenuItem menuItemHelpHelp;
-        private System.Windows.Forms.ToolStripSeparator toolStripMenuItemHelpSeparator;
-        private System.Windows.Forms.ToolStripMenuItem menuItemHelpAbout;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDeleteRow;
-		private DevExpress.LookAndFeel.DefaultLookAndFeel defaultLookAndFeel1;
 		#endregion
 		#region Create ToolbarButtons
-		private System.Windows.Forms.ToolStrip toolBarMain1;
-		private System.Windows.Forms.ToolStripButton toolStripButtonEditModeToggle;
-		private System.Windows.Forms.ToolStripButton toolBarButtonEditingToggle;
-		private System.Windows.Forms.ToolStripButton toolBarButtonDiscardChanges;
-		private System.Windows.Forms.ToolStripButton toolBarButtonSaveToDataBase;
 		#endregion
-		private System.Windows.Forms.ContextMenuStrip contextMenuGridRow;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemEditMode;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorEdit5;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparatorDelete6;
 		#region Create Search controls
-		private System.Windows.Forms.GroupBox groupBoxMainSearches;
-		private System.Windows.Forms.Label labelMainSearchProject;
-		private System.Windows.Forms.TextBox textBoxMainSearchProject;
-        private System.Windows.Forms.BindingSource SearchStateBindingSource;
-        private DevExpress.XtraGrid.GridControl gridControlSoundingCommon;
-        private System.Windows.Forms.SplitContainer splitContainerSoundingHorizontal;
-        private System.Windows.Forms.SplitContainer splitContainerSoundingVertical;
-        private DevExpress.XtraGrid.Views.Card.CardView cardViewSoundingRow;
-        private DevExpress.XtraGrid.Views.Card.CardView cardViewSoundingCommon;
-        private DevExpress.XtraGrid.GridControl gridControlMeasure;
-        private DevExpress.XtraGrid.Views.Grid.GridView gridViewMeasure;
-        private System.Windows.Forms.GroupBox groupBoxSnr;
-        private DevExpress.XtraEditors.LookUpEdit comboBoxSnrMetaData;
-        private System.Windows.Forms.Label labelSnrMetaData;
-        private DevExpress.XtraEditors.TextEdit textBoxSnrZ;
-        private DevExpress.XtraEditors.TextEdit textBoxSnrSnr;
-        private DevExpress.XtraEditors.SimpleButton buttonSnrCoordinatesFromMap;
-        private DevExpress.XtraEditors.TextEdit textBoxSnrX;
-        private DevExpress.XtraEditors.TextEdit textBoxSnrY;
-        private System.Windows.Forms.Label labelSnrZ;
-        private DevExpress.XtraEditors.TextEdit textBoxSnrDate;
-        private System.Windows.Forms.Label labelSnrDate;
-        private System.Windows.Forms.Label labelSnrY;
-        private System.Windows.Forms.Label labelSnrX;
-        private System.Windows.Forms.Label labelSnrSnr;
-        private System.Windows.Forms.Label labelDrillingLastUpdated;
-        private System.Windows.Forms.Label labelDrillingsBreadcrumb;
-        private DevExpress.XtraEditors.SimpleButton simpleButtonDate;
-        private System.Windows.Forms.GroupBox groupBoxProject;
-        private DevExpress.XtraEditors.ComboBoxEdit comboBoxProjectCoordinateSystem;
-        private System.Windows.Forms.Panel panelProjectVDHolder;
-        private System.Windows.Forms.TextBox textBoxSearchMeta;
-        private System.Windows.Forms.Label labelSearchMeta;
-        private System.Windows.Forms.GroupBox groupBox1;
-        private System.Windows.Forms.SplitContainer sidebarsplit;
-        private DevExpress.XtraTab.XtraTabControl soundingSubTabControl;
-        private DevExpress.XtraTab.XtraTabPage soundingSubTabDiagram;
-        private DevExpress.XtraTab.XtraTabPage soundingSubTabGrainity;
-        private DevExpress.XtraTab.XtraTabPage soundingSubTabWaterGraph;
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoMetaData;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDeleteProjectSnrs;
-        private System.Windows.Forms.ToolStripMenuItem menuItemDeleteMenuRow;
-        private DevExpress.XtraTab.XtraTabPage soundingsSubTabTx;
-        private System.Windows.Forms.SplitContainer splitContainerMain;
-        private DevExpress.XtraGrid.GridControl gridControlSoundingRow;
-        private DevExpress.XtraGrid.GridControl gridControlSoundingCommon2;
-        private DevExpress.XtraGrid.Views.Card.CardView cardViewSoundingCommon2;
-        private EditGrainity editGrainity1;
-        private SoundingDiagramViewer soundingDiagramViewer1;
-		private SoundingTxControl soundingTxControl1;
-        private WaterGraphControl waterGraphControl1;
         
         #endregion
         #endregion
-        private System.Windows.Forms.ToolStripButton toolBarButtonDrawGeoImageAtCad;
-        private System.Windows.Forms.Label labelEditableDataBaseVersion;
-        private System.Windows.Forms.Label labelDataBaseVersion;
-        private DevExpress.XtraEditors.SimpleButton buttonDataBaseUpdate;
-        private System.Windows.Forms.Label labelEditableDataBaseUpdated;
-        private System.Windows.Forms.Label labelEditableDataBaseUser;
-        private System.Windows.Forms.Label labelEditableDataBaseName;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label labelDataBaseUser;
-        private System.Windows.Forms.Label labelDataBaseCurrent;
-        private System.Windows.Forms.Label labelDataBaseStatus;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        internal DevExpress.XtraTab.XtraTabPage tabPageBaseInfoInterpretationParameter;
-        private System.Windows.Forms.Label labelStatistics;
     }
 }

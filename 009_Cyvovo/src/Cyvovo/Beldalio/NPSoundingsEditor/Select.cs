@@ -120,7 +120,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         public void EditingButtonClicked(System.Windows.Forms.ToolStripButton sender)
         {
             if (sender.Checked)
-                if (!dh.enable.EditingActive())
+                if (!dh.enable.EditingActive(true))
                     sender.Checked = false;
         }
 
@@ -132,7 +132,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             mForm.mainTabControl.SelectedTabPage = mForm.tabBaseInfo;
             mForm.tabControlBaseInfo.SelectedTabPage = xtp;
 
-            dh.enable.EditingActive();
+            dh.enable.EditingActive(true);
         }
 
     }

@@ -211,7 +211,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
             npsods.Diagram[0].RemarkText = Config.Diagrams_RemarkText;
 
-            Init(sts);
+            Init(soundingTypeSelector);
         }
 
         public void ReDraw()

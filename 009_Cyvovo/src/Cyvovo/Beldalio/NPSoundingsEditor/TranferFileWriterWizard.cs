@@ -16,7 +16,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 using GARNOTRO.Base.Drawing.UI;
 using Cyvovo.Beldalio.NPSoundings.Common;
-using Gui.Wizard;
+using Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard;
 using MWA.Progress;
 
 namespace Cyvovo.Beldalio.NPSoundingsEditor

@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+
+namespace Cyvovo.Beldalio.NPSoundings.Common
+{
+    /// <summary>
+    /// Reads the lines of an Infra transfer file, checked by TransferFileChecker, into an
+    /// InternalDatabase. The file is line based; the first word of a line is its code:
+    /// <code>
+    /// FO version program          format version (for example 2.1)
+    /// KJ coordinates heights      coordinate and height system
+    /// XY x y z ptunnus [ptunnus2] a location; the soundings after it are made there
+    /// TT type date workno [ml]    a sounding of type (SoundingTypeSelector code), date dd.MM.yyyy
+    /// depth value ...             a measurement: the measurement table's columns in order, "-" for none
+    /// -1                          end of a sounding; a TT right after it (no XY) continues a combination sounding
+    /// </code>
+    /// </summary>
+    public class TransferFileReader
+    {
+        /// <summary>Whether the transfer log lists repeated depth errors.</summary>
+        public enum ShowErrorMode
+        {
+            Hide = 0,
+            Show = 1
+        }
+
+        public bool UsePtunnus2AsPrimary;
+        public bool AllowDuplicateDepths;
+        public ShowErrorMode showErrorMode;
+
+        private string lines;
+        private DateTime missingDate;
+        private string missingWorkNumber;
+        private SoundingTypeSelector sts;
+        private string targetProject;
+
+        public TransferFileReader(string lines, DateTime missingDate, string missingWorkNumber, decimal showErrorMode, SoundingTypeSelector sts, string targetProject)
+        {
+            this.lines = lines ?? "";
+            this.missingDate = missingDate;
+            this.missingWorkNumber = missingWorkNumber ?? "";
+            this.showErrorMode = (ShowErrorMode)(int)showErrorMode;
+            this.sts = sts;
+            this.targetProject = targetProject;
+        }
+
+        internal static readonly CultureInfo Fi = CultureInfo.InvariantCulture;
+
+        /// <summary>Columns of a type's measurement table (SO_COLS_DEF in CORDER); the depth only when none is defined.</summary>
+        internal static List<string> MeasureColumns(SoundingTypeSelector sts, string key)
+        {
+            List<string> cols = new List<string>();
+            DataTable defs = sts.DataSet.Tables["SO_COLS_DEF"];
+            string table;
+            if (defs != null && sts.Measurements.TryGetValue(key, out table))
+            {
+                foreach (DataRow r in defs.Select("SO_TYPE = '" + table.Replace("'", "''") + "'", "CORDER ASC"))
+                {
+                    cols.Add(r["SO_COLUMN"].ToString());
+                }
+            }
+            if (cols.Count == 0)
+            {
+                cols.Add("SYVYYS");
+            }
+            return cols;
+        }
+
+        internal static string[] Words(string line)
+        {
+            return line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        public InternalDatabase ReadEverything()
+        {
+            InternalDatabase idb = new InternalDatabase();
+            idb.TargetProject = targetProject;
+            string[] loc = null;
+            IdbLocationRowPacket current = null;
+            IdbLocationRowPacket first = null;
+            bool ended = false;
+            double lastDepth = double.NaN;
+            List<string> cols = null;
+            DataTable measures = null;
+            foreach (string raw in lines.Split('\n'))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0)
+                {
+                    continue;
+                }
+                string[] w = Words(line);
+                switch (w[0].ToUpperInvariant())
+                {
+                    case "FO":
+                        break;
+                    case "KJ":
+                        idb.CoordinateSystemName = w.Length > 1 ? w[1] : "";
+                        idb.HeightSystemName = w.Length > 2 ? w[2] : "";
+                        break;
+                    case "XY":
+                        loc = w;
+                        ended = false;
+                        first = null;
+                        break;
+                    case "TT":
+                        {
+                            if (loc == null)
+                            {
+                                throw new TransferFileReaderException("Tutkimus ilman sijaintia: " + line);
+                            }
+                            string key = w.Length > 1 ? w[1].ToLower() : "";
+                            InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
+                            ac["TTLAJI"] = key.ToUpper();
+                            ac["XKOORD"] = loc.Length > 1 ? loc[1] : "";
+                            ac["YKOORD"] = loc.Length > 2 ? loc[2] : "";
+                            ac["ZKOORD"] = loc.Length > 3 ? loc[3] : "";
+                            ac["PTUNNUS"] = UsePtunnus2AsPrimary && loc.Length > 5 ? loc[5] : (loc.Length > 4 ? loc[4] : "");
+                            DateTime d;
+                            if (w.Length < 3 || !DateTime.TryParseExact(w[2], "dd.MM.yyyy", Fi, DateTimeStyles.None, out d))
+                            {
+                                d = missingDate;
+                            }
+                            ac["TUTKPVM"] = d.ToString("dd.MM.yyyy", Fi);
+                            ac["LAHDETYO"] = w.Length > 3 ? w[3] : missingWorkNumber;
+                            if (w.Length > 4)
+                            {
+                                ac.ML_NIMI = w[4];
+                            }
+                            if (ended && first != null)
+                            {
+                                ac["COMBI_OF"] = first.AllCommonRow.ID;
+                            }
+                            idb.AllCommon.Rows.Add(ac);
+                            current = new IdbLocationRowPacket(ac, key);
+                            if (!sts.Soundings.ContainsKey(key))
+                            {
+                                current.RowError = "Tuntematon tutkimustapa: " + key;
+                                current.SelectedForTransfer = false;
+                            }
+                            DataTable st = idb.GetTable(key.ToUpper() + "_SOUNDING", new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" });
+                            current.SoundingRow = st.Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], "-1", ac["PTUNNUS"]);
+                            if (ended && first != null)
+                            {
+                                IdbLocationRowPacket last = first;
+                                while (last.NextCombiDrilling != null)
+                                {
+                                    last = last.NextCombiDrilling;
+                                }
+                                last.NextCombiDrilling = current;
+                            }
+                            else
+                            {
+                                idb.LocationRowPackets.Add(current);
+                                first = current;
+                            }
+                            ended = false;
+                            lastDepth = double.NaN;
+                            cols = MeasureColumns(sts, key);
+                            measures = idb.GetTable(key.ToUpper() + "_MEASURE", cols);
+                        }
+                        break;
+                    case "-1":
+                        ended = true;
+                        current = null;
+                        break;
+                    default:
+                        {
+                            if (current == null)
+                            {
+                                throw new TransferFileReaderException("Mittausrivi ilman tutkimusta: " + line);
+                            }
+                            DataRow r = measures.NewRow();
+                            r["ALLCOMMON_ID"] = current.AllCommonRow.ID;
+                            for (int i = 0; i < cols.Count && i < w.Length; i++)
+                            {
+                                if (w[i] != "-")
+                                {
+                                    r[cols[i]] = w[i];
+                                }
+                            }
+                            double depth;
+                            if (!double.TryParse(w[0], NumberStyles.Float, Fi, out depth))
+                            {
+                                r.RowError = "Virheellinen syvyys: " + w[0];
+                            }
+                            else if (depth == lastDepth && !AllowDuplicateDepths)
+                            {
+                                r.RowError = "Toistuva syvyys: " + w[0];
+                            }
+                            lastDepth = depth;
+                            measures.Rows.Add(r);
+                            current.MeasurementRows.Add(r);
+                            if (r.RowError != "")
+                            {
+                                current.RowError = string.IsNullOrEmpty(current.RowError) ? r.RowError : current.RowError + "\n" + r.RowError;
+                            }
+                        }
+                        break;
+                }
+            }
+            return idb;
+        }
+    }
+}

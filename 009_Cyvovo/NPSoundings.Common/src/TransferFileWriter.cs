@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using MWA.Progress;
+
+namespace Cyvovo.Beldalio.NPSoundings.Common
+{
+    /// <summary>
+    /// Writes soundings of the database to Infra transfer files (format: see TransferFileReader):
+    /// StartTransfer reads the soundings into an InternalDatabase, WriteInfraFile writes them in
+    /// the current format version of the selector's InfraTransferMap.
+    /// </summary>
+    public class TransferFileWriter
+    {
+        /// <summary>Progress of a write: sounding cur of total is next; true stops it.</summary>
+        public delegate bool OutputWriterWriteOutProgressEventDelegate(int cur, int total);
+
+        /// <summary>
+        /// The soundings of the given types at the locations snrs of project; null when the user
+        /// aborted through callback.
+        /// </summary>
+        public InternalDatabase StartTransfer(string project, List<string> snrs, List<string> types, SoundingTypeSelector sts, IProgressCallback callback)
+        {
+            InternalDatabase idb = new InternalDatabase();
+            idb.TargetProject = project;
+            if (callback != null)
+            {
+                callback.Begin(0, snrs.Count);
+            }
+            for (int i = 0; i < snrs.Count; i++)
+            {
+                if (callback != null)
+                {
+                    if (callback.IsAborting)
+                    {
+                        return null;
+                    }
+                    callback.StepTo(i);
+                }
+                object snr = decimal.Parse(snrs[i], CultureInfo.InvariantCulture);
+                DataSet loc = sts.OracleLink.SelectWithValues("select PTUNNUS, XKOORD, YKOORD, ZKOORD from SO_LOCATION where PROJEKTI = :p0 and SNR = :p1",
+                    "SO_LOCATION", project, snr);
+                if (loc.Tables.Count == 0 || loc.Tables[0].Rows.Count == 0)
+                {
+                    continue;
+                }
+                DataRow l = loc.Tables[0].Rows[0];
+                foreach (string type in types)
+                {
+                    string soundingTable;
+                    if (!sts.Soundings.TryGetValue(type, out soundingTable))
+                    {
+                        continue;
+                    }
+                    DataSet s = sts.OracleLink.SelectWithValues("select * from " + soundingTable + " where PROJEKTI = :p0 and SNR = :p1", soundingTable, project, snr);
+                    if (s.Tables.Count == 0 || s.Tables[0].Rows.Count == 0)
+                    {
+                        continue;
+                    }
+                    DataRow sr = s.Tables[0].Rows[0];
+                    InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
+                    ac["TTLAJI"] = type.ToUpper();
+                    ac["PTUNNUS"] = l["PTUNNUS"].ToString();
+                    ac["XKOORD"] = Convert.ToString(l["XKOORD"], CultureInfo.InvariantCulture);
+                    ac["YKOORD"] = Convert.ToString(l["YKOORD"], CultureInfo.InvariantCulture);
+                    ac["ZKOORD"] = Convert.ToString(l["ZKOORD"], CultureInfo.InvariantCulture);
+                    ac["TUTKPVM"] = sr.Table.Columns.Contains("TUTKPVM") && !sr.IsNull("TUTKPVM") ? Convert.ToDateTime(sr["TUTKPVM"]).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : "";
+                    ac["LAHDETYO"] = sr.Table.Columns.Contains("LAHDETYO") ? sr["LAHDETYO"].ToString() : "";
+                    idb.AllCommon.Rows.Add(ac);
+                    IdbLocationRowPacket rp = new IdbLocationRowPacket(ac, type);
+                    rp.CheckedSnr = snrs[i];
+                    rp.SoundingRow = idb.GetTable(soundingTable, new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" })
+                        .Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], snrs[i], ac["PTUNNUS"]);
+                    string measureTable = sts.Measurements[type];
+                    List<string> cols = TransferFileReader.MeasureColumns(sts, type);
+                    DataTable mt = idb.GetTable(measureTable, cols);
+                    string order = sts.GetOrderByColumn(measureTable);
+                    DataSet m = sts.OracleLink.SelectWithValues("select * from " + measureTable + " where PROJEKTI = :p0 and SNR = :p1"
+                        + (order != "" ? " order by " + order : ""), measureTable, project, snr);
+                    if (m.Tables.Count > 0)
+                    {
+                        foreach (DataRow dbRow in m.Tables[0].Rows)
+                        {
+                            DataRow r = mt.NewRow();
+                            r["ALLCOMMON_ID"] = ac.ID;
+                            foreach (string c in cols)
+                            {
+                                if (dbRow.Table.Columns.Contains(c) && !dbRow.IsNull(c))
+                                {
+                                    r[c] = Convert.ToString(dbRow[c], CultureInfo.InvariantCulture);
+                                }
+                            }
+                            mt.Rows.Add(r);
+                            rp.MeasurementRows.Add(r);
+                        }
+                    }
+                    idb.LocationRowPackets.Add(rp);
+                }
+            }
+            idb.ReIndexSupportedInSelectedInfraVersion(sts.InfraTransferMap.CurrentInfraVersion);
+            return idb;
+        }
+
+        /// <summary>Writes packets into one file.</summary>
+        public static void WriteInfraFile(InternalDatabase idb, List<IdbLocationRowPacket> packets, string fileName, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
+        {
+            using (StreamWriter w = new StreamWriter(fileName, false, Encoding.Default))
+            {
+                WriteHeader(w, idb, sts);
+                for (int i = 0; i < packets.Count; i++)
+                {
+                    if (progress != null && progress(i, packets.Count))
+                    {
+                        return;
+                    }
+                    WritePacket(w, packets[i], sts);
+                }
+            }
+        }
+
+        /// <summary>Writes each packet into a file of its own, named ptunnus_type.npinf, in the folder
+        /// outputFilename (or the folder of the file outputFilename).</summary>
+        public static void WriteSingleInfraFiles(InternalDatabase idb, List<IdbLocationRowPacket> packets, string outputFilename, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
+        {
+            string dir = Directory.Exists(outputFilename) ? outputFilename : Path.GetDirectoryName(Path.GetFullPath(outputFilename));
+            for (int i = 0; i < packets.Count; i++)
+            {
+                if (progress != null && progress(i, packets.Count))
+                {
+                    return;
+                }
+                IdbLocationRowPacket rp = packets[i];
+                string name = rp.AllCommonRow["PTUNNUS"] + "_" + rp.InspectionType.ToUpper() + ".npinf";
+                foreach (char c in Path.GetInvalidFileNameChars())
+                {
+                    name = name.Replace(c, '_');
+                }
+                using (StreamWriter w = new StreamWriter(Path.Combine(dir, name), false, Encoding.Default))
+                {
+                    WriteHeader(w, idb, sts);
+                    WritePacket(w, rp, sts);
+                }
+            }
+        }
+
+        private static string Word(object o)
+        {
+            string s = Convert.ToString(o, CultureInfo.InvariantCulture).Trim();
+            return s == "" ? "-" : s.Replace(' ', '_');
+        }
+
+        private static void WriteHeader(StreamWriter w, InternalDatabase idb, SoundingTypeSelector sts)
+        {
+            w.WriteLine("FO " + TransferFileDataLink.VersionToString(sts.InfraTransferMap.CurrentInfraVersion) + " " + Word(idb.ProgramName));
+            w.WriteLine("KJ " + Word(idb.CoordinateSystemName) + " " + Word(idb.HeightSystemName));
+        }
+
+        private static void WritePacket(StreamWriter w, IdbLocationRowPacket rp, SoundingTypeSelector sts)
+        {
+            DataRow ac = rp.AllCommonRow;
+            w.WriteLine("XY " + Word(ac["XKOORD"]) + " " + Word(ac["YKOORD"]) + " " + Word(ac["ZKOORD"]) + " " + Word(ac["PTUNNUS"]));
+            for (IdbLocationRowPacket part = rp; part != null; part = part.NextCombiDrilling)
+            {
+                DataRow pa = part.AllCommonRow;
+                w.WriteLine("TT " + part.InspectionType.ToUpper() + " " + Word(pa["TUTKPVM"]) + " " + Word(pa["LAHDETYO"])
+                    + (part.AllCommonRow.IsML_NIMINull() ? "" : " " + Word(part.AllCommonRow.ML_NIMI)));
+                List<string> cols = TransferFileReader.MeasureColumns(sts, part.InspectionType);
+                foreach (DataRow m in part.MeasurementRows)
+                {
+                    List<string> values = new List<string>();
+                    foreach (string c in cols)
+                    {
+                        values.Add(m.Table.Columns.Contains(c) ? Word(m[c]) : "-");
+                    }
+                    w.WriteLine(string.Join(" ", values.ToArray()));
+                }
+                w.WriteLine("-1");
+            }
+        }
+    }
+}
