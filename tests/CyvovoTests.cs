@@ -2,10 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyvovo.Beldalio.NPSoundings.Common;
+using Cyvovo.Beldalio.NPSoundingsEditor;
 using Xunit;
 
 public class CyvovoTests
@@ -100,6 +105,182 @@ public class CyvovoTests
 					p.Kill();
 				XCloseDisplay(d);
 			}
+		}
+	}
+
+	static OracleLink Link(ErrorHandler eh)
+	{
+		if (Environment.GetEnvironmentVariable("TNS_ADMIN") == null)
+			Environment.SetEnvironmentVariable("TNS_ADMIN", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Exe), "..", "mariadb")));
+		OracleLink ol = new OracleLink(eh);
+		ol.SetUser("cyvovo");
+		ol.SetPassword("cyvovo");
+		ol.SetDatasource("CYVOVO");
+		Assert.True(ol.Connect());
+		return ol;
+	}
+
+	// The editor as SplashAndLoad joins it after a login to the test database (stubs/OracleClient/mariadb.sh).
+	static MainForm Editor()
+	{
+		ErrorHandler eh = new ErrorHandler();
+		OracleLink ol = Link(eh);
+		MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh);
+		mf.Init();
+		mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
+		mf.AfterInit();
+		mf.dh.guiOp.DoAfterConnectDialog();
+		mf.Show();
+		return mf;
+	}
+
+	static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+	static TreeNode Node(TreeNodeCollection nodes, string text)
+	{
+		foreach (TreeNode n in nodes)
+			if (n.Text.StartsWith(text))
+				return n;
+		return null;
+	}
+
+	// DateIntervalForm: the limits and search field picked in its editors come back in Interval.
+	[Fact]
+	public void DateIntervalFormReturnsPickedLimits()
+	{
+		DateTime start = new DateTime(2020, 1, 2), end = new DateTime(2021, 3, 4);
+		using (DateIntervalForm f = new DateIntervalForm(new DateInterval(start, DateTime.MinValue, false, true, "ldate")))
+		{
+			Assert.False(F<Control>(f, "dateEdit2").Enabled);
+			Assert.Equal(1, F<DevExpress.XtraEditors.RadioGroup>(f, "radioGroupSearchField").SelectedIndex);
+			F<CheckBox>(f, "checkEditLimitStart").Checked = false;
+			Assert.False(F<Control>(f, "dateEdit1").Enabled);
+			F<CheckBox>(f, "checkEditLimitEnd").Checked = true;
+			Assert.True(F<Control>(f, "dateEdit2").Enabled);
+			F<DevExpress.XtraEditors.DateEdit>(f, "dateEdit2").DateTime = end;
+			F<DevExpress.XtraEditors.RadioGroup>(f, "radioGroupSearchField").SelectedIndex = 0;
+			f.Show();
+			F<Button>(f, "simpleButtonOk").PerformClick();
+			Assert.Equal(DialogResult.OK, f.DialogResult);
+			Assert.Equal(new object[] { true, false, end.Date, "TUTKPVM" }, new object[] { f.Interval.dt1Null, f.Interval.dt2Null, ((DateTime)f.Interval.dt2).Date, f.Interval.searchField });
+		}
+	}
+
+	// Online, the editor enables its main tab pages; locking to the current page disables the others until released.
+	[Fact]
+	public void ConnectionEnablesTabPagesAndLockKeepsCurrentPage()
+	{
+		using (MainForm mf = Editor())
+		{
+			Assert.True(mf.tabDataBase.PageEnabled && mf.tabBaseInfo.PageEnabled && mf.tabProject.PageEnabled && mf.tabDrillings.PageEnabled);
+			Assert.Same(mf.tabDataBase, mf.mainTabControl.SelectedTabPage);
+			mf.dh.enable.LockToCurrentPage(true);
+			Assert.True(mf.tabDataBase.PageEnabled);
+			Assert.False(mf.tabProject.PageEnabled || mf.tabDrillings.PageEnabled);
+			mf.dh.enable.LockToCurrentPage(false);
+			Assert.True(mf.tabProject.PageEnabled);
+			mf.dh.enable.ConnectionOnline(false);
+			Assert.False(mf.tabDataBase.PageEnabled || mf.tabDrillings.PageEnabled);
+		}
+	}
+
+	// A sounding picked in the tree fills the grids from its column definitions: captions, read-only key, order,
+	// the end type through its code lookup; a changed depth in the measurement grid moves the sounding's end depth.
+	[Fact]
+	public void SelectedSoundingFillsGridsFromColumnDefinitions()
+	{
+		using (MainForm mf = Editor())
+		{
+			TreeNode p = Node(mf.mainTree.Nodes, "P1");
+			mf.dh.guiOp.SelectSnrInTree(p);
+			TreeNode l = Node(p.Nodes, "1");
+			mf.dh.guiOp.SelectSnrInTree(l);
+			mf.dh.guiOp.SelectSnrInTree(l.Nodes[0]);
+			DevExpress.XtraGrid.Views.Grid.GridView gv = mf.gridViewMeasure;
+			Assert.Equal(4, gv.RowCount);
+			Assert.Equal("Syvyys", gv.Columns["SYVYYS"].Caption);
+			Assert.True(gv.Columns["KEYID"].OptionsColumn.ReadOnly);
+			Assert.Equal(6.00m, gv.GetRowCellValue(3, "SYVYYS"));
+			Assert.Equal("Kivi tai lohkare", mf.cardViewSoundingRow.GetFocusedRowCellDisplayText("PAATTYMISTAPA"));
+			gv.SetRowCellValue(3, gv.Columns["SYVYYS"], 7.5m);
+			Assert.Equal(7.5m, Convert.ToDecimal(mf.cardViewSoundingRow.GetRowCellValue(0, "PAATTYMISSYV")));
+		}
+	}
+
+	// AddProjectForm adds the typed project id to the database and makes it the editor's last project.
+	[Fact]
+	public void AddProjectFormAddsTypedProject()
+	{
+		using (MainForm mf = Editor())
+		{
+			DataHandler dh = mf.dh;
+			try
+			{
+				using (AddProjectForm f = new AddProjectForm(ref dh, true))
+				{
+					f.Show();
+					F<TextBox>(f, "textBoxAddProjectProjectId").Text = "TST_ADD";
+					F<Button>(f, "buttonAddProjectAdd").PerformClick();
+					Assert.Equal("TST_ADD", f.addedProject);
+				}
+				Assert.Equal("TST_ADD", mf.lastProject);
+				Assert.Equal("TST_ADD", mf.ol.SelectSingleValue("select nimi from so_project where projtunnus = 'TST_ADD'"));
+				Assert.True(dh.add.CheckIfProjectExists("TST_ADD"));
+			}
+			finally
+			{
+				mf.ol.ExecuteUpdateQuery("delete from so_project where projtunnus = 'TST_ADD'");
+			}
+		}
+	}
+
+	// DeleteProjectSnrsForm, opened for the selected project, deletes the locations ticked in its list once confirmed.
+	[Fact]
+	public void DeleteProjectSnrsFormDeletesTickedLocations()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_DEL', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_DEL', '1', 10, 20, 1)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_DEL', '2', 30, 40, 2)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.lastProject = "TST_DEL";
+				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "TST_DEL"));
+				List<string> seen = new List<string>();
+				// the user's part, on the form's own thread while the dialogs run: tick location 2, OK, then Yes and OK
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+				int ticks = 0;
+				user.Tick += delegate
+				{
+					if (++ticks > 150)   // 30 s: something went wrong; close the dialogs rather than hang
+						seen.Add("timeout");
+					foreach (Form f in new List<Form>(Application.OpenForms.OfType<Form>()))
+						if (f is DeleteProjectSnrsForm d && d.Visible && !seen.Contains("list"))
+						{
+							seen.Add("list");
+							var list = F<DevExpress.XtraEditors.CheckedListBoxControl>(d, "checkedListBoxControlSnrs");
+							seen.Add(((DeleteSnrPacket)list.Items[1].Value).Snr);
+							list.Items[1].CheckState = CheckState.Checked;
+							seen.Add(F<Label>(d, "labelSelectedCount").Text);
+							d.BeginInvoke((Action)F<Button>(d, "simpleButtonOK").PerformClick);
+						}
+						else if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+							f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);   // Yes, or OK: the box's first button
+						else if (ticks > 150 && !(f is MainForm))
+							f.Close();
+				};
+				user.Start();
+				Assert.Equal(2, mf.dh.delete.DeleteProjectSnrs());
+				user.Stop();
+				Assert.Equal(new[] { "list", "2", "Valittu 1/2" }, seen);
+			}
+			Assert.Equal("1/1", ol.SelectSingleValue("select min(SNR) || '/' || count(*) from SO_LOCATION where PROJEKTI = 'TST_DEL'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
 }

@@ -89,7 +89,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         /// <summary>All code sets (SO_COLS_DATA) in their order.</summary>
         public static DataSet ReadSoCodes(OracleLink ol)
         {
-            return ol.Select("select * from SO_COLS_DATA order by SO_COLUMN, SORDER", "SO_COLS_DATA");
+            return ol.Select("select * from SO_COLS_DATA order by SO_COLUMN, CORDER", "SO_COLS_DATA");
         }
 
         /// <summary>

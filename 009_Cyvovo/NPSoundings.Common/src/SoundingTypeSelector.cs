@@ -32,7 +32,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             Dictionary<string, string> selects = new Dictionary<string, string>
             {
                 { "SO_COLS_DEF", "select * from SO_COLS_DEF order by SO_TYPE, CORDER" },
-                { "SO_COLS_DATA", "select * from SO_COLS_DATA order by SO_COLUMN, SORDER" },
+                { "SO_COLS_DATA", "select * from SO_COLS_DATA order by SO_COLUMN, CORDER" },
                 { "SO_VALUES_DEF", "select * from SO_VALUES_DEF" },
                 { "SO_METADATA", "select * from SO_METADATA order by METATUNNUS" },
                 { "SO_PROJECT", "select * from SO_PROJECT order by PROJTUNNUS" },
@@ -43,7 +43,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             {
                 return;
             }
-            foreach (DataRow r in DataSet.Tables["SO_COLS_DATA"].Select("SO_COLUMN = 'TTLAJI'", "SORDER ASC"))
+            foreach (DataRow r in DataSet.Tables["SO_COLS_DATA"].Select("SO_COLUMN = 'TTLAJI'", "CORDER ASC"))
             {
                 string code = r["CODE"].ToString();
                 string key = code.ToLower();
