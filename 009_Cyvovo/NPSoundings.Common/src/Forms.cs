@@ -95,6 +95,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         /// <summary>True when the search selects every type and the locations without soundings.</summary>
         public static bool AreAllChecked(SoundingTypeSelector sts, SearchState state)
         {
+            if (sts == null)
+            {
+                return true;
+            }
             foreach (string key in sts.AllAvailableSearchSoundingTypes)
             {
                 if (!state.SearchSoundingTypes.Contains(key))

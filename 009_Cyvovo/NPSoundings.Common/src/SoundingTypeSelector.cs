@@ -35,7 +35,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 { "SO_COLS_DATA", "select * from SO_COLS_DATA order by SO_COLUMN, CORDER" },
                 { "SO_VALUES_DEF", "select * from SO_VALUES_DEF" },
                 { "SO_METADATA", "select * from SO_METADATA order by METATUNNUS" },
-                { "SO_PROJECT", "select * from SO_PROJECT order by PROJTUNNUS" },
+                { "so_project", "select * from SO_PROJECT order by PROJTUNNUS" },
                 { "SO_SOILTYPES", "select * from SO_SOILTYPES order by CODE" }
             };
             DataSet = ol.SelectMany(selects);

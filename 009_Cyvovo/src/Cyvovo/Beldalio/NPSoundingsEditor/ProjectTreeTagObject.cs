@@ -22,6 +22,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 			this.projectName = projectName;
 			this.locationCount = locationCount;
 			this.tn = tn;
+			tn.Name = projectName;
 			tn.Tag = this;
 		}
 
