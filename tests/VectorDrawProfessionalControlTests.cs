@@ -214,4 +214,163 @@ public class VectorDrawProfessionalControlTests
 		Assert.Equal(new[] { "add keep", "add no", "remove keep" }, seen);
 		Assert.Empty(doc.Selections);
 	}
+
+	// issue 15: the .vdf/.vdi format keeps every record kind that OpenVDF.ObjectCode names
+	static T Put<T>(vdDocument doc, vdEntities list, T f) where T : vdFigure
+	{
+		f.SetUnRegisterDocument(doc);
+		f.setDocumentDefaults();
+		list.AddItem(f);
+		return f;
+	}
+
+	// Every public property and field, named table records that a property refers to by their name, colours by what they show, matrices by their values.
+	static string Dump(object o, bool reference)
+	{
+		if (o == null) return "null";
+		Type t = o.GetType();
+		if (o is vdColor c) return c.ByLayer ? "bylayer" : c.ByBlock ? "byblock" : c.ToInt32().ToString("X");
+		if (o is Vertex v) return v + "b" + v.Bulge;
+		if (o is Matrix m) return string.Join(",", m[0, 0], m[0, 1], m[0, 2], m[0, 3], m[1, 0], m[1, 1], m[1, 2], m[1, 3], m[2, 0], m[2, 1], m[2, 2], m[2, 3]);
+		if (reference && o is vdPrimary && t.GetProperty("Name") != null) return "'" + t.GetProperty("Name").GetValue(o) + "'";
+		Type own = t.GetMethod("ToString", Type.EmptyTypes).DeclaringType;
+		if (t.IsPrimitive || o is string || o is Enum || own != typeof(object) && own != typeof(ValueType)) return o.ToString();
+		StringBuilder sb = new StringBuilder();
+		if (o is System.Collections.IEnumerable items)
+			foreach (object i in items) sb.Append(Dump(i, false)).Append(";\n");
+		else
+		{
+			foreach (PropertyInfo p in t.GetProperties())
+				if (p.GetIndexParameters().Length == 0 && p.Name != "Handle" && p.Name != "Document" && p.Name != "Owner")
+					sb.Append(p.Name).Append('=').Append(Dump(p.GetValue(o), true)).Append(' ');
+			foreach (FieldInfo f in t.GetFields())
+				sb.Append(f.Name).Append('=').Append(Dump(f.GetValue(o), true)).Append(' ');
+		}
+		return t.Name + "{" + sb + "}";
+	}
+
+	static string DumpDocument(vdDocument d)
+	{
+		return Dump(new object[] { d.Layers, d.TextStyles, d.DimStyles, d.Blocks, d.LayOuts, d.Model.Entities, d.Model.XProperties }, false);
+	}
+
+	[Fact]
+	public void EveryRecordKindRoundTripsInVdfAndVdi()
+	{
+		vdDocument doc = new vdDocument();
+		vdLayer walls = doc.Layers.Add("Walls");
+		walls.PenColor = new vdColor(Color.Green);
+		walls.Lock = true;
+		vdTextstyle notes = doc.TextStyles.Add("Notes");
+		notes.FontFile = "DejaVu Sans";
+		notes.WidthFactor = 0.8;
+		vdDimstyle dims = doc.DimStyles.Add("Dims");
+		dims.TextStyle = notes;
+		dims.ArrowBlock = doc.Blocks.VDDIM_DEFAULT;
+		dims.TextHeight = 0.35;
+		doc.ActiveLayer = walls;
+
+		vdBlock door = doc.Blocks.Add("Door");
+		door.Origin = new gPoint(1, 1);
+		Put(doc, door.Entities, new vdArc { Center = new gPoint(1, 1), Radius = 1, StartAngle = 0, EndAngle = Math.PI / 2 });
+		Put(doc, door.Entities, new vdAttribDef { TagString = "NO", ValueString = "?", InsertionPoint = new gPoint(0, 2), Style = notes });
+		Put(doc, door.Entities, new vdEllipse { Center = new gPoint(2, 0), MajorLength = 2, MinorLength = 1, MajorAngle = 0.4 });
+		vdBlock window = doc.Blocks.Add("Window");
+		Put(doc, window.Entities, new vdRect { Width = 3, Height = 1, HatchProperties = new vdHatchProperties(VdConstFill.VdFillModeCross) { FillColor = new vdColor(Color.Blue) } });
+		Put(doc, window.Entities, new vd3DFace { VertexList = new gPoints(new[] { new gPoint(0, 0, 1), new gPoint(1, 0, 1), new gPoint(1, 1, 2) }), visibility = 2 });
+
+		vdEntities model = doc.Model.Entities;
+		vdLine line = Put(doc, model, new vdLine { StartPoint = new gPoint(0, 0), EndPoint = new gPoint(10, 5), PenWidth = 0.5 });
+		line.XProperties.Add("depth").PropValue = 2.5;
+		line.XProperties.Add("id").PropValue = 7;
+		line.XProperties.Add("at").PropValue = new gPoint(1, 2, 3);
+		line.XProperties.Add("note").PropValue = "kaivo";
+		doc.Model.XProperties.Add("project").PropValue = "P1";
+		Put(doc, model, new vdCircle { Center = new gPoint(2, 2), Radius = 1.5 }).PenColor = new vdColor(Color.Blue);
+		Put(doc, model, new vdArc { Center = new gPoint(5, 5), Radius = 2, StartAngle = 1, EndAngle = 3 });
+		vdPolyline pl = Put(doc, model, new vdPolyline { Flag = VdConstPlineFlag.PlFlagCLOSE });
+		pl.VertexList.Add(new Vertex(0, 0, 0, 0.5));
+		pl.VertexList.Add(new gPoint(4, 0));
+		pl.VertexList.Add(new gPoint(4, 3));
+		pl.HatchProperties = new vdHatchProperties(VdConstFill.VdFillModeSolid) { FillColor = new vdColor(Color.Red) };
+		Put(doc, model, new vdText { TextString = "Kaivo", InsertionPoint = new gPoint(1, 6), Height = 0.5, Rotation = 0.3, Style = notes });
+		Put(doc, model, new vdPoint { InsertionPoint = new gPoint(7, 1) });
+		Put(doc, model, new vdImage { ImageDefinition = new vdImageDef { Name = "map", FileName = "/tmp/map.png" }, InsertionPoint = new gPoint(20, 0), Width = 4, Height = 3 });
+		vdInsert i1 = Put(doc, model, new vdInsert { Block = door, InsertionPoint = new gPoint(12, 0), Rotation = 0.5 });
+		vdAttrib no = new vdAttrib { TagString = "NO", ValueString = "A12", InsertionPoint = new gPoint(12, 2), Style = notes };
+		no.SetUnRegisterDocument(doc);
+		no.setDocumentDefaults();
+		i1.Attributes.Add(no);
+		Put(doc, model, new vdInsert { Block = window, InsertionPoint = new gPoint(15, 0), Xscale = 2, Columns = 2, ColumnDist = 4 });
+		Put(doc, model, new vdDimension { dimType = VdConstDimType.vdAligned, Style = dims, DefPoint1 = new gPoint(0, 0), DefPoint2 = new gPoint(10, 5), LinePosition = new gPoint(0, 1), dimText = "<>" });
+		vdPolyhatch hatch = Put(doc, model, new vdPolyhatch { HatchProperties = new vdHatchProperties(VdConstFill.VdFillModeSolid) });
+		vdCurves loop = new vdCurves();
+		loop.Add(Put(doc, new vdEntities(), new vdLine { StartPoint = new gPoint(0, -5), EndPoint = new gPoint(4, -5) }));
+		loop.Add(Put(doc, new vdEntities(), new vdArc { Center = new gPoint(2, -5), Radius = 2, StartAngle = 0, EndAngle = Math.PI }));
+		hatch.PolyCurves.Add(loop);
+		vdPolyface face = Put(doc, model, new vdPolyface { VertexList = new gPoints(new[] { new gPoint(0, 0), new gPoint(1, 0), new gPoint(1, 1), new gPoint(0, 1) }) });
+		face.FaceList.AddRange(new[] { 1, 2, 3, 4, -1 });
+
+		vdLayout sheet = doc.LayOuts.Add("Sheet");
+		sheet.ViewCenter = new gPoint(150, 100);
+		sheet.Printer.LandScape = true;
+		vdViewport vp = Put(doc, sheet.Entities, new vdViewport { Center = new gPoint(100, 80), Width = 160, Height = 120, ViewCenter = new gPoint(5, 3), ViewSize = 20 });
+		vp.FrozenLayerList.Add("Walls");
+		Put(doc, sheet.Entities, new vdText { TextString = "Plan 1:100", InsertionPoint = new gPoint(10, 10) });
+		Control(doc);
+
+		string saved = DumpDocument(doc);
+		foreach (string kind in new[] { "vdArc", "vdAttribDef", "vdAttrib", "vdCircle", "vdInsert", "vdLine", "vdPolyline", "vdText", "vdEllipse", "vdRect", "vdImage", "vdDimstyle", "vdDimension", "vdXProperty", "vdPoint", "vd3DFace", "vdPolyface", "vdPolyhatch", "vdViewport", "vdLayout" })
+			Assert.Contains(kind + "{", saved);
+		foreach (string ext in new[] { ".vdf", ".vdi" })
+		{
+			string file = TempFile(ext);
+			Assert.True(doc.SaveAs(file));
+			vdDocument opened = new vdDocument();
+			Control(opened);
+			Assert.True(opened.Open(file));
+			Assert.Equal(saved, DumpDocument(opened));
+			Assert.Same(opened.Blocks.FindName("Door"), ((vdInsert)opened.Model.Entities[7]).Block);
+
+			byte[] bytes = File.ReadAllBytes(file);
+			Array.Resize(ref bytes, bytes.Length / 2);
+			File.WriteAllBytes(file, bytes);
+			Assert.False(opened.Open(file));
+			File.Delete(file);
+		}
+	}
+
+	[Fact]
+	public void ArcKeepsItsCentreRadiusAndAngles()
+	{
+		vdDocument doc = new vdDocument();
+		Add(doc, new vdArc { Center = new gPoint(3, 4), Radius = 2, StartAngle = 0.5, EndAngle = 2 });
+		MemoryStream vdf = new MemoryStream();
+		OpenVDF.StreamWriter.Write(new VectorDraw.Professional.Serialize.vdfWriter(vdf), doc, false);
+		vdf.Position = 0;
+		vdDocument opened = new vdDocument();
+		Assert.True(VectorDrawBaseControl.LoadFromStream(opened, vdf, "arc.vdf"));
+		vdArc arc = Assert.IsType<vdArc>(Assert.Single(opened.Model.Entities));
+		Assert.Equal("3,4,0 2 0.5 2", arc.Center + " " + arc.Radius + " " + arc.StartAngle + " " + arc.EndAngle);
+	}
+
+	[Fact]
+	public void RecordOfUnknownKindIsSkippedByItsLength()
+	{
+		vdDocument doc = new vdDocument();
+		Add(doc, new vdLine { StartPoint = new gPoint(1, 2), EndPoint = new gPoint(3, 4) });
+		MemoryStream vdf = new MemoryStream();
+		OpenVDF.StreamWriter.Write(new VectorDraw.Professional.Serialize.vdfWriter(vdf), doc, false);
+		MemoryStream file = new MemoryStream();
+		file.Write(vdf.ToArray(), 0, 8);
+		file.Write(BitConverter.GetBytes(99), 0, 4);
+		file.Write(BitConverter.GetBytes(3), 0, 4);
+		file.Write(new byte[] { 7, 0, 0 }, 0, 3);
+		file.Write(vdf.ToArray(), 8, (int)vdf.Length - 8);
+		file.Position = 0;
+		vdDocument opened = new vdDocument();
+		Assert.True(VectorDrawBaseControl.LoadFromStream(opened, file, "plan.vdf"));
+		vdLine line = Assert.IsType<vdLine>(Assert.Single(opened.Model.Entities));
+		Assert.Equal("1,2,0 3,4,0", line.StartPoint + " " + line.EndPoint);
+	}
 }
