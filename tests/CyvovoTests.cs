@@ -283,4 +283,81 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
+
+	// issue 22: Web publishing and its administration
+	// Tiedonsiirto > Soundings Web -julkaisu publishes the ticked projects (one without coordinates is logged as an
+	// error instead); the administration window opens on that error, clears the log and removes a selected project.
+	[Fact]
+	public void PublishWindowPublishesAndAdminRemoves()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ) values ('TST_PUB', 'x', 'KKJ3')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD) values ('TST_PUB', '1', 6671500, 3385400)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD) values ('TST_PUB', '2', 6671540, 3385460)" }));
+		using (MainForm mf = Editor())
+		{
+			List<string> boxes = new List<string>();
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+			user.Tick += delegate
+			{
+				foreach (Form f in new List<Form>(Application.OpenForms.OfType<Form>()))
+					if (f.GetType().Name.Contains("MessageBox") && f.Visible && !boxes.Contains(f.GetHashCode() + f.Text))
+					{
+						boxes.Add(f.GetHashCode() + f.Text);
+						f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);   // Yes, or OK: the box's first button
+					}
+			};
+			user.Start();
+			try
+			{
+				mf.menuItemDataTransferWebPublish.PerformClick();
+				Form pub = Application.OpenForms.OfType<Cyvovo.Beldalio.NPSoundingsEditor.Publish.SoundingsPublisher>().Single();
+				CheckedListBox list = F<CheckedListBox>(pub, "listProjects");
+				Assert.Equal(new[] { "P1", "P2", "TST_PUB" }, list.Items.Cast<object>().Select(o => o.ToString()).OrderBy(s => s));
+				Assert.Empty(list.CheckedItems);
+				foreach (string p in new[] { "P1", "P2", "TST_PUB" })
+					list.SetItemChecked(list.Items.IndexOf(p), true);
+				F<Button>(pub, "buttonPublish").PerformClick();
+				Assert.Equal(new[] { "P1", "TST_PUB" }, list.CheckedItems.Cast<object>().Select(o => o.ToString()).OrderBy(s => s));
+				pub.Close();
+				Assert.Equal("P1/TST_PUB/2", mf.ol.SelectSingleValue("select min(PROJEKTI) || '/' || max(PROJEKTI) || '/' || count(*) from SO_PUB_PROJECT"));
+
+				mf.menuItemDataTransferWebPublishAdmin.PerformClick();
+				Form admin = Application.OpenForms.OfType<Cyvovo.Beldalio.NPSoundingsEditor.Publish.SoundingsPublisherAdmin>().Single();
+				Assert.Empty(boxes);
+				var tabs = F<DevExpress.XtraTab.XtraTabControl>(admin, "xtraTabControl1");
+				Assert.Same(F<object>(admin, "xtraTabPageErrorLog"), tabs.SelectedTabPage);
+				var errors = F<DevExpress.XtraGrid.Views.Grid.GridView>(admin, "gridViewErrorLog");
+				Assert.Equal(1, errors.RowCount);
+				Assert.Equal(new object[] { "P2", -3m }, new[] { errors.GetRowCellValue(0, "FROM_PROJ"), errors.GetRowCellValue(0, "ERRCODE") });
+				Assert.Equal("Projekteja julkaistu 2 kpl, tutkimuksia yhteensä 4 kpl.", F<Label>(admin, "labelPublishStats").Text);
+				var projects = F<DevExpress.XtraGrid.Views.Grid.GridView>(admin, "gridViewProjectLocations");
+				Func<string, int> row = p => Enumerable.Range(0, projects.RowCount).Single(h => (string)projects.GetRowCellValue(h, "FROM_PROJ") == p);
+				Assert.Equal(new object[] { "Julkaistu", 2m, 6671500m, 3385460m, 20m },
+					new[] { projects.Columns["STATUS"].ColumnEdit.GetDisplayText(projects.GetRowCellValue(row("TST_PUB"), "STATUS")),
+						projects.GetRowCellValue(row("TST_PUB"), "SNR_COUNT"), projects.GetRowCellValue(row("TST_PUB"), "MIN_X"),
+						projects.GetRowCellValue(row("TST_PUB"), "MAX_Y"), projects.GetRowCellValue(row("TST_PUB"), "STDDEV_X") });
+				Assert.Equal("Ei julkaistu", projects.Columns["STATUS"].ColumnEdit.GetDisplayText(projects.GetRowCellValue(row("P2"), "STATUS")));
+
+				F<Button>(admin, "btnClearLog").PerformClick();
+				Assert.Equal(0, errors.RowCount);
+				Assert.Equal("0", mf.ol.SelectSingleValue("select count(*) from SO_PUB_ERRORLOG"));
+
+				tabs.SelectedTabPage = F<DevExpress.XtraTab.XtraTabPage>(admin, "xtraTabPageProjects");
+				projects.SelectRow(row("TST_PUB"));
+				F<Button>(admin, "btnRemoveFromPublish").PerformClick();
+				Assert.Equal(2, boxes.Count);   // the two confirmations
+				Assert.Equal(0m, projects.GetRowCellValue(row("TST_PUB"), "STATUS"));
+				Assert.Equal("P1/P1/1", mf.ol.SelectSingleValue("select min(PROJEKTI) || '/' || max(PROJEKTI) || '/' || count(*) from SO_PUB_PROJECT"));
+				admin.Close();
+			}
+			finally
+			{
+				user.Stop();
+				foreach (Form f in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Namespace.EndsWith("Publish")).ToList())
+					f.Close();
+				ol.ExecuteUpdateQuery(new List<string> { "delete from SO_PUB_PROJECT", "delete from SO_PUB_ERRORLOG", "delete from SO_PROJECT where PROJTUNNUS = 'TST_PUB'" });
+			}
+		}
+	}
 }

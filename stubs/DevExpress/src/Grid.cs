@@ -148,7 +148,18 @@ namespace DevExpress.XtraGrid
 
 		ColumnView Current { get { return mainView as ColumnView; } }
 
-		public object DataSource { get { return dataSource; } set { dataSource = value; Bind(); } }
+		public object DataSource
+		{
+			get { return dataSource; }
+			set
+			{
+				dataSource = value;
+				// a BindingSource settles its list after the grid's EndInit, and a filled table gains its columns later
+				BindingSource b = value as BindingSource;
+				if (b != null) b.ListChanged += (s, e) => { if (Table.DataSource != DataView || e.ListChangedType == ListChangedType.PropertyDescriptorAdded) Bind(); };
+				Bind();
+			}
+		}
 		public string DataMember { get { return dataMember; } set { dataMember = value ?? ""; Bind(); } }
 		public BaseView DefaultView { get { return mainView; } }
 		public BaseView MainView
@@ -167,12 +178,12 @@ namespace DevExpress.XtraGrid
 		public bool UseEmbeddedNavigator { get; set; }
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 
-		// The rows shown: a DataView, a DataTable's default view, or a DataSet's table named by DataMember.
+		// The rows shown: a DataView, a DataTable's default view, a DataSet's table named by DataMember, or a BindingSource's list.
 		internal DataView DataView
 		{
 			get
 			{
-				object s = dataSource;
+				object s = dataSource is BindingSource ? ((BindingSource)dataSource).List : dataSource;
 				DataSet ds = s as DataSet;
 				if (ds != null) s = dataMember != "" && ds.Tables.Contains(dataMember) ? ds.Tables[dataMember] : null;
 				DataTable t = s as DataTable;
