@@ -283,4 +283,50 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
+
+	// Issue 21 [editor-search-map]
+
+	// Alue...: a rectangle picked on the map (two clicks) and OK limit the project tree at once to the locations inside it.
+	[Fact]
+	public void AreaSearchOkRefreshesTreeToTheAreasLocations()
+	{
+		using (MainForm mf = Editor())
+		{
+			mf.userTreeSelectEvent = true;   // a click on the project, as mainTree_Click marks it
+			mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+			Assert.Equal(3, Node(mf.mainTree.Nodes, "P1").Nodes.Count);
+			AxVDrawLib5.AxVDraw map = mf.axVDProProject;
+			MethodInfo toScreen = typeof(AxVDrawLib5.AxVDraw).GetMethod("ToScreen", BindingFlags.NonPublic | BindingFlags.Instance);
+			PropertyInfo waiting = typeof(AxVDrawLib5.AxVDraw).GetProperty("WaitingForInput", BindingFlags.NonPublic | BindingFlags.Instance);
+			MethodInfo mouseDown = typeof(AxVDrawLib5.AxVDraw).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+			// map x is YKOORD, map y XKOORD: the rectangle holds locations 1 and 2, not 3
+			Queue<double[]> corners = new Queue<double[]>(new[] { new[] { 384990.0, 6671990.0 }, new[] { 385030.0, 6672015.0 } });
+			List<string> seen = new List<string>();
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+			user.Tick += delegate
+			{
+				AreaSearch a = Application.OpenForms.OfType<AreaSearch>().FirstOrDefault(f => f.Visible);
+				if (seen.Count > 100)
+					a?.Close();
+				else if (a != null && a.TemporarySelection.Area == null)
+					a.BeginInvoke((Action)F<Button>(a, "buttonCoordinatesFromMap").PerformClick);
+				else if (a != null)
+					a.BeginInvoke((Action)F<Button>(a, "buttonOK").PerformClick);
+				else if ((bool)waiting.GetValue(map) && corners.Count > 0)
+				{
+					double[] c = corners.Dequeue();
+					System.Drawing.PointF p = (System.Drawing.PointF)toScreen.Invoke(map, new object[] { c[0], c[1] });
+					mouseDown.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(p.X), (int)Math.Round(p.Y), 0) });
+				}
+				seen.Add("tick");
+			};
+			user.Start();
+			mf.buttonMainSearchSelectArea.PerformClick();
+			user.Stop();
+			Assert.NotNull(MainForm.SearchState.AreaSelection.Area);
+			// the tree holds the projects with locations in the area, the selected project its locations there
+			Assert.Equal(new[] { "P1" }, mf.mainTree.Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
+			Assert.Equal(new[] { "1", "2" }, mf.mainTree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
+		}
+	}
 }

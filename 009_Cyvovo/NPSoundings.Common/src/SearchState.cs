@@ -73,6 +73,24 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             }
         }
 
+        public SearchState()
+        {
+            areaSelection.PropertyChanged += AreaSelectionChanged;
+        }
+
+        /// <summary>A change of the area or its search type is a change of the search's AreaSelection.</summary>
+        private void AreaSelectionChanged(object sender, PropertyChangedEventArgs e)
+        {
+            Changed("AreaSelection");
+        }
+
+        private void SetAreaSelection(AreaSelection a)
+        {
+            areaSelection.PropertyChanged -= AreaSelectionChanged;
+            areaSelection = a;
+            areaSelection.PropertyChanged += AreaSelectionChanged;
+        }
+
         public string Project { get { return project; } set { project = value ?? ""; Changed("Project"); } }
         public string Snr { get { return snr; } set { snr = value ?? ""; Changed("Snr"); } }
         public string LocationId { get { return locationId; } set { locationId = value ?? ""; Changed("LocationId"); } }
@@ -86,7 +104,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         public AreaSelection AreaSelection
         {
             get { return areaSelection; }
-            set { areaSelection = value ?? new AreaSelection(); Changed("AreaSelection"); }
+            set { SetAreaSelection(value ?? new AreaSelection()); Changed("AreaSelection"); }
         }
 
         /// <summary>Keys of the selected sounding types (see SoundingTypeSelector), "soundingless" included.</summary>
@@ -114,7 +132,6 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         public void ClearCoordinateSearch()
         {
             areaSelection.Area = null;
-            Changed("AreaSelection");
         }
 
         /// <summary>Clears every limit, the project and the last export date; the type choice stays.</summary>
@@ -203,7 +220,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 }
                 a.Area = new PolyArc(p, new double[p.Length], true);
             }
-            areaSelection = a;
+            SetAreaSelection(a);
             if (notify)
             {
                 Changed("");
