@@ -329,4 +329,50 @@ public class CyvovoTests
 			Assert.Equal(new[] { "1", "2" }, mf.mainTree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
 		}
 	}
+
+	// The map toolbar's point style button: the dialog shows the map's point display and OK sets the chosen one on it.
+	[Fact]
+	public void PointStyleDialogSetsTheMapsPointDisplay()
+	{
+		using (MainForm mf = Editor())
+		{
+			List<string> seen = new List<string>();
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+			user.Tick += delegate
+			{
+				PointStyle d = Application.OpenForms.OfType<PointStyle>().FirstOrDefault(f => f.Visible);
+				if (d == null || seen.Count > 0)
+					return;
+				List<RadioButton> radios = d.Controls.OfType<RadioButton>().ToList();
+				seen.Add(radios.Single(r => r.Checked).Text);
+				radios.Single(r => r.Text == "Ympyrä ja x").Checked = true;
+				d.Controls.OfType<NumericUpDown>().Single().Value = 2.5m;
+				d.BeginInvoke((Action)d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick);
+			};
+			user.Start();
+			F<ToolStripButton>(mf, "toolBarButtonSetDotType").PerformClick();
+			user.Stop();
+			Assert.Equal(new[] { "Risti x" }, seen);
+			Assert.Equal(35, mf.axVDProProject.ActiveDocument.PtMode);
+			Assert.Equal(2.5, mf.axVDProProject.ActiveDocument.PtSize);
+		}
+	}
+
+	// Näytä > Projektin statistiikka lists each location of the project with its deepest end depth and that sounding's end type.
+	[Fact]
+	public void ProjectStatisticsListEndDepthAndEndTypePerLocation()
+	{
+		using (MainForm mf = Editor())
+		{
+			mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+			mf.menuItemViewProjectStatistics.PerformClick();
+			using (ProjectStatisticsForm f = Application.OpenForms.OfType<ProjectStatisticsForm>().Single())
+			{
+				var rows = F<ProjectStatisticsDataSet>(f, "projectStatisticsDataSet").LocationId.Rows.Cast<ProjectStatisticsDataSet.LocationIdRow>();
+				// location 1: PA to 6.00 on a stone, NO to 3.00; 2: VP to 5.00 with no end type; 3: TU to 4.00 on rock
+				Assert.Equal(new[] { "6.00 Kivi tai lohkare", "5.00 MS", "4.00 Kallio" },
+					rows.Select(r => r.EndDepth.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " " + r.EndType).ToArray());
+			}
+		}
+	}
 }

@@ -130,11 +130,19 @@ namespace AxVDrawLib5
         internal override void Translate(double dx, double dy, double dz) { p[0] += dx; p[1] += dy; p[2] += dz; }
         internal override double[] Points() { return (double[])p.Clone(); }
         internal override void Scale(double[] bp, double f) { for (int i = 0; i < 3; i++) p[i] = bp[i] + (p[i] - bp[i]) * f; }
+        // as the document's PtMode says (0 dot, 1 nothing, 2 plus, 3 cross, 4 tick; +32 circle, +64 square round it),
+        // PtSize world units across (0: a fixed size on screen)
         internal override void Paint(Graphics g, WorldToScreen ws, double ppu, Pen pen)
         {
             PointF s = ws(p[0], p[1]);
-            g.DrawLine(pen, s.X - 2, s.Y, s.X + 2, s.Y);
-            g.DrawLine(pen, s.X, s.Y - 2, s.X, s.Y + 2);
+            int mode = doc == null ? 2 : doc.PtMode;
+            float h = doc != null && doc.PtSize > 0 ? (float)(doc.PtSize * ppu / 2) : 3f;
+            if ((mode & 7) == 0) g.DrawRectangle(pen, s.X, s.Y, 1, 1);
+            if ((mode & 7) == 2) { g.DrawLine(pen, s.X - h, s.Y, s.X + h, s.Y); g.DrawLine(pen, s.X, s.Y - h, s.X, s.Y + h); }
+            if ((mode & 7) == 3) { g.DrawLine(pen, s.X - h, s.Y - h, s.X + h, s.Y + h); g.DrawLine(pen, s.X - h, s.Y + h, s.X + h, s.Y - h); }
+            if ((mode & 7) == 4) g.DrawLine(pen, s.X, s.Y, s.X, s.Y - h);
+            if ((mode & 32) != 0) g.DrawEllipse(pen, s.X - h, s.Y - h, 2 * h, 2 * h);
+            if ((mode & 64) != 0) g.DrawRectangle(pen, s.X - h, s.Y - h, 2 * h, 2 * h);
         }
     }
 

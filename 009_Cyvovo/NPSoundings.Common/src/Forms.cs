@@ -176,7 +176,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         }
     }
 
-    /// <summary>Choice of how locations are drawn on the map.</summary>
+    /// <summary>
+    /// The map's point display: the point style (PtMode) and size (PtSize) of the given map control's
+    /// drawing, set on OK. Style names how the editor draws locations on the map.
+    /// </summary>
     public class PointStyle : Form
     {
         public enum Style
@@ -187,28 +190,49 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             SymbolOnly
         }
 
-        /// <summary>The style chosen last (starts as Limited).</summary>
-        public static Style Selected = Style.Limited;
+        // PtMode: 0 dot, 2 plus, 3 cross; +32 a circle round it, +64 a square round it
+        private static readonly short[] modes = { 0, 2, 3, 34, 35, 66, 67 };
+        private static readonly string[] texts = { "Piste", "Risti +", "Risti x", "Ympyrä ja +", "Ympyrä ja x", "Neliö ja +", "Neliö ja x" };
 
-        private object drawing;
+        private VDrawI5.vdDocument document;
+        private List<RadioButton> radios = new List<RadioButton>();
+        private NumericUpDown size = new NumericUpDown { DecimalPlaces = 2, Maximum = 10000, Increment = 0.5m };
 
-        /// <summary>drawing is the map control the style is for.</summary>
-        public PointStyle(object drawing)
+        /// <summary>drawing is the map control whose point display is edited.</summary>
+        public PointStyle(AxVDrawLib5.AxVDraw drawing)
         {
-            this.drawing = drawing;
+            document = drawing.ActiveDocument;
             Text = "Pisteiden esitystapa";
-            ClientSize = new Size(240, 150);
-            string[] texts = { "Symbolit ja tekstit", "Rajoitettu", "Vain pisteet", "Vain symbolit" };
-            for (int i = 0; i < texts.Length; i++)
+            ClientSize = new Size(260, 270);
+            for (int i = 0; i < modes.Length; i++)
             {
-                Style s = (Style)i;
-                RadioButton r = new RadioButton { Text = texts[i], Location = new Point(10, 10 + i * 25), AutoSize = true, Checked = s == Selected };
-                r.CheckedChanged += (o, e) => { if (((RadioButton)o).Checked) Selected = s; };
+                RadioButton r = new RadioButton { Text = texts[i], Location = new Point(10, 10 + i * 25), AutoSize = true, Checked = modes[i] == document.PtMode };
+                radios.Add(r);
                 Controls.Add(r);
             }
-            Button ok = new Button { Text = "OK", Location = new Point(150, 115), DialogResult = DialogResult.OK };
+            Controls.Add(new Label { Text = "Koko (0: vakiokoko näytöllä)", Location = new Point(10, 190), AutoSize = true });
+            size.Location = new Point(10, 210);
+            size.Value = Math.Max(0m, (decimal)document.PtSize);
+            Controls.Add(size);
+            Button ok = new Button { Text = "OK", Location = new Point(90, 240), DialogResult = DialogResult.OK };
+            ok.Click += ok_Click;
             Controls.Add(ok);
+            Button cancel = new Button { Text = "Peruuta", Location = new Point(175, 240), DialogResult = DialogResult.Cancel };
+            Controls.Add(cancel);
             AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            for (int i = 0; i < modes.Length; i++)
+            {
+                if (radios[i].Checked)
+                {
+                    document.PtMode = modes[i];
+                }
+            }
+            document.PtSize = (double)size.Value;
         }
     }
 }

@@ -242,7 +242,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                         if (syvyys > locationIdRow.EndDepth)
                         {
                             locationIdRow.EndDepth = syvyys;
-                            string endTypeColumnName = column.ColumnName.Substring(0, 2) + "_PT";
+                            string endTypeColumnName = column.ColumnName.Substring(0, column.ColumnName.Length - 3) + "_PT";
                             if (!row.IsNull(endTypeColumnName))
                             {
                                 locationIdRow.EndType = sts.GetEndTypeString(row[endTypeColumnName].ToString());
