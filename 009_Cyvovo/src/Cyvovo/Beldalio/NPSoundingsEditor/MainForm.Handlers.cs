@@ -361,7 +361,15 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             string docs = System.IO.Path.Combine(Config.UserNpSoEdir, "Docs");
             if (System.IO.Directory.Exists(docs))
             {
-                System.Diagnostics.Process.Start(docs);
+                try
+                {
+                    // the platform's opener (Explorer; xdg-open under Mono)
+                    System.Diagnostics.Process.Start(docs);
+                }
+                catch (Exception ex)
+                {
+                    eh.ShowMessage("Ohjeiden avaus ei onnistunut: " + docs + "\n" + ex.Message);
+                }
             }
             else
             {
