@@ -360,4 +360,96 @@ public class CyvovoTests
 			}
 		}
 	}
+
+	// Issue 21 [editor-search-map]
+
+	// Alue...: a rectangle picked on the map (two clicks) and OK limit the project tree at once to the locations inside it.
+	[Fact]
+	public void AreaSearchOkRefreshesTreeToTheAreasLocations()
+	{
+		using (MainForm mf = Editor())
+		{
+			mf.userTreeSelectEvent = true;   // a click on the project, as mainTree_Click marks it
+			mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+			Assert.Equal(3, Node(mf.mainTree.Nodes, "P1").Nodes.Count);
+			AxVDrawLib5.AxVDraw map = mf.axVDProProject;
+			MethodInfo toScreen = typeof(AxVDrawLib5.AxVDraw).GetMethod("ToScreen", BindingFlags.NonPublic | BindingFlags.Instance);
+			PropertyInfo waiting = typeof(AxVDrawLib5.AxVDraw).GetProperty("WaitingForInput", BindingFlags.NonPublic | BindingFlags.Instance);
+			MethodInfo mouseDown = typeof(AxVDrawLib5.AxVDraw).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+			// map x is YKOORD, map y XKOORD: the rectangle holds locations 1 and 2, not 3
+			Queue<double[]> corners = new Queue<double[]>(new[] { new[] { 384990.0, 6671990.0 }, new[] { 385030.0, 6672015.0 } });
+			List<string> seen = new List<string>();
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+			user.Tick += delegate
+			{
+				AreaSearch a = Application.OpenForms.OfType<AreaSearch>().FirstOrDefault(f => f.Visible);
+				if (seen.Count > 100)
+					a?.Close();
+				else if (a != null && a.TemporarySelection.Area == null)
+					a.BeginInvoke((Action)F<Button>(a, "buttonCoordinatesFromMap").PerformClick);
+				else if (a != null)
+					a.BeginInvoke((Action)F<Button>(a, "buttonOK").PerformClick);
+				else if ((bool)waiting.GetValue(map) && corners.Count > 0)
+				{
+					double[] c = corners.Dequeue();
+					System.Drawing.PointF p = (System.Drawing.PointF)toScreen.Invoke(map, new object[] { c[0], c[1] });
+					mouseDown.Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(p.X), (int)Math.Round(p.Y), 0) });
+				}
+				seen.Add("tick");
+			};
+			user.Start();
+			mf.buttonMainSearchSelectArea.PerformClick();
+			user.Stop();
+			Assert.NotNull(MainForm.SearchState.AreaSelection.Area);
+			// the tree holds the projects with locations in the area, the selected project its locations there
+			Assert.Equal(new[] { "P1" }, mf.mainTree.Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
+			Assert.Equal(new[] { "1", "2" }, mf.mainTree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text.Split(' ')[0]).ToArray());
+		}
+	}
+
+	// The map toolbar's point style button: the dialog shows the map's point display and OK sets the chosen one on it.
+	[Fact]
+	public void PointStyleDialogSetsTheMapsPointDisplay()
+	{
+		using (MainForm mf = Editor())
+		{
+			List<string> seen = new List<string>();
+			System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+			user.Tick += delegate
+			{
+				PointStyle d = Application.OpenForms.OfType<PointStyle>().FirstOrDefault(f => f.Visible);
+				if (d == null || seen.Count > 0)
+					return;
+				List<RadioButton> radios = d.Controls.OfType<RadioButton>().ToList();
+				seen.Add(radios.Single(r => r.Checked).Text);
+				radios.Single(r => r.Text == "Ympyrä ja x").Checked = true;
+				d.Controls.OfType<NumericUpDown>().Single().Value = 2.5m;
+				d.BeginInvoke((Action)d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick);
+			};
+			user.Start();
+			F<ToolStripButton>(mf, "toolBarButtonSetDotType").PerformClick();
+			user.Stop();
+			Assert.Equal(new[] { "Risti x" }, seen);
+			Assert.Equal(35, mf.axVDProProject.ActiveDocument.PtMode);
+			Assert.Equal(2.5, mf.axVDProProject.ActiveDocument.PtSize);
+		}
+	}
+
+	// Näytä > Projektin statistiikka lists each location of the project with its deepest end depth and that sounding's end type.
+	[Fact]
+	public void ProjectStatisticsListEndDepthAndEndTypePerLocation()
+	{
+		using (MainForm mf = Editor())
+		{
+			mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+			mf.menuItemViewProjectStatistics.PerformClick();
+			using (ProjectStatisticsForm f = Application.OpenForms.OfType<ProjectStatisticsForm>().Single())
+			{
+				var rows = F<ProjectStatisticsDataSet>(f, "projectStatisticsDataSet").LocationId.Rows.Cast<ProjectStatisticsDataSet.LocationIdRow>();
+				// location 1: PA to 6.00 on a stone, NO to 3.00; 2: VP to 5.00 with no end type; 3: TU to 4.00 on rock
+				Assert.Equal(new[] { "6.00 Kivi tai lohkare", "5.00 MS", "4.00 Kallio" },
+					rows.Select(r => r.EndDepth.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " " + r.EndType).ToArray());
+			}
+		}
+	}
 }
