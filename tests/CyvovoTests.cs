@@ -283,4 +283,65 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
+
+	// issue 20: sounding diagrams, grain size and water graphs
+	static TreeNode Sounding(MainForm mf, string snr, string type)
+	{
+		TreeNode p = Node(mf.mainTree.Nodes, "P1");
+		mf.dh.guiOp.SelectSnrInTree(p);
+		TreeNode l = Node(p.Nodes, snr);
+		mf.dh.guiOp.SelectSnrInTree(l);
+		TreeNode s = l.Nodes[l.Nodes.IndexOfKey(type)];
+		mf.dh.guiOp.SelectSnrInTree(s);
+		return l;
+	}
+
+	// Runs a save as the user does it: its question is answered with the box's first button (Yes).
+	static void Confirmed(Action save)
+	{
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+		user.Tick += delegate
+		{
+			foreach (Form f in new List<Form>(Application.OpenForms.OfType<Form>()))
+				if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+					f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
+		};
+		user.Start();
+		try { save(); } finally { user.Stop(); }
+	}
+
+	// A VP location's water graph draws its readings against time; a reading added in the measurement grid in edit
+	// mode is saved and drawn.
+	[Fact]
+	public void WaterGraphShowsReadingsAndSavesAnAddedOne()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Sounding(mf, "2", "VP");
+				ZedGraph.GraphPane pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.waterGraphControl1, "zedGraphControlWaterGraph").Graph.GraphPane;
+				Assert.Equal(new[] { 10.40, 10.15, 9.90 }, Enumerable.Range(0, 3).Select(i => pane.CurveList[0].Points[i].Y));
+				Assert.Equal(new ZedGraph.XDate(2020, 5, 10).XLDate, pane.CurveList[0].Points[0].X);
+				mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+				mf.toolBarButtonEditingToggle.PerformClick();
+				DevExpress.XtraGrid.Views.Grid.GridView gv = mf.gridViewMeasure;
+				gv.AddNewRow();
+				gv.SetRowCellValue(gv.FocusedRowHandle, gv.Columns["PVM"], new DateTime(2020, 8, 1));
+				gv.SetRowCellValue(gv.FocusedRowHandle, gv.Columns["VEDENPINTA"], 9.75m);
+				gv.FocusedRowHandle = 0;
+				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
+				Assert.Equal(9.75m, Convert.ToDecimal(ol.SelectSingleValue("select VEDENPINTA from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'")));
+				Sounding(mf, "2", "VP");
+				pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.waterGraphControl1, "zedGraphControlWaterGraph").Graph.GraphPane;
+				Assert.Equal(4, pane.CurveList[0].Points.Count);
+				Assert.Equal(9.75, pane.CurveList[0].Points[3].Y);
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("delete from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'");
+		}
+	}
 }
