@@ -344,4 +344,33 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'");
 		}
 	}
+
+	// A sample's grain-size curve shows in its tab; a passing percentage changed in edit mode is saved.
+	[Fact]
+	public void GrainSizeCurveShowsAndSavesAChangedPoint()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Sounding(mf, "1", "NO");
+				Assert.True(mf.soundingSubTabGrainity.PageVisible);
+				Assert.Same(mf.soundingSubTabGrainity, mf.soundingSubTabControl.SelectedTabPage);
+				ZedGraph.GraphPane pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.editGrainity1, "zedGraphControlEditGrainity").Graph.GraphPane;
+				Assert.Equal(new[] { 35.0, 70.0, 98.0 }, Enumerable.Range(0, 3).Select(i => pane.CurveList[0].Points[i].Y));
+				mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+				mf.toolBarButtonEditingToggle.PerformClick();
+				DevExpress.XtraGrid.Views.Grid.GridView gv = F<DevExpress.XtraGrid.Views.Grid.GridView>(mf.editGrainity1, "gridViewEditGrainity");
+				gv.SetRowCellValue(1, gv.Columns["LAPAISY"], 65.5m);
+				Assert.Equal(65.5, pane.CurveList[0].Points[1].Y);
+				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
+				Assert.Equal(65.5m, Convert.ToDecimal(ol.SelectSingleValue("select LAPAISY from SO_GRANULARITY where ID = 2")));
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("update SO_GRANULARITY set LAPAISY = 70 where ID = 2");
+		}
+	}
 }
