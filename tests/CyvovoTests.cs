@@ -373,4 +373,62 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("update SO_GRANULARITY set LAPAISY = 70 where ID = 2");
 		}
 	}
+
+	// The diagram window of a location with a weight sounding (PA), a pressure sounding (PM) and samples (NO) draws each
+	// type's value columns against depth on their axes, the soil layers, the samples and the end symbols; the scales
+	// dialog switches the vertical lines and the soil borders off.
+	[Fact]
+	public void DiagramWindowDrawsTypeValuesAndOptionsSwitchWhatIsDrawn()
+	{
+		string options = Config.NpSOptionsFile;
+		byte[] saved = File.Exists(options) ? File.ReadAllBytes(options) : null;
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.dh.guiOp.SelectSnrInTree(Sounding(mf, "1", "PA"));
+				mf.toolBarButtonDrawGeoImage.PerformClick();
+				VDrawI5.vdEntities entities = mf.geoImageForm.Diagram.axVDGeoImage.ActiveDocument.Entities;
+				Func<string, List<VDrawI5.vdFigure>> on = layer => entities.Cast<VDrawI5.vdFigure>().Where(f => f.LayerName == layer).ToList();
+				List<string> texts = on("GEOIMAGE_TEXT").Cast<VDrawI5.vdText>().Select(t => t.TextString).ToList();
+				Assert.Subset(new HashSet<string>(texts), new HashSet<string> { "Paino", "Puolikierrokset", "200", "Karkivastus", "Vaippakitka", "100", "Sa", "Hk", "NO1001  #0.063 35 %", "KI", "TI" });
+				// the half-turns: 10 ... 200 at 0.2 ... 6.0 m on a 4-unit axis to 200, 2 units a metre
+				double[][] halfTurns = on("GEOIMAGE_CURVE").Cast<VDrawI5.vdPolyline>().Select(c => (double[,])c.VertexList)
+					.Select(v => new[] { v[3, 0] - v[0, 0], v[0, 1] - v[3, 1] }).ToArray();
+				Assert.Equal(4, halfTurns.Length);
+				Assert.Contains(halfTurns, d => Math.Abs(d[0] - 3.8) < 1e-9 && Math.Abs(d[1] - 11.6) < 1e-9);
+				Assert.Equal(2, on("GEOIMAGE_SOIL").Count);
+				Assert.Equal(2, on("GEOIMAGE_SAMPLE").Count);
+				Assert.Single(on("GEOIMAGE_SYMBOL").OfType<VDrawI5.vdCircle>());
+				Assert.NotEmpty(on("GEOIMAGE_VERTLINES"));
+				Assert.NotEmpty(on("GEOIMAGE_SOILBORDER"));
+
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+				user.Tick += delegate
+				{
+					foreach (GeoImageScalesForm f in Application.OpenForms.OfType<GeoImageScalesForm>().ToList())
+						if (f.Visible)
+						{
+							foreach (CheckBox c in f.Controls.OfType<CheckBox>().Where(c => c.Text == "Pystyviivat" || c.Text == "Maalajirajat"))
+								c.Checked = false;
+							f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick);
+						}
+				};
+				user.Start();
+				F<ToolStripButton>(mf.geoImageForm, "toolBarButtonGeoImageScales").PerformClick();
+				user.Stop();
+				entities = mf.geoImageForm.Diagram.axVDGeoImage.ActiveDocument.Entities;
+				Assert.Empty(on("GEOIMAGE_VERTLINES"));
+				Assert.Empty(on("GEOIMAGE_SOILBORDER"));
+				Assert.Equal(4, on("GEOIMAGE_CURVE").Count);
+			}
+		}
+		finally
+		{
+			if (saved != null)
+				File.WriteAllBytes(options, saved);
+			else
+				File.Delete(options);
+		}
+	}
 }

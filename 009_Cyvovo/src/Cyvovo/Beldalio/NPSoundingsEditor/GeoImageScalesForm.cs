@@ -1,6 +1,6 @@
 /*
- * Dialog for the sounding diagrams' scale, grid step and shown items; OK stores them in the options and
- * saves the options file.
+ * Dialog for the sounding diagrams' scale, grid step and shown items (soil types, remark, vertical lines, soil
+ * borders); OK stores them in the options and saves the options file.
  */
 using System;
 using System.Drawing;
@@ -19,6 +19,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         private CheckBox checkBoxEstimated;
         private CheckBox checkBoxInterpreted;
         private CheckBox checkBoxRemark;
+        private CheckBox checkBoxVerticalLines;
+        private CheckBox checkBoxSoilTypeBorder;
 
         /// <summary>
         /// Writes the options to the user's options file.
@@ -40,7 +42,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new Size(300, 190);
+            ClientSize = new Size(300, 238);
 
             numericScale = AddNumber("Vaakamittakaava", 12, 1, 1000, (decimal)g.PlineDiagramsScaleX);
             double step = npsods.Section.Count > 0 ? npsods.Section[0].HorLinesDistance : 1.0;
@@ -51,15 +53,17 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             checkBoxEstimated = AddCheck("Arvioidut maalajit", 70, estimated);
             checkBoxInterpreted = AddCheck("Tulkitut maalajit", 94, interpreted);
             checkBoxRemark = AddCheck("Huomautusteksti", 118, remark);
+            checkBoxVerticalLines = AddCheck("Pystyviivat", 142, npsods.Section.Count > 0 && npsods.Section[0].VerticalLines);
+            checkBoxSoilTypeBorder = AddCheck("Maalajirajat", 166, npsods.Diagram.Count > 0 && npsods.Diagram[0].SoilTypeBorder);
 
             Button buttonOk = new Button();
             buttonOk.Text = "OK";
-            buttonOk.SetBounds(132, 154, 75, 24);
+            buttonOk.SetBounds(132, 202, 75, 24);
             buttonOk.Click += new EventHandler(buttonOk_Click);
             Button buttonCancel = new Button();
             buttonCancel.Text = "Peruuta";
             buttonCancel.DialogResult = DialogResult.Cancel;
-            buttonCancel.SetBounds(213, 154, 75, 24);
+            buttonCancel.SetBounds(213, 202, 75, 24);
             Controls.Add(buttonOk);
             Controls.Add(buttonCancel);
             AcceptButton = buttonOk;
@@ -100,6 +104,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 npsods.Section.Rows.Add(npsods.Section.NewSectionRow());
             }
             npsods.Section[0].HorLinesDistance = (double)numericGridStep.Value;
+            npsods.Section[0].VerticalLines = checkBoxVerticalLines.Checked;
             if (npsods.Diagram.Count == 0)
             {
                 npsods.Diagram.AddDiagramRow(npsods.Diagram.NewDiagramRow());
@@ -107,6 +112,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             npsods.Diagram[0].EstimatedSoilTypes = checkBoxEstimated.Checked;
             npsods.Diagram[0].InterpretatedSoilTypes = checkBoxInterpreted.Checked;
             npsods.Diagram[0].RemarkText = checkBoxRemark.Checked;
+            npsods.Diagram[0].SoilTypeBorder = checkBoxSoilTypeBorder.Checked;
             SaveNpSOptions(npsods);
             DialogResult = DialogResult.OK;
             Close();

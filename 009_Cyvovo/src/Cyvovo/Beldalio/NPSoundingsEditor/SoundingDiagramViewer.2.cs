@@ -7,7 +7,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
     public partial class SoundingDiagramViewer
     {
         /// <summary>
-        /// Sets the sounding types the diagrams use; the first call also sets up drawing on the diagram control.
+        /// Sets the sounding types the diagrams use (their column definitions and symbols); the first call also sets up drawing on the diagram control.
         /// </summary>
         public void Init(SoundingTypeSelector soundingTypeSelector)
         {
@@ -22,6 +22,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             {
                 gih = new GeoImageHandler(vDrawGeo, renderSettingsGeo);
             }
+            gih.SoundingTypes = sts;
         }
     }
 }
