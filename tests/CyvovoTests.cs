@@ -333,6 +333,7 @@ public class CyvovoTests
 				gv.FocusedRowHandle = 0;
 				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
 				Assert.Equal(9.75m, Convert.ToDecimal(ol.SelectSingleValue("select VEDENPINTA from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'")));
+				Assert.Equal(5.00m, Convert.ToDecimal(ol.SelectSingleValue("select PAATTYMISSYV from VP_SOUNDING where TTKEYID = 3")));
 				Sounding(mf, "2", "VP");
 				pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.waterGraphControl1, "zedGraphControlWaterGraph").Graph.GraphPane;
 				Assert.Equal(4, pane.CurveList[0].Points.Count);
@@ -341,7 +342,7 @@ public class CyvovoTests
 		}
 		finally
 		{
-			ol.ExecuteUpdateQuery("delete from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'");
+			ol.ExecuteUpdateQuery(new List<string> { "delete from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'", "update VP_SOUNDING set PAATTYMISSYV = 5 where TTKEYID = 3" });
 		}
 	}
 

@@ -213,13 +213,18 @@ UPDATE SO_COLS_DEF SET TYPE = 11 WHERE CODETABLE = 'PAATTYMISTAPA';
 COMMIT;
 -- Sounding diagrams, grain size and water graphs: point ids of the time-series soundings, the samples' grain-size
 -- curves (LABOR), a pressure sounding beside the weight sounding and the samples of location 1. The water graph
--- names a time-series sounding by its point id (PTUNNUS of the sounding table); a sample row names its grain-size
--- curve (LABOR of the sample, LABOR and PROJEKTI of SO_GRANULARITY).
+-- names a time-series sounding by its point id (PTUNNUS of the sounding table), whose end depth follows its pipe's
+-- bottom level and tilt (PUTKENALAPKORKO, PYSTYKULMA); a sample row names its grain-size curve (LABOR of the sample,
+-- LABOR and PROJEKTI of SO_GRANULARITY).
 ALTER TABLE VP_SOUNDING ADD PTUNNUS VARCHAR2(30);
 ALTER TABLE VO_SOUNDING ADD PTUNNUS VARCHAR2(30);
 ALTER TABLE VPK_SOUNDING ADD PTUNNUS VARCHAR2(30);
 ALTER TABLE HV_SOUNDING ADD PTUNNUS VARCHAR2(30);
 ALTER TABLE PM_SOUNDING ADD PTUNNUS VARCHAR2(30);
+ALTER TABLE VP_SOUNDING ADD PYSTYKULMA NUMBER(6,2);
+ALTER TABLE VO_SOUNDING ADD PYSTYKULMA NUMBER(6,2);
+ALTER TABLE VPK_SOUNDING ADD PYSTYKULMA NUMBER(6,2);
+ALTER TABLE HV_SOUNDING ADD PYSTYKULMA NUMBER(6,2);
 ALTER TABLE NO_MEASURE ADD LABOR VARCHAR2(30);
 ALTER TABLE SO_GRANULARITY ADD PROJEKTI VARCHAR2(30);
 INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('NO_MEASURE', 'LABOR', 11, 'Laboratoriotunnus', 'S', 1);

@@ -305,7 +305,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             if (SoundingTypes != null && SoundingTypes.Symbols.ContainsKey(key) && SoundingTypes.Symbols[key] != "")
             {
                 string src = LocateSymbolFileHelper.LocateSymbolFile(Globals.SymbolPath, SoundingTypes.Symbols[key], ".vdcl");
-                vd.Utility.InsertBlock(Place(x0, z + Up(4)), src, h, h, 0, LayerSymbol, null);
+                vd.Utility.InsertBlock(Place(x0, z + Up(4)), src, h / 2, h / 2, 0, LayerSymbol, null);
             }
             vd.Renderer.Draw(new TextEntity(Str(it.sr, "PTUNNUS"), Place(x0, z + Up(2.5)), h), Settings(LayerText));
             vd.Renderer.Draw(new Line(Place(x0, z), Place(x0, z - end)), Settings(LayerAxis));
