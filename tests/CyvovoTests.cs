@@ -330,7 +330,7 @@ public class CyvovoTests
 				var errors = F<DevExpress.XtraGrid.Views.Grid.GridView>(admin, "gridViewErrorLog");
 				Assert.Equal(1, errors.RowCount);
 				Assert.Equal(new object[] { "P2", -3m }, new[] { errors.GetRowCellValue(0, "FROM_PROJ"), errors.GetRowCellValue(0, "ERRCODE") });
-				Assert.Equal("Projekteja julkaistu 2 kpl, tutkimuksia yhteensä 4 kpl.", F<Label>(admin, "labelPublishStats").Text);
+				Assert.Equal("Projekteja julkaistu 2 kpl, tutkimuksia yhteensä 5 kpl.", F<Label>(admin, "labelPublishStats").Text);
 				var projects = F<DevExpress.XtraGrid.Views.Grid.GridView>(admin, "gridViewProjectLocations");
 				Func<string, int> row = p => Enumerable.Range(0, projects.RowCount).Single(h => (string)projects.GetRowCellValue(h, "FROM_PROJ") == p);
 				Assert.Equal(new object[] { "Julkaistu", 2m, 6671500m, 3385460m, 20m },
@@ -450,6 +450,155 @@ public class CyvovoTests
 				Assert.Equal(new[] { "6.00 Kivi tai lohkare", "5.00 MS", "4.00 Kallio" },
 					rows.Select(r => r.EndDepth.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + " " + r.EndType).ToArray());
 			}
+		}
+	}
+
+	// issue 20: sounding diagrams, grain size and water graphs
+	static TreeNode Sounding(MainForm mf, string snr, string type)
+	{
+		TreeNode p = Node(mf.mainTree.Nodes, "P1");
+		mf.dh.guiOp.SelectSnrInTree(p);
+		TreeNode l = Node(p.Nodes, snr);
+		mf.dh.guiOp.SelectSnrInTree(l);
+		TreeNode s = l.Nodes[l.Nodes.IndexOfKey(type)];
+		mf.dh.guiOp.SelectSnrInTree(s);
+		return l;
+	}
+
+	// Runs a save as the user does it: its question is answered with the box's first button (Yes).
+	static void Confirmed(Action save)
+	{
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+		user.Tick += delegate
+		{
+			foreach (Form f in new List<Form>(Application.OpenForms.OfType<Form>()))
+				if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+					f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
+		};
+		user.Start();
+		try { save(); } finally { user.Stop(); }
+	}
+
+	// A VP location's water graph draws its readings against time; a reading added in the measurement grid in edit
+	// mode is saved and drawn.
+	[Fact]
+	public void WaterGraphShowsReadingsAndSavesAnAddedOne()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Sounding(mf, "2", "VP");
+				ZedGraph.GraphPane pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.waterGraphControl1, "zedGraphControlWaterGraph").Graph.GraphPane;
+				Assert.Equal(new[] { 10.40, 10.15, 9.90 }, Enumerable.Range(0, 3).Select(i => pane.CurveList[0].Points[i].Y));
+				Assert.Equal(new ZedGraph.XDate(2020, 5, 10).XLDate, pane.CurveList[0].Points[0].X);
+				mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+				mf.toolBarButtonEditingToggle.PerformClick();
+				DevExpress.XtraGrid.Views.Grid.GridView gv = mf.gridViewMeasure;
+				gv.AddNewRow();
+				gv.SetRowCellValue(gv.FocusedRowHandle, gv.Columns["PVM"], new DateTime(2020, 8, 1));
+				gv.SetRowCellValue(gv.FocusedRowHandle, gv.Columns["VEDENPINTA"], 9.75m);
+				gv.FocusedRowHandle = 0;
+				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
+				Assert.Equal(9.75m, Convert.ToDecimal(ol.SelectSingleValue("select VEDENPINTA from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'")));
+				Assert.Equal(5.00m, Convert.ToDecimal(ol.SelectSingleValue("select PAATTYMISSYV from VP_SOUNDING where TTKEYID = 3")));
+				Sounding(mf, "2", "VP");
+				pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.waterGraphControl1, "zedGraphControlWaterGraph").Graph.GraphPane;
+				Assert.Equal(4, pane.CurveList[0].Points.Count);
+				Assert.Equal(9.75, pane.CurveList[0].Points[3].Y);
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from VP_MEASURE where TTKEYID = 3 and PVM = DATE '2020-08-01'", "update VP_SOUNDING set PAATTYMISSYV = 5 where TTKEYID = 3" });
+		}
+	}
+
+	// A sample's grain-size curve shows in its tab; a passing percentage changed in edit mode is saved.
+	[Fact]
+	public void GrainSizeCurveShowsAndSavesAChangedPoint()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Sounding(mf, "1", "NO");
+				Assert.True(mf.soundingSubTabGrainity.PageVisible);
+				Assert.Same(mf.soundingSubTabGrainity, mf.soundingSubTabControl.SelectedTabPage);
+				ZedGraph.GraphPane pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.editGrainity1, "zedGraphControlEditGrainity").Graph.GraphPane;
+				Assert.Equal(new[] { 35.0, 70.0, 98.0 }, Enumerable.Range(0, 3).Select(i => pane.CurveList[0].Points[i].Y));
+				mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+				mf.toolBarButtonEditingToggle.PerformClick();
+				DevExpress.XtraGrid.Views.Grid.GridView gv = F<DevExpress.XtraGrid.Views.Grid.GridView>(mf.editGrainity1, "gridViewEditGrainity");
+				gv.SetRowCellValue(1, gv.Columns["LAPAISY"], 65.5m);
+				Assert.Equal(65.5, pane.CurveList[0].Points[1].Y);
+				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
+				Assert.Equal(65.5m, Convert.ToDecimal(ol.SelectSingleValue("select LAPAISY from SO_GRANULARITY where ID = 2")));
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("update SO_GRANULARITY set LAPAISY = 70 where ID = 2");
+		}
+	}
+
+	// The diagram window of a location with a weight sounding (PA), a pressure sounding (PM) and samples (NO) draws each
+	// type's value columns against depth on their axes, the soil layers, the samples and the end symbols; the scales
+	// dialog switches the vertical lines and the soil borders off.
+	[Fact]
+	public void DiagramWindowDrawsTypeValuesAndOptionsSwitchWhatIsDrawn()
+	{
+		string options = Config.NpSOptionsFile;
+		byte[] saved = File.Exists(options) ? File.ReadAllBytes(options) : null;
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.dh.guiOp.SelectSnrInTree(Sounding(mf, "1", "PA"));
+				mf.toolBarButtonDrawGeoImage.PerformClick();
+				VDrawI5.vdEntities entities = mf.geoImageForm.Diagram.axVDGeoImage.ActiveDocument.Entities;
+				Func<string, List<VDrawI5.vdFigure>> on = layer => entities.Cast<VDrawI5.vdFigure>().Where(f => f.LayerName == layer).ToList();
+				List<string> texts = on("GEOIMAGE_TEXT").Cast<VDrawI5.vdText>().Select(t => t.TextString).ToList();
+				Assert.Subset(new HashSet<string>(texts), new HashSet<string> { "Paino", "Puolikierrokset", "200", "Karkivastus", "Vaippakitka", "100", "Sa", "Hk", "NO1001  #0.063 35 %", "KI", "TI" });
+				// the half-turns: 10 ... 200 at 0.2 ... 6.0 m on a 4-unit axis to 200, 2 units a metre
+				double[][] halfTurns = on("GEOIMAGE_CURVE").Cast<VDrawI5.vdPolyline>().Select(c => (double[,])c.VertexList)
+					.Select(v => new[] { v[3, 0] - v[0, 0], v[0, 1] - v[3, 1] }).ToArray();
+				Assert.Equal(4, halfTurns.Length);
+				Assert.Contains(halfTurns, d => Math.Abs(d[0] - 3.8) < 1e-9 && Math.Abs(d[1] - 11.6) < 1e-9);
+				Assert.Equal(2, on("GEOIMAGE_SOIL").Count);
+				Assert.Equal(2, on("GEOIMAGE_SAMPLE").Count);
+				Assert.Single(on("GEOIMAGE_SYMBOL").OfType<VDrawI5.vdCircle>());
+				Assert.NotEmpty(on("GEOIMAGE_VERTLINES"));
+				Assert.NotEmpty(on("GEOIMAGE_SOILBORDER"));
+
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+				user.Tick += delegate
+				{
+					foreach (GeoImageScalesForm f in Application.OpenForms.OfType<GeoImageScalesForm>().ToList())
+						if (f.Visible)
+						{
+							foreach (CheckBox c in f.Controls.OfType<CheckBox>().Where(c => c.Text == "Pystyviivat" || c.Text == "Maalajirajat"))
+								c.Checked = false;
+							f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick);
+						}
+				};
+				user.Start();
+				F<ToolStripButton>(mf.geoImageForm, "toolBarButtonGeoImageScales").PerformClick();
+				user.Stop();
+				entities = mf.geoImageForm.Diagram.axVDGeoImage.ActiveDocument.Entities;
+				Assert.Empty(on("GEOIMAGE_VERTLINES"));
+				Assert.Empty(on("GEOIMAGE_SOILBORDER"));
+				Assert.Equal(4, on("GEOIMAGE_CURVE").Count);
+			}
+		}
+		finally
+		{
+			if (saved != null)
+				File.WriteAllBytes(options, saved);
+			else
+				File.Delete(options);
 		}
 	}
 }
