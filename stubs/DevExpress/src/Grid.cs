@@ -211,6 +211,18 @@ namespace DevExpress.XtraGrid
 			Current?.CommitNewRow();
 			base.OnLeave(e);
 		}
+
+		// Validation ends the pending edit: the typed value goes to its row unless the column's editor or
+		// ValidatingEditor refuses it, and the open rows, new or changed, are committed.
+		protected override void OnValidating(CancelEventArgs e)
+		{
+			if (Table.IsCurrentCellInEditMode && !Table.EndEdit())
+				e.Cancel = true;
+			else if (DataView != null)
+				foreach (DataRowView r in DataView)
+					if (r.IsNew || r.IsEdit) r.EndEdit();
+			base.OnValidating(e);
+		}
 	}
 }
 
@@ -347,7 +359,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class ViewOptionsBehavior
 	{
-		public bool Editable { get; set; } = true;
+		bool editable = true;
+		internal event EventHandler Changed;
+		public bool Editable { get { return editable; } set { if (editable != value) { editable = value; Changed?.Invoke(this, EventArgs.Empty); } } }
 		public bool AutoHorzWidth { get; set; }
 		public bool Sizeable { get; set; } = true;
 	}
@@ -418,6 +432,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		{
 			Columns.View = this;
 			Columns.Changed += delegate { LayoutChanged(); };
+			OptionsBehavior.Changed += delegate { LayoutChanged(); };
 			SortInfo.Changed += delegate { ApplySort(); };
 		}
 
