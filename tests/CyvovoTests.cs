@@ -641,7 +641,8 @@ public class CyvovoTests
 				user.Stop();
 				foreach (Form f in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Namespace.EndsWith("Publish")).ToList())
 					f.Close();
-				ol.ExecuteUpdateQuery(new List<string> { "delete from SO_PUB_PROJECT", "delete from SO_PUB_ERRORLOG", "delete from SO_PROJECT where PROJTUNNUS = 'TST_PUB'" });
+				ol.ExecuteUpdateQuery(new List<string> { "delete from SO_PUB_PROJECT", "delete from SO_PUB_ERRORLOG", "delete from SO_LOCATION where PROJEKTI = 'TST_PUB'",
+					"delete from SO_PROJECT where PROJTUNNUS = 'TST_PUB'" });
 			}
 		}
 	}
