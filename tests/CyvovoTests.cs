@@ -283,4 +283,117 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
+
+	// issue 19: Infra transfer files through the import and export wizards and the command-line export.
+	static readonly string Kolme = Path.Combine(Path.GetDirectoryName(typeof(CyvovoTests).Assembly.Location), "data", "cyvovo", "kolme.npinf");
+
+	// The user's part in a wizard that open shows modally: on the form's own thread, one step a tick on the shown wizard;
+	// each step tells what it saw.
+	static List<string> Wizard<T>(Action open, params Func<T, string>[] steps) where T : Form
+	{
+		List<string> seen = new List<string>();
+		int next = 0, ticks = 0;
+		bool busy = false;
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 300 };
+		user.Tick += delegate
+		{
+			if (busy)
+				return;
+			busy = true;
+			T w = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+			try
+			{
+				if (++ticks > 200 && w != null)   // 60 s: something went wrong; close rather than hang
+					w.Close();
+				else if (w != null && next < steps.Length)
+					seen.Add(steps[next++](w));
+			}
+			catch (Exception e)
+			{
+				seen.Add(e.ToString());
+				w.Close();
+			}
+			busy = false;
+		};
+		user.Start();
+		open();
+		user.Stop();
+		return seen;
+	}
+
+	static Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard.Wizard Pages(Form f) => F<Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard.Wizard>(f, "wizard1");
+
+	static string Rows(System.Data.DataTable t, params string[] cols) =>
+		string.Join("; ", t.Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", cols.Select(c => r[c].ToString()))));
+
+	// Tiedonsiirto > sisäänluku: the file of three locations goes into the project whole, the line the check drops shown with its reason.
+	static List<string> Import(MainForm mf, string file, string project)
+	{
+		return Wizard<TransferFileReaderWizard>(() => mf.menuItemDataTransferRead2.PerformClick(),
+			w =>
+			{
+				F<DevExpress.XtraEditors.TextEdit>(w, "teMissingWorkNumber").Text = "W0";
+				w.GetType().GetMethod("Setfilename", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file, false });
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gridControlDroppedLines").DataSource, "ORDER", "REASON", "LINE");
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "TUTKPVM", "LAHDETYO", "EndType");
+			},
+			w =>
+			{
+				Pages(w).Next();
+				F<DevExpress.XtraEditors.ComboBoxEdit>(w, "cbTargetProject").SelectedItem = project;
+				F<DevExpress.XtraEditors.LookUpEdit>(w, "luMetadata").EditValue = "META1";
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "labelNrDrillingsToDb").Text.Trim();
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "labelDrillingCount").Text.Trim();
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return w.Visible ? "open" : "closed";
+			});
+	}
+
+	[Fact]
+	public void ImportWizardReadsWholeSoundings()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_INF', 'x')"));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal(new[] {
+					"wpInputFileCheckResults: 19 Tuntematon rivikoodi QQ tuntematon rivi",
+					"wpTransferFileCheck: T1 pa 12.05.2021 W-21 KI; T1 no 12.05.2021 W-21 ; T2 ne 13.05.2021 W-22 KA; T3 vp 14.05.2021 W-23 ",
+					"wpDbConfirm: Valmiina siirtämään 4 tutkimusta tietokantaan.",
+					"wpFinish: 4 tutkimusta lisätty.",
+					"closed" }, Import(mf, Kolme, "TST_INF"));
+			}
+			Assert.Equal("T1 T2 T3", ol.SelectSingleValue("select group_concat(PTUNNUS order by PTUNNUS separator ' ') from SO_LOCATION where PROJEKTI = 'TST_INF'"));
+			Assert.Equal("KI 2.40 W-21 2021-05-12", ol.SelectSingleValue("select S.PAATTYMISTAPA || ' ' || S.PAATTYMISSYV || ' ' || A.TYONUMERO || ' ' || to_char(A.TUTKPVM, 'YYYY-MM-DD') "
+				+ "from PA_SOUNDING S, SO_ALLCOMMON A where A.KEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("0.20/0.00/10 1.00/0.50/20 2.40/1.00/60", ol.SelectSingleValue("select group_concat(M.SYVYYS || '/' || M.PAINO || '/' || M.PUOLIKIERROKSET order by M.SYVYYS separator ' ') "
+				+ "from PA_MEASURE M, PA_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("1.TX Kairaus kivikossa|2.TX Toinen rivi", ol.SelectSingleValue("select group_concat(T.SORDER || '.' || T.KEYTXT || ' ' || T.TEXTROW order by T.SORDER separator '|') "
+				+ "from SO_ALLCOMMON2 T, PA_SOUNDING S where T.KEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("1.00 1.50 Sa N1", ol.SelectSingleValue("select M.SYVYYS || ' ' || M.SYVYYS2 || ' ' || M.MAALAJI || ' ' || M.NAYTENR from NO_MEASURE M, NO_SOUNDING S "
+				+ "where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("KA 2", ol.SelectSingleValue("select min(S.PAATTYMISTAPA) || ' ' || count(*) from NE_MEASURE M, NE_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("2021-05-14 9.10", ol.SelectSingleValue("select to_char(M.PVM, 'YYYY-MM-DD') || ' ' || M.VEDENPINTA from VP_MEASURE M, VP_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("3", ol.SelectSingleValue("select count(*) from SO_METADATA2LOCATION where PROJTUNNUS = 'TST_INF' and METATUNNUS = 'META1'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_INF'");
+		}
+	}
 }

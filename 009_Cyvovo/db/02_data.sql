@@ -211,3 +211,8 @@ INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABL
 -- End types show their description from the code set.
 UPDATE SO_COLS_DEF SET TYPE = 11 WHERE CODETABLE = 'PAATTYMISTAPA';
 COMMIT;
+-- Infra transfer: the soil name the import wizard matches measurement soil types against
+-- (Config.Tables_GeoSoilTypesColumn), as the measurements carry them.
+ALTER TABLE SO_SOILTYPES ADD SOILNAME VARCHAR2(100);
+UPDATE SO_SOILTYPES SET SOILNAME = CODE;
+COMMIT;

@@ -6,7 +6,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
 {
     /// <summary>
     /// The soundings of one transfer: table ALLCOMMON holds one row per sounding (the location and
-    /// its common data), the tables named after the database tables (PA_SOUNDING, PA_MEASURE, ...)
+    /// its common data: date, work number, end code ENDTYPE), SO_ALLCOMMON2 its text lines, the tables named after the database tables (PA_SOUNDING, PA_MEASURE, ...)
     /// hold the sounding and measurement rows; LocationRowPackets ties them together.
     /// </summary>
     public class InternalDatabase : DataSet
@@ -77,6 +77,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     if (t.TableName.EndsWith("_SOUNDING"))
                     {
                         rp.SoundingRow = r;
+                    }
+                    else if (t.TableName == "SO_ALLCOMMON2")
+                    {
+                        rp.TextRows.Add(r);
                     }
                     else
                     {
@@ -182,6 +186,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 r["ZKOORD"] = rp.AllCommonRow["ZKOORD"];
                 r["TUTKPVM"] = rp.AllCommonRow["TUTKPVM"];
                 r["LAHDETYO"] = rp.AllCommonRow["LAHDETYO"];
+                r["EndType"] = rp.AllCommonRow["ENDTYPE"];
                 if (withErrors && !string.IsNullOrEmpty(rp.RowError))
                 {
                     r.RowError = rp.RowError;
@@ -208,6 +213,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 Columns.Add("TUTKPVM");
                 Columns.Add("LAHDETYO");
                 Columns.Add("DetailedError");
+                Columns.Add("EndType");
             }
 
             protected override DataTable CreateInstance()
@@ -223,7 +229,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             {
                 DataColumn id = Columns.Add("ID", typeof(int));
                 id.AutoIncrement = true;
-                foreach (string c in new string[] { "TTLAJI", "PTUNNUS", "XKOORD", "YKOORD", "ZKOORD", "TUTKPVM", "LAHDETYO", "ML_NIMI" })
+                foreach (string c in new string[] { "TTLAJI", "PTUNNUS", "XKOORD", "YKOORD", "ZKOORD", "TUTKPVM", "LAHDETYO", "ML_NIMI", "ENDTYPE" })
                 {
                     Columns.Add(c);
                 }
@@ -275,13 +281,14 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         }
     }
 
-    /// <summary>One sounding of a transfer: its common row, its sounding row and measurement rows,
-    /// and what the checks found; a combination sounding chains its further parts in NextCombiDrilling.</summary>
+    /// <summary>One sounding of a transfer: its common row, its sounding row, measurement rows and
+    /// text rows (SO_ALLCOMMON2: KEYTXT, TEXTROW, SORDER), and what the checks found; a combination sounding chains its further parts in NextCombiDrilling.</summary>
     public class IdbLocationRowPacket
     {
         public InternalDatabase.AllCommonRow AllCommonRow;
         public DataRow SoundingRow;
         public List<DataRow> MeasurementRows = new List<DataRow>();
+        public List<DataRow> TextRows = new List<DataRow>();
         public IdbLocationRowPacket NextCombiDrilling;
         /// <summary>Type key (lower case code) as in SoundingTypeSelector.Labels.</summary>
         public string InspectionType;

@@ -10,7 +10,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
     /// <summary>
     /// Checks an Infra transfer file (format: see TransferFileReader) before it is read: drops
     /// the lines that cannot be read (unknown codes, unknown sounding types with their
-    /// measurements, measurements outside a sounding) and fills in missing point ids and dates.
+    /// measurements, measurement and text lines outside a sounding) and fills in missing point ids and dates.
     /// </summary>
     public class TransferFileChecker
     {
@@ -101,6 +101,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 string[] w = TransferFileReader.Words(line);
                 string code = w[0].ToUpperInvariant();
                 double d;
+                DateTime date;
                 if (code == "FO" || code == "KJ")
                 {
                 }
@@ -140,7 +141,16 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     }
                     inSounding = false;
                 }
-                else if (double.TryParse(w[0], NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                else if (Array.IndexOf(TransferFileReader.TextCodes, code) >= 0)
+                {
+                    if (!inSounding)
+                    {
+                        dropped.Add(i + 1, line, "Tekstirivi ilman tutkimusta", code);
+                        continue;
+                    }
+                }
+                else if (double.TryParse(w[0], NumberStyles.Float, CultureInfo.InvariantCulture, out d)
+                    || DateTime.TryParseExact(w[0], "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
                 {
                     if (!inSounding)
                     {

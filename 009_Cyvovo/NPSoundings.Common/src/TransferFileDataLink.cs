@@ -38,6 +38,23 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             return decimal.TryParse(Convert.ToString(o, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (object)d : null;
         }
 
+        /// <summary>The location (SNR) of the project with the packet's point id within the tolerance of its coordinates; "-1" for none.</summary>
+        private string FindSnr(string project, DataRow ac)
+        {
+            DataSet ds = sts.OracleLink.SelectWithValues(
+                "select SNR from SO_LOCATION where PROJEKTI = :p0 and PTUNNUS = :p1 and abs(XKOORD - :p2) <= :p4 and abs(YKOORD - :p3) <= :p4",
+                "SO_LOCATION", project, ac["PTUNNUS"].ToString(), Number(ac["XKOORD"]), Number(ac["YKOORD"]), tolerance);
+            return ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0 ? "-1" : ds.Tables[0].Rows[0]["SNR"].ToString();
+        }
+
+        /// <summary>The key (TTKEYID) of the location's sounding in table, null for none.</summary>
+        private object ExistingSounding(string table, string project, string snr)
+        {
+            DataSet s = sts.OracleLink.SelectWithValues("select TTKEYID from " + table + " where PROJEKTI = :p0 and SNR = :p1 order by TTKEYID",
+                table, project, snr);
+            return s.Tables.Count > 0 && s.Tables[0].Rows.Count > 0 ? s.Tables[0].Rows[0]["TTKEYID"] : null;
+        }
+
         /// <summary>
         /// Sets CheckedSnr (the location found, "-1" for none) and CheckedInspectionAlreadyExists
         /// (the location has a sounding of the type already) for each selected packet.
@@ -52,27 +69,16 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     return;
                 }
                 IdbLocationRowPacket rp = packets[i];
-                DataRow ac = rp.AllCommonRow;
-                DataSet ds = sts.OracleLink.SelectWithValues(
-                    "select SNR from SO_LOCATION where PROJEKTI = :p0 and PTUNNUS = :p1 and abs(XKOORD - :p2) <= :p4 and abs(YKOORD - :p3) <= :p4",
-                    "SO_LOCATION", idb.TargetProject, ac["PTUNNUS"].ToString(), Number(ac["XKOORD"]), Number(ac["YKOORD"]), tolerance);
                 rp.CheckedInspectionAlreadyExists = false;
-                rp.CheckedSnr = "-1";
-                if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                rp.CheckedSnr = FindSnr(idb.TargetProject, rp.AllCommonRow);
+                if (rp.CheckedSnr == "-1")
                 {
                     continue;
                 }
-                rp.CheckedSnr = ds.Tables[0].Rows[0]["SNR"].ToString();
                 for (IdbLocationRowPacket part = rp; part != null; part = part.NextCombiDrilling)
                 {
                     string table;
-                    if (!sts.Soundings.TryGetValue(part.InspectionType, out table))
-                    {
-                        continue;
-                    }
-                    DataSet s = sts.OracleLink.SelectWithValues("select SNR from " + table + " where PROJEKTI = :p0 and SNR = :p1",
-                        table, idb.TargetProject, Number(rp.CheckedSnr));
-                    if (s.Tables.Count > 0 && s.Tables[0].Rows.Count > 0)
+                    if (sts.Soundings.TryGetValue(part.InspectionType, out table) && ExistingSounding(table, idb.TargetProject, rp.CheckedSnr) != null)
                     {
                         rp.CheckedInspectionAlreadyExists = true;
                     }
@@ -84,7 +90,56 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             }
         }
 
-        /// <summary>Inserts the packets to be transferred, each (with its combination parts) in one transaction.</summary>
+        private Dictionary<string, DataColumnCollection> columns = new Dictionary<string, DataColumnCollection>();
+
+        /// <summary>An insert into table of those of values' columns that the table has.</summary>
+        private KeyValuePair<string, object[]> Insert(string table, Dictionary<string, object> values)
+        {
+            DataColumnCollection has;
+            if (!columns.TryGetValue(table, out has))
+            {
+                DataSet ds = sts.OracleLink.SelectWithValues("select * from " + table + " where 1 = 0", table);
+                has = columns[table] = ds.Tables.Count > 0 ? ds.Tables[0].Columns : new DataTable().Columns;
+            }
+            List<string> names = new List<string>();
+            List<string> marks = new List<string>();
+            List<object> args = new List<object>();
+            foreach (KeyValuePair<string, object> v in values)
+            {
+                if (has.Contains(v.Key))
+                {
+                    names.Add(v.Key);
+                    marks.Add(":p" + args.Count);
+                    args.Add(v.Value);
+                }
+            }
+            return new KeyValuePair<string, object[]>("insert into " + table + " (" + string.Join(", ", names.ToArray()) + ") values ("
+                + string.Join(", ", marks.ToArray()) + ")", args.ToArray());
+        }
+
+        /// <summary>A value of the file as the database takes it: a number, a date dd.MM.yyyy or the text.</summary>
+        private static object Value(object o)
+        {
+            DateTime d;
+            if (DateTime.TryParseExact(Convert.ToString(o, CultureInfo.InvariantCulture), "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+            {
+                return d;
+            }
+            return Number(o) ?? o;
+        }
+
+        private object NextKey()
+        {
+            return Number(sts.OracleLink.SelectSingleValue("select TTKEYID_SEQ.nextval from DUAL"));
+        }
+
+        /// <summary>
+        /// Inserts the packets to be transferred, each (with its combination parts) in one transaction:
+        /// a new location (with its metadata) when none was found, then per sounding its common row
+        /// (SO_ALLCOMMON), its sounding row with the end code and end depth, its measurements and text
+        /// lines, keyed from TTKEYID_SEQ. With allowExisting a sounding the location has already
+        /// gets the measurements added to it.
+        /// </summary>
         public TransferStats InsertDrillingsToDataBase(string meta, InternalDatabase idb, bool allowExisting)
         {
             TransferStats stats = new TransferStats(idb);
@@ -98,38 +153,62 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 IdbLocationRowPacket rp = packets[i];
                 DataRow ac = rp.AllCommonRow;
                 List<KeyValuePair<string, object[]>> statements = new List<KeyValuePair<string, object[]>>();
-                string snr = rp.CheckedSnr;
+                // an earlier packet of this transfer may have added the location
+                string snr = rp.CheckedSnr == "-1" ? FindSnr(idb.TargetProject, ac) : rp.CheckedSnr;
                 if (snr == "-1")
                 {
                     snr = sts.OracleLink.SelectSingleValue("select TTKEYID_SEQ.nextval from DUAL");
-                    statements.Add(new KeyValuePair<string, object[]>(
-                        "insert into SO_LOCATION (PROJEKTI, SNR, PTUNNUS, XKOORD, YKOORD, ZKOORD) values (:p0, :p1, :p2, :p3, :p4, :p5)",
-                        new object[] { idb.TargetProject, Number(snr), ac["PTUNNUS"].ToString(), Number(ac["XKOORD"]), Number(ac["YKOORD"]), Number(ac["ZKOORD"]) }));
+                    statements.Add(Insert("SO_LOCATION", new Dictionary<string, object> { { "PROJEKTI", idb.TargetProject }, { "SNR", snr },
+                        { "PTUNNUS", ac["PTUNNUS"].ToString() }, { "XKOORD", Number(ac["XKOORD"]) }, { "YKOORD", Number(ac["YKOORD"]) },
+                        { "ZKOORD", Number(ac["ZKOORD"]) }, { "LDATE", DateTime.Now } }));
+                    if (!string.IsNullOrEmpty(meta))
+                    {
+                        statements.Add(Insert("SO_METADATA2LOCATION", new Dictionary<string, object> { { "METATUNNUS", meta },
+                            { "PROJTUNNUS", idb.TargetProject }, { "SNR", snr } }));
+                    }
                 }
-                for (IdbLocationRowPacket part = rp; part != null; part = part.NextCombiDrilling)
+                for (IdbLocationRowPacket part = rp; part != null && snr != null; part = part.NextCombiDrilling)
                 {
-                    DateTime date = DateTime.ParseExact(part.AllCommonRow["TUTKPVM"].ToString(), "dd.MM.yyyy", CultureInfo.InvariantCulture);
-                    statements.Add(new KeyValuePair<string, object[]>(
-                        "insert into " + sts.Soundings[part.InspectionType] + " (PROJEKTI, SNR, TUTKPVM, LAHDETYO, METATUNNUS) values (:p0, :p1, :p2, :p3, :p4)",
-                        new object[] { idb.TargetProject, Number(snr), date, part.AllCommonRow["LAHDETYO"].ToString(), meta }));
+                    DataRow pa = part.AllCommonRow;
+                    string table = sts.Soundings[part.InspectionType];
+                    object key = allowExisting && rp.CheckedInspectionAlreadyExists == true ? ExistingSounding(table, idb.TargetProject, snr) : null;
                     List<string> cols = TransferFileReader.MeasureColumns(sts, part.InspectionType);
+                    if (key == null)
+                    {
+                        key = NextKey();
+                        object date = Value(pa["TUTKPVM"]);
+                        statements.Add(Insert("SO_ALLCOMMON", new Dictionary<string, object> { { "KEYID", key }, { "PROJEKTI", idb.TargetProject },
+                            { "SNR", snr }, { "TTLAJI", part.InspectionType.ToUpper() }, { "TUTKPVM", date }, { "TYONUMERO", pa["LAHDETYO"].ToString() },
+                            { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "LDATE", DateTime.Now } }));
+                        Dictionary<string, object> row = new Dictionary<string, object> { { "TTKEYID", key }, { "PROJEKTI", idb.TargetProject },
+                            { "SNR", snr }, { "TUTKPVM", date }, { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "METATUNNUS", meta }, { "LDATE", DateTime.Now } };
+                        DataRow[] endType = sts.DataSet.Tables["SO_VALUES_DEF"].Select("SO_TABLE = '" + table + "' and TYPE = 'ENDTYPE'");
+                        if (endType.Length > 0 && !pa.IsNull("ENDTYPE"))
+                        {
+                            row[endType[0]["SO_COLUMN"].ToString()] = pa["ENDTYPE"].ToString();
+                        }
+                        if (cols[0] == "SYVYYS" && part.MeasurementRows.Count > 0)
+                        {
+                            row["PAATTYMISSYV"] = Number(part.MeasurementRows[part.MeasurementRows.Count - 1]["SYVYYS"]);
+                        }
+                        statements.Add(Insert(table, row));
+                        foreach (DataRow t in part.TextRows)
+                        {
+                            statements.Add(Insert("SO_ALLCOMMON2", new Dictionary<string, object> { { "ID", NextKey() }, { "KEYID", key },
+                                { "KEYTXT", t["KEYTXT"].ToString() }, { "TEXTROW", t["TEXTROW"].ToString() }, { "SORDER", Number(t["SORDER"]) } }));
+                        }
+                    }
                     foreach (DataRow m in part.MeasurementRows)
                     {
-                        StringBuilder names = new StringBuilder("PROJEKTI, SNR");
-                        StringBuilder marks = new StringBuilder(":p0, :p1");
-                        List<object> values = new List<object> { idb.TargetProject, Number(snr) };
+                        Dictionary<string, object> values = new Dictionary<string, object> { { "KEYID", NextKey() }, { "TTKEYID", key } };
                         foreach (string c in cols)
                         {
-                            if (!m.Table.Columns.Contains(c) || m.IsNull(c))
+                            if (m.Table.Columns.Contains(c) && !m.IsNull(c))
                             {
-                                continue;
+                                values[c] = Value(m[c]);
                             }
-                            names.Append(", ").Append(c);
-                            marks.Append(", :p").Append(values.Count);
-                            values.Add(Number(m[c]) ?? m[c]);
                         }
-                        statements.Add(new KeyValuePair<string, object[]>(
-                            "insert into " + sts.Measurements[part.InspectionType] + " (" + names + ") values (" + marks + ")", values.ToArray()));
+                        statements.Add(Insert(sts.Measurements[part.InspectionType], values));
                     }
                 }
                 if (snr != null && sts.OracleLink.ExecuteWithValues(statements))

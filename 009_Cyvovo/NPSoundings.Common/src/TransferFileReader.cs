@@ -14,8 +14,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
     /// KJ coordinates heights      coordinate and height system
     /// XY x y z ptunnus [ptunnus2] a location; the soundings after it are made there
     /// TT type date workno [ml]    a sounding of type (SoundingTypeSelector code), date dd.MM.yyyy
-    /// depth value ...             a measurement: the measurement table's columns in order, "-" for none
-    /// -1                          end of a sounding; a TT right after it (no XY) continues a combination sounding
+    /// TX text                     a text line of the sounding (SO_ALLCOMMON2: KEYTXT TX, TEXTROW text); also HM
+    /// depth value ...             a measurement: the measurement table's value columns in order, "-" for none
+    /// -1 [endcode]                end of a sounding with its end code; a TT right after it (no XY) starts
+    ///                             a new sounding at the same location
     /// </code>
     /// </summary>
     public class TransferFileReader
@@ -49,7 +51,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
 
         internal static readonly CultureInfo Fi = CultureInfo.InvariantCulture;
 
-        /// <summary>Columns of a type's measurement table (SO_COLS_DEF in CORDER); the depth only when none is defined.</summary>
+        /// <summary>Codes of the text lines a sounding may carry (SO_ALLCOMMON2.KEYTXT).</summary>
+        internal static readonly string[] TextCodes = { "TX", "HM" };
+
+        /// <summary>Value columns of a type's measurement table (SO_COLS_DEF in CORDER, without its keys); the depth only when none is defined.</summary>
         internal static List<string> MeasureColumns(SoundingTypeSelector sts, string key)
         {
             List<string> cols = new List<string>();
@@ -59,7 +64,11 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             {
                 foreach (DataRow r in defs.Select("SO_TYPE = '" + table.Replace("'", "''") + "'", "CORDER ASC"))
                 {
-                    cols.Add(r["SO_COLUMN"].ToString());
+                    string c = r["SO_COLUMN"].ToString();
+                    if (c != "KEYID" && c != "TTKEYID")
+                    {
+                        cols.Add(c);
+                    }
                 }
             }
             if (cols.Count == 0)
@@ -80,8 +89,6 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             idb.TargetProject = targetProject;
             string[] loc = null;
             IdbLocationRowPacket current = null;
-            IdbLocationRowPacket first = null;
-            bool ended = false;
             double lastDepth = double.NaN;
             List<string> cols = null;
             DataTable measures = null;
@@ -103,8 +110,6 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                         break;
                     case "XY":
                         loc = w;
-                        ended = false;
-                        first = null;
                         break;
                     case "TT":
                         {
@@ -130,10 +135,6 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                             {
                                 ac.ML_NIMI = w[4];
                             }
-                            if (ended && first != null)
-                            {
-                                ac["COMBI_OF"] = first.AllCommonRow.ID;
-                            }
                             idb.AllCommon.Rows.Add(ac);
                             current = new IdbLocationRowPacket(ac, key);
                             if (!sts.Soundings.ContainsKey(key))
@@ -143,29 +144,30 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                             }
                             DataTable st = idb.GetTable(key.ToUpper() + "_SOUNDING", new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" });
                             current.SoundingRow = st.Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], "-1", ac["PTUNNUS"]);
-                            if (ended && first != null)
-                            {
-                                IdbLocationRowPacket last = first;
-                                while (last.NextCombiDrilling != null)
-                                {
-                                    last = last.NextCombiDrilling;
-                                }
-                                last.NextCombiDrilling = current;
-                            }
-                            else
-                            {
-                                idb.LocationRowPackets.Add(current);
-                                first = current;
-                            }
-                            ended = false;
+                            idb.LocationRowPackets.Add(current);
                             lastDepth = double.NaN;
                             cols = MeasureColumns(sts, key);
                             measures = idb.GetTable(key.ToUpper() + "_MEASURE", cols);
                         }
                         break;
                     case "-1":
-                        ended = true;
+                        if (current != null && w.Length > 1)
+                        {
+                            current.AllCommonRow["ENDTYPE"] = w[1];
+                        }
                         current = null;
+                        break;
+                    case "TX":
+                    case "HM":
+                        {
+                            if (current == null)
+                            {
+                                throw new TransferFileReaderException("Tekstirivi ilman tutkimusta: " + line);
+                            }
+                            DataRow t = idb.GetTable("SO_ALLCOMMON2", new string[] { "KEYTXT", "TEXTROW", "SORDER" })
+                                .Rows.Add(current.AllCommonRow.ID, w[0].ToUpperInvariant(), line.Substring(w[0].Length).Trim(), current.TextRows.Count + 1);
+                            current.TextRows.Add(t);
+                        }
                         break;
                     default:
                         {
@@ -182,12 +184,13 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                                     r[cols[i]] = w[i];
                                 }
                             }
-                            double depth;
-                            if (!double.TryParse(w[0], NumberStyles.Float, Fi, out depth))
+                            // only a depth column is checked for its numbers and repeats
+                            double depth = double.NaN;
+                            if (cols[0] == "SYVYYS" && !double.TryParse(w[0], NumberStyles.Float, Fi, out depth))
                             {
                                 r.RowError = "Virheellinen syvyys: " + w[0];
                             }
-                            else if (depth == lastDepth && !AllowDuplicateDepths)
+                            else if (cols[0] == "SYVYYS" && depth == lastDepth && !AllowDuplicateDepths)
                             {
                                 r.RowError = "Toistuva syvyys: " + w[0];
                             }

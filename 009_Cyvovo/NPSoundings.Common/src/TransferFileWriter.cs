@@ -15,7 +15,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
     /// </summary>
     public class TransferFileWriter
     {
-        /// <summary>Progress of a write: sounding cur of total is next; true stops it.</summary>
+        /// <summary>Progress of a write: sounding cur of total is next; false stops it.</summary>
         public delegate bool OutputWriterWriteOutProgressEventDelegate(int cur, int total);
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     }
                     callback.StepTo(i);
                 }
-                object snr = decimal.Parse(snrs[i], CultureInfo.InvariantCulture);
+                object snr = snrs[i];
                 DataSet loc = sts.OracleLink.SelectWithValues("select PTUNNUS, XKOORD, YKOORD, ZKOORD from SO_LOCATION where PROJEKTI = :p0 and SNR = :p1",
                     "SO_LOCATION", project, snr);
                 if (loc.Tables.Count == 0 || loc.Tables[0].Rows.Count == 0)
@@ -55,82 +55,111 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     {
                         continue;
                     }
-                    DataSet s = sts.OracleLink.SelectWithValues("select * from " + soundingTable + " where PROJEKTI = :p0 and SNR = :p1", soundingTable, project, snr);
-                    if (s.Tables.Count == 0 || s.Tables[0].Rows.Count == 0)
+                    DataSet s = sts.OracleLink.SelectWithValues("select * from " + soundingTable + " where PROJEKTI = :p0 and SNR = :p1 order by TTKEYID",
+                        soundingTable, project, snrs[i]);
+                    if (s.Tables.Count == 0)
                     {
                         continue;
                     }
-                    DataRow sr = s.Tables[0].Rows[0];
-                    InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
-                    ac["TTLAJI"] = type.ToUpper();
-                    ac["PTUNNUS"] = l["PTUNNUS"].ToString();
-                    ac["XKOORD"] = Convert.ToString(l["XKOORD"], CultureInfo.InvariantCulture);
-                    ac["YKOORD"] = Convert.ToString(l["YKOORD"], CultureInfo.InvariantCulture);
-                    ac["ZKOORD"] = Convert.ToString(l["ZKOORD"], CultureInfo.InvariantCulture);
-                    ac["TUTKPVM"] = sr.Table.Columns.Contains("TUTKPVM") && !sr.IsNull("TUTKPVM") ? Convert.ToDateTime(sr["TUTKPVM"]).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : "";
-                    ac["LAHDETYO"] = sr.Table.Columns.Contains("LAHDETYO") ? sr["LAHDETYO"].ToString() : "";
-                    idb.AllCommon.Rows.Add(ac);
-                    IdbLocationRowPacket rp = new IdbLocationRowPacket(ac, type);
-                    rp.CheckedSnr = snrs[i];
-                    rp.SoundingRow = idb.GetTable(soundingTable, new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" })
-                        .Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], snrs[i], ac["PTUNNUS"]);
-                    string measureTable = sts.Measurements[type];
-                    List<string> cols = TransferFileReader.MeasureColumns(sts, type);
-                    DataTable mt = idb.GetTable(measureTable, cols);
-                    string order = sts.GetOrderByColumn(measureTable);
-                    DataSet m = sts.OracleLink.SelectWithValues("select * from " + measureTable + " where PROJEKTI = :p0 and SNR = :p1"
-                        + (order != "" ? " order by " + order : ""), measureTable, project, snr);
-                    if (m.Tables.Count > 0)
+                    DataRow[] endType = sts.DataSet.Tables["SO_VALUES_DEF"].Select("SO_TABLE = '" + soundingTable + "' and TYPE = 'ENDTYPE'");
+                    foreach (DataRow sr in s.Tables[0].Rows)
                     {
-                        foreach (DataRow dbRow in m.Tables[0].Rows)
+                        object key = sr["TTKEYID"];
+                        // the date and work number are the sounding's own where its table keeps them, else its SO_ALLCOMMON row's
+                        DataSet common = sts.OracleLink.SelectWithValues("select * from SO_ALLCOMMON where KEYID = :p0", "SO_ALLCOMMON", key);
+                        DataRow cr = common.Tables.Count > 0 && common.Tables[0].Rows.Count > 0 ? common.Tables[0].Rows[0] : null;
+                        object date = sr.Table.Columns.Contains("TUTKPVM") ? sr["TUTKPVM"] : cr != null ? cr["TUTKPVM"] : null;
+                        object work = sr.Table.Columns.Contains("LAHDETYO") ? sr["LAHDETYO"]
+                            : cr != null && cr.Table.Columns.Contains("LAHDETYO") ? cr["LAHDETYO"] : cr != null ? cr["TYONUMERO"] : null;
+                        InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
+                        ac["TTLAJI"] = type.ToUpper();
+                        ac["PTUNNUS"] = l["PTUNNUS"].ToString();
+                        ac["XKOORD"] = Convert.ToString(l["XKOORD"], CultureInfo.InvariantCulture);
+                        ac["YKOORD"] = Convert.ToString(l["YKOORD"], CultureInfo.InvariantCulture);
+                        ac["ZKOORD"] = Convert.ToString(l["ZKOORD"], CultureInfo.InvariantCulture);
+                        ac["TUTKPVM"] = date != null && !(date is DBNull) ? Convert.ToDateTime(date).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : "";
+                        ac["LAHDETYO"] = Convert.ToString(work);
+                        if (endType.Length > 0 && sr.Table.Columns.Contains(endType[0]["SO_COLUMN"].ToString()) && !sr.IsNull(endType[0]["SO_COLUMN"].ToString()))
                         {
-                            DataRow r = mt.NewRow();
-                            r["ALLCOMMON_ID"] = ac.ID;
-                            foreach (string c in cols)
-                            {
-                                if (dbRow.Table.Columns.Contains(c) && !dbRow.IsNull(c))
-                                {
-                                    r[c] = Convert.ToString(dbRow[c], CultureInfo.InvariantCulture);
-                                }
-                            }
-                            mt.Rows.Add(r);
-                            rp.MeasurementRows.Add(r);
+                            ac["ENDTYPE"] = sr[endType[0]["SO_COLUMN"].ToString()].ToString();
                         }
+                        idb.AllCommon.Rows.Add(ac);
+                        IdbLocationRowPacket rp = new IdbLocationRowPacket(ac, type);
+                        rp.CheckedSnr = snrs[i];
+                        rp.SoundingRow = idb.GetTable(soundingTable, new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" })
+                            .Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], snrs[i], ac["PTUNNUS"]);
+                        string measureTable = sts.Measurements[type];
+                        List<string> cols = TransferFileReader.MeasureColumns(sts, type);
+                        DataTable mt = idb.GetTable(measureTable, cols);
+                        string order = sts.GetOrderByColumn(measureTable);
+                        DataSet m = sts.OracleLink.SelectWithValues("select * from " + measureTable + " where TTKEYID = :p0 order by "
+                            + (order != "" ? order + ", " : "") + "KEYID", measureTable, key);
+                        if (m.Tables.Count > 0)
+                        {
+                            foreach (DataRow dbRow in m.Tables[0].Rows)
+                            {
+                                DataRow r = mt.NewRow();
+                                r["ALLCOMMON_ID"] = ac.ID;
+                                foreach (string c in cols)
+                                {
+                                    if (dbRow.Table.Columns.Contains(c) && !dbRow.IsNull(c))
+                                    {
+                                        r[c] = dbRow[c] is DateTime ? ((DateTime)dbRow[c]).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture)
+                                            : Convert.ToString(dbRow[c], CultureInfo.InvariantCulture);
+                                    }
+                                }
+                                mt.Rows.Add(r);
+                                rp.MeasurementRows.Add(r);
+                            }
+                        }
+                        DataSet texts = sts.OracleLink.SelectWithValues("select * from SO_ALLCOMMON2 where KEYID = :p0 order by SORDER, ID", "SO_ALLCOMMON2", key);
+                        if (texts.Tables.Count > 0)
+                        {
+                            DataTable tt = idb.GetTable("SO_ALLCOMMON2", new string[] { "KEYTXT", "TEXTROW", "SORDER" });
+                            foreach (DataRow t in texts.Tables[0].Rows)
+                            {
+                                rp.TextRows.Add(tt.Rows.Add(ac.ID, t["KEYTXT"].ToString(), t["TEXTROW"].ToString(), rp.TextRows.Count + 1));
+                            }
+                        }
+                        idb.LocationRowPackets.Add(rp);
                     }
-                    idb.LocationRowPackets.Add(rp);
                 }
             }
             idb.ReIndexSupportedInSelectedInfraVersion(sts.InfraTransferMap.CurrentInfraVersion);
             return idb;
         }
 
-        /// <summary>Writes packets into one file.</summary>
-        public static void WriteInfraFile(InternalDatabase idb, List<IdbLocationRowPacket> packets, string fileName, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
+        /// <summary>The files' encoding: the system's, without the byte-order mark Mono's UTF-8 default writes.</summary>
+        private static readonly Encoding FileEncoding = Encoding.Default is UTF8Encoding ? new UTF8Encoding(false) : Encoding.Default;
+
+        /// <summary>Writes packets into one file; the number of packets written.</summary>
+        public static int WriteInfraFile(InternalDatabase idb, List<IdbLocationRowPacket> packets, string fileName, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
         {
-            using (StreamWriter w = new StreamWriter(fileName, false, Encoding.Default))
+            using (StreamWriter w = new StreamWriter(fileName, false, FileEncoding))
             {
                 WriteHeader(w, idb, sts);
                 for (int i = 0; i < packets.Count; i++)
                 {
-                    if (progress != null && progress(i, packets.Count))
+                    if (progress != null && !progress(i, packets.Count))
                     {
-                        return;
+                        return i;
                     }
                     WritePacket(w, packets[i], sts);
                 }
             }
+            return packets.Count;
         }
 
         /// <summary>Writes each packet into a file of its own, named ptunnus_type.npinf, in the folder
-        /// outputFilename (or the folder of the file outputFilename).</summary>
-        public static void WriteSingleInfraFiles(InternalDatabase idb, List<IdbLocationRowPacket> packets, string outputFilename, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
+        /// outputFilename (or the folder of the file outputFilename); the number of packets written.</summary>
+        public static int WriteSingleInfraFiles(InternalDatabase idb, List<IdbLocationRowPacket> packets, string outputFilename, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
         {
             string dir = Directory.Exists(outputFilename) ? outputFilename : Path.GetDirectoryName(Path.GetFullPath(outputFilename));
             for (int i = 0; i < packets.Count; i++)
             {
-                if (progress != null && progress(i, packets.Count))
+                if (progress != null && !progress(i, packets.Count))
                 {
-                    return;
+                    return i;
                 }
                 IdbLocationRowPacket rp = packets[i];
                 string name = rp.AllCommonRow["PTUNNUS"] + "_" + rp.InspectionType.ToUpper() + ".npinf";
@@ -138,12 +167,13 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 {
                     name = name.Replace(c, '_');
                 }
-                using (StreamWriter w = new StreamWriter(Path.Combine(dir, name), false, Encoding.Default))
+                using (StreamWriter w = new StreamWriter(Path.Combine(dir, name), false, FileEncoding))
                 {
                     WriteHeader(w, idb, sts);
                     WritePacket(w, rp, sts);
                 }
             }
+            return packets.Count;
         }
 
         private static string Word(object o)
@@ -167,6 +197,11 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 DataRow pa = part.AllCommonRow;
                 w.WriteLine("TT " + part.InspectionType.ToUpper() + " " + Word(pa["TUTKPVM"]) + " " + Word(pa["LAHDETYO"])
                     + (part.AllCommonRow.IsML_NIMINull() ? "" : " " + Word(part.AllCommonRow.ML_NIMI)));
+                foreach (DataRow t in part.TextRows)
+                {
+                    string code = t["KEYTXT"].ToString().ToUpperInvariant();
+                    w.WriteLine((Array.IndexOf(TransferFileReader.TextCodes, code) >= 0 ? code : "TX") + " " + t["TEXTROW"].ToString().Replace('\n', ' '));
+                }
                 List<string> cols = TransferFileReader.MeasureColumns(sts, part.InspectionType);
                 foreach (DataRow m in part.MeasurementRows)
                 {
@@ -177,7 +212,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     }
                     w.WriteLine(string.Join(" ", values.ToArray()));
                 }
-                w.WriteLine("-1");
+                w.WriteLine("-1" + (pa.IsNull("ENDTYPE") ? "" : " " + Word(pa["ENDTYPE"])));
             }
         }
     }

@@ -192,14 +192,14 @@ namespace DevExpress.XtraEditors
 		public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
 		public event EventHandler EditValueChanged;
 
-		// Null shows an empty box.
+		// Null, and a date the picker can't show (DateTime(1,1,1)), show an empty box.
 		public object EditValue
 		{
 			get { return editValue; }
 			set
 			{
 				editValue = value is DBNull ? null : value;
-				if (editValue is DateTime)
+				if (editValue is DateTime && (DateTime)editValue >= MinDate && (DateTime)editValue <= MaxDate)
 				{
 					Format = DateTimePickerFormat.Short;
 					Value = (DateTime)editValue;

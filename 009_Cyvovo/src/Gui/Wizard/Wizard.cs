@@ -99,7 +99,10 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard
 				}
 				vPages[value].BringToFront();
 				pnlButtons.SendToBack();
+				// the form's scaling may have resized the panel after its last layout
+				LayoutButtons();
 				btnBack.Enabled = value > 0;
+				btnNext.Enabled = true;
 				btnNext.Text = vPages[value].IsFinishPage ? "Valmis" : "Seuraava >";
 			}
 		}

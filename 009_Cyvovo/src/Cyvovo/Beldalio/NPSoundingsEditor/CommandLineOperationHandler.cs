@@ -138,20 +138,21 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 TranferFileWriterWizard.PrepareIdbForTransfer(idb, sts, project);
                 try
                 {
+                    int written;
                     if (singleFiles)
                     {
                         // The singlefiles switch picks WriteSingleInfraFiles, otherwise
                         // WriteInfraFile; both report progress through
                         // PrintTransferFileWriterProgress.
-                        TransferFileWriter.WriteSingleInfraFiles(idb, idb.GetIdbLocationRowPacketsToBeTransferred(), outputFilename, sts, PrintTransferFileWriterProgress);
+                        written = TransferFileWriter.WriteSingleInfraFiles(idb, idb.GetIdbLocationRowPacketsToBeTransferred(), outputFilename, sts, PrintTransferFileWriterProgress);
                     }
                     else
                     {
-                        TransferFileWriter.WriteInfraFile(idb, idb.GetIdbLocationRowPacketsToBeTransferred(), outputFilename, sts, PrintTransferFileWriterProgress);
+                        written = TransferFileWriter.WriteInfraFile(idb, idb.GetIdbLocationRowPacketsToBeTransferred(), outputFilename, sts, PrintTransferFileWriterProgress);
                     }
                     // Ends the progress line that '\r' kept rewriting.
                     Console.WriteLine();
-                    this.eh.ShowMessage("Siirtotiedoston kirjoitus onnistui. Siirretty " + idb.GetIdbLocationRowPacketsToBeTransferred().Count + " tutkimusta tiedostoon.");
+                    this.eh.ShowMessage("Siirtotiedoston kirjoitus onnistui. Siirretty " + written + " tutkimusta tiedostoon.");
                     return true;
                 }
                 catch (Exception ex)

@@ -266,7 +266,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 				progressBarTransferWrite.Position = cur;
 			}
 			
-			return stopTransfer;
+			return !stopTransfer;
 		}
 
 		private void SetAreaSelectionLabel()
