@@ -280,7 +280,7 @@ public class CyvovoTests
 		}
 		finally
 		{
-			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_DEL'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'" });
 		}
 	}
 

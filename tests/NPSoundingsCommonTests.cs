@@ -197,7 +197,7 @@ public class NPSoundingsCommonTests
 		}
 		finally
 		{
-			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_METADATA2LOCATION where PROJTUNNUS = 'TST'", "delete from SO_PROJECT where PROJTUNNUS = 'TST'" });
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_METADATA2LOCATION where PROJTUNNUS = 'TST'", "delete from SO_LOCATION where PROJEKTI = 'TST'", "delete from SO_PROJECT where PROJTUNNUS = 'TST'" });
 			ol.Disconnect();
 		}
 	}
