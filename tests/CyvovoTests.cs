@@ -335,12 +335,13 @@ public class CyvovoTests
 				F<DevExpress.XtraEditors.TextEdit>(w, "teMissingWorkNumber").Text = "W0";
 				w.GetType().GetMethod("Setfilename", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file, false });
 				Pages(w).Next();
-				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gridControlDroppedLines").DataSource, "ORDER", "REASON", "LINE");
-			},
-			w =>
-			{
-				Pages(w).Next();
-				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "TUTKPVM", "LAHDETYO", "EndType");
+				string dropped = "";
+				if (Pages(w).Page.Name == "wpInputFileCheckResults")   // shown only when the check dropped lines
+				{
+					dropped = Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gridControlDroppedLines").DataSource, "ORDER", "REASON", "LINE") + " > ";
+					Pages(w).Next();
+				}
+				return dropped + Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "TUTKPVM", "LAHDETYO", "EndType");
 			},
 			w =>
 			{
@@ -372,8 +373,7 @@ public class CyvovoTests
 			using (MainForm mf = Editor())
 			{
 				Assert.Equal(new[] {
-					"wpInputFileCheckResults: 19 Tuntematon rivikoodi QQ tuntematon rivi",
-					"wpTransferFileCheck: T1 pa 12.05.2021 W-21 KI; T1 no 12.05.2021 W-21 ; T2 ne 13.05.2021 W-22 KA; T3 vp 14.05.2021 W-23 ",
+					"19 Tuntematon rivikoodi QQ tuntematon rivi > wpTransferFileCheck: T1 pa 12.05.2021 W-21 KI; T1 no 12.05.2021 W-21 ; T2 ne 13.05.2021 W-22 KA; T3 vp 14.05.2021 W-23 ",
 					"wpDbConfirm: Valmiina siirtämään 4 tutkimusta tietokantaan.",
 					"wpFinish: 4 tutkimusta lisätty.",
 					"closed" }, Import(mf, Kolme, "TST_INF"));
@@ -393,7 +393,134 @@ public class CyvovoTests
 		}
 		finally
 		{
-			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_INF'");
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_INF'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_INF'" });
+		}
+	}
+
+	// Tiedonsiirto > kirjoitus for the project picked in the tree: the soundings it lists go into the file chosen.
+	static List<string> Export(MainForm mf, string project, string file)
+	{
+		mf.lastProject = project;
+		mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, project));
+		return Wizard<TranferFileWriterWizard>(() => mf.menuItemDataTransferExport.PerformClick(),
+			w =>
+			{
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "EndType");
+			},
+			w =>
+			{
+				Pages(w).Next();
+				w.GetType().GetMethod("SetFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file });
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "label1").Text;
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return w.Visible ? "open" : "closed";
+			});
+	}
+
+	// The project imported from the file is written back by the export wizard; that file, imported into another project
+	// and written again, is the same.
+	[Fact]
+	public void ExportWizardWritesProjectThatReimportsEqual()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ, KORKEUSJARJ) values ('TST_EX1', 'x', 'ETRS-TM35FIN', 'N2000')",
+			"insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ, KORKEUSJARJ) values ('TST_EX2', 'x', 'ETRS-TM35FIN', 'N2000')" }));
+		string first = Path.GetTempFileName(), second = Path.GetTempFileName();
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal("closed", Import(mf, Kolme, "TST_EX1").Last());
+				Assert.Equal(new[] {
+					"wpCheckDrillings: T1 pa KI; T1 no ; T2 ne KA; T3 vp ",
+					"wpFinish: Siirretty 4 tutkimusta tiedostoon.",
+					"closed" }, Export(mf, "TST_EX1", first));
+				Assert.Equal("closed", Import(mf, first, "TST_EX2").Last());
+				Assert.Equal("closed", Export(mf, "TST_EX2", second).Last());
+			}
+			byte[] bytes = File.ReadAllBytes(first);
+			Assert.Equal((byte)'F', bytes[0]);
+			Assert.Equal(string.Join(Environment.NewLine, new[] {
+				"FO 2.2 " + VersionInfo.AppName.Replace(" ", "_"),
+				"KJ ETRS-TM35FIN N2000",
+				"XY 6673000.000 386000.000 10.500 T1", "TT PA 12.05.2021 W-21", "TX Kairaus kivikossa", "TX Toinen rivi",
+				"0.20 0.00 10", "1.00 0.50 20", "2.40 1.00 60", "-1 KI",
+				"XY 6673000.000 386000.000 10.500 T1", "TT NO 12.05.2021 W-21", "1.00 1.50 Sa N1", "-1",
+				"XY 6673010.000 386010.000 11.000 T2", "TT NE 13.05.2021 W-22", "1.00 12.50 3.10", "2.00 14.00 4.20", "-1 KA",
+				"XY 6673020.000 386020.000 9.800 T3", "TT VP 14.05.2021 W-23", "14.05.2021 9.10 0.70", "-1", "" }), File.ReadAllText(first));
+			Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+		}
+		finally
+		{
+			File.Delete(first);
+			File.Delete(second);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI in ('TST_EX1', 'TST_EX2')", "delete from SO_PROJECT where PROJTUNNUS in ('TST_EX1', 'TST_EX2')" });
+		}
+	}
+
+	[DllImport("__Internal")] static extern void mono_runtime_set_main_args(int argc, string[] argv);
+
+	// The export mode as SplashAndLoad runs it once past its licence check, with the program's arguments as given:
+	// a missing parameter is reported; with all of them the soundings the search file selects are written and counted.
+	[Fact]
+	public void CommandLineExportWritesSearchedSoundings()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "cyvovo-export-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		string search = Path.Combine(dir, "p1.npsrch"), output = Path.Combine(dir, "p1.npinf"), log = Path.Combine(dir, "log.txt"), before = Path.Combine(dir, "before.npsrch");
+		SearchState ss = new SearchState();
+		ss.Project = "P1";
+		ss.SearchSoundingTypes = new System.ComponentModel.BindingList<string> { "pa", "vp" };
+		ss.SaveToFile(search);
+		MainForm.SearchState.SaveToFile(before);
+		string[] own = Environment.GetCommandLineArgs();
+		ErrorHandler.LogFileOutput lfo = new ErrorHandler.LogFileOutput { LogFile = log };
+		ErrorHandler.AddOutput(lfo);
+		try
+		{
+			ErrorHandler eh = new ErrorHandler();
+			Type t = typeof(MainForm).Assembly.GetType("Cyvovo.Beldalio.NPSoundingsEditor.CommandLineOperationHandler");
+			object cli = Activator.CreateInstance(t, eh);
+			Func<string, object[], object> call = (name, args) => t.GetMethod(name).Invoke(cli, args);
+			string[] given = { own[0], "-export", output, "-database", "cyvovo/cyvovo@CYVOVO", "-search", search };
+			mono_runtime_set_main_args(given.Length, given);
+			Assert.False((bool)call("CheckRequiredCommandLineParameters", new object[0]));
+			Assert.Contains("Parametri export vaatii parametrin format toimiakseen.", File.ReadAllText(log));
+			given = given.Concat(new[] { "-format", "2.1" }).ToArray();
+			mono_runtime_set_main_args(given.Length, given);
+			Assert.True((bool)call("CheckRequiredCommandLineParameters", new object[0]));
+			if (Environment.GetEnvironmentVariable("TNS_ADMIN") == null)
+				Environment.SetEnvironmentVariable("TNS_ADMIN", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Exe), "..", "mariadb")));
+			OracleLink ol = new OracleLink(eh);
+			Assert.True((bool)call("ConnectToDatabase", new object[] { ol }));
+			using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
+			{
+				mf.Init();
+				mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
+				mf.AfterInit();
+				mf.dh.guiOp.DoAfterConnectDialog();
+				call("StartTransferFileExport", new object[] { mf });
+			}
+			Assert.Equal(MainForm.ExitStatus.Success, MainForm.exitStatus);
+			Assert.Contains("Siirtotiedoston kirjoitus onnistui. Siirretty 2 tutkimusta tiedostoon.", File.ReadAllText(log));
+			Assert.Equal(new[] { "FO 2.1 " + VersionInfo.AppName.Replace(" ", "_"), "KJ ETRS-TM35FIN N2000",
+				"XY 6672000.000 385000.000 12.300 A1", "TT PA 04.05.2020 T-2020-1", "TX Kivi 6 m syvyydessä",
+				"0.20 0.00 10", "1.00 0.50 24", "2.00 1.00 48", "6.00 1.00 200", "-1 KI",
+				"XY 6672010.000 385020.000 12.100 A2", "TT VP 10.05.2020 T-2020-3",
+				"10.05.2020 10.40 1.90", "01.06.2020 10.15 2.15", "01.07.2020 9.90 2.40", "-1" }, File.ReadAllLines(output));
+		}
+		finally
+		{
+			mono_runtime_set_main_args(own.Length, own);
+			ErrorHandler.RemoveOutput(lfo);
+			MainForm.SearchState.LoadFromFile(before, false);
+			MainForm.exitStatus = MainForm.ExitStatus.Success;
+			Directory.Delete(dir, true);
 		}
 	}
 }

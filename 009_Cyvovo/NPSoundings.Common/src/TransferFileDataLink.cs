@@ -137,7 +137,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         /// Inserts the packets to be transferred, each (with its combination parts) in one transaction:
         /// a new location (with its metadata) when none was found, then per sounding its common row
         /// (SO_ALLCOMMON), its sounding row with the end code and end depth, its measurements and text
-        /// lines, keyed from TTKEYID_SEQ. With allowExisting a sounding the location has already
+        /// lines, keyed from TTKEYID_SEQ (measurements numbered within their sounding). With allowExisting a sounding the location has already
         /// gets the measurements added to it.
         /// </summary>
         public TransferStats InsertDrillingsToDataBase(string meta, InternalDatabase idb, bool allowExisting)
@@ -182,10 +182,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                             { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "LDATE", DateTime.Now } }));
                         Dictionary<string, object> row = new Dictionary<string, object> { { "TTKEYID", key }, { "PROJEKTI", idb.TargetProject },
                             { "SNR", snr }, { "TUTKPVM", date }, { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "METATUNNUS", meta }, { "LDATE", DateTime.Now } };
-                        DataRow[] endType = sts.DataSet.Tables["SO_VALUES_DEF"].Select("SO_TABLE = '" + table + "' and TYPE = 'ENDTYPE'");
-                        if (endType.Length > 0 && !pa.IsNull("ENDTYPE"))
+                        string endType = TransferFileReader.EndTypeColumn(sts, table);
+                        if (endType != null && !pa.IsNull("ENDTYPE"))
                         {
-                            row[endType[0]["SO_COLUMN"].ToString()] = pa["ENDTYPE"].ToString();
+                            row[endType] = pa["ENDTYPE"].ToString();
                         }
                         if (cols[0] == "SYVYYS" && part.MeasurementRows.Count > 0)
                         {
@@ -198,9 +198,13 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                                 { "KEYTXT", t["KEYTXT"].ToString() }, { "TEXTROW", t["TEXTROW"].ToString() }, { "SORDER", Number(t["SORDER"]) } }));
                         }
                     }
+                    // measurement rows are numbered within their sounding, after those it has
+                    DataSet last = sts.OracleLink.SelectWithValues("select max(KEYID) as LAST from " + sts.Measurements[part.InspectionType] + " where TTKEYID = :p0",
+                        sts.Measurements[part.InspectionType], key);
+                    decimal n = last.Tables.Count > 0 && last.Tables[0].Rows.Count > 0 && !last.Tables[0].Rows[0].IsNull(0) ? Convert.ToDecimal(last.Tables[0].Rows[0][0]) : 0;
                     foreach (DataRow m in part.MeasurementRows)
                     {
-                        Dictionary<string, object> values = new Dictionary<string, object> { { "KEYID", NextKey() }, { "TTKEYID", key } };
+                        Dictionary<string, object> values = new Dictionary<string, object> { { "KEYID", ++n }, { "TTKEYID", key } };
                         foreach (string c in cols)
                         {
                             if (m.Table.Columns.Contains(c) && !m.IsNull(c))

@@ -78,6 +78,13 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             return cols;
         }
 
+        /// <summary>The column of a sounding table that keeps its end code (the SO_COLS_DEF column of code set PAATTYMISTAPA), null for none.</summary>
+        internal static string EndTypeColumn(SoundingTypeSelector sts, string table)
+        {
+            DataRow[] rows = sts.DataSet.Tables["SO_COLS_DEF"].Select("SO_TYPE = '" + table.Replace("'", "''") + "' and CODETABLE = 'PAATTYMISTAPA'");
+            return rows.Length > 0 ? rows[0]["SO_COLUMN"].ToString() : null;
+        }
+
         internal static string[] Words(string line)
         {
             return line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -61,27 +61,26 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     {
                         continue;
                     }
-                    DataRow[] endType = sts.DataSet.Tables["SO_VALUES_DEF"].Select("SO_TABLE = '" + soundingTable + "' and TYPE = 'ENDTYPE'");
+                    string endType = TransferFileReader.EndTypeColumn(sts, soundingTable);
                     foreach (DataRow sr in s.Tables[0].Rows)
                     {
                         object key = sr["TTKEYID"];
                         // the date and work number are the sounding's own where its table keeps them, else its SO_ALLCOMMON row's
                         DataSet common = sts.OracleLink.SelectWithValues("select * from SO_ALLCOMMON where KEYID = :p0", "SO_ALLCOMMON", key);
                         DataRow cr = common.Tables.Count > 0 && common.Tables[0].Rows.Count > 0 ? common.Tables[0].Rows[0] : null;
-                        object date = sr.Table.Columns.Contains("TUTKPVM") ? sr["TUTKPVM"] : cr != null ? cr["TUTKPVM"] : null;
-                        object work = sr.Table.Columns.Contains("LAHDETYO") ? sr["LAHDETYO"]
-                            : cr != null && cr.Table.Columns.Contains("LAHDETYO") ? cr["LAHDETYO"] : cr != null ? cr["TYONUMERO"] : null;
+                        object date = First(sr, cr, "TUTKPVM");
+                        object work = First(sr, cr, "LAHDETYO") ?? First(cr, null, "TYONUMERO");
                         InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
                         ac["TTLAJI"] = type.ToUpper();
                         ac["PTUNNUS"] = l["PTUNNUS"].ToString();
                         ac["XKOORD"] = Convert.ToString(l["XKOORD"], CultureInfo.InvariantCulture);
                         ac["YKOORD"] = Convert.ToString(l["YKOORD"], CultureInfo.InvariantCulture);
                         ac["ZKOORD"] = Convert.ToString(l["ZKOORD"], CultureInfo.InvariantCulture);
-                        ac["TUTKPVM"] = date != null && !(date is DBNull) ? Convert.ToDateTime(date).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : "";
+                        ac["TUTKPVM"] = date != null ? Convert.ToDateTime(date).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : "";
                         ac["LAHDETYO"] = Convert.ToString(work);
-                        if (endType.Length > 0 && sr.Table.Columns.Contains(endType[0]["SO_COLUMN"].ToString()) && !sr.IsNull(endType[0]["SO_COLUMN"].ToString()))
+                        if (endType != null && sr.Table.Columns.Contains(endType) && !sr.IsNull(endType))
                         {
-                            ac["ENDTYPE"] = sr[endType[0]["SO_COLUMN"].ToString()].ToString();
+                            ac["ENDTYPE"] = sr[endType].ToString();
                         }
                         idb.AllCommon.Rows.Add(ac);
                         IdbLocationRowPacket rp = new IdbLocationRowPacket(ac, type);
@@ -127,6 +126,19 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             }
             idb.ReIndexSupportedInSelectedInfraVersion(sts.InfraTransferMap.CurrentInfraVersion);
             return idb;
+        }
+
+        /// <summary>The value of column in the first of the rows that has it, null for none.</summary>
+        private static object First(DataRow a, DataRow b, string column)
+        {
+            foreach (DataRow r in new DataRow[] { a, b })
+            {
+                if (r != null && r.Table.Columns.Contains(column) && !r.IsNull(column))
+                {
+                    return r[column];
+                }
+            }
+            return null;
         }
 
         /// <summary>The files' encoding: the system's, without the byte-order mark Mono's UTF-8 default writes.</summary>
