@@ -523,4 +523,98 @@ public class CyvovoTests
 			Directory.Delete(dir, true);
 		}
 	}
+
+	// issue 18: the editor's data jobs through its menus, dialogs and handlers on the test database
+
+	// The user's part while the editor runs job: each message box is answered with its first button (Yes, OK)
+	// and its text kept; each other window that shows is handed to dialog once per showing.
+	static List<string> User(Action job, Action<Form> dialog = null)
+	{
+		List<string> boxes = new List<string>();
+		HashSet<Form> seen = new HashSet<Form>();
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+		user.Tick += delegate
+		{
+			seen.RemoveWhere(f => !f.Visible);
+			foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+				if (f.Visible && !(f is MainForm) && seen.Add(f))
+				{
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+						f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
+					}
+					else if (dialog != null)
+						f.BeginInvoke((Action)(() => dialog(f)));
+				}
+		};
+		user.Start();
+		try
+		{
+			job();
+		}
+		finally
+		{
+			user.Stop();
+		}
+		return boxes;
+	}
+
+	// A click on a node of the project tree: the tree's Click, then its selection.
+	static TreeNode Pick(MainForm mf, TreeNode node)
+	{
+		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mf.mainTree, new object[] { EventArgs.Empty });
+		mf.mainTree.SelectedNode = node;
+		return node;
+	}
+
+	// Opens a main menu (which sets its items' state) and clicks its item named name.
+	static void Menu(ToolStripMenuItem menu, string name)
+	{
+		menu.ShowDropDown();
+		ToolStripItem item = menu.DropDownItems.Find(name, true)[0];
+		menu.HideDropDown();
+		Assert.True(item.Enabled, name + " is disabled");
+		item.PerformClick();
+	}
+
+	// Deleting a project that has locations is refused in the editor's own words (its select of the project's
+	// locations keys no rows on a part of their key); once Delete > locations of the project has removed them, it goes.
+	[Fact]
+	public void ProjectWithLocationsIsDeletedAfterItsLocations()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_P6', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '1', 10, 20, 1)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '2', 30, 40, 2)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				List<string> boxes = User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject"));
+				Assert.Equal(2, boxes.Count);
+				Assert.Equal("Poista kaikki sijaintinumerot ennen projektin poistamista.", boxes[1]);
+				User(() => Menu(mf.menuItemDelete, "menuItemDeleteProjectSnrs"), f =>
+				{
+					if (f is DeleteProjectSnrsForm d)
+					{
+						foreach (DevExpress.XtraEditors.Controls.CheckedListBoxItem i in F<DevExpress.XtraEditors.CheckedListBoxControl>(d, "checkedListBoxControlSnrs").Items)
+							i.CheckState = CheckState.Checked;
+						F<Button>(d, "simpleButtonOK").PerformClick();
+					}
+				});
+				Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_P6'"));
+				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
+				Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject")));
+				Assert.Null(Node(mf.mainTree.Nodes, "TST_P6"));
+			}
+			Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_PROJECT where PROJTUNNUS = 'TST_P6'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_P6'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_P6'" });
+		}
+	}
 }

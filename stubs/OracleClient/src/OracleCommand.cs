@@ -74,7 +74,21 @@ namespace System.Data.OracleClient
 			MySqlCommand c = Bind();
 			if (c == null)
 				c = new MySqlCommand("SELECT 1 FROM DUAL WHERE 1 = 0", connection.Inner, inner.Transaction);
-			return new OracleDataReader(Run(() => c.ExecuteReader(behavior)));
+			var keys = (behavior & CommandBehavior.KeyInfo) != 0 ? KeySizes(c.Transaction) : null;
+			return new OracleDataReader(Run(() => c.ExecuteReader(behavior)), keys);
+		}
+
+		// The number of columns of each table's primary key: Oracle's client reports a select's columns as its
+		// key only when they hold a whole primary key.
+		Collections.Generic.Dictionary<string, int> KeySizes(MySqlTransaction tr)
+		{
+			var sizes = new Collections.Generic.Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+			using (var c = new MySqlCommand("SELECT TABLE_NAME, COUNT(*) FROM INFORMATION_SCHEMA.KEY_COLUMN_USAGE "
+				+ "WHERE TABLE_SCHEMA = DATABASE() AND CONSTRAINT_NAME = 'PRIMARY' GROUP BY TABLE_NAME", connection.Inner, tr))
+			using (var r = Run(() => c.ExecuteReader()))
+				while (r.Read())
+					sizes[r.GetString(0)] = r.GetInt32(1);
+			return sizes;
 		}
 
 		internal static T Run<T>(Func<T> f)

@@ -1,7 +1,8 @@
 // Stands in for System.Data.OracleClient.OracleDataReader (Oracle's client): reads MariaDB rows as Oracle
 // would hand them: numbers as decimal (OracleNumber as provider type), dates as DateTime (OracleDateTime),
-// column names in upper case.
+// column names in upper case; with KeyInfo, a table's key columns only where the select holds its whole primary key.
 using System.Collections;
+using System.Linq;
 using System.Data.Common;
 using MySqlConnector;
 
@@ -10,8 +11,13 @@ namespace System.Data.OracleClient
 	public sealed class OracleDataReader : DbDataReader
 	{
 		readonly MySqlDataReader inner;
+		readonly Collections.Generic.Dictionary<string, int> keySizes;
 
-		internal OracleDataReader(MySqlDataReader inner) { this.inner = inner; }
+		internal OracleDataReader(MySqlDataReader inner, Collections.Generic.Dictionary<string, int> keySizes = null)
+		{
+			this.inner = inner;
+			this.keySizes = keySizes;
+		}
 
 		internal static bool IsNumber(Type t)
 		{
@@ -98,6 +104,15 @@ namespace System.Data.OracleClient
 				r["DataType"] = OracleType(dt);
 				r["ProviderSpecificDataType"] = ProviderType(dt);
 			}
+			// key columns of a table whose primary key the select holds only in part are no key (with KeyInfo)
+			if (keySizes != null)
+				foreach (var g in t.Rows.Cast<DataRow>().Where(r => r["IsKey"] is bool && (bool)r["IsKey"]).GroupBy(r => r["BaseTableName"].ToString()))
+				{
+					int n;
+					if (keySizes.TryGetValue(g.Key, out n) && g.Select(r => r["BaseColumnName"].ToString().ToUpperInvariant()).Distinct().Count() < n)
+						foreach (DataRow r in g)
+							r["IsKey"] = false;
+				}
 			return t;
 		}
 
