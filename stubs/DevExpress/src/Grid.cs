@@ -200,6 +200,18 @@ namespace DevExpress.XtraGrid
 			Current?.CommitNewRow();
 			base.OnLeave(e);
 		}
+
+		// Validation ends the pending edit: the typed value goes to its row unless the column's editor or
+		// ValidatingEditor refuses it, and the open rows, new or changed, are committed.
+		protected override void OnValidating(CancelEventArgs e)
+		{
+			if (Table.IsCurrentCellInEditMode && !Table.EndEdit())
+				e.Cancel = true;
+			else if (DataView != null)
+				foreach (DataRowView r in DataView)
+					if (r.IsNew || r.IsEdit) r.EndEdit();
+			base.OnValidating(e);
+		}
 	}
 }
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -21,6 +22,35 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
         // The grid whose row context menu is open.
         private GridControl contextMenuGridControl;
+
+        /// <summary>
+        /// Validates the focused control and the controls that hold it, as ContainerControl.Validate does on
+        /// Windows (Mono's does nothing): a Validating handler that refuses makes it false; otherwise their
+        /// pending edits (bound text boxes, grid rows) are committed.
+        /// </summary>
+        public new bool Validate()
+        {
+            Control focused = this;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+            {
+                focused = ((ContainerControl)focused).ActiveControl;
+            }
+            for (Control c = focused; c != null && c != this; c = c.Parent)
+            {
+                if (!c.CausesValidation)
+                {
+                    continue;
+                }
+                CancelEventArgs e = new CancelEventArgs();
+                typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+                if (e.Cancel)
+                {
+                    return false;
+                }
+                typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+            }
+            return true;
+        }
 
         #region Closing
 
