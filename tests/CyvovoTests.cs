@@ -568,13 +568,25 @@ public class CyvovoTests
 		return node;
 	}
 
+	static ToolStripItem Item(ToolStripMenuItem menu, string name)
+	{
+		foreach (ToolStripItem i in menu.DropDownItems)
+		{
+			ToolStripItem found = i.Name == name ? i : i is ToolStripMenuItem m ? Item(m, name) : null;
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
 	// Opens a main menu (which sets its items' state) and clicks its item named name.
 	static void Menu(ToolStripMenuItem menu, string name)
 	{
 		menu.ShowDropDown();
-		ToolStripItem item = menu.DropDownItems.Find(name, true)[0];
+		ToolStripItem item = Item(menu, name);
 		menu.HideDropDown();
-		Assert.True(item.Enabled, name + " is disabled");
+		for (ToolStripItem i = item; i != menu; i = i.OwnerItem)
+			Assert.True(i.Enabled, i.Name + " is disabled");
 		item.PerformClick();
 	}
 
@@ -615,6 +627,67 @@ public class CyvovoTests
 		finally
 		{
 			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_P6'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_P6'" });
+		}
+	}
+
+	// Types text into field's cell of a new row of the grid and leaves the edit open, as a user who goes on to
+	// save; a row typed before is ended as the Down key ends it, going to the new-item row.
+	static void Type(DevExpress.XtraGrid.Views.Grid.GridView gv, string field, string text)
+	{
+		DataGridView t = gv.GridControl.Controls.OfType<DataGridView>().First();
+		if (gv.RowCount > 0)
+		{
+			Assert.True(t.EndEdit());
+			gv.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
+		}
+		gv.AddNewRow();
+		t.CurrentCell = t.Rows[gv.FocusedRowHandle].Cells[t.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == field).Index];
+		Assert.True(t.BeginEdit(true));
+		t.EditingControl.Text = text;
+	}
+
+	// Edit > Save (F5) asks whether to save and saves.
+	static List<string> Save(MainForm mf)
+	{
+		return User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "menuItemCommitChanges"));
+	}
+
+	// Add > sounding at two locations of one type and at one of them of another type: the database keys each
+	// sounding and gives it its SO_ALLCOMMON row; rows typed into the measurement grid, the last edit still open,
+	// are saved numbered within their sounding; deleting a sounding deletes its common row.
+	[Fact]
+	public void SoundingsOfTwoTypesAreAddedWithRowsAndDeleted()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_S5', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '1', 10, 20, 1)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '2', 30, 40, 2)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				TreeNode p = Pick(mf, Node(mf.mainTree.Nodes, "TST_S5"));
+				foreach (string[] added in new[] { new[] { "1", "pa" }, new[] { "2", "pa" }, new[] { "2", "ne" } })
+				{
+					Pick(mf, Node(p.Nodes, added[0]));
+					Assert.Empty(User(() => Menu(mf.menuItemAdd, added[1])));
+					foreach (string depth in new[] { "1.5", "2.5" })
+						Type(mf.gridViewMeasure, "SYVYYS", depth);
+					Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?" }, Save(mf));
+				}
+				Assert.Equal("PA,PA,NE", ol.SelectSingleValue("select group_concat(TTLAJI order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
+				Assert.Equal("1:1.50 2:2.50 1:1.50 2:2.50", ol.SelectSingleValue("select group_concat(M.KEYID || ':' || M.SYVYYS order by S.SNR, M.KEYID separator ' ') "
+					+ "from PA_MEASURE M join PA_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
+				Assert.Equal("2", ol.SelectSingleValue("select count(*) from NE_MEASURE M join NE_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
+				Pick(mf, Node(p.Nodes, "1").Nodes["pa"]);
+				Assert.StartsWith("Haluatko varmasti poistaa valitun tutkimuksen", Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteDrilling"))));
+			}
+			Assert.Equal("PA:2,NE:2", ol.SelectSingleValue("select group_concat(TTLAJI || ':' || SNR order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_S5'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_S5'" });
 		}
 	}
 }

@@ -138,7 +138,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
         /// Adds the statements for the changed rows of ds's table (none when ds lacks it): a
         /// deleted row by its original key, a modified row by its changed columns, an added row
         /// with PROJEKTI/SNR (or PROJTUNNUS/SNR) filled from project and snr where empty and a new
-        /// key from TTKEYID_SEQ where keyColumn is empty.
+        /// key from TTKEYID_SEQ where keyColumn (the first key column) is empty.
         /// </summary>
         public static void CheckDataAndAddQueries(DataSet ds, string project, string snr, string table, string keyColumn, ref List<string> queries)
         {
@@ -179,7 +179,8 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     }
                 }
             }
-            AddQueries(dt, table, project, snr, new string[] { keyColumn }, null, ref queries);
+            // rows are numbered (keyColumn) within their sounding: TTKEYID is part of their key
+            AddQueries(dt, table, project, snr, dt.Columns.Contains("TTKEYID") ? new string[] { keyColumn, "TTKEYID" } : new string[] { keyColumn }, null, ref queries);
         }
 
         private static string KeyWhere(DataRow r, string[] keys)
@@ -238,7 +239,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                             v = snr;
                         }
                         cols.Add(c.ColumnName);
-                        vals.Add(v == DBNull.Value && keys.Length == 1 && string.Equals(c.ColumnName, keys[0], StringComparison.OrdinalIgnoreCase)
+                        vals.Add(v == DBNull.Value && string.Equals(c.ColumnName, keys[0], StringComparison.OrdinalIgnoreCase)
                             ? "TTKEYID_SEQ.nextval" : Lit(v));
                     }
                     queries.Add("insert into " + table + " (" + string.Join(", ", cols.ToArray()) + ") values (" + string.Join(", ", vals.ToArray()) + ")");
