@@ -650,7 +650,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         public DataRow GetSnrDataRow(string snr)
         {
             string tableToUpdate = "so_wlocation";
-            DataSet ds = mForm.ol.Select("select * from " + tableToUpdate + " where snr = '" + EscapeSql(snr) + "'", tableToUpdate);
+            DataSet ds = mForm.ol.Select("select * from " + tableToUpdate + " where projekti = '" + EscapeSql(mForm.lastProject) + "' and snr = '" + EscapeSql(snr) + "'", tableToUpdate);
             if (ds.Tables.Contains(tableToUpdate) && ds.Tables[tableToUpdate].Rows.Count > 0)
             {
                 return ds.Tables[tableToUpdate].Rows[0];
