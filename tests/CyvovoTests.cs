@@ -572,14 +572,14 @@ public class CyvovoTests
 	{
 		foreach (ToolStripItem i in menu.DropDownItems)
 		{
-			ToolStripItem found = i.Name == name ? i : i is ToolStripMenuItem m ? Item(m, name) : null;
+			ToolStripItem found = i.Name == name || (i.Name == "" && i.Text == name) ? i : i is ToolStripMenuItem m ? Item(m, name) : null;
 			if (found != null)
 				return found;
 		}
 		return null;
 	}
 
-	// Opens a main menu (which sets its items' state) and clicks its item named name.
+	// Opens a main menu (which sets its items' state) and clicks its item named name (or, unnamed, so labelled).
 	static void Menu(ToolStripMenuItem menu, string name)
 	{
 		menu.ShowDropDown();
@@ -688,6 +688,30 @@ public class CyvovoTests
 		finally
 		{
 			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_S5'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_S5'" });
+		}
+	}
+
+	// Edit > base info > Persons opens the persons page (SO_PERSONNEL) for editing; a person typed in is saved.
+	[Fact]
+	public void PersonsPageAddsPerson()
+	{
+		using (MainForm mf = Editor())
+		{
+			try
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				Assert.Empty(User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "Henkilöt")));
+				Assert.Same(mf.tabPageBaseInfoPersons, mf.tabControlBaseInfo.SelectedTabPage);
+				Assert.Equal("Matti Mittaaja", mf.gridViewBaseInfo.GetRowCellValue(0, "NIMI"));
+				Type(mf.gridViewBaseInfo, "NIMI", "Maija Mittaaja");
+				Assert.Single(Save(mf));
+				Assert.Equal("2", mf.ol.SelectSingleValue("select count(*) from SO_PERSONNEL"));
+				Assert.Equal("Maija Mittaaja", mf.ol.SelectSingleValue("select NIMI from SO_PERSONNEL where NIMI like 'Maija%'"));
+			}
+			finally
+			{
+				mf.ol.ExecuteUpdateQuery("delete from SO_PERSONNEL where NIMI = 'Maija Mittaaja'");
+			}
 		}
 	}
 }

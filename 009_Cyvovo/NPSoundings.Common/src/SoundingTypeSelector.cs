@@ -36,7 +36,8 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 { "SO_VALUES_DEF", "select * from SO_VALUES_DEF" },
                 { "SO_METADATA", "select * from SO_METADATA order by METATUNNUS" },
                 { "so_project", "select * from SO_PROJECT order by PROJTUNNUS" },
-                { "SO_SOILTYPES", "select * from SO_SOILTYPES order by CODE" }
+                { "SO_SOILTYPES", "select * from SO_SOILTYPES order by CODE" },
+                { "SO_PERSONNEL", "select * from SO_PERSONNEL order by NIMI" }
             };
             DataSet = ol.SelectMany(selects);
             if (!DataSet.Tables.Contains("SO_COLS_DATA"))

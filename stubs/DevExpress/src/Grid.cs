@@ -348,7 +348,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class ViewOptionsBehavior
 	{
-		public bool Editable { get; set; } = true;
+		bool editable = true;
+		internal event EventHandler Changed;
+		public bool Editable { get { return editable; } set { if (editable != value) { editable = value; Changed?.Invoke(this, EventArgs.Empty); } } }
 		public bool AutoHorzWidth { get; set; }
 		public bool Sizeable { get; set; } = true;
 	}
@@ -419,6 +421,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		{
 			Columns.View = this;
 			Columns.Changed += delegate { LayoutChanged(); };
+			OptionsBehavior.Changed += delegate { LayoutChanged(); };
 			SortInfo.Changed += delegate { ApplySort(); };
 		}
 
