@@ -246,4 +246,41 @@ public class NPSoundingsCommonTests
 		Assert.Equal("NULL", NpConverter.ObjectToOracleString(DBNull.Value));
 		Assert.Equal("1203", Common.RemoveEverythingButMatching("NO-12/03", "[0-9]+"));
 	}
+
+	// issue 19: an Infra transfer file read into an InternalDatabase and written back holds the same lines: a TT after
+	// -1 is a sounding of its own at the same location, text lines and end codes stay with their sounding, measurement
+	// lines fill the value columns; the file has no byte-order mark, and a progress answer false stops the write.
+	[Fact]
+	public void TransferFileReadAndWrittenBackIsTheSame()
+	{
+		OracleLink ol = Link(new Errors());
+		SoundingTypeSelector sts = new SoundingTypeSelector(ol);
+		string[] lines = { "FO 2.1 Testi", "KJ ETRS-TM35FIN N2000",
+			"XY 6673000.000 386000.000 10.500 T1", "TT PA 12.05.2021 W-21", "TX Kairaus kivikossa", "HM Huomautus", "0.20 0.00 10", "1.00 - 20", "-1 KI",
+			"TT NO 12.05.2021 W-21", "1.00 1.50 Sa N1", "-1",
+			"XY 6673020.000 386020.000 9.800 T3", "TT VP 14.05.2021 W-23", "14.05.2021 9.10 0.70", "-1" };
+		InternalDatabase idb = new TransferFileReader(string.Join("\n", lines), DateTime.MinValue, "W0", 0, sts, "P").ReadEverything();
+		Assert.Equal(new[] { "pa T1 KI 2", "no T1  0", "vp T3  0" }, idb.LocationRowPackets.ConvertAll(p =>
+			p.InspectionType + " " + p.AllCommonRow["PTUNNUS"] + " " + p.AllCommonRow["ENDTYPE"] + " " + p.TextRows.Count).ToArray());
+		Assert.Equal("1.00 1.50 Sa N1", string.Join(" ", Array.ConvertAll(idb.LocationRowPackets[1].MeasurementRows[0].ItemArray, Convert.ToString), 1, 4));
+		Assert.True(idb.LocationRowPackets[0].MeasurementRows[1].IsNull("PAINO"));
+		idb.ProgramName = "Testi";
+		idb.CoordinateSystemName = "ETRS-TM35FIN";
+		sts.InfraTransferMap.CurrentInfraVersion = TransferFileDataLink.InfraVersion.inf21;
+		string file = Path.GetTempFileName();
+		try
+		{
+			Assert.Equal(3, TransferFileWriter.WriteInfraFile(idb, idb.LocationRowPackets, file, sts, (cur, total) => true));
+			List<string> expected = new List<string>(lines);
+			expected.Insert(9, lines[2]);
+			Assert.Equal(expected.ToArray(), File.ReadAllLines(file));
+			Assert.Equal((byte)'F', File.ReadAllBytes(file)[0]);
+			Assert.Equal(1, TransferFileWriter.WriteInfraFile(idb, idb.LocationRowPackets, file, sts, (cur, total) => cur < 1));
+			Assert.Equal(9, File.ReadAllLines(file).Length);
+		}
+		finally
+		{
+			File.Delete(file);
+		}
+	}
 }
