@@ -397,6 +397,55 @@ public class CyvovoTests
 		}
 	}
 
+	// With "allow adding readings", a VP the location has already takes the readings of the file's VP there.
+	[Fact]
+	public void ImportWizardAddsReadingsToExistingVp()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_VP', 'x')"));
+		string file = Path.GetTempFileName();
+		File.WriteAllLines(file, new[] { "FO 2.1 Testi", "XY 6673020.000 386020.000 9.800 T3", "TT VP 14.06.2021 W-23", "14.06.2021 9.00 0.80", "-1" });
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal("closed", Import(mf, Kolme, "TST_VP").Last());
+				Assert.Equal(new[] { "wpDbCheck: T3 vp Sijainnissa on ennestään sama tutkimuslaji", "wpFinish: 1 tutkimus lisätty tai päivitetty.", "closed" },
+					Wizard<TransferFileReaderWizard>(() => mf.menuItemDataTransferRead2.PerformClick(),
+					w =>
+					{
+						F<DevExpress.XtraEditors.TextEdit>(w, "teMissingWorkNumber").Text = "W0";
+						w.GetType().GetMethod("Setfilename", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file, false });
+						Pages(w).Next();
+						Pages(w).Next();
+						F<DevExpress.XtraEditors.ComboBoxEdit>(w, "cbTargetProject").SelectedItem = "TST_VP";
+						F<DevExpress.XtraEditors.LookUpEdit>(w, "luMetadata").EditValue = "META1";
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDbCheck").DataSource, "PTUNNUS", "InspectionType", "CheckReason");
+					},
+					w =>
+					{
+						F<CheckBox>(w, "checkEditAllowInsertingMeasuresForVp").Checked = true;
+						Pages(w).Next();
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + F<Label>(w, "labelDrillingCount").Text.Trim();
+					},
+					w =>
+					{
+						Pages(w).Next();
+						return w.Visible ? "open" : "closed";
+					}));
+			}
+			Assert.Equal("1 2021-05-14/9.10 2021-06-14/9.00", ol.SelectSingleValue("select count(distinct S.TTKEYID) || ' ' || group_concat(to_char(M.PVM, 'YYYY-MM-DD') || '/' || M.VEDENPINTA "
+				+ "order by M.PVM separator ' ') from VP_MEASURE M, VP_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_VP'"));
+		}
+		finally
+		{
+			File.Delete(file);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_VP'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_VP'" });
+		}
+	}
+
 	// Tiedonsiirto > kirjoitus for the project picked in the tree: the soundings it lists go into the file chosen.
 	static List<string> Export(MainForm mf, string project, string file)
 	{

@@ -57,7 +57,8 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
 
         /// <summary>
         /// Sets CheckedSnr (the location found, "-1" for none) and CheckedInspectionAlreadyExists
-        /// (the location has a sounding of the type already) for each selected packet.
+        /// (the location has a sounding of the type already; the wizard shows why, and only the
+        /// option of adding readings transfers it) for each selected packet.
         /// </summary>
         public void CheckInternalDatabaseByComparingToActual(InternalDatabase idb)
         {
@@ -82,10 +83,6 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     {
                         rp.CheckedInspectionAlreadyExists = true;
                     }
-                }
-                if (rp.CheckedInspectionAlreadyExists == true)
-                {
-                    rp.RowError = "Sijainnissa on ennestään sama tutkimuslaji";
                 }
             }
         }
