@@ -377,6 +377,14 @@ public class CyvovoTests
 					"wpDbConfirm: Valmiina siirtämään 4 tutkimusta tietokantaan.",
 					"wpFinish: 4 tutkimusta lisätty.",
 					"closed" }, Import(mf, Kolme, "TST_INF"));
+				// the editor shows the sounding as read: its rows, its end code
+				TreeNode p = Node(mf.mainTree.Nodes, "TST_INF");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				TreeNode l = p.Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(PA, NO)"));
+				mf.dh.guiOp.SelectSnrInTree(l);
+				mf.dh.guiOp.SelectSnrInTree(l.Nodes[0]);
+				Assert.Equal(3, mf.gridViewMeasure.RowCount);
+				Assert.Equal("Kivi tai lohkare", mf.cardViewSoundingRow.GetFocusedRowCellDisplayText("PAATTYMISTAPA"));
 			}
 			Assert.Equal("T1 T2 T3", ol.SelectSingleValue("select group_concat(PTUNNUS order by PTUNNUS separator ' ') from SO_LOCATION where PROJEKTI = 'TST_INF'"));
 			Assert.Equal("KI 2.40 W-21 2021-05-12", ol.SelectSingleValue("select S.PAATTYMISTAPA || ' ' || S.PAATTYMISSYV || ' ' || A.TYONUMERO || ' ' || to_char(A.TUTKPVM, 'YYYY-MM-DD') "
