@@ -284,6 +284,197 @@ public class CyvovoTests
 		}
 	}
 
+	// issue 18: the editor's data jobs through its menus, dialogs and handlers on the test database
+
+	// The user's part while the editor runs job: each message box is answered with its first button (Yes, OK)
+	// and its text kept; each other window that shows is handed to dialog once per showing.
+	static List<string> User(Action job, Action<Form> dialog = null)
+	{
+		List<string> boxes = new List<string>();
+		HashSet<Form> seen = new HashSet<Form>();
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+		user.Tick += delegate
+		{
+			seen.RemoveWhere(f => !f.Visible);
+			foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
+				if (f.Visible && !(f is MainForm) && seen.Add(f))
+				{
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+						f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
+					}
+					else if (dialog != null)
+						f.BeginInvoke((Action)(() => dialog(f)));
+				}
+		};
+		user.Start();
+		try
+		{
+			job();
+		}
+		finally
+		{
+			user.Stop();
+		}
+		return boxes;
+	}
+
+	// A click on a node of the project tree: the tree's Click, then its selection.
+	static TreeNode Pick(MainForm mf, TreeNode node)
+	{
+		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mf.mainTree, new object[] { EventArgs.Empty });
+		mf.mainTree.SelectedNode = node;
+		return node;
+	}
+
+	static ToolStripItem Item(ToolStripMenuItem menu, string name)
+	{
+		foreach (ToolStripItem i in menu.DropDownItems)
+		{
+			ToolStripItem found = i.Name == name || (i.Name == "" && i.Text == name) ? i : i is ToolStripMenuItem m ? Item(m, name) : null;
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	// Opens a main menu (which sets its items' state) and clicks its item named name (or, unnamed, so labelled).
+	static void Menu(ToolStripMenuItem menu, string name)
+	{
+		menu.ShowDropDown();
+		ToolStripItem item = Item(menu, name);
+		menu.HideDropDown();
+		for (ToolStripItem i = item; i != menu; i = i.OwnerItem)
+			Assert.True(i.Enabled, i.Name + " is disabled");
+		item.PerformClick();
+	}
+
+	// Deleting a project that has locations is refused in the editor's own words (its select of the project's
+	// locations keys no rows on a part of their key); once Delete > locations of the project has removed them, it goes.
+	[Fact]
+	public void ProjectWithLocationsIsDeletedAfterItsLocations()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_P6', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '1', 10, 20, 1)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '2', 30, 40, 2)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				List<string> boxes = User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject"));
+				Assert.Equal(2, boxes.Count);
+				Assert.Equal("Poista kaikki sijaintinumerot ennen projektin poistamista.", boxes[1]);
+				User(() => Menu(mf.menuItemDelete, "menuItemDeleteProjectSnrs"), f =>
+				{
+					if (f is DeleteProjectSnrsForm d)
+					{
+						foreach (DevExpress.XtraEditors.Controls.CheckedListBoxItem i in F<DevExpress.XtraEditors.CheckedListBoxControl>(d, "checkedListBoxControlSnrs").Items)
+							i.CheckState = CheckState.Checked;
+						F<Button>(d, "simpleButtonOK").PerformClick();
+					}
+				});
+				Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_P6'"));
+				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
+				Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject")));
+				Assert.Null(Node(mf.mainTree.Nodes, "TST_P6"));
+			}
+			Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_PROJECT where PROJTUNNUS = 'TST_P6'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_P6'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_P6'" });
+		}
+	}
+
+	// Types text into field's cell of a new row of the grid and leaves the edit open, as a user who goes on to
+	// save; a row typed before is ended as the Down key ends it, going to the new-item row.
+	static void Type(DevExpress.XtraGrid.Views.Grid.GridView gv, string field, string text)
+	{
+		DataGridView t = gv.GridControl.Controls.OfType<DataGridView>().First();
+		if (gv.RowCount > 0)
+		{
+			Assert.True(t.EndEdit());
+			gv.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
+		}
+		gv.AddNewRow();
+		t.CurrentCell = t.Rows[gv.FocusedRowHandle].Cells[t.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == field).Index];
+		Assert.True(t.BeginEdit(true));
+		t.EditingControl.Text = text;
+	}
+
+	// Edit > Save (F5) asks whether to save and saves.
+	static List<string> Save(MainForm mf)
+	{
+		return User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "menuItemCommitChanges"));
+	}
+
+	// Add > sounding at two locations of one type and at one of them of another type: the database keys each
+	// sounding and gives it its SO_ALLCOMMON row; rows typed into the measurement grid, the last edit still open,
+	// are saved numbered within their sounding; deleting a sounding deletes its common row.
+	[Fact]
+	public void SoundingsOfTwoTypesAreAddedWithRowsAndDeleted()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_S5', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '1', 10, 20, 1)",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '2', 30, 40, 2)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				TreeNode p = Pick(mf, Node(mf.mainTree.Nodes, "TST_S5"));
+				foreach (string[] added in new[] { new[] { "1", "pa" }, new[] { "2", "pa" }, new[] { "2", "ne" } })
+				{
+					Pick(mf, Node(p.Nodes, added[0]));
+					Assert.Empty(User(() => Menu(mf.menuItemAdd, added[1])));
+					foreach (string depth in new[] { "1.5", "2.5" })
+						Type(mf.gridViewMeasure, "SYVYYS", depth);
+					Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?" }, Save(mf));
+				}
+				Assert.Equal("PA,PA,NE", ol.SelectSingleValue("select group_concat(TTLAJI order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
+				Assert.Equal("1:1.50 2:2.50 1:1.50 2:2.50", ol.SelectSingleValue("select group_concat(M.KEYID || ':' || M.SYVYYS order by S.SNR, M.KEYID separator ' ') "
+					+ "from PA_MEASURE M join PA_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
+				Assert.Equal("2", ol.SelectSingleValue("select count(*) from NE_MEASURE M join NE_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
+				Pick(mf, Node(p.Nodes, "1").Nodes["pa"]);
+				Assert.StartsWith("Haluatko varmasti poistaa valitun tutkimuksen", Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteDrilling"))));
+			}
+			Assert.Equal("PA:2,NE:2", ol.SelectSingleValue("select group_concat(TTLAJI || ':' || SNR order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_S5'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_S5'" });
+		}
+	}
+
+	// Edit > base info > Persons opens the persons page (SO_PERSONNEL) for editing; a person typed in is saved.
+	[Fact]
+	public void PersonsPageAddsPerson()
+	{
+		using (MainForm mf = Editor())
+		{
+			try
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				Assert.Empty(User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "Henkilöt")));
+				Assert.Same(mf.tabPageBaseInfoPersons, mf.tabControlBaseInfo.SelectedTabPage);
+				Assert.Equal("Matti Mittaaja", mf.gridViewBaseInfo.GetRowCellValue(0, "NIMI"));
+				Type(mf.gridViewBaseInfo, "NIMI", "Maija Mittaaja");
+				Assert.Single(Save(mf));
+				Assert.Equal("2", mf.ol.SelectSingleValue("select count(*) from SO_PERSONNEL"));
+				Assert.Equal("Maija Mittaaja", mf.ol.SelectSingleValue("select NIMI from SO_PERSONNEL where NIMI like 'Maija%'"));
+			}
+			finally
+			{
+				mf.ol.ExecuteUpdateQuery("delete from SO_PERSONNEL where NIMI = 'Maija Mittaaja'");
+			}
+		}
+	}
+
 	// issue 19: Infra transfer files through the import and export wizards and the command-line export.
 	static readonly string Kolme = Path.Combine(Path.GetDirectoryName(typeof(CyvovoTests).Assembly.Location), "data", "cyvovo", "kolme.npinf");
 
@@ -578,197 +769,6 @@ public class CyvovoTests
 			MainForm.SearchState.LoadFromFile(before, false);
 			MainForm.exitStatus = MainForm.ExitStatus.Success;
 			Directory.Delete(dir, true);
-		}
-	}
-
-	// issue 18: the editor's data jobs through its menus, dialogs and handlers on the test database
-
-	// The user's part while the editor runs job: each message box is answered with its first button (Yes, OK)
-	// and its text kept; each other window that shows is handed to dialog once per showing.
-	static List<string> User(Action job, Action<Form> dialog = null)
-	{
-		List<string> boxes = new List<string>();
-		HashSet<Form> seen = new HashSet<Form>();
-		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
-		user.Tick += delegate
-		{
-			seen.RemoveWhere(f => !f.Visible);
-			foreach (Form f in Application.OpenForms.OfType<Form>().ToList())
-				if (f.Visible && !(f is MainForm) && seen.Add(f))
-				{
-					if (f.GetType().Name == "MessageBoxForm")
-					{
-						boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-						f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
-					}
-					else if (dialog != null)
-						f.BeginInvoke((Action)(() => dialog(f)));
-				}
-		};
-		user.Start();
-		try
-		{
-			job();
-		}
-		finally
-		{
-			user.Stop();
-		}
-		return boxes;
-	}
-
-	// A click on a node of the project tree: the tree's Click, then its selection.
-	static TreeNode Pick(MainForm mf, TreeNode node)
-	{
-		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mf.mainTree, new object[] { EventArgs.Empty });
-		mf.mainTree.SelectedNode = node;
-		return node;
-	}
-
-	static ToolStripItem Item(ToolStripMenuItem menu, string name)
-	{
-		foreach (ToolStripItem i in menu.DropDownItems)
-		{
-			ToolStripItem found = i.Name == name || (i.Name == "" && i.Text == name) ? i : i is ToolStripMenuItem m ? Item(m, name) : null;
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
-	// Opens a main menu (which sets its items' state) and clicks its item named name (or, unnamed, so labelled).
-	static void Menu(ToolStripMenuItem menu, string name)
-	{
-		menu.ShowDropDown();
-		ToolStripItem item = Item(menu, name);
-		menu.HideDropDown();
-		for (ToolStripItem i = item; i != menu; i = i.OwnerItem)
-			Assert.True(i.Enabled, i.Name + " is disabled");
-		item.PerformClick();
-	}
-
-	// Deleting a project that has locations is refused in the editor's own words (its select of the project's
-	// locations keys no rows on a part of their key); once Delete > locations of the project has removed them, it goes.
-	[Fact]
-	public void ProjectWithLocationsIsDeletedAfterItsLocations()
-	{
-		OracleLink ol = Link(new ErrorHandler());
-		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_P6', 'x')",
-			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '1', 10, 20, 1)",
-			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_P6', '2', 30, 40, 2)" }));
-		try
-		{
-			using (MainForm mf = Editor())
-			{
-				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
-				User(mf.toolStripButtonEditModeToggle.PerformClick);
-				List<string> boxes = User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject"));
-				Assert.Equal(2, boxes.Count);
-				Assert.Equal("Poista kaikki sijaintinumerot ennen projektin poistamista.", boxes[1]);
-				User(() => Menu(mf.menuItemDelete, "menuItemDeleteProjectSnrs"), f =>
-				{
-					if (f is DeleteProjectSnrsForm d)
-					{
-						foreach (DevExpress.XtraEditors.Controls.CheckedListBoxItem i in F<DevExpress.XtraEditors.CheckedListBoxControl>(d, "checkedListBoxControlSnrs").Items)
-							i.CheckState = CheckState.Checked;
-						F<Button>(d, "simpleButtonOK").PerformClick();
-					}
-				});
-				Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_P6'"));
-				Pick(mf, Node(mf.mainTree.Nodes, "TST_P6"));
-				Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteProject")));
-				Assert.Null(Node(mf.mainTree.Nodes, "TST_P6"));
-			}
-			Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_PROJECT where PROJTUNNUS = 'TST_P6'"));
-		}
-		finally
-		{
-			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_P6'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_P6'" });
-		}
-	}
-
-	// Types text into field's cell of a new row of the grid and leaves the edit open, as a user who goes on to
-	// save; a row typed before is ended as the Down key ends it, going to the new-item row.
-	static void Type(DevExpress.XtraGrid.Views.Grid.GridView gv, string field, string text)
-	{
-		DataGridView t = gv.GridControl.Controls.OfType<DataGridView>().First();
-		if (gv.RowCount > 0)
-		{
-			Assert.True(t.EndEdit());
-			gv.FocusedRowHandle = DevExpress.XtraGrid.GridControl.NewItemRowHandle;
-		}
-		gv.AddNewRow();
-		t.CurrentCell = t.Rows[gv.FocusedRowHandle].Cells[t.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == field).Index];
-		Assert.True(t.BeginEdit(true));
-		t.EditingControl.Text = text;
-	}
-
-	// Edit > Save (F5) asks whether to save and saves.
-	static List<string> Save(MainForm mf)
-	{
-		return User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "menuItemCommitChanges"));
-	}
-
-	// Add > sounding at two locations of one type and at one of them of another type: the database keys each
-	// sounding and gives it its SO_ALLCOMMON row; rows typed into the measurement grid, the last edit still open,
-	// are saved numbered within their sounding; deleting a sounding deletes its common row.
-	[Fact]
-	public void SoundingsOfTwoTypesAreAddedWithRowsAndDeleted()
-	{
-		OracleLink ol = Link(new ErrorHandler());
-		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_S5', 'x')",
-			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '1', 10, 20, 1)",
-			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_S5', '2', 30, 40, 2)" }));
-		try
-		{
-			using (MainForm mf = Editor())
-			{
-				User(mf.toolStripButtonEditModeToggle.PerformClick);
-				TreeNode p = Pick(mf, Node(mf.mainTree.Nodes, "TST_S5"));
-				foreach (string[] added in new[] { new[] { "1", "pa" }, new[] { "2", "pa" }, new[] { "2", "ne" } })
-				{
-					Pick(mf, Node(p.Nodes, added[0]));
-					Assert.Empty(User(() => Menu(mf.menuItemAdd, added[1])));
-					foreach (string depth in new[] { "1.5", "2.5" })
-						Type(mf.gridViewMeasure, "SYVYYS", depth);
-					Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?" }, Save(mf));
-				}
-				Assert.Equal("PA,PA,NE", ol.SelectSingleValue("select group_concat(TTLAJI order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
-				Assert.Equal("1:1.50 2:2.50 1:1.50 2:2.50", ol.SelectSingleValue("select group_concat(M.KEYID || ':' || M.SYVYYS order by S.SNR, M.KEYID separator ' ') "
-					+ "from PA_MEASURE M join PA_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
-				Assert.Equal("2", ol.SelectSingleValue("select count(*) from NE_MEASURE M join NE_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_S5'"));
-				Pick(mf, Node(p.Nodes, "1").Nodes["pa"]);
-				Assert.StartsWith("Haluatko varmasti poistaa valitun tutkimuksen", Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteDrilling"))));
-			}
-			Assert.Equal("PA:2,NE:2", ol.SelectSingleValue("select group_concat(TTLAJI || ':' || SNR order by KEYID) from SO_ALLCOMMON where PROJEKTI = 'TST_S5'"));
-		}
-		finally
-		{
-			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_S5'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_S5'" });
-		}
-	}
-
-	// Edit > base info > Persons opens the persons page (SO_PERSONNEL) for editing; a person typed in is saved.
-	[Fact]
-	public void PersonsPageAddsPerson()
-	{
-		using (MainForm mf = Editor())
-		{
-			try
-			{
-				User(mf.toolStripButtonEditModeToggle.PerformClick);
-				Assert.Empty(User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemEdit"), "Henkilöt")));
-				Assert.Same(mf.tabPageBaseInfoPersons, mf.tabControlBaseInfo.SelectedTabPage);
-				Assert.Equal("Matti Mittaaja", mf.gridViewBaseInfo.GetRowCellValue(0, "NIMI"));
-				Type(mf.gridViewBaseInfo, "NIMI", "Maija Mittaaja");
-				Assert.Single(Save(mf));
-				Assert.Equal("2", mf.ol.SelectSingleValue("select count(*) from SO_PERSONNEL"));
-				Assert.Equal("Maija Mittaaja", mf.ol.SelectSingleValue("select NIMI from SO_PERSONNEL where NIMI like 'Maija%'"));
-			}
-			finally
-			{
-				mf.ol.ExecuteUpdateQuery("delete from SO_PERSONNEL where NIMI = 'Maija Mittaaja'");
-			}
 		}
 	}
 }
