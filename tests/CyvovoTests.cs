@@ -305,7 +305,18 @@ public class CyvovoTests
 						f.BeginInvoke((Action)((Button)f.Controls[0]).PerformClick);
 					}
 					else if (dialog != null)
-						f.BeginInvoke((Action)(() => dialog(f)));
+						f.BeginInvoke((Action)delegate
+						{
+							try
+							{
+								dialog(f);
+							}
+							catch (Exception e)
+							{
+								boxes.Add(e.ToString());
+								f.Close();
+							}
+						});
 				}
 		};
 		user.Start();
@@ -472,6 +483,50 @@ public class CyvovoTests
 			{
 				mf.ol.ExecuteUpdateQuery("delete from SO_PERSONNEL where NIMI = 'Maija Mittaaja'");
 			}
+		}
+	}
+
+	// Started without a login, as SplashAndLoad's ordinary start builds it, the editor shows offline; File > Connect
+	// opens its login dialog, which stays after a wrong password and connects with the right one.
+	[Fact]
+	public void StartsOfflineAndConnectsThroughItsDialog()
+	{
+		Link(new ErrorHandler()).Disconnect();
+		ErrorHandler.MessageBoxOutput boxOutput = new ErrorHandler.MessageBoxOutput();
+		ErrorHandler.AddOutput(boxOutput);
+		ErrorHandler eh = new ErrorHandler();
+		OracleLink ol = new OracleLink(eh);
+		using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
+		try
+		{
+			mf.Init();
+			mf.selectDataBase = new SelectDataBase(ref ol, "", "");
+			mf.AfterInit();
+			mf.dh.guiOp.DoAfterConnectDialog();
+			mf.Show();
+			Assert.False(mf.ol.Connected || mf.tabDataBase.PageEnabled || mf.tabDrillings.PageEnabled);
+			List<string> passwords = new List<string>();
+			List<string> boxes = User(() => Menu(F<ToolStripMenuItem>(mf, "menuItemFile"), "menuItemConnect"), f =>
+			{
+				if (f is SelectDataBase d)
+					foreach (string password in new[] { "wrong", "cyvovo" })
+					{
+						d.textBoxSelectDataBaseUser.Text = "cyvovo";
+						d.textBoxSelectDataBasePassword.Text = password;
+						d.textBoxSelectDataBaseDb.Text = "CYVOVO";
+						passwords.Add(password + (d.Visible ? "" : " (closed)"));
+						((Button)d.AcceptButton).PerformClick();
+					}
+			});
+			Assert.Equal(new[] { "wrong", "cyvovo" }, passwords);
+			Assert.Contains("ORA-01017", Assert.Single(boxes));
+			Assert.True(mf.ol.Connected && mf.tabDataBase.PageEnabled && mf.tabDrillings.PageEnabled);
+			Assert.NotNull(Node(mf.mainTree.Nodes, "P1"));
+		}
+		finally
+		{
+			ErrorHandler.RemoveOutput(boxOutput);
+			mf.selectDataBase.Dispose();
 		}
 	}
 
