@@ -530,6 +530,45 @@ public class CyvovoTests
 		}
 	}
 
+	// A location picked in the tree shows its coordinates and metadata (the project node carries its name); being
+	// edited, an invalid coordinate stops the save before its question, changed ones and metadata are saved;
+	// Delete > location removes it.
+	[Fact]
+	public void LocationShowsChangesSavesAndIsDeleted()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_L2', 'x')",
+			"insert into SO_METADATA (METATUNNUS) values ('TST_META')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_L2', '1', 6672000.5, 385000.25, 1.5)",
+			"insert into SO_METADATA2LOCATION (METATUNNUS, PROJTUNNUS, SNR) values ('META1', 'TST_L2', '1')" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				Pick(mf, Node(Pick(mf, Node(mf.mainTree.Nodes, "TST_L2")).Nodes, "1"));
+				Assert.Equal(6672000.5, NpConverter.DoubleInStringToDouble(mf.textBoxSnrX.Text));
+				Assert.Equal("META1", mf.comboBoxSnrMetaData.Text);
+				User(mf.toolBarButtonEditingToggle.PerformClick);
+				mf.ActiveControl = mf.textBoxSnrX;
+				mf.textBoxSnrX.Text = "x";
+				Assert.Empty(Save(mf));
+				mf.textBoxSnrX.Text = NpConverter.DoubleToUserString(6672001.25, 3);
+				mf.comboBoxSnrMetaData.EditValue = "TST_META";
+				Assert.Single(Save(mf));
+				Assert.Equal("6672001.250 TST_META", ol.SelectSingleValue("select L.XKOORD || ' ' || M.METATUNNUS from SO_LOCATION L join SO_METADATA2LOCATION M "
+					+ "on M.PROJTUNNUS = L.PROJEKTI and M.SNR = L.SNR where L.PROJEKTI = 'TST_L2'"));
+				Assert.Single(User(() => Menu(mf.menuItemDelete, "menuItemDeleteSnr")));
+				Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_L2'"));
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_L2'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_L2'",
+				"delete from SO_METADATA where METATUNNUS = 'TST_META'" });
+		}
+	}
+
 	// issue 19: Infra transfer files through the import and export wizards and the command-line export.
 	static readonly string Kolme = Path.Combine(Path.GetDirectoryName(typeof(CyvovoTests).Assembly.Location), "data", "cyvovo", "kolme.npinf");
 
