@@ -178,7 +178,8 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                             { "SNR", snr }, { "TTLAJI", part.InspectionType.ToUpper() }, { "TUTKPVM", date }, { "TYONUMERO", pa["LAHDETYO"].ToString() },
                             { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "LDATE", DateTime.Now } }));
                         Dictionary<string, object> row = new Dictionary<string, object> { { "TTKEYID", key }, { "PROJEKTI", idb.TargetProject },
-                            { "SNR", snr }, { "TUTKPVM", date }, { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "METATUNNUS", meta }, { "LDATE", DateTime.Now } };
+                            { "SNR", snr }, { "TUTKPVM", date }, { "LAHDETYO", pa["LAHDETYO"].ToString() }, { "PTUNNUS", pa["PTUNNUS"].ToString() },
+                            { "METATUNNUS", meta }, { "LDATE", DateTime.Now } };
                         string endType = TransferFileReader.EndTypeColumn(sts, table);
                         if (endType != null && !pa.IsNull("ENDTYPE"))
                         {
