@@ -887,4 +887,301 @@ public class CyvovoTests
 				File.Delete(options);
 		}
 	}
+
+	// issue 19: Infra transfer files through the import and export wizards and the command-line export.
+	static readonly string Kolme = Path.Combine(Path.GetDirectoryName(typeof(CyvovoTests).Assembly.Location), "data", "cyvovo", "kolme.npinf");
+
+	// The user's part in a wizard that open shows modally: on the form's own thread, one step a tick on the shown wizard;
+	// each step tells what it saw.
+	static List<string> Wizard<T>(Action open, params Func<T, string>[] steps) where T : Form
+	{
+		List<string> seen = new List<string>();
+		int next = 0, ticks = 0;
+		bool busy = false;
+		System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 300 };
+		user.Tick += delegate
+		{
+			if (busy)
+				return;
+			busy = true;
+			T w = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+			try
+			{
+				if (++ticks > 200 && w != null)   // 60 s: something went wrong; close rather than hang
+					w.Close();
+				else if (w != null && next < steps.Length)
+					seen.Add(steps[next++](w));
+			}
+			catch (Exception e)
+			{
+				seen.Add(e.ToString());
+				w.Close();
+			}
+			busy = false;
+		};
+		user.Start();
+		open();
+		user.Stop();
+		return seen;
+	}
+
+	static Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard.Wizard Pages(Form f) => F<Cyvovo.Beldalio.NPSoundingsEditor.Gui.Wizard.Wizard>(f, "wizard1");
+
+	static string Rows(System.Data.DataTable t, params string[] cols) =>
+		string.Join("; ", t.Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", cols.Select(c => r[c].ToString()))));
+
+	// Tiedonsiirto > sisäänluku: the file of three locations goes into the project whole, the line the check drops shown with its reason.
+	static List<string> Import(MainForm mf, string file, string project)
+	{
+		return Wizard<TransferFileReaderWizard>(() => mf.menuItemDataTransferRead2.PerformClick(),
+			w =>
+			{
+				F<DevExpress.XtraEditors.TextEdit>(w, "teMissingWorkNumber").Text = "W0";
+				w.GetType().GetMethod("Setfilename", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file, false });
+				Pages(w).Next();
+				string dropped = "";
+				if (Pages(w).Page.Name == "wpInputFileCheckResults")   // shown only when the check dropped lines
+				{
+					dropped = Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gridControlDroppedLines").DataSource, "ORDER", "REASON", "LINE") + " > ";
+					Pages(w).Next();
+				}
+				return dropped + Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "TUTKPVM", "LAHDETYO", "EndType");
+			},
+			w =>
+			{
+				Pages(w).Next();
+				F<DevExpress.XtraEditors.ComboBoxEdit>(w, "cbTargetProject").SelectedItem = project;
+				F<DevExpress.XtraEditors.LookUpEdit>(w, "luMetadata").EditValue = "META1";
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "labelNrDrillingsToDb").Text.Trim();
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "labelDrillingCount").Text.Trim();
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return w.Visible ? "open" : "closed";
+			});
+	}
+
+	[Fact]
+	public void ImportWizardReadsWholeSoundings()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_INF', 'x')"));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal(new[] {
+					"19 Tuntematon rivikoodi QQ tuntematon rivi > wpTransferFileCheck: T1 pa 12.05.2021 W-21 KI; T1 no 12.05.2021 W-21 ; T2 ne 13.05.2021 W-22 KA; T3 vp 14.05.2021 W-23 ",
+					"wpDbConfirm: Valmiina siirtämään 4 tutkimusta tietokantaan.",
+					"wpFinish: 4 tutkimusta lisätty.",
+					"closed" }, Import(mf, Kolme, "TST_INF"));
+				// the editor shows the sounding as read: its rows, its end code
+				TreeNode p = Node(mf.mainTree.Nodes, "TST_INF");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				TreeNode l = p.Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(PA, NO)"));
+				mf.dh.guiOp.SelectSnrInTree(l);
+				mf.dh.guiOp.SelectSnrInTree(l.Nodes[0]);
+				Assert.Equal(3, mf.gridViewMeasure.RowCount);
+				Assert.Equal("Kivi tai lohkare", mf.cardViewSoundingRow.GetFocusedRowCellDisplayText("PAATTYMISTAPA"));
+			}
+			Assert.Equal("T1 T2 T3", ol.SelectSingleValue("select group_concat(PTUNNUS order by PTUNNUS separator ' ') from SO_LOCATION where PROJEKTI = 'TST_INF'"));
+			Assert.Equal("KI 2.40 W-21 2021-05-12", ol.SelectSingleValue("select S.PAATTYMISTAPA || ' ' || S.PAATTYMISSYV || ' ' || A.TYONUMERO || ' ' || to_char(A.TUTKPVM, 'YYYY-MM-DD') "
+				+ "from PA_SOUNDING S, SO_ALLCOMMON A where A.KEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("0.20/0.00/10 1.00/0.50/20 2.40/1.00/60", ol.SelectSingleValue("select group_concat(M.SYVYYS || '/' || M.PAINO || '/' || M.PUOLIKIERROKSET order by M.SYVYYS separator ' ') "
+				+ "from PA_MEASURE M, PA_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("1.TX Kairaus kivikossa|2.TX Toinen rivi", ol.SelectSingleValue("select group_concat(T.SORDER || '.' || T.KEYTXT || ' ' || T.TEXTROW order by T.SORDER separator '|') "
+				+ "from SO_ALLCOMMON2 T, PA_SOUNDING S where T.KEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("1.00 1.50 Sa N1", ol.SelectSingleValue("select M.SYVYYS || ' ' || M.SYVYYS2 || ' ' || M.MAALAJI || ' ' || M.NAYTENR from NO_MEASURE M, NO_SOUNDING S "
+				+ "where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("KA 2", ol.SelectSingleValue("select min(S.PAATTYMISTAPA) || ' ' || count(*) from NE_MEASURE M, NE_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("2021-05-14 9.10", ol.SelectSingleValue("select to_char(M.PVM, 'YYYY-MM-DD') || ' ' || M.VEDENPINTA from VP_MEASURE M, VP_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_INF'"));
+			Assert.Equal("3", ol.SelectSingleValue("select count(*) from SO_METADATA2LOCATION where PROJTUNNUS = 'TST_INF' and METATUNNUS = 'META1'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_INF'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_INF'" });
+		}
+	}
+
+	// With "allow adding readings", a VP the location has already takes the readings of the file's VP there.
+	[Fact]
+	public void ImportWizardAddsReadingsToExistingVp()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_VP', 'x')"));
+		string file = Path.GetTempFileName();
+		File.WriteAllLines(file, new[] { "FO 2.1 Testi", "XY 6673020.000 386020.000 9.800 T3", "TT VP 14.06.2021 W-23", "14.06.2021 9.00 0.80", "-1" });
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal("closed", Import(mf, Kolme, "TST_VP").Last());
+				Assert.Equal(new[] { "wpDbCheck: T3 vp Sijainnissa on ennestään sama tutkimuslaji", "wpFinish: 1 tutkimus lisätty tai päivitetty.", "closed" },
+					Wizard<TransferFileReaderWizard>(() => mf.menuItemDataTransferRead2.PerformClick(),
+					w =>
+					{
+						F<DevExpress.XtraEditors.TextEdit>(w, "teMissingWorkNumber").Text = "W0";
+						w.GetType().GetMethod("Setfilename", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file, false });
+						Pages(w).Next();
+						Pages(w).Next();
+						F<DevExpress.XtraEditors.ComboBoxEdit>(w, "cbTargetProject").SelectedItem = "TST_VP";
+						F<DevExpress.XtraEditors.LookUpEdit>(w, "luMetadata").EditValue = "META1";
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDbCheck").DataSource, "PTUNNUS", "InspectionType", "CheckReason");
+					},
+					w =>
+					{
+						F<CheckBox>(w, "checkEditAllowInsertingMeasuresForVp").Checked = true;
+						Pages(w).Next();
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + F<Label>(w, "labelDrillingCount").Text.Trim();
+					},
+					w =>
+					{
+						Pages(w).Next();
+						return w.Visible ? "open" : "closed";
+					}));
+			}
+			Assert.Equal("1 2021-05-14/9.10 2021-06-14/9.00", ol.SelectSingleValue("select count(distinct S.TTKEYID) || ' ' || group_concat(to_char(M.PVM, 'YYYY-MM-DD') || '/' || M.VEDENPINTA "
+				+ "order by M.PVM separator ' ') from VP_MEASURE M, VP_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_VP'"));
+		}
+		finally
+		{
+			File.Delete(file);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_VP'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_VP'" });
+		}
+	}
+
+	// Tiedonsiirto > kirjoitus for the project picked in the tree: the soundings it lists go into the file chosen.
+	static List<string> Export(MainForm mf, string project, string file)
+	{
+		mf.lastProject = project;
+		mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, project));
+		return Wizard<TranferFileWriterWizard>(() => mf.menuItemDataTransferExport.PerformClick(),
+			w =>
+			{
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "PTUNNUS", "InspectionType", "EndType");
+			},
+			w =>
+			{
+				Pages(w).Next();
+				w.GetType().GetMethod("SetFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file });
+				Pages(w).Next();
+				return Pages(w).Page.Name + ": " + F<Label>(w, "label1").Text;
+			},
+			w =>
+			{
+				Pages(w).Next();
+				return w.Visible ? "open" : "closed";
+			});
+	}
+
+	// The project imported from the file is written back by the export wizard; that file, imported into another project
+	// and written again, is the same.
+	[Fact]
+	public void ExportWizardWritesProjectThatReimportsEqual()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ, KORKEUSJARJ) values ('TST_EX1', 'x', 'ETRS-TM35FIN', 'N2000')",
+			"insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ, KORKEUSJARJ) values ('TST_EX2', 'x', 'ETRS-TM35FIN', 'N2000')" }));
+		string first = Path.GetTempFileName(), second = Path.GetTempFileName();
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal("closed", Import(mf, Kolme, "TST_EX1").Last());
+				Assert.Equal(new[] {
+					"wpCheckDrillings: T1 pa KI; T1 no ; T2 ne KA; T3 vp ",
+					"wpFinish: Siirretty 4 tutkimusta tiedostoon.",
+					"closed" }, Export(mf, "TST_EX1", first));
+				Assert.Equal("closed", Import(mf, first, "TST_EX2").Last());
+				Assert.Equal("closed", Export(mf, "TST_EX2", second).Last());
+			}
+			byte[] bytes = File.ReadAllBytes(first);
+			Assert.Equal((byte)'F', bytes[0]);
+			Assert.Equal(string.Join(Environment.NewLine, new[] {
+				"FO 2.2 " + VersionInfo.AppName.Replace(" ", "_"),
+				"KJ ETRS-TM35FIN N2000",
+				"XY 6673000.000 386000.000 10.500 T1", "TT PA 12.05.2021 W-21", "TX Kairaus kivikossa", "TX Toinen rivi",
+				"0.20 0.00 10", "1.00 0.50 20", "2.40 1.00 60", "-1 KI",
+				"XY 6673000.000 386000.000 10.500 T1", "TT NO 12.05.2021 W-21", "1.00 1.50 Sa N1", "-1",
+				"XY 6673010.000 386010.000 11.000 T2", "TT NE 13.05.2021 W-22", "1.00 12.50 3.10", "2.00 14.00 4.20", "-1 KA",
+				"XY 6673020.000 386020.000 9.800 T3", "TT VP 14.05.2021 W-23", "14.05.2021 9.10 0.70", "-1", "" }), File.ReadAllText(first));
+			Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+		}
+		finally
+		{
+			File.Delete(first);
+			File.Delete(second);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI in ('TST_EX1', 'TST_EX2')", "delete from SO_PROJECT where PROJTUNNUS in ('TST_EX1', 'TST_EX2')" });
+		}
+	}
+
+	[DllImport("__Internal")] static extern void mono_runtime_set_main_args(int argc, string[] argv);
+
+	// The export mode as SplashAndLoad runs it once past its licence check, with the program's arguments as given:
+	// a missing parameter is reported; with all of them the soundings the search file selects are written and counted.
+	[Fact]
+	public void CommandLineExportWritesSearchedSoundings()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "cyvovo-export-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		string search = Path.Combine(dir, "p1.npsrch"), output = Path.Combine(dir, "p1.npinf"), log = Path.Combine(dir, "log.txt"), before = Path.Combine(dir, "before.npsrch");
+		SearchState ss = new SearchState();
+		ss.Project = "P1";
+		ss.SearchSoundingTypes = new System.ComponentModel.BindingList<string> { "pa", "vp" };
+		ss.SaveToFile(search);
+		MainForm.SearchState.SaveToFile(before);
+		string[] own = Environment.GetCommandLineArgs();
+		ErrorHandler.LogFileOutput lfo = new ErrorHandler.LogFileOutput { LogFile = log };
+		ErrorHandler.AddOutput(lfo);
+		try
+		{
+			ErrorHandler eh = new ErrorHandler();
+			Type t = typeof(MainForm).Assembly.GetType("Cyvovo.Beldalio.NPSoundingsEditor.CommandLineOperationHandler");
+			object cli = Activator.CreateInstance(t, eh);
+			Func<string, object[], object> call = (name, args) => t.GetMethod(name).Invoke(cli, args);
+			string[] given = { own[0], "-export", output, "-database", "cyvovo/cyvovo@CYVOVO", "-search", search };
+			mono_runtime_set_main_args(given.Length, given);
+			Assert.False((bool)call("CheckRequiredCommandLineParameters", new object[0]));
+			Assert.Contains("Parametri export vaatii parametrin format toimiakseen.", File.ReadAllText(log));
+			given = given.Concat(new[] { "-format", "2.1" }).ToArray();
+			mono_runtime_set_main_args(given.Length, given);
+			Assert.True((bool)call("CheckRequiredCommandLineParameters", new object[0]));
+			if (Environment.GetEnvironmentVariable("TNS_ADMIN") == null)
+				Environment.SetEnvironmentVariable("TNS_ADMIN", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Exe), "..", "mariadb")));
+			OracleLink ol = new OracleLink(eh);
+			Assert.True((bool)call("ConnectToDatabase", new object[] { ol }));
+			using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
+			{
+				mf.Init();
+				mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
+				mf.AfterInit();
+				mf.dh.guiOp.DoAfterConnectDialog();
+				call("StartTransferFileExport", new object[] { mf });
+			}
+			Assert.Equal(MainForm.ExitStatus.Success, MainForm.exitStatus);
+			Assert.Contains("Siirtotiedoston kirjoitus onnistui. Siirretty 2 tutkimusta tiedostoon.", File.ReadAllText(log));
+			Assert.Equal(new[] { "FO 2.1 " + VersionInfo.AppName.Replace(" ", "_"), "KJ ETRS-TM35FIN N2000",
+				"XY 6672000.000 385000.000 12.300 A1", "TT PA 04.05.2020 T-2020-1", "TX Kivi 6 m syvyydessä",
+				"0.20 0.00 10", "1.00 0.50 24", "2.00 1.00 48", "6.00 1.00 200", "-1 KI",
+				"XY 6672010.000 385020.000 12.100 A2", "TT VP 10.05.2020 T-2020-3",
+				"10.05.2020 10.40 1.90", "01.06.2020 10.15 2.15", "01.07.2020 9.90 2.40", "-1" }, File.ReadAllLines(output));
+		}
+		finally
+		{
+			mono_runtime_set_main_args(own.Length, own);
+			ErrorHandler.RemoveOutput(lfo);
+			MainForm.SearchState.LoadFromFile(before, false);
+			MainForm.exitStatus = MainForm.ExitStatus.Success;
+			Directory.Delete(dir, true);
+		}
+	}
 }

@@ -238,4 +238,8 @@ INSERT INTO PM_MEASURE VALUES (12, 5, 0.50, 800, 12.0);
 INSERT INTO PM_MEASURE VALUES (13, 5, 1.50, 1200, 18.5);
 INSERT INTO PM_MEASURE VALUES (14, 5, 3.00, 2500, 30.0);
 INSERT INTO PM_MEASURE VALUES (15, 5, 5.00, 6000, 55.0);
+-- Infra transfer: the soil name the import wizard matches measurement soil types against
+-- (Config.Tables_GeoSoilTypesColumn), as the measurements carry them.
+ALTER TABLE SO_SOILTYPES ADD SOILNAME VARCHAR2(100);
+UPDATE SO_SOILTYPES SET SOILNAME = CODE;
 COMMIT;
