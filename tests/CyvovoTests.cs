@@ -1184,4 +1184,65 @@ public class CyvovoTests
 			Directory.Delete(dir, true);
 		}
 	}
+
+	// follow-up of issue 20: grain size of a new sample, text rows of two soundings
+	// A sample whose LABOR has no curve yet gets one in edit mode: the rows the grid adds for the mesh sizes are
+	// keyed by the database to the sample's sounding, saved, and shown again after the sounding is picked anew.
+	[Fact]
+	public void GrainSizeCurveOfANewSampleIsSavedAndShownAgain()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("update NO_MEASURE set LABOR = 'TST_LAB2' where TTKEYID = 2 and KEYID = 6"));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Sounding(mf, "1", "NO");
+				mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+				mf.toolBarButtonEditingToggle.PerformClick();
+				mf.gridViewMeasure.FocusedRowHandle = 1;
+				DevExpress.XtraGrid.Views.Grid.GridView gv = F<DevExpress.XtraGrid.Views.Grid.GridView>(mf.editGrainity1, "gridViewEditGrainity");
+				Assert.Equal(3, gv.RowCount);
+				for (int i = 0; i < 3; i++)
+					gv.SetRowCellValue(i, gv.Columns["LAPAISY"], 20m + 30 * i);
+				Confirmed(mf.toolBarButtonSaveToDataBase.PerformClick);
+				Assert.Equal("2:20.00 2:50.00 2:80.00", ol.SelectSingleValue("select group_concat(KEYID || ':' || LAPAISY order by SEULAKOKO separator ' ') from SO_GRANULARITY where LABOR = 'TST_LAB2'"));
+				Sounding(mf, "1", "NO");
+				mf.gridViewMeasure.FocusedRowHandle = 1;
+				ZedGraph.GraphPane pane = F<GARNOTRO.Base.Drawing.UI.ZedGraphControlEx>(mf.editGrainity1, "zedGraphControlEditGrainity").Graph.GraphPane;
+				Assert.Equal(new[] { 20.0, 50.0, 80.0 }, Enumerable.Range(0, 3).Select(i => pane.CurveList[0].Points[i].Y));
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_GRANULARITY where LABOR = 'TST_LAB2'", "update NO_MEASURE set LABOR = NULL where TTKEYID = 2 and KEYID = 6" });
+		}
+	}
+
+	// A text row typed into the text-row grid of two soundings without text rows is saved for each.
+	[Fact]
+	public void TextRowsOfTwoSoundingsAreSaved()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				foreach (string[] s in new[] { new[] { "1", "NO" }, new[] { "2", "VP" } })
+				{
+					Sounding(mf, s[0], s[1]);
+					mf.mainTabControl.SelectedTabPage = mf.tabDrillings;
+					mf.toolBarButtonEditingToggle.PerformClick();
+					mf.soundingSubTabControl.SelectedTabPage = mf.soundingsSubTabTx;
+					Type(mf.soundingTxControl1.gridViewSoundingTx, "TEXTROW", "TST_TX " + s[1]);
+					Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?" }, Save(mf));
+				}
+				Assert.Equal("2:TST_TX NO 3:TST_TX VP", ol.SelectSingleValue("select group_concat(KEYID || ':' || TEXTROW order by KEYID separator ' ') from SO_ALLCOMMON2 where TEXTROW like 'TST_TX%'"));
+			}
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery("delete from SO_ALLCOMMON2 where TEXTROW like 'TST_TX%'");
+		}
+	}
 }

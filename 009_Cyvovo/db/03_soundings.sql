@@ -131,3 +131,34 @@ DELIMITER ;
 
 -- A location may stand without its project row: Tools > check the project table adds the missing projects.
 ALTER TABLE SO_LOCATION DROP FOREIGN KEY so_location_ibfk_1;
+
+-- Grain size: the grain-size tab adds a curve's rows for the mesh sizes with ID = the clock's ticks, PROJEKTI, LABOR
+-- and no KEYID (the sounding's data set takes NOT NULL from the database): KEYID comes from the NO sounding whose
+-- sample row has that LABOR in that project, by which the sounding reads its curves.
+ALTER TABLE SO_GRANULARITY MODIFY ID NUMBER(19), MODIFY KEYID NUMBER(12) NULL;
+DELIMITER //
+CREATE TRIGGER SO_GRANULARITY_INS BEFORE INSERT ON SO_GRANULARITY FOR EACH ROW
+BEGIN
+  IF :NEW.KEYID IS NULL THEN
+    :NEW.KEYID := (SELECT MIN(M.TTKEYID) FROM NO_MEASURE M JOIN NO_SOUNDING S ON S.TTKEYID = M.TTKEYID
+      WHERE M.LABOR = :NEW.LABOR AND S.PROJEKTI = :NEW.PROJEKTI);
+  END IF;
+END;
+//
+DELIMITER ;
+-- Text rows of a sounding (SO_ALLCOMMON2), edited in the sounding's text-row grid: the grid numbers a new row's ID
+-- within its sounding, and the row is updated and deleted by ID alone, so the key comes from TTKEYID_SEQ. The grid
+-- edits the columns SO_COLS_DEF makes editable.
+DELIMITER //
+CREATE TRIGGER SO_ALLCOMMON2_INS BEFORE INSERT ON SO_ALLCOMMON2 FOR EACH ROW
+BEGIN
+  :NEW.ID := TTKEYID_SEQ.NEXTVAL;
+END;
+//
+DELIMITER ;
+INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('SO_ALLCOMMON2', 'ID', 1, 'Id', 'N', 0);
+INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('SO_ALLCOMMON2', 'KEYID', 2, 'Keyid', 'N', 0);
+INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('SO_ALLCOMMON2', 'KEYTXT', 3, 'Tunnus', 'S', 1);
+INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('SO_ALLCOMMON2', 'TEXTROW', 4, 'Teksti', 'S', 1);
+INSERT INTO SO_COLS_DEF (SO_TYPE, SO_COLUMN, CORDER, LABEL, SO_DATATYPE, EDITABLE) VALUES ('SO_ALLCOMMON2', 'SORDER', 5, 'Järjestys', 'N', 1);
+COMMIT;
