@@ -25,6 +25,8 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
 
             InitializeComponent();
             InitializeDataSet();
+            // bind the combo to its list now: bound when the window is first shown, it would put its first choice over the loaded options
+            BindingContext = new BindingContext();
             InitializeValidator();
         }
 

@@ -298,7 +298,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
                 return null;
             DrawingExtends extends = new DrawingExtends();
             extends.lowerLeft = new Point3d(pts[0], pts[1], 0.0);
-            extends.upperRight = new Point3d(pts[2], pts[3], 0.0);
+            extends.upperRight = new Point3d(pts[3], pts[4], 0.0);
             return extends;
         }
 
