@@ -214,4 +214,35 @@ public class VectorDrawProfessionalControlTests
 		Assert.Equal(new[] { "add keep", "add no", "remove keep" }, seen);
 		Assert.Empty(doc.Selections);
 	}
+
+	// issue 16: the control saves the formats its save filter offers through the engine's plug-ins
+	[Fact]
+	public void DrawingSavedAsPdfShowsOnItsPage()
+	{
+		vdDocument doc = Drawing();
+		Add(doc, new vdArc { Center = new gPoint(8, 0), Radius = 2, StartAngle = 0, EndAngle = Math.PI }).PenColor = new vdColor(Color.Lime);
+		VectorDrawBaseControl c = Control(doc);
+		Assert.Contains("|PDF (*.pdf)|*.pdf|", doc.GetSaveFileFilterFormat());
+		string dir = Path.Combine(Path.GetTempPath(), "VectorDrawControlTests_" + Guid.NewGuid().ToString("N")), pdf = Path.Combine(dir, "plan.pdf");
+		Directory.CreateDirectory(dir);
+		Assert.True(c.ActiveDocument.SaveAs(pdf));
+		Assert.Equal(pdf, doc.FileName);
+		using (System.Diagnostics.Process p = System.Diagnostics.Process.Start("pdftoppm", "-r 72 -png " + pdf + " " + Path.Combine(dir, "p"))) p.WaitForExit();
+		int red = 0, blue = 0, green = 0, dark = 0;
+		using (Bitmap b = new Bitmap(Path.Combine(dir, "p-1.png")))
+			for (int x = 0; x < b.Width; x++)
+				for (int y = 0; y < b.Height; y++)
+				{
+					Color px = b.GetPixel(x, y);
+					if (px.R > 200 && px.G < 60 && px.B < 60) red++;
+					else if (px.R < 60 && px.G < 60 && px.B > 200) blue++;
+					else if (px.R < 60 && px.G > 200 && px.B < 60) green++;
+					else if (px.R < 60 && px.G < 60 && px.B < 60) dark++;
+				}
+		Assert.True(red > 1000, "the filled polyline shows: " + red);
+		Assert.True(blue > 100, "the circle shows: " + blue);
+		Assert.True(green > 100, "the arc shows: " + green);
+		Assert.True(dark > 300, "the line and the text show: " + dark);
+		Directory.Delete(dir, true);
+	}
 }

@@ -67,11 +67,23 @@ namespace VectorDraw.Professional.vdObjects
 			return true;
 		}
 
-		/// <summary>Saves to a drawing file through the writers plugged in through OnSaveUnknownFileName.</summary>
+		/// <summary>The raster formats the document saves itself, by file extension.</summary>
+		static readonly Dictionary<string, System.Drawing.Imaging.ImageFormat> ImageFormats = new Dictionary<string, System.Drawing.Imaging.ImageFormat> {
+			{ ".bmp", System.Drawing.Imaging.ImageFormat.Bmp }, { ".gif", System.Drawing.Imaging.ImageFormat.Gif },
+			{ ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg }, { ".tif", System.Drawing.Imaging.ImageFormat.Tiff },
+			{ ".png", System.Drawing.Imaging.ImageFormat.Png }, { ".ico", System.Drawing.Imaging.ImageFormat.Icon } };
+
+		/// <summary>
+		/// Saves to a drawing file: .pdf and .svg through the render format plug-ins, raster images through the screen
+		/// render, other formats through the writers plugged in through OnSaveUnknownFileName. HP-GL has no writer.
+		/// </summary>
 		public bool SaveAs(string fileName)
 		{
 			bool success = false;
-			if (OnSaveUnknownFileName != null) OnSaveUnknownFileName(this, fileName, out success);
+			System.Drawing.Imaging.ImageFormat image;
+			if (RenderFormatPlugins.ContainsKey(Path.GetExtension(fileName).ToLowerInvariant())) success = RenderToFile(fileName);
+			else if (ImageFormats.TryGetValue(Path.GetExtension(fileName).ToLowerInvariant(), out image)) success = SaveImage(fileName, image);
+			else if (OnSaveUnknownFileName != null) OnSaveUnknownFileName(this, fileName, out success);
 			if (!success)
 			{
 				RaiseGenericError("vdDocument.Save", "FileUnsupported File Format");

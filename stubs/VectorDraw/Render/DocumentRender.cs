@@ -1,8 +1,10 @@
-// Stands in for the CAD engine's drawing of a document's figures through a render (VectorDraw.Professional.vdObjects.vdDocument's export to a render format).
+// Stands in for the CAD engine's drawing of a document's figures through a render (VectorDraw.Professional.vdObjects.vdDocument's export to a render format and to raster images).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using VectorDraw.Geometry;
 using VectorDraw.Render;
 using VectorDraw.Professional.Constants;
@@ -21,13 +23,87 @@ namespace VectorDraw.Professional.vdObjects
 		/// </summary>
 		public bool RenderToFile(RenderFormat format, string fileName, int width, int height)
 		{
-			List<vdFigure> figures = ActiveLayOut.Entities.FindAll(f => !f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible);
-			Box ext = new Box();
-			foreach (vdFigure f in figures) ext.AddBox(ExtentsOf(f));
-			ext.AddWidth(Math.Max(ext.Width, ext.Height) * 0.05);
+			Box ext;
+			List<vdFigure> figures = ExportFigures(out ext);
 			FigureDrawer drawer = new FigureDrawer();
 			Action<vdRender> page = r => { foreach (vdFigure f in figures) drawer.Draw(r, f); };
 			return format.RenderToFile(fileName, ext, width, height, Color.White, new Action<vdRender>[] { page });
+		}
+
+		/// <summary>
+		/// Renders the active layout into the file through the render format plug-in of its extension (see
+		/// <see cref="RenderFormatFor"/>): one page ImageSaveSize high. False when no plug-in writes the extension.
+		/// </summary>
+		public bool RenderToFile(string fileName)
+		{
+			RenderFormat format = RenderFormatFor(fileName);
+			if (format == null) return false;
+			Box ext;
+			ExportFigures(out ext);
+			Size size = ExportSize(ext);
+			return RenderToFile(format, fileName, size.Width, size.Height);
+		}
+
+		/// <summary>The engine's render format plug-ins by file extension: classes of RenderFormats.dll.</summary>
+		static readonly Dictionary<string, string> RenderFormatPlugins = new Dictionary<string, string> {
+			{ ".pdf", "RenderFormats.PdfRender" }, { ".svg", "RenderFormats.SvgRender" } };
+
+		/// <summary>
+		/// A new render format for the file's extension (.pdf: PdfRender, .svg: SvgRender) from the plug-in assembly
+		/// RenderFormats.dll in the engine's folder; null for another extension or when the plug-in is not there.
+		/// </summary>
+		public static RenderFormat RenderFormatFor(string fileName)
+		{
+			string type;
+			if (!RenderFormatPlugins.TryGetValue(Path.GetExtension(fileName).ToLowerInvariant(), out type)) return null;
+			string dll = Path.Combine(Path.GetDirectoryName(typeof(vdDocument).Assembly.Location), "RenderFormats.dll");
+			if (!File.Exists(dll)) return null;
+			return (RenderFormat)Activator.CreateInstance(Assembly.LoadFrom(dll).GetType(type, true));
+		}
+
+		/// <summary>
+		/// Draws the active layout with the screen render on a white picture ImageSaveSize high and saves it in the image
+		/// format; an icon is one 256 x 256 picture.
+		/// </summary>
+		public bool SaveImage(string fileName, ImageFormat format)
+		{
+			Box ext;
+			List<vdFigure> figures = ExportFigures(out ext);
+			bool icon = format.Equals(ImageFormat.Icon);
+			Size size = icon ? new Size(256, 256) : ExportSize(ext);
+			using (Bitmap bmp = new Bitmap(size.Width, size.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					vdGdiRender r = new vdGdiRender(g);
+					r.SetView(ext, size.Width, size.Height);
+					r.Clear(Color.White, false);
+					FigureDrawer drawer = new FigureDrawer();
+					foreach (vdFigure f in figures) drawer.Draw(r, f);
+				}
+				if (icon)
+					using (Icon ico = Icon.FromHandle(bmp.GetHicon()))
+					using (FileStream fs = File.Create(fileName)) ico.Save(fs);
+				else bmp.Save(fileName, format);
+			}
+			return true;
+		}
+
+		/// <summary>The active layout's visible figures and their extents with a margin.</summary>
+		List<vdFigure> ExportFigures(out Box ext)
+		{
+			List<vdFigure> figures = ActiveLayOut.Entities.FindAll(f => !f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible);
+			ext = new Box();
+			foreach (vdFigure f in figures) ext.AddBox(ExtentsOf(f));
+			ext.AddWidth(Math.Max(ext.Width, ext.Height) * 0.05);
+			return figures;
+		}
+
+		/// <summary>ImageSaveSize high, as wide as the extents' proportions make it.</summary>
+		Size ExportSize(Box ext)
+		{
+			int height = ImageSaveSize;
+			return new Size(ext.Height > 0 ? Math.Max(1, (int)(height * ext.Width / ext.Height)) : height, height);
 		}
 
 		internal static Box ExtentsOf(vdFigure f)
