@@ -283,4 +283,74 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_PROJECT where PROJTUNNUS = 'TST_DEL'");
 		}
 	}
+
+	// issue 17: the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
+
+	// Answers the next file dialog with the path once it shows, as the user would type it and press its button.
+	static void AnswerFileDialog(string path)
+	{
+		System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+		t.Tick += delegate
+		{
+			Form f = Application.OpenForms.OfType<Form>().FirstOrDefault(x => x.Visible && x.Controls.OfType<Control>().Any(c => c is ComboBox && c.Visible && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown));
+			if (f == null)
+				return;
+			t.Stop();
+			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+			f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+		};
+		t.Start();
+	}
+
+	static string Run(string exe, string args)
+	{
+		ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
+		using (Process p = Process.Start(psi))
+		{
+			string o = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return o;
+		}
+	}
+
+	// The dark pixels of the PDF's first page at 50 dpi (pdftoppm).
+	static int DarkPixels(string pdf)
+	{
+		string png = Path.ChangeExtension(pdf, null) + "-page";
+		Run("pdftoppm", "-r 50 -png -singlefile \"" + pdf + "\" \"" + png + "\"");
+		int n = 0;
+		using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(png + ".png"))
+			for (int y = 0; y < b.Height; y++)
+				for (int x = 0; x < b.Width; x++)
+					if (b.GetPixel(x, y).GetBrightness() < 0.5f)
+						n++;
+		return n;
+	}
+
+	// The diagram window's PDF button writes the diagram of the picked location as a PDF page that shows it.
+	[Fact]
+	public void DiagramWindowPrintsPdf()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "cyvovo-pdf-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				TreeNode p = Node(mf.mainTree.Nodes, "P1");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				mf.dh.guiOp.SelectSnrInTree(Node(p.Nodes, "1"));
+				mf.toolBarButtonDrawGeoImage.PerformClick();
+				AnswerFileDialog(Path.Combine(dir, "diagram.pdf"));
+				F<ToolStripButton>(mf.geoImageForm, "toolStripButtonSheetPDF").PerformClick();
+			}
+			string pdf = Path.Combine(dir, "diagram_1.pdf");
+			Assert.True(File.Exists(pdf));
+			Assert.True(DarkPixels(pdf) > 100, "the page shows no diagram");
+		}
+		finally
+		{
+			Directory.Delete(dir, true);
+		}
+	}
 }

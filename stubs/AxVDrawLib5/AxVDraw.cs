@@ -28,6 +28,8 @@ namespace AxVDrawLib5
         public event _DVdrawEvents_MouseDownEventHandler MouseDownEvent;
         public event _DVdrawEvents_VDDragDropExEventHandler VDDragDropEx;
         public event _DVdrawEvents_EraseEntityEventHandler EraseEntity;
+        /// <summary>Raised after the document has opened a drawing file.</summary>
+        public event EventHandler AfterOpenDocument;
 
         public AxVDraw()
         {
@@ -57,6 +59,8 @@ namespace AxVDrawLib5
         /// <summary>The last progress given, 0 to 1.</summary>
         public double ProgressPercent { get { return progress; } }
         internal double PickTolerance { get { return 3 * unitsPerPixel; } }
+        /// <summary>How near a picked point snaps to an object's point: 10 pixels.</summary>
+        internal double Aperture { get { return 10 * unitsPerPixel; } }
 
         public void FreezeDrawEvents(short value) { }
         public void WriteUserValue(string name, string value) { userValues[name] = value; }
@@ -74,6 +78,8 @@ namespace AxVDrawLib5
         {
             EraseEntity?.Invoke(entity, ref cancel);
         }
+
+        internal void OnAfterOpenDocument() { AfterOpenDocument?.Invoke(this, EventArgs.Empty); }
 
         internal void ResetView()
         {

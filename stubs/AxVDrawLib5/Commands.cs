@@ -160,7 +160,8 @@ namespace AxVDrawLib5
         readonly AxVDraw ax;
         public VdUtilityObj(AxVDraw ax) { this.ax = ax; }
 
-        public object GetPoint(object RefPoint = null) { return ax.WaitForClick(); }
+        // snapped as the document's OsnapMode asks
+        public object GetPoint(object RefPoint = null) { return ((VdDocumentObj)ax.ActiveDocument).Snap(ax.WaitForClick(), ax.Aperture); }
         public object GetCorner(object RefPoint) { return ax.WaitForClick(); }
         public object GetLine(object RefPoint) { return ax.WaitForClick(); }
 

@@ -245,17 +245,18 @@ namespace AxVDrawLib5
 
     public class VdImagesObj : vdImages
     {
-        public vdImageDef this[int Index] { get { throw new ArgumentOutOfRangeException("Index"); } }
-        public int Count { get { return 0; } }
+        internal readonly List<VdImageDefObj> items = new List<VdImageDefObj>();
+        public vdImageDef this[int Index] { get { return items[Index]; } }
+        public int Count { get { return items.Count; } }
     }
 
     public class VdPrintObj : vdPrint
     {
         readonly VdDocumentObj doc;
-        // the print settings as the .NET engine keeps them
+        // the print settings as the .NET engine keeps them, printing the .NET document's active layout
         readonly VectorDraw.Professional.vdObjects.vdPrint settings = new VectorDraw.Professional.vdObjects.vdPrint();
         public VdPrintObj(VdDocumentObj doc) { this.doc = doc; }
-        public object WrapperObject { get { return settings; } }
+        public object WrapperObject { get { settings.SetLayout(doc.SyncWrapper().ActiveLayOut); return settings; } }
         // a picture of the page (A4 at 100 dpi, the drawing fitted inside 10 mm margins) in a window
         public void Preview()
         {
@@ -290,7 +291,7 @@ namespace AxVDrawLib5
         internal VdEntitiesObj entities;
         internal VdSelectionsObj selections;
         readonly VdLayoutObj model = new VdLayoutObj { Name = "Model" };
-        readonly VdImagesObj images = new VdImagesObj();
+        VdImagesObj images;
         readonly VdPrintObj printer;
         Dictionary<string, object> handles;
         int nextHandle;
@@ -312,6 +313,8 @@ namespace AxVDrawLib5
             blocks = new VdBlocksObj();
             entities = new VdEntitiesObj(this);
             selections = new VdSelectionsObj(this);
+            images = new VdImagesObj();
+            ClearWrapper();
             layers.Add("0");
             ActiveLayer = "0";
             FileName = "";
@@ -334,15 +337,13 @@ namespace AxVDrawLib5
             return true;
         }
 
-        // the .NET engine document behind this one (its settings, layout and printing)
-        VectorDraw.Professional.vdObjects.vdDocument wrapper;
-        public object WrapperObject { get { return wrapper ?? (wrapper = new VectorDraw.Professional.vdObjects.vdDocument()); } }
+        // the .NET engine document behind this one (its settings, layout and printing), brought up to this one
+        public object WrapperObject { get { return SyncWrapper(); } }
         public string FileName { get; set; }
         public bool OrthoMode { get; set; }
         public bool GridMode { get; set; }
         public void SetGridSpace(double xvalue, double yvalue) { gridX = xvalue; gridY = yvalue; }
         public void GetGridSpace(ref double xvalue, ref double yvalue) { xvalue = gridX; yvalue = gridY; }
-        public int OsnapMode { get; set; }
         string activeLayer;
         public string ActiveLayer { get { return activeLayer; } set { activeLayer = layers.Add(value).LayerName; } }
         public vdBlocks Blocks { get { return blocks; } }
@@ -364,6 +365,8 @@ namespace AxVDrawLib5
 
         public void GarbageCollector()
         {
+            foreach (VdFigureObj f in entities.items.Where(f => f.deleted)) mirrors.Remove(f);
+            wrapper.ClearEraseItems();
             entities.items.RemoveAll(f => f.deleted);
             foreach (string h in handles.Where(kv => kv.Value is VdFigureObj && ((VdFigureObj)kv.Value).deleted).Select(kv => kv.Key).ToList())
                 handles.Remove(h);
@@ -502,10 +505,12 @@ namespace AxVDrawLib5
             modified = false;
             if (owner != null) owner.ResetView();
             Invalidate();
+            if (owner != null) owner.OnAfterOpenDocument();
             return true;
         }
 
-        // a block by name, or read from a drawing file named by the path; a file that cannot be read gives an empty block
+        // a block by name, or read from a file named by the path: a drawing file (this engine's own, or one the .NET
+        // engine's plug-ins read) or an image; a file that cannot be read gives no block
         internal VdBlockObj GetOrLoadBlock(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -515,10 +520,11 @@ namespace AxVDrawLib5
             if (b != null) return b;
             if (!isFile) return null;
             b = new VdBlockObj { Name = blockName };
-            List<VdFigureObj> figs;
+            List<VdFigureObj> figs = ReadForeign(name);
             List<VdLayerObj> lays;
-            if (DrawingFile.Read(this, name, out figs, out lays))
-                b.items.AddRange(figs);
+            if (figs == null && !DrawingFile.Read(this, name, out figs, out lays))
+                return null;
+            b.items.AddRange(figs);
             blocks.items.Add(b);
             return b;
         }

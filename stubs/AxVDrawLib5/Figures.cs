@@ -328,7 +328,11 @@ namespace AxVDrawLib5
             var st = g.Save();
             g.TranslateTransform(s.X, s.Y);
             g.RotateTransform((float)(-Rotation * 180 / Math.PI));
-            using (Font f = new Font(FontFamily.GenericSansSerif, h, GraphicsUnit.Pixel))
+            // in the font, width and weight of the document's text style
+            var ts = doc == null ? null : doc.TextStyle;
+            g.ScaleTransform((float)(ts == null ? 1.0 : ts.WidthFactor), 1f);
+            FontStyle fs = ts == null ? FontStyle.Regular : (ts.Extra.Bold ? FontStyle.Bold : 0) | (ts.Extra.IsItalic ? FontStyle.Italic : 0);
+            using (Font f = new Font(doc == null ? FontFamily.GenericSansSerif : doc.TextFont, h, fs, GraphicsUnit.Pixel))
             using (Brush br = new SolidBrush(pen.Color))
                 g.DrawString(TextString, f, br, 0, -h * 1.2f);
             g.Restore(st);
@@ -386,9 +390,10 @@ namespace AxVDrawLib5
             double sx = x * Xscale, sy = y * Yscale;
             return new double[] { p[0] + sx * cs - sy * sn, p[1] + sx * sn + sy * cs };
         }
+        // the block's figures placed; the insertion point alone when the block draws nothing
         internal double[] Extents()
         {
-            double[] e = { p[0], p[1], p[0], p[1] };
+            double[] e = null;
             if (block != null)
                 foreach (VdFigureObj f in block.items)
                 {
@@ -397,10 +402,11 @@ namespace AxVDrawLib5
                     for (int i = 0; i + 1 < pts.Length; i += 3)
                     {
                         double[] t = Transform(pts[i], pts[i + 1]);
+                        if (e == null) e = new double[] { t[0], t[1], t[0], t[1] };
                         e[0] = Math.Min(e[0], t[0]); e[1] = Math.Min(e[1], t[1]); e[2] = Math.Max(e[2], t[0]); e[3] = Math.Max(e[3], t[1]);
                     }
                 }
-            return e;
+            return e ?? new double[] { p[0], p[1], p[0], p[1] };
         }
         internal override void Translate(double dx, double dy, double dz) { p[0] += dx; p[1] += dy; p[2] += dz; }
         internal override double[] Points() { double[] e = Extents(); return new double[] { e[0], e[1], p[2], e[2], e[3], p[2] }; }

@@ -5,11 +5,7 @@ using VDrawI5;
 
 namespace AxVDrawLib5
 {
-    public partial class VdDocumentObj
-    {
-        public short PtMode { get; set; }
-        public double PtSize { get; set; }
-    }
+    // PtMode and PtSize of the document are in Wrapper.cs, kept in the .NET document
 
     public partial class AxVDraw
     {

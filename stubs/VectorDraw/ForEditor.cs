@@ -1,5 +1,6 @@
 // Stands in for the parts of the .NET drawing engine that the soundings editor (009) names: the print object's
-// page set-up and print-out (vdPrint), and namespaces it names in using lines without calling anything in them
+// page set-up and print-out (vdPrint; a printer name ending in .pdf is a PDF file written through the engine's PDF
+// plug-in), and namespaces it names in using lines without calling anything in them
 // (each holds one empty marker type).
 using System.Drawing.Printing;
 using VectorDraw.Geometry;
@@ -56,14 +57,19 @@ namespace VectorDraw.Professional.vdObjects
         public void CenterDrawingToPaper() { }
 
         /// <summary>
-        /// Prints the layout on the printer PrinterName; a name with a folder or extension is a file that the
-        /// system printer writes to.
+        /// Prints the layout on the printer PrinterName; a name ending in .pdf is a PDF file of the page, another name
+        /// with a folder or extension is a file that the system printer writes to.
         /// </summary>
         public void PrintOut()
         {
             vdLayout l = layout as vdLayout;
             if (l == null) throw new System.InvalidOperationException("No layout to print");
             if (window == null) PrintExtents();
+            if (string.Equals(System.IO.Path.GetExtension(PrinterName), ".pdf", System.StringComparison.OrdinalIgnoreCase))
+            {
+                PrintToPdf(l);
+                return;
+            }
             using (PrintDocument pd = new PrintDocument())
             {
                 if (System.IO.Path.HasExtension(PrinterName) || System.IO.Path.IsPathRooted(PrinterName))
@@ -88,6 +94,27 @@ namespace VectorDraw.Professional.vdObjects
                 };
                 pd.Print();
             }
+        }
+
+        /// <summary>
+        /// Writes the page as the PDF file PrinterName through the PDF plug-in: the paper in points, the printed window
+        /// fitted inside one-inch margins.
+        /// </summary>
+        void PrintToPdf(vdLayout l)
+        {
+            RenderFormat pdf = vdDocument.RenderFormatFor(PrinterName);
+            if (pdf == null) throw new System.InvalidOperationException("No PDF writer beside the engine");
+            int w = (LandScape ? paperHeight : paperWidth) * 72 / 100, h = (LandScape ? paperWidth : paperHeight) * 72 / 100;
+            Box page = new Box(window);
+            page.AddWidth(72 * System.Math.Max(window.Width / (w - 144), window.Height / (h - 144)));
+            FigureDrawer drawer = new FigureDrawer();
+            System.Action<vdRender> draw = r =>
+            {
+                foreach (vdFigure f in l.Entities)
+                    if (!f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible) drawer.Draw(r, f);
+            };
+            if (!pdf.RenderToFile(PrinterName, page, w, h, System.Drawing.Color.White, new[] { draw }))
+                throw new System.IO.IOException("Could not write " + PrinterName);
         }
     }
 }

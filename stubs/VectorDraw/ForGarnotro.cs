@@ -25,6 +25,7 @@ namespace VectorDraw.Professional.vdObjects
             if (other == null) return;
             InitializePreviewFormProperties(other.PreviewShowPrinterSetup, other.PreviewShowPageSetup, other.PreviewShowScale, other.PreviewShowMargins);
             PrinterName = other.PrinterName;
+            layout = other.layout;
         }
 
         public void InitializePreviewFormProperties(bool printerSetup, bool pageSetup, bool scale, bool margins)

@@ -1,6 +1,7 @@
 // Stands in for the parts of the .NET drawing engine that 008's CAD editor window (VectorCad) uses: the identity
-// matrix, the document's object snap state, file name helper, PDF print preview and the text style, point style and
-// object snap dialogs (each a property window over the document's settings).
+// matrix, the document's object snap state, file name helper, PDF print preview (asks for the file and writes it) and
+// the text style, point style and object snap dialogs (each a property window over the document's settings; the text
+// style one over its active text style).
 using System.Windows.Forms;
 
 namespace VectorDraw.Geometry
@@ -24,13 +25,15 @@ namespace VectorDraw.Professional.vdObjects
         object layout;
         public void SetLayout(object layout) { this.layout = layout; }
 
-        /// <summary>Asks where to write the PDF of the layout (the printer name is the default file).</summary>
+        /// <summary>Asks where to write the PDF of the layout's extents (the printer name is the default file) and writes it.</summary>
         public bool DialogPreview()
         {
             using (SaveFileDialog dlg = new SaveFileDialog { FileName = PrinterName, Filter = "PDF (*.pdf)|*.pdf" })
             {
                 if (dlg.ShowDialog() != DialogResult.OK) return false;
                 PrinterName = dlg.FileName;
+                PrintExtents();
+                PrintOut();
                 return true;
             }
         }
@@ -61,7 +64,7 @@ namespace VectorDraw.Professional.Dialogs
 
     public static class frmTextStyle
     {
-        public static DialogResult Show(VectorDraw.Professional.vdObjects.vdDocument doc) { return SettingsWindow.Show("Text style", doc == null ? null : doc.TextStyles); }
+        public static DialogResult Show(VectorDraw.Professional.vdObjects.vdDocument doc) { return SettingsWindow.Show("Text style", doc == null ? null : doc.ActiveTextStyle ?? doc.TextStyles.Standard); }
     }
 
     public static class frmPointStyleDialog

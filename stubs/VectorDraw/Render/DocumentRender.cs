@@ -163,6 +163,7 @@ namespace VectorDraw.Professional.vdObjects
 
 		void DrawText(vdRender r, vdText t)
 		{
+			if (string.IsNullOrEmpty(t.TextString)) return;   // an empty text draws nothing
 			string font = t.Style != null ? t.Style.FontFile : "Arial";
 			grTextStyle style;
 			if (!mStyles.TryGetValue(font, out style)) mStyles[font] = style = new grTextStyle(font);

@@ -27,6 +27,8 @@ public partial class VectorCad : System.Windows.Forms.Form
         axVDPro.JobPrompt += new AxVDrawLib5._DVdrawEvents_JobPromptEventHandler(axVDPro_JobPrompt);
         axVDPro.VDDragDropEx += new AxVDrawLib5._DVdrawEvents_VDDragDropExEventHandler(axVDPro_VDDragDropEx);
         axVDPro.Disposed += new EventHandler(axVDPro_Disposed);
+        axVDPro.AfterOpenDocument += new EventHandler(axVDPro_AfterOpenDocument);
+        axVDPro.AfterOpenDocument += new EventHandler(axVDPro_AfterOpenDocument_Notify);
 
         axVDrawProperties.PropertyValueChanged += new PropertyValueChangedEventHandler(propertyGrid1_PropertyValueChanged);
         axVDrawProperties.PropertyValueChanged += delegate(object s, PropertyValueChangedEventArgs e) {
