@@ -353,4 +353,36 @@ public class CyvovoTests
 			Directory.Delete(dir, true);
 		}
 	}
+
+	// Työkalut > Lisää pohjakartta with a DXF file: the base map's figures show on the map as a block on the base map
+	// layer, and zoom-extents frames the base map and the project's locations, not the block's insertion point 0,0.
+	[Fact]
+	public void DxfBaseMapShowsOnMap()
+	{
+		string dxf = Path.Combine(Path.GetTempPath(), "cyvovo-basemap-" + Guid.NewGuid().ToString("N") + ".dxf");
+		File.WriteAllText(dxf, string.Join("\n", new[] { "0", "SECTION", "2", "ENTITIES",
+			"0", "LINE", "8", "ROADS", "10", "384990", "20", "6671990", "11", "385040", "21", "6672040",
+			"0", "CIRCLE", "8", "ROADS", "10", "385010", "20", "6672010", "40", "5",
+			"0", "ENDSEC", "0", "EOF", "" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+				AnswerFileDialog(dxf);
+				mf.menuItemBackImage.PerformClick();
+				VDrawI5.vdInsert map = mf.axVDProProject.ActiveDocument.Entities.Cast<VDrawI5.vdFigure>().OfType<VDrawI5.vdInsert>()
+					.Single(f => f.LayerName == Config.Layers_BackImage);
+				Assert.Equal(new[] { "VDCIRCLE", "VDLINE" }, mf.axVDProProject.ActiveDocument.Blocks.FindName(map.BlockName).Cast<VDrawI5.vdFigure>().Select(f => f.Type).OrderBy(x => x));
+				F<ToolStripButton>(mf, "toolBarButtonZoomExtends").PerformClick();
+				double[] v = mf.axVDProProject.ViewWindow;
+				Assert.True(v[0] < 384990 && v[2] > 385040 && v[1] < 6671990 && v[3] > 6672040, string.Join(" ", v));
+				Assert.True(v[2] - v[0] < 1000 && v[3] - v[1] < 1000, string.Join(" ", v));
+			}
+		}
+		finally
+		{
+			File.Delete(dxf);
+		}
+	}
 }
