@@ -286,9 +286,15 @@ public class CyvovoTests
 
 	// issue 17: the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
 
-	// Answers the next file dialog with the path once it shows, as the user would type it and press its button.
-	static void AnswerFileDialog(string path)
+	// Answers the next file dialog with the path once it shows, as the user would type it and press its button. The
+	// dialog starts in the desktop folder when the folder it last showed is gone: a desktop folder is made for it
+	// when there is none (and the returned action removes it again).
+	static Action AnswerFileDialog(string path)
 	{
+		string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+		bool made = !Directory.Exists(desktop);
+		if (made)
+			Directory.CreateDirectory(desktop);
 		System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
 		t.Tick += delegate
 		{
@@ -297,9 +303,10 @@ public class CyvovoTests
 				return;
 			t.Stop();
 			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-			f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+			f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick);
 		};
 		t.Start();
+		return () => { if (made && Directory.Exists(desktop) && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop); };
 	}
 
 	static string Run(string exe, string args)
@@ -341,8 +348,9 @@ public class CyvovoTests
 				mf.dh.guiOp.SelectSnrInTree(p);
 				mf.dh.guiOp.SelectSnrInTree(Node(p.Nodes, "1"));
 				mf.toolBarButtonDrawGeoImage.PerformClick();
-				AnswerFileDialog(Path.Combine(dir, "diagram.pdf"));
+				Action done = AnswerFileDialog(Path.Combine(dir, "diagram.pdf"));
 				F<ToolStripButton>(mf.geoImageForm, "toolStripButtonSheetPDF").PerformClick();
+				done();
 			}
 			string pdf = Path.Combine(dir, "diagram_1.pdf");
 			Assert.True(File.Exists(pdf));
@@ -369,8 +377,9 @@ public class CyvovoTests
 			using (MainForm mf = Editor())
 			{
 				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
-				AnswerFileDialog(dxf);
+				Action done = AnswerFileDialog(dxf);
 				mf.menuItemBackImage.PerformClick();
+				done();
 				VDrawI5.vdInsert map = mf.axVDProProject.ActiveDocument.Entities.Cast<VDrawI5.vdFigure>().OfType<VDrawI5.vdInsert>()
 					.Single(f => f.LayerName == Config.Layers_BackImage);
 				Assert.Equal(new[] { "VDCIRCLE", "VDLINE" }, mf.axVDProProject.ActiveDocument.Blocks.FindName(map.BlockName).Cast<VDrawI5.vdFigure>().Select(f => f.Type).OrderBy(x => x));
