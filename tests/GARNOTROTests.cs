@@ -213,9 +213,8 @@ namespace GARNOTROTests
             ObjectId id2 = vd.Renderer.Draw(again, new RenderSettings("SYMBOLS"));
             Assert.Equal("3.5", ((GARNOTRO.Base.Drawing.Entity.Block)vd.Utility.GetObjectFromId(id2)).Attributes["DEPTH"].Value);
 
-            // a block file that cannot be read gives an empty block
-            ObjectId empty = vd.Utility.InsertBlock(new Point3d(0, 0, 0), Path.Combine(tmp, "missing.vdcl"), 1, 1, 0, null, atts);
-            Assert.Empty(((GARNOTRO.Base.Drawing.Entity.Block)vd.Utility.GetObjectFromId(empty)).Attributes);
+            // a block file that cannot be read gives no block
+            Assert.Null(vd.Utility.InsertBlock(new Point3d(0, 0, 0), Path.Combine(tmp, "missing.vdcl"), 1, 1, 0, null, atts));
             Assert.Null(vd.Utility.InsertBlock(new Point3d(0, 0, 0), "NOBLOCK", 1, 1, 0, null, null));
         }
 

@@ -365,8 +365,7 @@ namespace AxVDrawLib5
 
         public void GarbageCollector()
         {
-            foreach (VdFigureObj f in entities.items.Where(f => f.deleted)) mirrors.Remove(f);
-            wrapper.ClearEraseItems();
+            DropMirrors(entities.items.Where(f => f.deleted));
             entities.items.RemoveAll(f => f.deleted);
             foreach (string h in handles.Where(kv => kv.Value is VdFigureObj && ((VdFigureObj)kv.Value).deleted).Select(kv => kv.Key).ToList())
                 handles.Remove(h);

@@ -122,13 +122,27 @@ namespace AxVDrawLib5
         {
             foreach (VdLayerObj l in layers.items) SetColor(NetLayer(l.LayerName).PenColor, l.PenColor);
             List<NetFigure> model = wrapper.Model.Entities;
-            model.RemoveAll(f => mirrors.ContainsValue(f));
+            HashSet<NetFigure> own = new HashSet<NetFigure>(mirrors.Values);
+            model.RemoveAll(own.Contains);
             foreach (VdFigureObj f in entities.items)
             {
                 NetFigure n = Mirror(f);
                 if (n != null) model.Add(n);
             }
             return wrapper;
+        }
+
+        /// <summary>Erases the figures' twins from the .NET document for good (the garbage collection of erased figures).</summary>
+        void DropMirrors(IEnumerable<VdFigureObj> figs)
+        {
+            foreach (VdFigureObj f in figs)
+            {
+                NetFigure n;
+                if (!mirrors.TryGetValue(f, out n)) continue;
+                n.Deleted = true;
+                mirrors.Remove(f);
+            }
+            wrapper.ClearEraseItems();
         }
 
         VectorDraw.Professional.vdPrimaries.vdLayer NetLayer(string name)

@@ -108,6 +108,15 @@ namespace VectorDraw.Professional.vdObjects
 
 		internal static Box ExtentsOf(vdFigure f)
 		{
+			vdInsert ins = f as vdInsert;
+			if (ins != null && ins.Block != null)
+			{
+				Box e = new Box();
+				foreach (vdFigure bf in ins.Block.Entities)
+					if (!bf.Deleted && !(bf is vdAttribDef)) e.AddBox(ExtentsOf(bf));
+				e.TransformBy(InsertMatrix(ins));
+				return e;
+			}
 			vdImage im = f as vdImage;
 			if (im == null) return f.BoundingBox;
 			Box b = new Box();
@@ -116,9 +125,23 @@ namespace VectorDraw.Professional.vdObjects
 				b.AddPoint(c);
 			return b;
 		}
+
+		/// <summary>Block coordinates to world coordinates of an insert.</summary>
+		internal static Matrix InsertMatrix(vdInsert ins)
+		{
+			Matrix m = new Matrix();
+			m.TranslateMatrix(-ins.Block.Origin.x, -ins.Block.Origin.y, -ins.Block.Origin.z);
+			m.ScaleMatrix(ins.Xscale, ins.Yscale, ins.Zscale);
+			m.RotateZMatrix(ins.Rotation);
+			m.TranslateMatrix(ins.InsertionPoint);
+			return m;
+		}
 	}
 
-	/// <summary>Draws figures with their colours, keeping one text style and one image per source across the render's passes.</summary>
+	/// <summary>
+	/// Draws figures with their colours (an insert as its block's figures), keeping one text style and one image per
+	/// source across the render's passes.
+	/// </summary>
 	internal class FigureDrawer
 	{
 		readonly Dictionary<string, grTextStyle> mStyles = new Dictionary<string, grTextStyle>();
@@ -140,6 +163,17 @@ namespace VectorDraw.Professional.vdObjects
 			r.PushPenstyle(pen);
 			if (f is vdText) DrawText(r, (vdText)f);
 			else if (f is vdImage) DrawImage(r, (vdImage)f);
+			else if (f is vdInsert)
+			{
+				vdInsert ins = (vdInsert)f;
+				if (ins.Block != null)
+				{
+					r.PushMatrix(vdDocument.InsertMatrix(ins));
+					foreach (vdFigure bf in ins.Block.Entities)
+						if (!bf.Deleted && !(bf is vdAttribDef)) Draw(r, bf);
+					r.PopMatrix();
+				}
+			}
 			else
 			{
 				gPoints pts = f.GetSamplePoints(r.CurveResolution, 0);
