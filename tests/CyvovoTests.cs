@@ -1245,4 +1245,115 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery("delete from SO_ALLCOMMON2 where TEXTROW like 'TST_TX%'");
 		}
 	}
+
+	// issue 17: the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
+
+	// Answers the next file dialog with the path once it shows, as the user would type it and press its button. The
+	// dialog starts in the desktop folder when the folder it last showed is gone: a desktop folder is made for it
+	// when there is none (and the returned action removes it again).
+	static Action AnswerFileDialog(string path)
+	{
+		string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+		bool made = !Directory.Exists(desktop);
+		if (made)
+			Directory.CreateDirectory(desktop);
+		System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+		t.Tick += delegate
+		{
+			Form f = Application.OpenForms.OfType<Form>().FirstOrDefault(x => x.Visible && x.Controls.OfType<Control>().Any(c => c is ComboBox && c.Visible && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown));
+			if (f == null)
+				return;
+			t.Stop();
+			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+			f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick);
+		};
+		t.Start();
+		return () => { if (made && Directory.Exists(desktop) && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop); };
+	}
+
+	static string Run(string exe, string args)
+	{
+		ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
+		using (Process p = Process.Start(psi))
+		{
+			string o = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return o;
+		}
+	}
+
+	// The dark pixels of the PDF's first page at 50 dpi (pdftoppm).
+	static int DarkPixels(string pdf)
+	{
+		string png = Path.ChangeExtension(pdf, null) + "-page";
+		Run("pdftoppm", "-r 50 -png -singlefile \"" + pdf + "\" \"" + png + "\"");
+		int n = 0;
+		using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(png + ".png"))
+			for (int y = 0; y < b.Height; y++)
+				for (int x = 0; x < b.Width; x++)
+					if (b.GetPixel(x, y).GetBrightness() < 0.5f)
+						n++;
+		return n;
+	}
+
+	// The diagram window's PDF button writes the diagram of the picked location as a PDF page that shows it.
+	[Fact]
+	public void DiagramWindowPrintsPdf()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "cyvovo-pdf-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				TreeNode p = Node(mf.mainTree.Nodes, "P1");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				mf.dh.guiOp.SelectSnrInTree(Node(p.Nodes, "1"));
+				mf.toolBarButtonDrawGeoImage.PerformClick();
+				Action done = AnswerFileDialog(Path.Combine(dir, "diagram.pdf"));
+				F<ToolStripButton>(mf.geoImageForm, "toolStripButtonSheetPDF").PerformClick();
+				done();
+			}
+			string pdf = Path.Combine(dir, "diagram_1.pdf");
+			Assert.True(File.Exists(pdf));
+			Assert.True(DarkPixels(pdf) > 100, "the page shows no diagram");
+		}
+		finally
+		{
+			Directory.Delete(dir, true);
+		}
+	}
+
+	// Työkalut > Lisää pohjakartta with a DXF file: the base map's figures show on the map as a block on the base map
+	// layer, and zoom-extents frames the base map and the project's locations, not the block's insertion point 0,0.
+	[Fact]
+	public void DxfBaseMapShowsOnMap()
+	{
+		string dxf = Path.Combine(Path.GetTempPath(), "cyvovo-basemap-" + Guid.NewGuid().ToString("N") + ".dxf");
+		File.WriteAllText(dxf, string.Join("\n", new[] { "0", "SECTION", "2", "ENTITIES",
+			"0", "LINE", "8", "ROADS", "10", "384990", "20", "6671990", "11", "385040", "21", "6672040",
+			"0", "CIRCLE", "8", "ROADS", "10", "385010", "20", "6672010", "40", "5",
+			"0", "ENDSEC", "0", "EOF", "" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+				Action done = AnswerFileDialog(dxf);
+				mf.menuItemBackImage.PerformClick();
+				done();
+				VDrawI5.vdInsert map = mf.axVDProProject.ActiveDocument.Entities.Cast<VDrawI5.vdFigure>().OfType<VDrawI5.vdInsert>()
+					.Single(f => f.LayerName == Config.Layers_BackImage);
+				Assert.Equal(new[] { "VDCIRCLE", "VDLINE" }, mf.axVDProProject.ActiveDocument.Blocks.FindName(map.BlockName).Cast<VDrawI5.vdFigure>().Select(f => f.Type).OrderBy(x => x));
+				F<ToolStripButton>(mf, "toolBarButtonZoomExtends").PerformClick();
+				double[] v = mf.axVDProProject.ViewWindow;
+				Assert.True(v[0] < 384990 && v[2] > 385040 && v[1] < 6671990 && v[3] > 6672040, string.Join(" ", v));
+				Assert.True(v[2] - v[0] < 1000 && v[3] - v[1] < 1000, string.Join(" ", v));
+			}
+		}
+		finally
+		{
+			File.Delete(dxf);
+		}
+	}
 }
