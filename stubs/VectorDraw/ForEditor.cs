@@ -50,7 +50,7 @@ namespace VectorDraw.Professional.vdObjects
             vdLayout l = layout as vdLayout;
             if (l == null) return;
             foreach (vdFigure f in l.Entities)
-                if (!f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible) window.AddBox(vdDocument.ExtentsOf(f));
+                if (FigureDrawer.Shown(f)) window.AddBox(vdDocument.ExtentsOf(f));
         }
 
         /// <summary>The printed part sits in the middle of the paper (the page always centres it).</summary>
@@ -87,9 +87,7 @@ namespace VectorDraw.Professional.vdObjects
                     vdGdiRender r = new vdGdiRender(e.Graphics);
                     e.Graphics.TranslateTransform(b.Left, b.Top);
                     r.SetView(window, b.Width, b.Height);
-                    FigureDrawer drawer = new FigureDrawer();
-                    foreach (vdFigure f in l.Entities)
-                        if (!f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible) drawer.Draw(r, f);
+                    new FigureDrawer().DrawShown(r, l.Entities);
                     e.HasMorePages = false;
                 };
                 pd.Print();
@@ -108,11 +106,7 @@ namespace VectorDraw.Professional.vdObjects
             Box page = new Box(window);
             page.AddWidth(72 * System.Math.Max(window.Width / (w - 144), window.Height / (h - 144)));
             FigureDrawer drawer = new FigureDrawer();
-            System.Action<vdRender> draw = r =>
-            {
-                foreach (vdFigure f in l.Entities)
-                    if (!f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible) drawer.Draw(r, f);
-            };
+            System.Action<vdRender> draw = r => drawer.DrawShown(r, l.Entities);
             if (!pdf.RenderToFile(PrinterName, page, w, h, System.Drawing.Color.White, new[] { draw }))
                 throw new System.IO.IOException("Could not write " + PrinterName);
         }

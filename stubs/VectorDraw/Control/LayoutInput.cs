@@ -134,9 +134,7 @@ namespace VectorDraw.Professional.vdPrimaries
 			r.SetView(new Box(new gPoint(ViewCenter.x - w / 2, ViewCenter.y - h / 2), new gPoint(ViewCenter.x + w / 2, ViewCenter.y + h / 2)), s.Width, s.Height);
 			r.Clear(c.BackColor, false);
 			if (Document != null) Document.ActiveRender = r;
-			FigureDrawer drawer = new FigureDrawer();
-			foreach (vdFigure f in Entities)
-				if (!f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible) drawer.Draw(r, f);
+			new FigureDrawer().DrawShown(r, Entities);
 		}
 		public void RefreshGraphicsControl(object control) { Control c = control as Control; if (c != null) c.Refresh(); }
 		public void Invalidated(object sender, Rectangle rect) { }

@@ -92,7 +92,7 @@ namespace VectorDraw.Professional.vdObjects
 		/// <summary>The active layout's visible figures and their extents with a margin.</summary>
 		List<vdFigure> ExportFigures(out Box ext)
 		{
-			List<vdFigure> figures = ActiveLayOut.Entities.FindAll(f => !f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible);
+			List<vdFigure> figures = ActiveLayOut.Entities.FindAll(FigureDrawer.Shown);
 			ext = new Box();
 			foreach (vdFigure f in figures) ext.AddBox(ExtentsOf(f));
 			ext.AddWidth(Math.Max(ext.Width, ext.Height) * 0.05);
@@ -146,6 +146,16 @@ namespace VectorDraw.Professional.vdObjects
 	{
 		readonly Dictionary<string, grTextStyle> mStyles = new Dictionary<string, grTextStyle>();
 		readonly Dictionary<string, ImageBind> mImages = new Dictionary<string, ImageBind>();
+
+		/// <summary>True for a figure that is drawn: neither deleted nor hidden.</summary>
+		internal static bool Shown(vdFigure f) { return !f.Deleted && f.visibility == vdFigure.VisibilityEnum.Visible; }
+
+		/// <summary>Draws the figures that are shown.</summary>
+		public void DrawShown(vdRender r, IEnumerable<vdFigure> figures)
+		{
+			foreach (vdFigure f in figures)
+				if (Shown(f)) Draw(r, f);
+		}
 
 		static Color ColorOf(vdFigure f, vdColor c)
 		{
