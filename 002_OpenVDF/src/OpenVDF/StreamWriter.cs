@@ -87,12 +87,12 @@ namespace OpenVDF
 				WriteRecord(writer, ObjectCode.COD_LAYOUT, w =>
 				{
 					w.Write(l.Name);
-					WritePoint(w, l.Limits.Min); WritePoint(w, l.Limits.Max);
+					WriteBox(w, l.Limits);
 					WritePoint(w, l.ViewCenter); w.Write(l.ViewSize); w.Write(l.FocalLength); w.Write(l.LensAngle);
 					w.Write((int)l.PerspectiveMod); w.Write((int)l.RenderMode); w.Write((int)l.SpaceMode);
 					WriteMatrix(w, l.World2ViewMatrix);
 					vdPrinterProperties p = l.Printer;
-					w.Write(p.PrinterName ?? ""); WritePoint(w, p.PrintWindow.Min); WritePoint(w, p.PrintWindow.Max); w.Write(p.LandScape);
+					w.Write(p.PrinterName ?? ""); WriteBox(w, p.PrintWindow); w.Write(p.LandScape);
 					w.Write(p.paperSize.X); w.Write(p.paperSize.Y); w.Write(p.paperSize.Width); w.Write(p.paperSize.Height);
 					w.Write(p.margins.Left); w.Write(p.margins.Top); w.Write(p.margins.Right); w.Write(p.margins.Bottom);
 					w.Write(p.PrintScale.Numerator); w.Write(p.PrintScale.Denumerator);
@@ -148,8 +148,8 @@ namespace OpenVDF
 			if (f is vdArc) return ObjectCode.COD_ARC;
 			if (f is vdCircle) return ObjectCode.COD_CIRCLE;
 			if (f is vdPolyline) return ObjectCode.COD_POLYLINE;
-			if (f is vdText && !(f is vdAttribDef)) return ObjectCode.COD_TEXT;
 			if (f is vdAttribDef) return ObjectCode.COD_ATTRIBDEF;
+			if (f is vdText) return ObjectCode.COD_TEXT;
 			if (f is vdPoint) return ObjectCode.COD_POINT;
 			if (f is vdRect) return ObjectCode.COD_RECT;
 			if (f is vdImage) return ObjectCode.COD_IMAGE;
@@ -197,7 +197,7 @@ namespace OpenVDF
 				w.Write(t.Height);
 				w.Write(t.Rotation);
 				w.Write(t.WidthFactor);
-				w.Write(t.Style != null ? t.Style.Name : "");
+				w.Write(NameOf(t.Style));
 				WritePoint(w, t.AlignmentPoint); w.Write((int)t.HorJustify); w.Write((int)t.VerJustify); w.Write(t.ObliqueAngle);
 				if (f is vdAttribDef)
 				{
@@ -265,6 +265,12 @@ namespace OpenVDF
 		{
 			w.Write(points.Count);
 			foreach (gPoint p in points) WritePoint(w, p);
+		}
+
+		static void WriteBox(vdfWriter w, Box b)
+		{
+			WritePoint(w, b.Min);
+			WritePoint(w, b.Max);
 		}
 
 		static void WriteMatrix(vdfWriter w, Matrix m)

@@ -81,8 +81,9 @@ namespace VectorDraw.Professional.vdObjects
 		{
 			bool success = false;
 			System.Drawing.Imaging.ImageFormat image;
-			if (RenderFormatPlugins.ContainsKey(Path.GetExtension(fileName).ToLowerInvariant())) success = RenderToFile(fileName);
-			else if (ImageFormats.TryGetValue(Path.GetExtension(fileName).ToLowerInvariant(), out image)) success = SaveImage(fileName, image);
+			string ext = Path.GetExtension(fileName).ToLowerInvariant();
+			if (RenderFormatPlugins.ContainsKey(ext)) success = RenderToFile(fileName);
+			else if (ImageFormats.TryGetValue(ext, out image)) success = SaveImage(fileName, image);
 			else if (OnSaveUnknownFileName != null) OnSaveUnknownFileName(this, fileName, out success);
 			if (!success)
 			{
