@@ -170,6 +170,8 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     string table = sts.Soundings[part.InspectionType];
                     object key = allowExisting && rp.CheckedInspectionAlreadyExists == true ? ExistingSounding(table, idb.TargetProject, snr) : null;
                     List<string> cols = TransferFileReader.MeasureColumns(sts, part.InspectionType);
+                    // measurement rows are numbered within their sounding, after those it has
+                    decimal n = 0;
                     if (key == null)
                     {
                         key = NextKey();
@@ -192,14 +194,16 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                         statements.Add(Insert(table, row));
                         foreach (DataRow t in part.TextRows)
                         {
-                            statements.Add(Insert("SO_ALLCOMMON2", new Dictionary<string, object> { { "ID", NextKey() }, { "KEYID", key },
+                            statements.Add(Insert("SO_ALLCOMMON2", new Dictionary<string, object> { { "KEYID", key },
                                 { "KEYTXT", t["KEYTXT"].ToString() }, { "TEXTROW", t["TEXTROW"].ToString() }, { "SORDER", Number(t["SORDER"]) } }));
                         }
                     }
-                    // measurement rows are numbered within their sounding, after those it has
-                    DataSet last = sts.OracleLink.SelectWithValues("select max(KEYID) as LAST from " + sts.Measurements[part.InspectionType] + " where TTKEYID = :p0",
-                        sts.Measurements[part.InspectionType], key);
-                    decimal n = last.Tables.Count > 0 && last.Tables[0].Rows.Count > 0 && !last.Tables[0].Rows[0].IsNull(0) ? Convert.ToDecimal(last.Tables[0].Rows[0][0]) : 0;
+                    else
+                    {
+                        DataSet last = sts.OracleLink.SelectWithValues("select max(KEYID) as LAST from " + sts.Measurements[part.InspectionType] + " where TTKEYID = :p0",
+                            sts.Measurements[part.InspectionType], key);
+                        n = last.Tables.Count > 0 && last.Tables[0].Rows.Count > 0 && !last.Tables[0].Rows[0].IsNull(0) ? Convert.ToDecimal(last.Tables[0].Rows[0][0]) : 0;
+                    }
                     foreach (DataRow m in part.MeasurementRows)
                     {
                         Dictionary<string, object> values = new Dictionary<string, object> { { "KEYID", ++n }, { "TTKEYID", key } };

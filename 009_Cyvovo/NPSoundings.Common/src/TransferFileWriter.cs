@@ -55,19 +55,22 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     {
                         continue;
                     }
-                    DataSet s = sts.OracleLink.SelectWithValues("select * from " + soundingTable + " where PROJEKTI = :p0 and SNR = :p1 order by TTKEYID",
-                        soundingTable, project, snrs[i]);
-                    if (s.Tables.Count == 0)
+                    DataSet s = DataBaseOperations.GetSoundingDataSet(project, snrs[i], type, sts);
+                    if (!s.Tables.Contains(soundingTable))
                     {
                         continue;
                     }
                     string endType = TransferFileReader.EndTypeColumn(sts, soundingTable);
-                    foreach (DataRow sr in s.Tables[0].Rows)
+                    string measureTable = sts.Measurements[type];
+                    List<string> cols = TransferFileReader.MeasureColumns(sts, type);
+                    DataTable mt = idb.GetTable(measureTable, cols);
+                    string order = sts.GetOrderByColumn(measureTable);
+                    foreach (DataRow sr in s.Tables[soundingTable].Rows)
                     {
-                        object key = sr["TTKEYID"];
+                        string key = Convert.ToString(sr["TTKEYID"], CultureInfo.InvariantCulture);
                         // the date and work number are the sounding's own where its table keeps them, else its SO_ALLCOMMON row's
-                        DataSet common = sts.OracleLink.SelectWithValues("select * from SO_ALLCOMMON where KEYID = :p0", "SO_ALLCOMMON", key);
-                        DataRow cr = common.Tables.Count > 0 && common.Tables[0].Rows.Count > 0 ? common.Tables[0].Rows[0] : null;
+                        DataRow[] common = s.Tables.Contains("SO_ALLCOMMON") ? s.Tables["SO_ALLCOMMON"].Select("KEYID = " + key) : new DataRow[0];
+                        DataRow cr = common.Length > 0 ? common[0] : null;
                         object date = First(sr, cr, "TUTKPVM");
                         object work = First(sr, cr, "LAHDETYO") ?? First(cr, null, "TYONUMERO");
                         InternalDatabase.AllCommonRow ac = idb.AllCommon.NewRow();
@@ -87,15 +90,9 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                         rp.CheckedSnr = snrs[i];
                         rp.SoundingRow = idb.GetTable(soundingTable, new string[] { "TUTKPVM", "LAHDETYO", "SNR", "PTUNNUS" })
                             .Rows.Add(ac.ID, ac["TUTKPVM"], ac["LAHDETYO"], snrs[i], ac["PTUNNUS"]);
-                        string measureTable = sts.Measurements[type];
-                        List<string> cols = TransferFileReader.MeasureColumns(sts, type);
-                        DataTable mt = idb.GetTable(measureTable, cols);
-                        string order = sts.GetOrderByColumn(measureTable);
-                        DataSet m = sts.OracleLink.SelectWithValues("select * from " + measureTable + " where TTKEYID = :p0 order by "
-                            + (order != "" ? order + ", " : "") + "KEYID", measureTable, key);
-                        if (m.Tables.Count > 0)
+                        if (s.Tables.Contains(measureTable))
                         {
-                            foreach (DataRow dbRow in m.Tables[0].Rows)
+                            foreach (DataRow dbRow in s.Tables[measureTable].Select("TTKEYID = " + key, (order != "" ? order + ", " : "") + "KEYID"))
                             {
                                 DataRow r = mt.NewRow();
                                 r["ALLCOMMON_ID"] = ac.ID;
@@ -111,11 +108,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                                 rp.MeasurementRows.Add(r);
                             }
                         }
-                        DataSet texts = sts.OracleLink.SelectWithValues("select * from SO_ALLCOMMON2 where KEYID = :p0 order by SORDER, ID", "SO_ALLCOMMON2", key);
-                        if (texts.Tables.Count > 0)
+                        if (s.Tables.Contains("SO_ALLCOMMON2"))
                         {
                             DataTable tt = idb.GetTable("SO_ALLCOMMON2", new string[] { "KEYTXT", "TEXTROW", "SORDER" });
-                            foreach (DataRow t in texts.Tables[0].Rows)
+                            foreach (DataRow t in s.Tables["SO_ALLCOMMON2"].Select("KEYID = " + key, "SORDER, ID"))
                             {
                                 rp.TextRows.Add(tt.Rows.Add(ac.ID, t["KEYTXT"].ToString(), t["TEXTROW"].ToString(), rp.TextRows.Count + 1));
                             }
