@@ -103,8 +103,7 @@ namespace AxVDrawLib5
                 string name = Path.GetFileNameWithoutExtension(TextStyle.FontFile ?? "");
                 if (font != null && name == fontName) return font;
                 fontName = name;
-                try { font = new FontFamily(name); }
-                catch (ArgumentException) { font = FontFamily.GenericSansSerif; }
+                font = new VectorDraw.Render.grTextStyle(name).FontFamily;
                 return font;
             }
         }
@@ -155,6 +154,11 @@ namespace AxVDrawLib5
             n.Red = (byte)c.Red; n.Green = (byte)c.Green; n.Blue = (byte)c.Blue;
             n.ByLayer = c.ByLayer;
             n.ByBlock = c.ByBlock;
+        }
+
+        static void SetColor(vdColor c, NetColor n)
+        {
+            c.Red = n.Red; c.Green = n.Green; c.Blue = n.Blue;
         }
 
         // the figure's .NET twin with the figure's values; null for a type the .NET engine is not given
@@ -278,7 +282,7 @@ namespace AxVDrawLib5
             foreach (VectorDraw.Professional.vdPrimaries.vdLayer l in file.Layers)
             {
                 VdLayerObj al = (VdLayerObj)layers.Add(l.Name);
-                al.PenColor.Red = l.PenColor.Red; al.PenColor.Green = l.PenColor.Green; al.PenColor.Blue = l.PenColor.Blue;
+                SetColor(al.PenColor, l.PenColor);
             }
             return FromNet(file.Model.Entities, new Dictionary<VectorDraw.Professional.vdPrimaries.vdBlock, VdBlockObj>());
         }
@@ -371,7 +375,7 @@ namespace AxVDrawLib5
                 }
                 if (f == null) continue;
                 f.LayerName = n.Layer == null ? "0" : n.Layer.Name;
-                if (!n.PenColor.ByLayer && !n.PenColor.ByBlock) { f.PenColor.Red = n.PenColor.Red; f.PenColor.Green = n.PenColor.Green; f.PenColor.Blue = n.PenColor.Blue; }
+                if (!n.PenColor.ByLayer && !n.PenColor.ByBlock) SetColor(f.PenColor, n.PenColor);
                 r.Add(f);
             }
             return r;
