@@ -296,6 +296,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             double h = TextHeight();
             double w = sideWidth;
             Columns c = ColumnsOf(it.meterings);
+            List<DataRow> sorted = SortedByDepth(it.meterings, c);
             List<string> values = c.dates.Count > 0 ? new List<string>() : c.values;
             NpSOptionsDs.DiagramRow o = DrawOptions != null && DrawOptions.Diagram.Count > 0 ? DrawOptions.Diagram[0] : null;
             NpSOptionsDs.SectionRow sec = DrawOptions != null && DrawOptions.Section.Count > 0 ? DrawOptions.Section[0] : null;
@@ -344,7 +345,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     }
                 }
                 PolyLine curve = new PolyLine();
-                foreach (DataRow m in SortedByDepth(it.meterings, c))
+                foreach (DataRow m in sorted)
                 {
                     if (!m.IsNull(col))
                     {
@@ -372,7 +373,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             // samples with the fines of their grain size, water levels
             if (it.meterings != null && it.meterings.Columns.Contains("NAYTENR"))
             {
-                foreach (DataRow m in SortedByDepth(it.meterings, c))
+                foreach (DataRow m in sorted)
                 {
                     double d1 = Depth(m, c);
                     double d2 = c.depths.Count > 1 && !m.IsNull(c.depths[1]) ? Convert.ToDouble(m[c.depths[1]]) : d1 + 0.2;
