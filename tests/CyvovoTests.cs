@@ -848,6 +848,7 @@ public class CyvovoTests
 				Func<string, List<VDrawI5.vdFigure>> on = layer => entities.Cast<VDrawI5.vdFigure>().Where(f => f.LayerName == layer).ToList();
 				List<string> texts = on("GEOIMAGE_TEXT").Cast<VDrawI5.vdText>().Select(t => t.TextString).ToList();
 				Assert.Subset(new HashSet<string>(texts), new HashSet<string> { "Paino", "Puolikierrokset", "200", "Karkivastus", "Vaippakitka", "100", "Sa", "Hk", "NO1001  #0.063 35 %", "KI", "TI" });
+				Assert.Equal(3, texts.Count(t => t == "A1"));		// #25: the location's point id above each type's diagram
 				// the half-turns: 10 ... 200 at 0.2 ... 6.0 m on a 4-unit axis to 200, 2 units a metre
 				double[][] halfTurns = on("GEOIMAGE_CURVE").Cast<VDrawI5.vdPolyline>().Select(c => (double[,])c.VertexList)
 					.Select(v => new[] { v[3, 0] - v[0, 0], v[0, 1] - v[3, 1] }).ToArray();
@@ -1044,16 +1045,21 @@ public class CyvovoTests
 					},
 					w =>
 					{
+						Action done = AnswerFileDialog(file + ".csv");		// #25: the log names the VP whose readings were saved
+						F<DevExpress.XtraEditors.SimpleButton>(w, "simpleButtonSaveLogFile").PerformClick();
+						done();
 						Pages(w).Next();
 						return w.Visible ? "open" : "closed";
 					}));
 			}
+			Assert.Contains("\"T3\";\"Pohjavesiputki\";\"Siirretty\"", File.ReadAllText(file + ".csv"));
 			Assert.Equal("1 2021-05-14/9.10 2021-06-14/9.00", ol.SelectSingleValue("select count(distinct S.TTKEYID) || ' ' || group_concat(to_char(M.PVM, 'YYYY-MM-DD') || '/' || M.VEDENPINTA "
 				+ "order by M.PVM separator ' ') from VP_MEASURE M, VP_SOUNDING S where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_VP'"));
 		}
 		finally
 		{
 			File.Delete(file);
+			File.Delete(file + ".csv");
 			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_VP'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_VP'" });
 		}
 	}
@@ -1317,6 +1323,7 @@ public class CyvovoTests
 			string pdf = Path.Combine(dir, "diagram_1.pdf");
 			Assert.True(File.Exists(pdf));
 			Assert.True(DarkPixels(pdf) > 100, "the page shows no diagram");
+			Assert.Equal(3, Run("pdftotext", "\"" + pdf + "\" -").Split(new[] { "A1" }, StringSplitOptions.None).Length - 1);		// #25: the location's point id on each diagram
 		}
 		finally
 		{

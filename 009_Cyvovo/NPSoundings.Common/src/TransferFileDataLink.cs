@@ -221,6 +221,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 {
                     rp.CheckedSnr = snr;
                     stats.NrOk++;
+                    stats.SavedLocationRowPackets.Add(rp);
                 }
                 else
                 {
@@ -252,6 +253,10 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                 if (stats != null && stats.FailedLocationRowPackets.Contains(rp))
                 {
                     state = "Virhe";
+                }
+                else if (stats != null && stats.SavedLocationRowPackets.Contains(rp))
+                {
+                    state = "Siirretty";
                 }
                 else if (!rp.SelectedForTransfer || rp.CheckedInspectionAlreadyExists == true || !string.IsNullOrEmpty(rp.RowError))
                 {
@@ -286,6 +291,7 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             public int NrErrors;
             public DataTable ErrorTable;
             public List<IdbLocationRowPacket> FailedLocationRowPackets = new List<IdbLocationRowPacket>();
+            public List<IdbLocationRowPacket> SavedLocationRowPackets = new List<IdbLocationRowPacket>();
             private InternalDatabase idb;
 
             public TransferStats(InternalDatabase idb)

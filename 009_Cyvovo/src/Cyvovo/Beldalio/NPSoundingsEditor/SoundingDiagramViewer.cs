@@ -70,6 +70,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             double z = NpConverter.StringToDouble(ltto.DataRow["ZKOORD"].ToString(), true);
 
             AddGeoImage(soundingTable.Rows[0], dtSoundingCommon.Rows[0], meteringsTable, interpretationMeterings, granularityTable, x, y, z);
+            lastGeoImages[lastGeoImages.Count - 1].sr["PTUNNUS"] = ltto.DataRow["PTUNNUS"];
             return true;
         }
 
