@@ -1356,4 +1356,81 @@ public class CyvovoTests
 			File.Delete(dxf);
 		}
 	}
+
+	// #27 item: P1 written by the export wizard and read into another project by the import wizard keeps each sounding's
+	// end depth as the editor gives it: a sample's or layer's lower end where the last row is a range.
+	[Fact]
+	public void ImportWizardKeepsEndDepthOfRangeSoundings()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI, KOORDJARJ, KORKEUSJARJ) values ('TST_END', 'x', 'ETRS-TM35FIN', 'N2000')"));
+		string file = Path.GetTempFileName();
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				Assert.Equal("closed", Export(mf, "P1", file).Last());
+				Assert.Equal("closed", Import(mf, file, "TST_END").Last());
+			}
+			Func<string, string> end = p => ol.SelectSingleValue("select group_concat(T || ' ' || D order by T separator ', ') from ("
+				+ string.Join(" union all ", new[] { "NO", "PA", "PM", "TU" }.Select(x => "select '" + x + "' T, PAATTYMISSYV D from " + x + "_SOUNDING where PROJEKTI = '" + p + "'")) + ") X");
+			Assert.Equal("NO 3.00, PA 6.00, PM 5.00, TU 4.00", end("P1"));
+			Assert.Equal(end("P1"), end("TST_END"));
+		}
+		finally
+		{
+			File.Delete(file);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_END'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_END'" });
+		}
+	}
+
+	// #27 item: the command-line export with -singlefiles writes a second PA of a point into a file of its own, and counts
+	// what it wrote.
+	[Fact]
+	public void CommandLineSingleFilesKeepEverySounding()
+	{
+		OracleLink db = Link(new ErrorHandler());
+		Assert.True(db.ExecuteUpdateQuery("insert into PA_SOUNDING (PROJEKTI, SNR, TUTKPVM, LAHDETYO, PAATTYMISSYV) values ('P1', '1', DATE '2020-06-02', 'T-2020-9', 1.00)"));
+		string dir = Path.Combine(Path.GetTempPath(), "cyvovo-single-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		string search = Path.Combine(dir, "p1.npsrch"), log = Path.Combine(dir, "log.txt");
+		SearchState ss = new SearchState();
+		ss.Project = "P1";
+		ss.SearchSoundingTypes = new System.ComponentModel.BindingList<string> { "pa", "no", "vp", "tu", "pm" };
+		ss.SaveToFile(search);
+		string[] own = Environment.GetCommandLineArgs();
+		ErrorHandler.LogFileOutput lfo = new ErrorHandler.LogFileOutput { LogFile = log };
+		ErrorHandler.AddOutput(lfo);
+		try
+		{
+			ErrorHandler eh = new ErrorHandler();
+			Type t = typeof(MainForm).Assembly.GetType("Cyvovo.Beldalio.NPSoundingsEditor.CommandLineOperationHandler");
+			object cli = Activator.CreateInstance(t, eh);
+			string[] given = { own[0], "-export", dir, "-database", "cyvovo/cyvovo@CYVOVO", "-format", "2.1", "-search", search, "-singlefiles" };
+			mono_runtime_set_main_args(given.Length, given);
+			OracleLink ol = new OracleLink(eh);
+			Assert.True((bool)t.GetMethod("ConnectToDatabase").Invoke(cli, new object[] { ol }));
+			using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
+			{
+				mf.Init();
+				mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
+				mf.AfterInit();
+				mf.dh.guiOp.DoAfterConnectDialog();
+				t.GetMethod("StartTransferFileExport").Invoke(cli, new object[] { mf });
+			}
+			Assert.Contains("Siirtotiedoston kirjoitus onnistui. Siirretty 6 tutkimusta tiedostoon.", File.ReadAllText(log));
+			Assert.Equal(new[] { "A1_NO", "A1_PA", "A1_PA_2", "A1_PM", "A2_VP", "A3_TU" },
+				Directory.GetFiles(dir, "*.npinf").Select(Path.GetFileNameWithoutExtension).OrderBy(x => x, StringComparer.Ordinal));
+			Assert.Equal(new[] { "TT PA 04.05.2020 T-2020-1", "TT PA 02.06.2020 T-2020-9" },
+				new[] { "A1_PA", "A1_PA_2" }.Select(f => File.ReadAllLines(Path.Combine(dir, f + ".npinf"))[3]));
+		}
+		finally
+		{
+			db.ExecuteUpdateQuery("delete from PA_SOUNDING where LAHDETYO = 'T-2020-9'");
+			mono_runtime_set_main_args(own.Length, own);
+			ErrorHandler.RemoveOutput(lfo);
+			MainForm.exitStatus = MainForm.ExitStatus.Success;
+			Directory.Delete(dir, true);
+		}
+	}
 }

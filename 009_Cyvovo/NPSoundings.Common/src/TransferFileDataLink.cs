@@ -189,7 +189,17 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                         }
                         if (cols[0] == "SYVYYS" && part.MeasurementRows.Count > 0)
                         {
-                            row["PAATTYMISSYV"] = Number(part.MeasurementRows[part.MeasurementRows.Count - 1]["SYVYYS"]);
+                            // the deepest depth of the rows, a sample's or layer's lower end (SYVYYS2) too, as the editor gives it
+                            object end = null;
+                            foreach (DataRow m in part.MeasurementRows)
+                            {
+                                foreach (string c in new string[] { "SYVYYS", "SYVYYS2" })
+                                {
+                                    object d = m.Table.Columns.Contains(c) ? Number(m[c]) : null;
+                                    end = d != null && (end == null || (decimal)d > (decimal)end) ? d : end;
+                                }
+                            }
+                            row["PAATTYMISSYV"] = end;
                         }
                         statements.Add(Insert(table, row));
                         foreach (DataRow t in part.TextRows)

@@ -158,11 +158,13 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
             return packets.Count;
         }
 
-        /// <summary>Writes each packet into a file of its own, named ptunnus_type.npinf, in the folder
-        /// outputFilename (or the folder of the file outputFilename); the number of packets written.</summary>
+        /// <summary>Writes each packet into a file of its own, named ptunnus_type.npinf (ptunnus_type_2.npinf and on for
+        /// a further sounding of the type at the point), in the folder outputFilename (or the folder of the file
+        /// outputFilename); the number of packets written.</summary>
         public static int WriteSingleInfraFiles(InternalDatabase idb, List<IdbLocationRowPacket> packets, string outputFilename, SoundingTypeSelector sts, OutputWriterWriteOutProgressEventDelegate progress)
         {
             string dir = Directory.Exists(outputFilename) ? outputFilename : Path.GetDirectoryName(Path.GetFullPath(outputFilename));
+            HashSet<string> names = new HashSet<string>();
             for (int i = 0; i < packets.Count; i++)
             {
                 if (progress != null && !progress(i, packets.Count))
@@ -170,12 +172,17 @@ namespace Cyvovo.Beldalio.NPSoundings.Common
                     return i;
                 }
                 IdbLocationRowPacket rp = packets[i];
-                string name = rp.AllCommonRow["PTUNNUS"] + "_" + rp.InspectionType.ToUpper() + ".npinf";
+                string name = rp.AllCommonRow["PTUNNUS"] + "_" + rp.InspectionType.ToUpper();
                 foreach (char c in Path.GetInvalidFileNameChars())
                 {
                     name = name.Replace(c, '_');
                 }
-                using (StreamWriter w = new StreamWriter(Path.Combine(dir, name), false, FileEncoding))
+                string file = name;
+                for (int n = 2; !names.Add(file); n++)
+                {
+                    file = name + "_" + n;
+                }
+                using (StreamWriter w = new StreamWriter(Path.Combine(dir, file + ".npinf"), false, FileEncoding))
                 {
                     WriteHeader(w, idb, sts);
                     WritePacket(w, rp, sts);
