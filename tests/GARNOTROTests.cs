@@ -561,6 +561,41 @@ namespace GARNOTROTests
             WaitFor(() => root2.DropDownItems[0].Text != "Updating...");
             Assert.StartsWith("Error: Could not download URL", root2.DropDownItems[0].Text);
         }
+
+        // #26 item: a DXF block file keeps its attribute definitions for the insert's values, and its own SOUND insert its attributes
+        [Fact]
+        public void InsertsADxfBlockWithAttributes()
+        {
+            string dxf = Path.Combine(tmp, "sound.dxf");
+            File.WriteAllText(dxf, string.Join("\n", ("0 SECTION 2 BLOCKS 0 BLOCK 8 0 2 SOUND 70 2 10 0 20 0 30 0 0 CIRCLE 8 0 10 0 20 0 40 1 " +
+                "0 ATTDEF 8 0 10 1.5 20 0 40 0.5 1 ? 3 Id 2 ID 70 0 0 ENDBLK 0 ENDSEC 0 SECTION 2 ENTITIES 0 CIRCLE 8 0 10 0 20 0 40 1 " +
+                "0 ATTDEF 8 0 10 1.5 20 0 40 0.5 1 ? 3 Id 2 ID 70 0 0 ATTDEF 8 0 10 1.5 20 -1 40 0.5 1 0 3 Level 2 LEVEL 70 0 " +
+                "0 INSERT 8 0 66 1 2 SOUND 10 5 20 5 0 ATTRIB 8 0 10 6.5 20 5 40 0.5 1 K-17 2 ID 70 0 0 SEQEND 8 0 0 ENDSEC 0 EOF").Split(' ')) + "\n");
+            VectorDrawInterface vd = new VectorDrawInterface(ax, (VectorCad)null);
+            Attributes atts = new Attributes();
+            atts.Add("ID", "K-99");
+            ObjectId id = vd.Utility.InsertBlock(new Point3d(0, 0, 0), dxf, 2, 2, 0, "SYMBOLS", atts);
+            GARNOTRO.Base.Drawing.Entity.Block blk = (GARNOTRO.Base.Drawing.Entity.Block)vd.Utility.GetObjectFromId(id);
+            Assert.Equal(new[] { "K-99", "0" }, new[] { blk.Attributes["ID"].Value, blk.Attributes["LEVEL"].Value });
+            VDrawI5.vdInsert sound = ax.ActiveDocument.Blocks.FindName("sound").Cast<VDrawI5.vdFigure>().OfType<VDrawI5.vdInsert>().Single();
+            Assert.Equal("K-17", sound.GetAttribValue("ID"));
+        }
+
+        // #26 item: with end point snap a click 3 pixels from an arc's start gives the start point
+        [Fact]
+        public void SnapsToAnArcsEndPoints()
+        {
+            VectorDrawInterface vd = new VectorDrawInterface(ax, (VectorCad)null);
+            vd.Renderer.Draw((Geometry)new Arc(5.0, new Line(new Point3d(10, 0, 0), new Point3d(0, 0, 0))), new RenderSettings("0"));
+            VDrawI5.vdArc arc = (VDrawI5.vdArc)ax.ActiveDocument.Entities.Last;
+            double[] c = (double[])arc.CenterPoint;
+            double sx = c[0] + arc.Radius * Math.Cos(arc.StartAngle), sy = c[1] + arc.Radius * Math.Sin(arc.StartAngle);
+            ax.ActiveDocument.OsnapMode = 1;
+            View(-10, -10, 20, 20);
+            Later(() => ax.Click(sx + 3 * Upp(), sy));
+            Point3d p = vd.Utility.GetPoint(null);
+            Assert.Equal(new[] { sx, sy }, new[] { p.X, p.Y });
+        }
     }
 }
 

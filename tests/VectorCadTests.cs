@@ -166,6 +166,90 @@ namespace VectorCadTests
             Menu("mnuUndo").PerformClick();
             Assert.Empty(Entities());
         }
+
+        // a DXF of a line, circle, arc and text and a block SOUND (circle, line, attribute definitions ID and LEVEL)
+        // inserted with ID K-17 and LEVEL 12.5
+        string SoundDxf()
+        {
+            string file = Path.Combine(tmp, "sound.dxf");
+            File.WriteAllText(file, string.Join("\n", ("0 SECTION 2 BLOCKS 0 BLOCK 8 0 2 SOUND 70 2 10 0 20 0 30 0 0 CIRCLE 8 0 10 0 20 0 40 1 " +
+                "0 LINE 8 0 10 -1 20 0 11 1 21 0 0 ATTDEF 8 0 10 1.5 20 0 40 0.5 1 ? 3 Id 2 ID 70 0 0 ATTDEF 8 0 10 1.5 20 -1 40 0.5 1 0 3 Level 2 LEVEL 70 0 " +
+                "0 ENDBLK 0 ENDSEC 0 SECTION 2 ENTITIES 0 LINE 8 0 10 0 20 0 11 10 21 0 0 CIRCLE 8 0 10 5 20 5 40 2 0 ARC 8 0 10 10 20 10 40 3 50 0 51 90 " +
+                "0 TEXT 8 0 10 0 20 12 40 1 1 Hello 0 INSERT 8 0 66 1 2 SOUND 10 20 20 5 0 ATTRIB 8 0 10 21.5 20 5 40 0.5 1 K-17 2 ID 70 0 " +
+                "0 ATTRIB 8 0 10 21.5 20 4 40 0.5 1 12.5 2 LEVEL 70 0 0 SEQEND 8 0 0 ENDSEC 0 EOF").Split(' ')) + "\n");
+            return file;
+        }
+
+        // answers the file dialog that opens next with the path; the dialog falls back to the desktop folder, made for it
+        // when missing, and the returned action removes it again
+        static Action AnswerFileDialog(string path)
+        {
+            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            bool made = !Directory.Exists(desktop);
+            Directory.CreateDirectory(desktop);
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.OfType<Form>().LastOrDefault(x => x.Visible && x.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
+                if (f == null) return;
+                t.Dispose();
+                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick);
+            };
+            t.Start();
+            return () => { if (made && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop); };
+        }
+
+        // #26 item: File > Open of a .dxf shows its figures and the insert's attribute values; an unreadable file leaves the drawing
+        [Fact]
+        public void OpensADxfDrawing()
+        {
+            string dxf = SoundDxf();
+            Action done = AnswerFileDialog(dxf);
+            Menu("mnuOpen").PerformClick();
+            done();
+            Assert.Equal(new[] { "VDLINE", "VDCIRCLE", "VDARC", "VDTEXT", "VDINSERT" }, Entities().Cast<VDrawI5.vdFigure>().Select(f => f.Type));
+            VDrawI5.vdInsert sound = Entities().OfType<VDrawI5.vdInsert>().Single();
+            Assert.Equal(new[] { "K-17", "12.5" }, new[] { sound.GetAttribValue("ID"), sound.GetAttribValue("LEVEL") });
+            File.WriteAllText(Path.Combine(tmp, "bad.dxf"), "not a drawing");
+            Assert.False(ax.ActiveDocument.Open(Path.Combine(tmp, "bad.dxf")));
+            Assert.Equal(5, Entities().Count);
+            Assert.Equal(dxf, ax.ActiveDocument.FileName);
+        }
+
+        // #26 item: a drawing opened from a .dxf and saved as .dxf, .vdf and .vdi is written by the plug-ins and reads back the same
+        [Fact]
+        public void SavesDxfVdfAndVdiDrawings()
+        {
+            Assert.True(ax.ActiveDocument.Open(SoundDxf()));
+            Func<string> drawing = () => string.Join(" ", Entities().Cast<VDrawI5.vdFigure>().Select(f => f.Type + (f is VDrawI5.vdInsert ? ((VDrawI5.vdInsert)f).GetAttribValue("ID") + "/" + ((VDrawI5.vdInsert)f).GetAttribValue("LEVEL") : "")))
+                + " " + string.Join(",", ((double[])ax.ActiveDocument.GetBoundExtends()).Select(x => Math.Round(x, 6)));
+            string opened = drawing();
+            foreach (string ext in new[] { ".dxf", ".vdf", ".vdi" })
+            {
+                string file = Path.Combine(tmp, "saved" + ext);
+                ax.ActiveDocument.FileName = file;
+                Menu("mnuSave").PerformClick();
+                Assert.NotEqual('<', File.ReadAllText(file)[0]);
+                Assert.True(ax.ActiveDocument.Open(file));
+                Assert.Equal(opened, drawing());
+            }
+        }
+
+        // #26 item: with a template, File > Open raises AfterOpenDocument once, though its handler opens the template
+        [Fact]
+        public void OpensWithATemplateOnce()
+        {
+            string dxf = SoundDxf();
+            cad.TemplateFiles.Add(dxf);
+            int raised = 0;
+            cad.AfterOpenCadDocument += (s, e) => raised++;
+            Action done = AnswerFileDialog(dxf);
+            Menu("mnuOpen").PerformClick();
+            done();
+            Assert.Equal(1, raised);
+            Assert.Equal(5, Entities().Count);
+        }
     }
 
     // the AutoCAD backend of the drawing interface, on the AutoCAD stand-in's active document

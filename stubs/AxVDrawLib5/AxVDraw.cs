@@ -79,7 +79,15 @@ namespace AxVDrawLib5
             EraseEntity?.Invoke(entity, ref cancel);
         }
 
-        internal void OnAfterOpenDocument() { AfterOpenDocument?.Invoke(this, EventArgs.Empty); }
+        bool inAfterOpen;
+        // an Open made by a handler of the event raises it no second time
+        internal void OnAfterOpenDocument()
+        {
+            if (inAfterOpen) return;
+            inAfterOpen = true;
+            try { AfterOpenDocument?.Invoke(this, EventArgs.Empty); }
+            finally { inAfterOpen = false; }
+        }
 
         internal void ResetView()
         {

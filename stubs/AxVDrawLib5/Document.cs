@@ -302,6 +302,7 @@ namespace AxVDrawLib5
         {
             this.owner = owner;
             printer = new VdPrintObj(this);
+            wrapper.OnSaveUnknownFileName += SaveByPlugins;
             Clear();
         }
 
@@ -469,7 +470,8 @@ namespace AxVDrawLib5
             }
             try
             {
-                DrawingFile.Write(this, FileName);
+                if (!IsDrawingFile(FileName)) DrawingFile.Write(this, FileName);
+                else if (!SyncWrapper().SaveAs(FileName)) return false;
             }
             catch (IOException) { return false; }
             catch (UnauthorizedAccessException) { return false; }
@@ -488,9 +490,9 @@ namespace AxVDrawLib5
                     FileName = dlg.FileName;
                 }
             }
-            List<VdFigureObj> figs;
-            List<VdLayerObj> lays;
-            if (!DrawingFile.Read(this, FileName, out figs, out lays)) return false;
+            List<VdLayerObj> lays = new List<VdLayerObj>();
+            List<VdFigureObj> figs = IsDrawingFile(FileName) ? ReadForeign(FileName, lays) : null;
+            if (figs == null && !DrawingFile.Read(this, FileName, out figs, out lays)) return false;
             Clear();
             foreach (VdLayerObj l in lays)
                 ((VdLayerObj)layers.Add(l.LayerName)).PenColor.CopyFrom(l.PenColor);

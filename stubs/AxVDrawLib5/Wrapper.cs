@@ -190,14 +190,14 @@ namespace AxVDrawLib5
                 o.Center = G(a.CenterPoint); o.Radius = a.Radius; o.StartAngle = a.StartAngle; o.EndAngle = a.EndAngle;
             }
             else if (f is VdCircleObj) { Net.vdCircle o = Twin<Net.vdCircle>(f, ref n); o.Center = G(((VdCircleObj)f).CenterPoint); o.Radius = ((VdCircleObj)f).Radius; }
-            else if (f is VdAttribDefObj) return null;
             else if (f is VdTextObj)
             {
                 VdTextObj t = (VdTextObj)f;
-                Net.vdText o = Twin<Net.vdText>(f, ref n);
+                Net.vdText o = f is VdAttribDefObj ? Twin<Net.vdAttribDef>(f, ref n) : Twin<Net.vdText>(f, ref n);
                 o.TextString = t.TextString ?? ""; o.InsertionPoint = G(t.InsertionPoint); o.Height = t.Height; o.Rotation = t.Rotation;
                 o.Style = TextStyle;
                 o.WidthFactor = t.WidthFactor * o.Style.WidthFactor;
+                if (o is Net.vdAttribDef) { ((Net.vdAttribDef)o).TagString = ((VdAttribDefObj)f).Tag; ((Net.vdAttribDef)o).ValueString = o.TextString; }
             }
             else if (f is VdInsertObj)
             {
@@ -205,6 +205,9 @@ namespace AxVDrawLib5
                 Net.vdInsert o = Twin<Net.vdInsert>(f, ref n);
                 o.Block = MirrorBlock(i.block);
                 o.InsertionPoint = G(i.InsertionPoint); o.Xscale = i.Xscale; o.Yscale = i.Yscale; o.Rotation = i.Rotation;
+                // the attributes of the block's definitions, with this insert's values
+                o.Invalidate();
+                foreach (Net.vdAttrib a in o.Attributes) a.ValueString = a.TextString = i.GetAttribValue(a.TagString);
             }
             else if (f is VdImageObj)
             {
@@ -260,9 +263,10 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// The figures of a drawing file read by the .NET engine's open with its file plug-ins (.dxf, .vdf, .vdi), or of an
-        /// image file as one image; null when the file is of neither kind or cannot be read.
+        /// image file as one image; null when the file is of neither kind or cannot be read. The drawing file's layers go
+        /// into lays when given, else into this document.
         /// </summary>
-        internal List<VdFigureObj> ReadForeign(string path)
+        internal List<VdFigureObj> ReadForeign(string path, List<VdLayerObj> lays = null)
         {
             string ext = Path.GetExtension(path).ToLowerInvariant();
             if (imageFiles.Contains(ext))
@@ -275,16 +279,23 @@ namespace AxVDrawLib5
                 images.items.Add(def);
                 return new List<VdFigureObj> { new VdImageObj(this) { def = def, Width = img.Width, Height = img.Height } };
             }
-            if (ext != ".dxf" && ext != ".vdf" && ext != ".vdi") return null;
+            if (!IsDrawingFile(path)) return null;
             NetDoc file = new NetDoc();
             file.OnLoadUnknownFileName += OpenByPlugins;
             if (!file.Open(path)) return null;
             foreach (VectorDraw.Professional.vdPrimaries.vdLayer l in file.Layers)
             {
-                VdLayerObj al = (VdLayerObj)layers.Add(l.Name);
+                VdLayerObj al = lays == null ? (VdLayerObj)layers.Add(l.Name) : new VdLayerObj { LayerName = l.Name };
                 SetColor(al.PenColor, l.PenColor);
+                if (lays != null) lays.Add(al);
             }
             return FromNet(file.Model.Entities, new Dictionary<VectorDraw.Professional.vdPrimaries.vdBlock, VdBlockObj>());
+        }
+
+        static bool IsDrawingFile(string path)
+        {
+            string ext = Path.GetExtension(path).ToLowerInvariant();
+            return ext == ".dxf" || ext == ".vdf" || ext == ".vdi";
         }
 
         // the file plug-ins of the .NET engine, in assemblies beside this one
@@ -316,13 +327,35 @@ namespace AxVDrawLib5
             }
         }
 
+        static void SaveByPlugins(object sender, string fileName, out bool success)
+        {
+            NetDoc d = (NetDoc)sender;
+            success = false;
+            try
+            {
+                if (Path.GetExtension(fileName).ToLowerInvariant() == ".dxf")
+                {
+                    Type t = Plugin("talveRia", "talveRia.vdDXFSAVE");
+                    success = t != null && (bool)t.GetMethod("SaveDXF").Invoke(Activator.CreateInstance(t), new object[] { d, fileName });
+                    return;
+                }
+                Type conv = Plugin("OpenVDF", "OpenVDF.ConversionUtilities");
+                success = conv != null && (bool)conv.GetMethod("OpenVdf_SaveFromStream").Invoke(null, new object[] { fileName, d, null });
+            }
+            catch (TargetInvocationException ex)
+            {
+                d.RaiseGenericError("vdDocument.Save", ex.InnerException.Message);
+                success = false;
+            }
+        }
+
         static Type Plugin(string assembly, string type)
         {
             string dll = Path.Combine(Path.GetDirectoryName(typeof(VdDocumentObj).Assembly.Location), assembly + ".dll");
             return File.Exists(dll) ? Assembly.LoadFrom(dll).GetType(type) : null;
         }
 
-        // ActiveX figures of .NET figures: the ones this engine draws as they are, inserts with their blocks, the others
+        // ActiveX figures of .NET figures: the ones this engine draws as they are, inserts with their blocks and attributes, the others
         // (paragraph texts, dimensions, hatches, faces and the like) by their parts or their outline
         List<VdFigureObj> FromNet(IEnumerable<NetFigure> figs, Dictionary<VectorDraw.Professional.vdPrimaries.vdBlock, VdBlockObj> blocksRead)
         {
@@ -348,10 +381,13 @@ namespace AxVDrawLib5
                     pl.BulgeList = v.Select(x => x.Bulge).ToArray();
                     f = pl;
                 }
-                else if (n is Net.vdText && !(n is Net.vdAttribDef))
+                else if (n is Net.vdText)
                 {
                     Net.vdText t = (Net.vdText)n;
-                    f = new VdTextObj(this) { InsertionPoint = A(t.InsertionPoint), Height = t.Height, Rotation = t.Rotation, TextString = t.TextString, WidthFactor = t.WidthFactor };
+                    Net.vdAttribDef d = n as Net.vdAttribDef;
+                    VdTextObj vt = d == null ? new VdTextObj(this) : new VdAttribDefObj(this) { Tag = d.TagString };
+                    vt.InsertionPoint = A(t.InsertionPoint); vt.Height = t.Height; vt.Rotation = t.Rotation; vt.TextString = d == null ? t.TextString : d.ValueString; vt.WidthFactor = t.WidthFactor;
+                    f = vt;
                 }
                 else if (n is Net.vdMText) { r.AddRange(FromNet(((Net.vdMText)n).Explode(), blocksRead)); continue; }
                 else if (n is Net.vdDimension) { r.AddRange(FromNet(((Net.vdDimension)n).Explode(), blocksRead)); continue; }
@@ -366,8 +402,9 @@ namespace AxVDrawLib5
                         b.items.AddRange(FromNet(ni.Block.Entities, blocksRead));
                     }
                     f = new VdInsertObj(this) { block = b, InsertionPoint = A(ni.InsertionPoint), Xscale = ni.Xscale, Yscale = ni.Yscale, Rotation = ni.Rotation };
+                    foreach (Net.vdAttrib a in ni.Attributes) ((VdInsertObj)f).attribs.Add(new KeyValuePair<string, string>(a.TagString, a.ValueString));
                 }
-                else if (!(n is Net.vdAttribDef))
+                else
                 {
                     gPoints pts = n.GetSamplePoints(16, 0);
                     if (pts.Count < 2) continue;
@@ -422,6 +459,12 @@ namespace AxVDrawLib5
                     if ((mode & 1) != 0) r.Add(new[] { v[i, 0], v[i, 1], v[i, 2] });
                     if ((mode & 2) != 0 && i + 1 < v.GetLength(0)) r.Add(new[] { (v[i, 0] + v[i + 1, 0]) / 2, (v[i, 1] + v[i + 1, 1]) / 2, (v[i, 2] + v[i + 1, 2]) / 2 });
                 }
+            }
+            if ((mode & 1) != 0 && f is VdArcObj)
+            {
+                VdArcObj a = (VdArcObj)f;
+                double[] c = VdFigureObj.Pt(a.CenterPoint);
+                foreach (double ang in new[] { a.StartAngle, a.EndAngle }) r.Add(new[] { c[0] + a.Radius * Math.Cos(ang), c[1] + a.Radius * Math.Sin(ang), c[2] });
             }
             if ((mode & 4) != 0 && f is VdCircleObj) r.Add(VdFigureObj.Pt(((VdCircleObj)f).CenterPoint));
             return r;
