@@ -1132,6 +1132,21 @@ public class CyvovoTests
 
 	[DllImport("__Internal")] static extern void mono_runtime_set_main_args(int argc, string[] argv);
 
+	// The export mode's connection to the database and its export, in the editor's window built past the licence check.
+	static void StartTransferFileExport(Type t, object cli, ErrorHandler eh)
+	{
+		OracleLink ol = new OracleLink(eh);
+		Assert.True((bool)t.GetMethod("ConnectToDatabase").Invoke(cli, new object[] { ol }));
+		using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
+		{
+			mf.Init();
+			mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
+			mf.AfterInit();
+			mf.dh.guiOp.DoAfterConnectDialog();
+			t.GetMethod("StartTransferFileExport").Invoke(cli, new object[] { mf });
+		}
+	}
+
 	// The export mode as SplashAndLoad runs it once past its licence check, with the program's arguments as given:
 	// a missing parameter is reported; with all of them the soundings the search file selects are written and counted.
 	[Fact]
@@ -1163,16 +1178,7 @@ public class CyvovoTests
 			Assert.True((bool)call("CheckRequiredCommandLineParameters", new object[0]));
 			if (Environment.GetEnvironmentVariable("TNS_ADMIN") == null)
 				Environment.SetEnvironmentVariable("TNS_ADMIN", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Exe), "..", "mariadb")));
-			OracleLink ol = new OracleLink(eh);
-			Assert.True((bool)call("ConnectToDatabase", new object[] { ol }));
-			using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
-			{
-				mf.Init();
-				mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
-				mf.AfterInit();
-				mf.dh.guiOp.DoAfterConnectDialog();
-				call("StartTransferFileExport", new object[] { mf });
-			}
+			StartTransferFileExport(t, cli, eh);
 			Assert.Equal(MainForm.ExitStatus.Success, MainForm.exitStatus);
 			Assert.Contains("Siirtotiedoston kirjoitus onnistui. Siirretty 2 tutkimusta tiedostoon.", File.ReadAllText(log));
 			Assert.Equal(new[] { "FO 2.1 " + VersionInfo.AppName.Replace(" ", "_"), "KJ ETRS-TM35FIN N2000",
@@ -1415,16 +1421,7 @@ public class CyvovoTests
 			object cli = Activator.CreateInstance(t, eh);
 			string[] given = { own[0], "-export", dir, "-database", "cyvovo/cyvovo@CYVOVO", "-format", "2.1", "-search", search, "-singlefiles" };
 			mono_runtime_set_main_args(given.Length, given);
-			OracleLink ol = new OracleLink(eh);
-			Assert.True((bool)t.GetMethod("ConnectToDatabase").Invoke(cli, new object[] { ol }));
-			using (MainForm mf = new MainForm(ol, new TopMostDisabler(null), eh))
-			{
-				mf.Init();
-				mf.selectDataBase = new SelectDataBase(ref ol, "cyvovo", "CYVOVO");
-				mf.AfterInit();
-				mf.dh.guiOp.DoAfterConnectDialog();
-				t.GetMethod("StartTransferFileExport").Invoke(cli, new object[] { mf });
-			}
+			StartTransferFileExport(t, cli, eh);
 			Assert.Contains("Siirtotiedoston kirjoitus onnistui. Siirretty 6 tutkimusta tiedostoon.", File.ReadAllText(log));
 			Assert.Equal(new[] { "A1_NO", "A1_PA", "A1_PA_2", "A1_PM", "A2_VP", "A3_TU" },
 				Directory.GetFiles(dir, "*.npinf").Select(Path.GetFileNameWithoutExtension).OrderBy(x => x, StringComparer.Ordinal));
