@@ -2099,6 +2099,8 @@ namespace VectorDraw.Professional.Control
 				if (success)
 				{
 					System.IO.FileStream stream=System.IO.File.Create(fileName);
+					try
+					{
 					strm.Seek(0,System.IO.SeekOrigin.Begin);                
 					byte[] bytesFrm=new byte[4096];
 					int numBytes=0;
@@ -2112,7 +2114,11 @@ namespace VectorDraw.Professional.Control
 						stream.Write(bytesFrm,0,n);
 						numBytes+=bytesFrm.Length;
 					}
+					}
+					finally
+					{
 					stream.Close();
+					}
 				}
 				vdfW.Close();
 				return ; //just return
@@ -2140,22 +2146,32 @@ namespace VectorDraw.Professional.Control
 				System.Drawing.Imaging.MetafileFrameUnit frameUnit =System.Drawing.Imaging.MetafileFrameUnit.Pixel;
 
 				IntPtr oHdcRef = VectorDraw.Render.GDIDraw.GDI.IntCreateDC("DISPLAY", "", "", IntPtr.Zero);
-				System.Drawing.Imaging.Metafile mf=new System.Drawing.Imaging.Metafile(fileName,
+				System.Drawing.Imaging.Metafile mf=null;
+				System.Drawing.Graphics graph=null;
+				try
+				{
+				mf=new System.Drawing.Imaging.Metafile(fileName,
 						oHdcRef,
 						imgSize,
 						frameUnit,System.Drawing.Imaging.EmfType.EmfPlusDual,"FromVectorDraw6");
 
 				System.Drawing.Color bkColorpaper=document.ActiveRender.BkColor;
 				System.Drawing.Size size=new System.Drawing.Size(width,height);
-				System.Drawing.Graphics graph=System.Drawing.Graphics.FromImage(mf);
+				graph=System.Drawing.Graphics.FromImage(mf);
 				graph.PageUnit=System.Drawing.GraphicsUnit.Pixel;
 				
 				selection.RenderToGraphics(graph,null,bkColorpaper,document.ActiveRender,size,box);
-				graph.Dispose();
+				}
+				finally
+				{
+				if (graph!=null)
+					graph.Dispose();
 				selection.RemoveAll();
 				
-				mf.Dispose();
+				if (mf!=null)
+					mf.Dispose();
 				VectorDraw.Render.GDIDraw.GDI.DeleteDC(oHdcRef);
+				}
 				success=true;
 				return ;
 			}
@@ -2218,6 +2234,8 @@ namespace VectorDraw.Professional.Control
 			if (fileName.EndsWith(".vdf",StringComparison.CurrentCultureIgnoreCase))
 			{
 				System.IO.FileStream stream=System.IO.File.OpenRead(fileName);
+				try
+				{
 				VectorDraw.Professional.Serialize.vdfReader vdfR = new VectorDraw.Professional.Serialize.vdfReader(stream);
 				success=false;
 				if (OpenVDF.StreamReader.IsVdfValid(vdfR,false))
@@ -2232,10 +2250,13 @@ namespace VectorDraw.Professional.Control
 						document.New();
 						success=false;
 					}
-					stream.Close();
 					return;
 				}
-				stream.Close();
+				}
+				finally
+				{
+					stream.Close();
+				}
 			}
 
 			if (!this.DisableFenberelDxf && fileName.EndsWith(".dxf",StringComparison.CurrentCultureIgnoreCase))
@@ -2640,7 +2661,10 @@ namespace VectorDraw.Professional.Control
 			if (this.mDocument!=null)
 				mDocument.ActiveLayOut. Paint(this,e);
 			else
-				e.Graphics.FillRectangle(new SolidBrush(this.BackColor),e.ClipRectangle);
+			{
+				using (SolidBrush backBrush=new SolidBrush(this.BackColor))
+					e.Graphics.FillRectangle(backBrush,e.ClipRectangle);
+			}
 			this.RaisePaint(e);
 		}
 		protected override void OnInvalidated(InvalidateEventArgs e)
