@@ -467,8 +467,6 @@ namespace talveRia
                 }
                 AddRecord((int)1070, "179");
                 AddRecord((int)1070, mydim.DimAdec.ToString());
-                AddRecord((int)1070, "272");
-                AddRecord((int)1070, mydim.DimAdec.ToString());
             }
             //$DIMTOL 71
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TOLERANCE)))
