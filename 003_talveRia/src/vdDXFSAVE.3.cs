@@ -133,7 +133,7 @@ namespace talveRia
                             startang = startang * 180.0 / Math.PI;
                             endang = endang * 180.0 / Math.PI;
 
-                            last = gPoint.Polar(arc.Center, ((360.0 - endang) * Math.PI / 180.0), arc.Radius);
+                            last = gPoint.Polar(arc.Center, ((counterclock == 1 ? endang : 360.0 - endang) * Math.PI / 180.0), arc.Radius);
                             if (endang < startang)
                                 endang += 360;
                             AddRecord(50, startang);
