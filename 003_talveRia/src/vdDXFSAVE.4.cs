@@ -203,6 +203,7 @@ namespace talveRia
                 case 1:
                     foreach (VectorDraw.Professional.vdPrimaries.vdLayout l in MainDoc.LayOuts)
                     {
+                        if (l.Deleted) continue;
                         AddRecord(3, l.Name);
                         AddRecord(350, l.Handle.ToStringValue());
                         if (version == 14) break;
@@ -229,6 +230,7 @@ namespace talveRia
                 case 6://imagedef
                     foreach (VectorDraw.Professional.vdPrimaries.vdImageDef imgdef in MainDoc.Images)
                     {
+                        if (imgdef.Deleted) continue;
                         string defname = imgdef.Name.Replace('.', '_');
                         AddRecord(3, defname);
                         AddRecord(350, imgdef.Handle.ToStringValue());
@@ -325,7 +327,7 @@ namespace talveRia
             else
                 AddRecord(73, "0");
             AddRecord(74, "4");
-            VectorDraw.Professional.vdObjects.vdXProperty prop = MainDoc.ActiveLayOut.XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET");
+            VectorDraw.Professional.vdObjects.vdXProperty prop = layout.XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET");
             if (prop != null)
                 AddRecord(7, prop.PropValue.ToString());
 
@@ -350,10 +352,10 @@ namespace talveRia
             extents = layout.Entities.GetBoundingBox(true, false);
             AddRecord(14, extents.Left);
             AddRecord(24, extents.Bottom);
-            AddRecord(34, extents.Right);
-            AddRecord(15, extents.Top);
-            AddRecord(25, extents.LowerRight.z);
-            AddRecord(35, extents.UpperLeft.z);
+            AddRecord(34, extents.Min.z);
+            AddRecord(15, extents.Right);
+            AddRecord(25, extents.Top);
+            AddRecord(35, extents.Max.z);
             AddRecord(146, 0.0);
             AddRecord(13, 0.0);
             AddRecord(23, 0.0);
@@ -423,7 +425,7 @@ namespace talveRia
     else
         AddRecord(73, "0");
     AddRecord(74, "4");
-    VectorDraw.Professional.vdObjects.vdXProperty prop2 = MainDoc.ActiveLayOut.XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET");
+    VectorDraw.Professional.vdObjects.vdXProperty prop2 = MainDoc.Model.XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET");
     if (prop2 != null)
         AddRecord(7, prop2.PropValue.ToString());
 
@@ -437,20 +439,20 @@ namespace talveRia
     AddRecord(70, "1");
     AddRecord(71, "0");
     limits = MainDoc.Model.Limits;
-    AddRecord(10, limits.Right);
+    AddRecord(10, limits.Left);
     AddRecord(20, limits.Bottom);
-    AddRecord(11, limits.Left);
+    AddRecord(11, limits.Right);
     AddRecord(21, limits.Top);
     AddRecord(12, 0.0);
     AddRecord(22, 0.0);
     AddRecord(32, 0.0);
     extents = MainDoc.Model.Entities.GetBoundingBox(true, false);
-    AddRecord(14, extents.Right);
+    AddRecord(14, extents.Left);
     AddRecord(24, extents.Bottom);
-    AddRecord(34, extents.Left);
-    AddRecord(15, extents.Top);
-    AddRecord(25, extents.LowerRight.z);
-    AddRecord(35, extents.UpperLeft.z);
+    AddRecord(34, extents.Min.z);
+    AddRecord(15, extents.Right);
+    AddRecord(25, extents.Top);
+    AddRecord(35, extents.Max.z);
     AddRecord(146, 0.0);
     AddRecord(13, 0.0);
     AddRecord(23, 0.0);
@@ -707,7 +709,7 @@ namespace talveRia
     AddRecord(43, 0.0);
     AddRecord(44, 0.0);
     AddRecord(50, 0.0);
-    AddRecord(51, ViewTwist);
+    AddRecord(51, VectorDraw.Geometry.Globals.RadiansToDegrees(ViewTwist));
     AddRecord(71, "0");
     AddRecord(72, "100");
     AddRecord(73, "1");
