@@ -163,6 +163,8 @@ namespace talveRia
 
             Vertexes vertexes = pPline.VertexList;
             gPoints samplepoints = pPline.GetSamplePoints(32, 0.0);
+            if (samplepoints == null || samplepoints.Count == 0)
+                return;
             Vertex pv = new Vertex(samplepoints[0]);
             pv = mat.Transform(pv);
             double zcoor = pv.z;
