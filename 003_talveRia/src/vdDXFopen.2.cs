@@ -236,10 +236,10 @@ namespace talveRia
                         this.ReadCurrentRecord();
                         if (rec.CodeStr == 0)
                         {
-                            do
+                            while ((rec.CodeStr != 0) && (rec.CodeStr != 1001))
                             {
                                 this.ReadCurrentRecord();
-                            } while ((rec.CodeStr != 0) && (rec.CodeStr != 1001));
+                            }
 
                             return true;
                         }
@@ -406,10 +406,10 @@ namespace talveRia
                         this.ReadCurrentRecord();
                         if (rec.CodeStr == 0)
                         {
-                            do
+                            while ((rec.CodeStr != 0) && (rec.CodeStr != 1001))
                             {
                                 this.ReadCurrentRecord();
-                            } while ((rec.CodeStr != 0) && (rec.CodeStr != 1001));
+                            }
 
                             return true;
                         }
