@@ -440,8 +440,8 @@ namespace talveRia
 
 
         /// <summary>
-        /// Builds a closed, unfilled four-vertex polyline from a wide segment entity. The corners
-        /// are kept in the order they are read, and no duplicates are removed.
+        /// Builds a closed, unfilled four-vertex polyline from a wide segment entity. The third and
+        /// fourth corners are swapped as in AddSolid, and no duplicates are removed.
         /// </summary>
         private void AddTrace(vdEntities addto)
         {
@@ -488,22 +488,22 @@ namespace talveRia
                         p2.z = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                         break;
                     case 12:
-                        p3.x = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
-                        break;
-                    case 22:
-                        p3.y = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
-                        break;
-                    case 32:
-                        p3.z = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
-                        break;
-                    case 13:
                         p4.x = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                         break;
-                    case 23:
+                    case 22:
                         p4.y = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                         break;
-                    case 33:
+                    case 32:
                         p4.z = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
+                        break;
+                    case 13:
+                        p3.x = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
+                        break;
+                    case 23:
+                        p3.y = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
+                        break;
+                    case 33:
+                        p3.z = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
                         break;
                     case 39:
                         vdpline.Thickness = ReadDouble(rec.ValueStr, Activator.GetNumberFormat());
@@ -555,8 +555,8 @@ namespace talveRia
             p3 = m.Transform(p3);
             p4 = m.Transform(p4);
 
-            // Corners follow the group order 10, 11, 12, 13, with no crosswise swap and no
-            // duplicate check, so there are always exactly four vertices.
+            // Corners follow the group order 10, 11, 13, 12, the same crosswise swap as AddSolid,
+            // with no duplicate check, so there are always exactly four vertices.
             verts.Add(p1);
             verts.Add(p2);
             verts.Add(p3);
@@ -670,8 +670,8 @@ namespace talveRia
         {
             double[] Xprop = new double[3];
             gPoint p1;
-            Vector normal = new Vector();
-            // DimDirection starts as the +X axis and normal as a zero vector; groups 211–231 and
+            Vector normal = new Vector(0, 0, 1);
+            // DimDirection starts as the +X axis and normal as the +Z axis; groups 211–231 and
             // 210–230 overwrite them when present.
             Vector DimDirection = new Vector(1, 0, 0);
             Vertexes verts = new Vertexes();
@@ -706,8 +706,12 @@ namespace talveRia
                         // 72; otherwise DimStyle is still empty when FindName runs. When no 72
                         // record appears, Style and TextOffset keep their defaults.
                         HasArrow = int.Parse(rec.ValueStr, System.Globalization.NumberStyles.Any);
-                        vdleader.Style = MainDoc.DimStyles.FindName(DimStyle);
-                        vdleader.TextOffset = vdleader.Style.TextDist;
+                        var foundDimStyle = MainDoc.DimStyles.FindName(DimStyle);
+                        if (foundDimStyle != null)
+                        {
+                            vdleader.Style = foundDimStyle;
+                            vdleader.TextOffset = vdleader.Style.TextDist;
+                        }
                         break;
                     case 3:
                         DimStyle = rec.ValueStr;

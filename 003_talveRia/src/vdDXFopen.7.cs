@@ -253,7 +253,7 @@ namespace talveRia
             gPoint pt = new gPoint();
             Vector exvec = new Vector(1.0, 0.0, 0.0);
             int doRot =50;
-            Vector myextr = new Vector();
+            Vector myextr = new Vector(0.0, 0.0, 1.0);
             Record csrec = CurrentRecord;
             do
             {
