@@ -345,7 +345,7 @@ namespace talveRia
                                 AddRecord(7, StringToDXF(mt.Style.Name));
                             AddExtrusion(mt.ExtrusionVector);
                             AddRecord(50, Globals.RadiansToDegrees(mt.Rotation));
-                            AddRecord(73, ((int)mt.LineSpaceStyle).ToString());
+                            AddRecord(73, ((int)mt.LineSpaceStyle + 1).ToString());
                             AddRecord(44, mt.LineSpacingFactor);
                             AddEntityTail(mt, owner, add67);
                         }

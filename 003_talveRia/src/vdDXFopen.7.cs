@@ -249,7 +249,7 @@ namespace talveRia
             string mytext = "";
             string styls = "STANDARD";
             int attachpointflag = 1;
-            int linespacingstyle = 1;
+            int linespacingstyle = 0;
             gPoint pt = new gPoint();
             Vector exvec = new Vector(1.0, 0.0, 0.0);
             int doRot =50;

@@ -178,7 +178,7 @@ namespace VectorDraw.Professional.vdFigures
 
 	public partial class vdMText : vdFigure
 	{
-		public enum LineSpaceFlag { AtLeast = 1, Exact = 2 }
+		public enum LineSpaceFlag { AtLeast = 0, Exact = 1 }
 		public string TextString { get; set; } = "";
 		public gPoint InsertionPoint { get; set; } = new gPoint();
 		public double Height { get; set; } = 1.0;
