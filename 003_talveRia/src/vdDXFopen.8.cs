@@ -504,6 +504,7 @@ namespace talveRia
                 if (s.Trim().Equals(@"AutoCAD Binary DXF"))
                 {
                     Records records = new Records();
+                    file.Close();
                     file = records.LoadRecords(cFilename);
                 }
                 else
@@ -539,6 +540,8 @@ namespace talveRia
             double Portion = 0;
             MainDoc.FreezeActions = true;
             MainDoc.UndoHistory.PushEnable(false);
+            try
+            {
             MainDoc.ClearAll();
             tilemode = "1";
             double len = file.BaseStream.Length;
@@ -602,6 +605,13 @@ namespace talveRia
             MainDoc.ClearEraseItems();
 
             MainDoc.EnsureDefaults();
+            }
+            catch
+            {
+                MainDoc.FreezeActions = false;
+                MainDoc.UndoHistory.PopEnable();
+                throw;
+            }
 
             MainDoc.FreezeActions = false;
             MainDoc.UndoHistory.PopEnable();
