@@ -82,6 +82,9 @@ namespace talveRia
                     case 42:
                         lensAngle = ReadDouble(currentrecord.ValueStr, VectorDraw.Serialize.Activator.GetNumberFormat());
                         break;
+                    case 43:
+                        frontclip = ReadDouble(currentrecord.ValueStr, VectorDraw.Serialize.Activator.GetNumberFormat());
+                        break;
                     case 281:
                         renderMode = int.Parse(currentrecord.ValueStr, NumberStyles.Any);
                         break;
@@ -282,8 +285,8 @@ namespace talveRia
                 else
                     ReadEntities(block.Entities);
 
-                string name1 = "VD_ANONYM_" + block.Name.Substring(1, block.Name.Length - 1);
-                if (Handle == "")
+                string name1 = block.Name.StartsWith("*") ? "VD_ANONYM_" + block.Name.Substring(1, block.Name.Length - 1) : block.Name;
+                if (Handle == "" && block.Name.StartsWith("*"))
                 {
                     string name2 = blockslist.SearchList(checkBlocksorLayout.DXFBlock, name1, "m_name", "m_handle1");
                     if (name2 != null)
