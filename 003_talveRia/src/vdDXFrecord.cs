@@ -109,7 +109,7 @@ namespace talveRia
             }
             else
             {
-                if (code == 1004)
+                if (code == 1004 || length == 31)
                     return 7;
                 return 2;
             }
@@ -151,7 +151,7 @@ namespace talveRia
             } while (tChar != 0);
 
             reader.BaseStream.Seek(pos, SeekOrigin.Begin);
-            string ret = new string(reader.ReadChars(i - 1));
+            string ret = System.Text.Encoding.UTF8.GetString(reader.ReadBytes(i - 1));
             reader.ReadByte();
             return ret;
         }
@@ -347,19 +347,25 @@ namespace talveRia
             FileStream dxffile;
             Records ret = new Records(2048);
             dxffile = System.IO.File.OpenRead(cFilename);
-
-            BinaryReader reader = new BinaryReader(dxffile);
-            //fillup with the header firt 22chars
-            reader.ReadBytes(22);
-
-            int Version = reader.ReadInt16();
-            if (Version == 00)
+            try
             {
-                Read2000Binary(reader, ret, Version);
+                BinaryReader reader = new BinaryReader(dxffile);
+                //fillup with the header firt 22chars
+                reader.ReadBytes(22);
+
+                int Version = reader.ReadInt16();
+                if (Version == 00)
+                {
+                    Read2000Binary(reader, ret, Version);
+                }
+                else
+                {
+                    Read12Binary(reader, ret);
+                }
             }
-            else
+            finally
             {
-                Read12Binary(reader, ret);
+                dxffile.Close();
             }
             MemoryStream ms = new MemoryStream();
             StreamWriter sw = new StreamWriter(ms);
@@ -371,7 +377,6 @@ namespace talveRia
             }
             ms.Flush();
             sw.BaseStream.Flush();
-            dxffile.Close();
             sw.BaseStream.Seek(0, SeekOrigin.Begin);
 
             return new StreamReader(ms);
