@@ -601,6 +601,7 @@ namespace RenderFormats
 				}
 				catch
 				{
+					return;
 				}
 			}
 			Matrix cur = new Matrix();
