@@ -315,8 +315,10 @@ namespace vdxFcnv
                 // stream that cannot seek throws here, and that is reported as a document error.
                 stream.Seek(0, SeekOrigin.Begin);
                 byte[] bytes = new byte[Length];
-                stream.Read(bytes, 0, Length);
-                return loadFromMemoryFunc.Invoke(document, bytes, Length);
+                int read = 0, n;
+                while (read < Length && (n = stream.Read(bytes, read, Length - read)) > 0)
+                    read += n;
+                return loadFromMemoryFunc.Invoke(document, bytes, read);
             }
             catch (Exception ex)
             {
