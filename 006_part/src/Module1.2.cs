@@ -883,9 +883,9 @@ internal partial class Module1
         uint b = (*(uint*)(((int)a) + 16));
         if ((ckb(((VidLib.hd*)(a)), i) >= b))
         {
-            // Growth happens when count+1 reaches the capacity. The new size is the step plus the
+            // Growth happens when index+1 reaches the capacity. The new size is the step plus the
             // index plus one, so the target slot always fits.
-            if (((b + 1) >= (*(uint*)(((int)a) + 24))))
+            if (((ckb(((VidLib.hd*)(a)), i) + 1) >= (*(uint*)(((int)a) + 24))))
             {
                 ckc(a, ((*(uint*)(((int)a) + 20)) + (ckb(((VidLib.hd*)(a)), i) + 1)));
             }
@@ -932,7 +932,7 @@ internal partial class Module1
         if ((((uint)(l)) >= ((uint)(b))))
         {
             int c;
-            if ((((uint)((b + 1))) >= ((uint)(*(uint*)(((int)a) + 24)))))
+            if ((((uint)((l + 1))) >= ((uint)(*(uint*)(((int)a) + 24)))))
             {
                 int e;
                 if ((i < 0))
@@ -1044,7 +1044,7 @@ internal partial class Module1
         if ((((uint)(l)) >= ((uint)(b))))
         {
             int c;
-            if ((((uint)((b + 1))) >= ((uint)(*(uint*)(((int)a) + 24)))))
+            if ((((uint)((l + 1))) >= ((uint)(*(uint*)(((int)a) + 24)))))
             {
                 int e;
                 if ((i < 0))
