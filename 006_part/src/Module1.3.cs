@@ -1015,7 +1015,7 @@ internal partial class Module1 {
     /// <summary>
     /// Assigns value at index, extending the array when the position is at or past the count;
     /// negative indexes count back from the count. With count 3, capacity 4, step 4 and index 5,
-    /// position 5 is past the count and count+1 = 4 reaches the capacity. The array therefore grows
+    /// position 5 is past the count and position+1 = 6 reaches the capacity. The array therefore grows
     /// to 5+4+1 = 10, the count becomes 6 and slot 5 receives the value.
     /// </summary>
     internal static unsafe void ctm(VidLib.ke* self, int index, NP16License.ApplicationCode* value) {
@@ -1027,7 +1027,7 @@ internal partial class Module1 {
         }
         int count = *((int*)self + 4);
         if ((uint)position >= (uint)count) {
-            if ((uint)(count + 1) >= (uint)*((int*)self + 6)) {
+            if ((uint)(position + 1) >= (uint)*((int*)self + 6)) {
                 int growTo;
                 if (index < 0) {
                     growTo = count + index;
