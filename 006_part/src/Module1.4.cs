@@ -47,6 +47,9 @@ internal partial class Module1 {
         }
         // Only the smaller of the two lengths is compared; for text "abc" and prefix "ab" the
         // count is 2 and "ab" is compared with "ab".
+        if (prefixLength > textLength) {
+            return false;
+        }
         uint count;
         if (prefixLength < textLength) {
             count = prefixLength;
