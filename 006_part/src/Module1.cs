@@ -150,7 +150,7 @@ internal partial class Module1
 
     /// <summary>
     /// Set-at-grow with end-relative indexing, where a negative i counts back from the count (count
-    /// 3, i -1 gives slot 2). When the index is not below count and count + 1 reaches capacity,
+    /// 3, i -1 gives slot 2). When the index is not below count and index + 1 reaches capacity,
     /// capacity grows to index + grow step + 1, and count becomes index + 1. For example, count 3,
     /// capacity 4, grow step 2 and i 5 give 4 &gt;= 4, so capacity becomes 8 and count 6. The item
     /// is then assigned into the 8-byte slot through bvy.
@@ -170,7 +170,7 @@ internal partial class Module1
         int count = *(int*)((ulong)(nint)self + 16uL);
         if ((uint)index >= (uint)count)
         {
-            if ((uint)(count + 1) >= *(uint*)((ulong)(nint)self + 24uL))
+            if ((uint)(index + 1) >= *(uint*)((ulong)(nint)self + 24uL))
             {
                 int target;
                 if (i < 0)
@@ -1210,7 +1210,7 @@ internal partial class Module1
 
     /// <summary>
     /// Set-at-grow for gf arrays, the same as bvd. A negative i counts from the end, growth goes
-    /// through cdg to index + grow step + 1 when count + 1 reaches capacity, count becomes index +
+    /// through cdg to index + grow step + 1 when index + 1 reaches capacity, count becomes index +
     /// 1, and ccu copies the item into the 8-byte slot.
     /// </summary>
     internal static unsafe void cbw(gf* self, int i, gg* item)
@@ -1228,7 +1228,7 @@ internal partial class Module1
         int count = *(int*)((ulong)(nint)self + 16uL);
         if ((uint)index >= (uint)count)
         {
-            if ((uint)(count + 1) >= *(uint*)((ulong)(nint)self + 24uL))
+            if ((uint)(index + 1) >= *(uint*)((ulong)(nint)self + 24uL))
             {
                 int target;
                 if (i < 0)
