@@ -116,12 +116,12 @@ namespace GARNOTRO.Base {
             string newConnString = string.Empty;
             int nTries = 0;
             int maxTries = 3;
+            bool showDia = pwd == string.Empty;
             while (nTries < maxTries) {
                 errorText = string.Empty;
-                // After the first dialog pwd is no longer empty, so a second pass takes the else
-                // branch, sets maxTries to 1 and retries the same entries once; nTries then
-                // becomes 2 and the method returns 0.
-                if (pwd == string.Empty) {
+                // Without a given password the dialog is shown on every pass; with one, the
+                // given values are tried once.
+                if (showDia) {
                     DbConnectDia f = new DbConnectDia(user, pwd, datasource);
                     if (f.ShowDialog() != DialogResult.OK) {
                         return 0;
@@ -802,16 +802,15 @@ namespace GARNOTRO.Base {
         }
 
         /// <summary>
-        /// Replaces the token made of the first '#' and the digit after it with v[digit],
-        /// everywhere that token occurs. Only the first '#' decides: in "a=#2 and b=#2" both #2
-        /// become v[2], but in "a=#1 and b=#2" only #1 is replaced. An empty slot removes the
-        /// token. A '#' followed by 0, by a non-digit or by nothing leaves the string unchanged.
+        /// Replaces every token made of a '#' and the digit after it with v[digit]: in
+        /// "a=#1 and b=#2" #1 becomes v[1] and #2 becomes v[2]. An empty slot removes the
+        /// token. A '#' followed by 0, by a non-digit or by nothing is left as it is.
         /// </summary>
         private static string replaceSharp(string str, string[] v) {
             string retur = str;
             int ind = str.IndexOf('#');
-            if (ind > -1 && ind < str.Length - 1) {
-                char ch = str[ind + 1];
+            while (ind > -1 && ind < retur.Length - 1) {
+                char ch = retur[ind + 1];
                 int i;
                 if (ch >= '1' && ch <= '9') {
                     i = int.Parse(ch.ToString());
@@ -820,9 +819,11 @@ namespace GARNOTRO.Base {
                 }
 
                 if (i > 0) {
-                    string t = str.Substring(ind, 2);
-                    retur = str.Replace(t, v[i]);
+                    string t = retur.Substring(ind, 2);
+                    retur = retur.Substring(0, ind) + v[i] + retur.Substring(ind + t.Length);
+                    ind = ind + v[i].Length - 1;
                 }
+                ind = retur.IndexOf('#', ind + 1);
             }
 
             return retur;
