@@ -17,6 +17,8 @@ namespace GARNOTRO.Base
             {
                 Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentCreated
                     += new DocumentCollectionEventHandler(DocumentManager_DocumentCreated);
+                Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentToBeDestroyed
+                    += new DocumentCollectionEventHandler(DocumentManager_DocumentToBeDestroyed);
                 initialized = true;
             }
 
@@ -82,6 +84,15 @@ namespace GARNOTRO.Base
         {
             e.Document.Editor.PointMonitor += new PointMonitorEventHandler(Editor_PointMonitor);
             ht[e.Document] = true;
+        }
+
+        private static void DocumentManager_DocumentToBeDestroyed(object sender, DocumentCollectionEventArgs e)
+        {
+            if (ht.Contains(e.Document))
+            {
+                e.Document.Editor.PointMonitor -= new PointMonitorEventHandler(Editor_PointMonitor);
+                ht.Remove(e.Document);
+            }
         }
     }
 }

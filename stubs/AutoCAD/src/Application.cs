@@ -39,6 +39,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 		}
 
 		public event DocumentCollectionEventHandler DocumentCreated;
+		public event DocumentCollectionEventHandler DocumentToBeDestroyed;
 		public Document MdiActiveDocument { get; set; }
 		public int Count { get { return docs.Count; } }
 
@@ -58,7 +59,22 @@ namespace Autodesk.AutoCAD.ApplicationServices
 			return doc;
 		}
 
+		/// <summary>Closes a drawing; the last one opened before it becomes the active one if it was.</summary>
+		internal void Close(Document doc)
+		{
+			if (!docs.Contains(doc)) throw new Runtime.Exception(Runtime.ErrorStatus.InvalidInput);
+			DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(doc));
+			docs.Remove(doc);
+			if (MdiActiveDocument == doc) MdiActiveDocument = docs.LastOrDefault();
+		}
+
 		public IEnumerator GetEnumerator() { return docs.GetEnumerator(); }
+	}
+
+	public static class DocumentExtension
+	{
+		/// <summary>Closes the drawing without saving it.</summary>
+		public static void CloseAndDiscard(this Document doc) { Application.DocumentManager.Close(doc); }
 	}
 
 	public class Document
