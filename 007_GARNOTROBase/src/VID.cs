@@ -91,9 +91,11 @@ namespace GARNOTRO.Base
 
                 if (sb.Length > 0)
                 {
-                    StreamWriter file = new StreamWriter(filename, app, Encoding.GetEncoding(1252));
-                    file.Write(sb.ToString());
-                    file.Close();
+                    using (StreamWriter file = new StreamWriter(filename, app, Encoding.GetEncoding(1252)))
+                    {
+                        file.Write(sb.ToString());
+                        file.Close();
+                    }
                     return 1;
                 }
 
@@ -289,6 +291,8 @@ namespace GARNOTRO.Base
         [Autodesk.AutoCAD.Runtime.LispFunction("vid_ssprintf")]
         public object formatStrListToString(Autodesk.AutoCAD.DatabaseServices.ResultBuffer rb)
         {
+            if (rb == null)
+                return new Autodesk.AutoCAD.DatabaseServices.TypedValue(RTNIL);
             Autodesk.AutoCAD.DatabaseServices.ResultBufferEnumerator rbe = rb.GetEnumerator();
 
             if (!rbe.MoveNext())
@@ -348,9 +352,9 @@ namespace GARNOTRO.Base
                             pad = 0;
                         else if (!isNumberString(unknPart))
                         {
-                            res = res + unknPart + "s";
+                            res = res + "%" + unknPart + "s";
                             unknPart = string.Empty;
-                            continue;
+                            break;
                         }
 
                         if (ix < sArray.Count)
@@ -376,7 +380,19 @@ namespace GARNOTRO.Base
                         ix = ix + 1;
                         break;
                     }
+                    if (!char.IsDigit(chr) && chr != '-' && chr != '+' && chr != '.')
+                    {
+                        res = res + "%" + unknPart;
+                        unknPart = string.Empty;
+                        fx--;
+                        break;
+                    }
                     unknPart = unknPart + chr;
+                }
+                if (fx >= slen)
+                {
+                    res = res + "%" + unknPart;
+                    unknPart = string.Empty;
                 }
             }
             res = res + unknPart;
@@ -652,7 +668,6 @@ namespace GARNOTRO.Base
                                 {
                                     var tc = System.Type.GetTypeCode(reader.GetProviderSpecificFieldType(colIx));
                                     string typeStr = ds.Tables[tblCount].Columns[colIx].DataType.ToString();
-                                    rBuf.Add(GetTypedValue(reader.GetValue(colIx), tc, typeStr, nullConv, numConv));
                                     rBuf.Add(GetTypedValue(reader.GetProviderSpecificValue(colIx), tc, typeStr, nullConv, numConv));
                                 }
                             }
@@ -667,7 +682,7 @@ namespace GARNOTRO.Base
         }
         private Autodesk.AutoCAD.DatabaseServices.TypedValue GetTypedValue(object value, System.TypeCode tc, string typeString, bool nullConv, bool numConv)
         {
-            if (tc == (System.TypeCode)RTNIL)
+            if (value == null || value is System.DBNull || (value is System.Data.SqlTypes.INullable && ((System.Data.SqlTypes.INullable)value).IsNull))
             {
                 if (nullConv)
                     return new Autodesk.AutoCAD.DatabaseServices.TypedValue(RTSTR, "");
@@ -839,7 +854,7 @@ namespace GARNOTRO.Base
         private Autodesk.AutoCAD.DatabaseServices.ResultBuffer rtt2RB(bool value)
         {
             Autodesk.AutoCAD.DatabaseServices.ResultBuffer rb = new Autodesk.AutoCAD.DatabaseServices.ResultBuffer();
-            rb.Add(new Autodesk.AutoCAD.DatabaseServices.TypedValue(RTT, value));
+            rb.Add(new Autodesk.AutoCAD.DatabaseServices.TypedValue(value ? RTT : RTNIL));
             return rb;
         }
 
@@ -972,6 +987,7 @@ namespace GARNOTRO.Base
                         rootDirectory = value.ToString();
                         vid_cfgname = rootDirectory + "vpconfig.cfg";
                     }
+                    key.Close();
                 }
             }
 
@@ -1109,13 +1125,13 @@ namespace GARNOTRO.Base
                     vid_DSource = true;
                     asi_se = false;
                     //ASIDBS VA_SQL VA_ORACLE VA_ACCESS
-                    if (cfparams[2].ToUpper()[0] == 'A')
+                    if (cfparams[2].ToUpper().StartsWith("A", StringComparison.Ordinal))
                     {
                         asi_driver = "ASIDBS_DRIVER";
                         database = cfparams[3];
                         asi_se = true;
                     }
-                    else if (cfparams[2].ToUpper()[0] == 'O')
+                    else if (cfparams[2].ToUpper().StartsWith("O", StringComparison.Ordinal))
                     {
                         asi_driver = "VIDORACLE_DRIVER";
                         if (!vid_ASIDbMan)
@@ -1123,7 +1139,7 @@ namespace GARNOTRO.Base
                             database = cfparams[3];
                         }
                     }
-                    else if (cfparams[2].ToUpper()[0] == 'S' && cfparams[2].ToUpper()[1] == 'Q')
+                    else if (cfparams[2].ToUpper().StartsWith("SQ", StringComparison.Ordinal))
                     {
                         asi_driver = "VIDSQLBASE_DRIVER";
                     }
@@ -1398,9 +1414,9 @@ namespace GARNOTRO.Base
                 }
                 else if (cfparams[0] == "DBSDR")
                 {
-                    if (cfparams[1].ToUpper()[0] == 'A')
+                    if (cfparams[2].ToUpper().StartsWith("A", StringComparison.Ordinal))
                         vid_USE_ADS = 1;
-                    else if (cfparams[2].ToUpper()[0] == 'O')
+                    else if (cfparams[2].ToUpper().StartsWith("O", StringComparison.Ordinal))
                         vid_USE_ADS = 1;
                     else
                         vid_USE_ADS = 0;
@@ -1486,6 +1502,8 @@ namespace GARNOTRO.Base
                 int NumberofVertices = lwpoly.NumberOfVertices;
                 List<Autodesk.AutoCAD.Geometry.Point2d> vPt = new List<Autodesk.AutoCAD.Geometry.Point2d>();
                 List<double> vBulge = new List<double>();
+                List<double> vSw = new List<double>();
+                List<double> vEw = new List<double>();
 
                 double sw = lwpoly.GetStartWidthAt(NumberofVertices-1);
 				double ew = sw;
@@ -1493,14 +1511,21 @@ namespace GARNOTRO.Base
                 {
                     vPt.Add(lwpoly.GetPoint2dAt(i));
                     vBulge.Add(lwpoly.GetBulgeAt(i));
+                    vSw.Add(lwpoly.GetStartWidthAt(i));
+                    vEw.Add(lwpoly.GetEndWidthAt(i));
                 }
                 int j = NumberofVertices;
                 for (int i = NumberofVertices - 2; i >= 0; i--)
                 {
                     lwpoly.AddVertexAt(j, vPt[i], 0, sw, ew);
                     lwpoly.SetBulgeAt(j - 1, -vBulge[i]);
+                    lwpoly.SetStartWidthAt(j - 1, vEw[i]);
+                    lwpoly.SetEndWidthAt(j - 1, vSw[i]);
                     j++;
                 }
+                lwpoly.SetBulgeAt(j - 1, -vBulge[NumberofVertices - 1]);
+                lwpoly.SetStartWidthAt(j - 1, vEw[NumberofVertices - 1]);
+                lwpoly.SetEndWidthAt(j - 1, vSw[NumberofVertices - 1]);
                 for (int i = 0; i < NumberofVertices - 1; i++)
                 {
                     lwpoly.RemoveVertexAt(0);
@@ -1649,7 +1674,7 @@ namespace GARNOTRO.Base
 				Autodesk.AutoCAD.DatabaseServices.TransactionManager tman2 = dwg2.TransactionManager;
 				using (Autodesk.AutoCAD.DatabaseServices.Transaction acTrans2 = tman2.StartTransaction())
 				{
-					e2 = (Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity2, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+					e2 = (Autodesk.AutoCAD.DatabaseServices.Entity)((Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity2, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)).Clone();
 					if(e2.GetType().Name == "Line")
 						bLine = true;
 				}
@@ -1663,8 +1688,8 @@ namespace GARNOTRO.Base
 				Autodesk.AutoCAD.DatabaseServices.TransactionManager tman2 = dwg2.TransactionManager;
 				using (Autodesk.AutoCAD.DatabaseServices.Transaction acTrans2 = tman2.StartTransaction())
 				{
-					e1 = (Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity1, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
-					e2 = (Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity2, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+					e1 = (Autodesk.AutoCAD.DatabaseServices.Entity)((Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity1, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)).Clone();
+					e2 = (Autodesk.AutoCAD.DatabaseServices.Entity)((Autodesk.AutoCAD.DatabaseServices.Entity)acTrans2.GetObject(entity2, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)).Clone();
 					if(e1.GetType().Name == "Line")
 						bLine1 = true;
 					if(e2.GetType().Name == "Line")

@@ -111,6 +111,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 			return c;
 		}
 
+		/// <summary>A copy that is not in any database.</summary>
+		public virtual object Clone() { return Copy(); }
+
 		/// <summary>Called once the object is in a database, for objects that bring sub-objects with them.</summary>
 		internal virtual void OnAdded() { }
 

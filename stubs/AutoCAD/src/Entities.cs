@@ -300,6 +300,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 		public void SetBulgeAt(int index, double bulge) { AssertWrite(); At(index).Bulge = bulge; }
 		public double GetStartWidthAt(int index) { return At(index).StartWidth; }
 		public double GetEndWidthAt(int index) { return At(index).EndWidth; }
+		public void SetStartWidthAt(int index, double startWidth) { AssertWrite(); At(index).StartWidth = startWidth; }
+		public void SetEndWidthAt(int index, double endWidth) { AssertWrite(); At(index).EndWidth = endWidth; }
 
 		public override void TransformBy(Matrix3d m)
 		{
