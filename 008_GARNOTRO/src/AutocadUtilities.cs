@@ -157,8 +157,8 @@ public static class AutocadUtilities
             var keys = new ArrayList(dict.Keys).ToArray();
 
             // Null becomes an empty string and char a one-character string, both under code 1000.
-            // Double uses 1040, and int and long use 1070. Any other type throws before obj.XData
-            // is assigned.
+            // Double uses 1040, and int and long use 1070 within the 16-bit range and 1071 otherwise.
+            // Any other type throws before obj.XData is assigned.
             for (var j = 0; j < dict.Count; j++)
             {
                 var type = 0;
@@ -180,9 +180,13 @@ public static class AutocadUtilities
                 else if (val.GetType() == typeof(double))
                     type = 1040;
                 else if (val.GetType() == typeof(int))
-                    type = 1070;
+                    type = ((int)val >= short.MinValue && (int)val <= short.MaxValue) ? 1070 : 1071;
                 else if (val.GetType() == typeof(long))
-                    type = 1070;
+                {
+                    type = ((long)val >= short.MinValue && (long)val <= short.MaxValue) ? 1070 : 1071;
+                    if (type == 1071)
+                        val = Convert.ToInt32(val);
+                }
                 else throw new Exception("Internal error: Type not supported");
 
 
