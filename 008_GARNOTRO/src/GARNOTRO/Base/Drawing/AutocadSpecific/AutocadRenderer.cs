@@ -113,12 +113,12 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
                     {
                         try
                         {
-                            Autodesk.AutoCAD.DatabaseServices.Database blockDatabase = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
+                            using (Autodesk.AutoCAD.DatabaseServices.Database blockDatabase = new Autodesk.AutoCAD.DatabaseServices.Database(false, true))
+                            {
+                                blockDatabase.ReadDwgFile(path, System.IO.FileShare.ReadWrite, true, "");
 
-                            blockDatabase.ReadDwgFile(path, System.IO.FileShare.ReadWrite, true, "");
-
-                            blockId = db.Insert(blockName, blockDatabase, false);
-                            blockDatabase.Dispose();
+                                blockId = db.Insert(blockName, blockDatabase, false);
+                            }
                         }
                         catch (Autodesk.AutoCAD.Runtime.Exception e)
                         {
@@ -131,12 +131,12 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
                 {
                     try
                     {
-                        Autodesk.AutoCAD.DatabaseServices.Database blockDatabase = new Autodesk.AutoCAD.DatabaseServices.Database(false, true);
+                        using (Autodesk.AutoCAD.DatabaseServices.Database blockDatabase = new Autodesk.AutoCAD.DatabaseServices.Database(false, true))
+                        {
+                            blockDatabase.ReadDwgFile(path, System.IO.FileShare.ReadWrite, true, "");
 
-                        blockDatabase.ReadDwgFile(path, System.IO.FileShare.ReadWrite, true, "");
-
-                        blockId = db.Insert(blockName, blockDatabase, false);
-                        blockDatabase.Dispose();
+                            blockId = db.Insert(blockName, blockDatabase, false);
+                        }
                     }
                     catch (Autodesk.AutoCAD.Runtime.Exception e)
                     {
