@@ -675,9 +675,8 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
                 center = new VidLibNet.Point3d(acadText.Position.X, acadText.Position.Y,
                     acadText.Position.Z);
 
-                if ((text.HorJustify == Entity.Text.HorJustifyType.ALIGNED
+                if (text.HorJustify == Entity.Text.HorJustifyType.ALIGNED
                     || text.HorJustify == Entity.Text.HorJustifyType.FIT)
-                    && text.AlignmentPoint != null)
                 {
                     alignment = new VidLibNet.Point3d(acadText.AlignmentPoint.X,
                         acadText.AlignmentPoint.Y, acadText.AlignmentPoint.Z);
