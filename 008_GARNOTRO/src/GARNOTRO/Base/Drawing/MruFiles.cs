@@ -89,7 +89,7 @@ namespace GARNOTRO.Base.Drawing
             String dir = System.IO.Path.GetDirectoryName(recentFilesXml);
             // The folder is created first because a FileStream opened with Create makes the file
             // but not missing folders.
-            if (!System.IO.Directory.Exists(dir)) System.IO.Directory.CreateDirectory(dir);
+            if (!String.IsNullOrEmpty(dir) && !System.IO.Directory.Exists(dir)) System.IO.Directory.CreateDirectory(dir);
 
             // Open File for writing
             using (System.IO.FileStream fs = new System.IO.FileStream(recentFilesXml, System.IO.FileMode.Create))
