@@ -66,6 +66,8 @@ namespace GARNOTRO.Base.Drawing.Reactor.VDNetSpecific
                 return;  //already subscribed to this event
 
             vddoc.FreezeEntityDrawEvents.Push(true);
+            try
+            {
 
             switch( eventType )
             {
@@ -79,6 +81,11 @@ namespace GARNOTRO.Base.Drawing.Reactor.VDNetSpecific
                 }
                 default:
                     throw new Exception("unknown EventType");
+            }
+            }
+            finally
+            {
+                vddoc.FreezeEntityDrawEvents.Pop();
             }
         }
 
