@@ -42,10 +42,15 @@ namespace GARNOTRO.Base.Drawing.UI
         }
         public void Fetch()
         {
+            if (bwFeed.IsBusy)
+                return;
+
             if (BeginUpdateEvent != null)
                 BeginUpdateEvent();
 
+            bwFeed.DoWork -= new DoWorkEventHandler(bwFeed_DoWork);
             bwFeed.DoWork += new DoWorkEventHandler(bwFeed_DoWork);
+            bwFeed.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(bwFeed_RunWorkerCompleted);
             bwFeed.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwFeed_RunWorkerCompleted);
             bwFeed.RunWorkerAsync();
         }
@@ -61,7 +66,9 @@ namespace GARNOTRO.Base.Drawing.UI
             if (xpathDoc == null)
                 return;
 
+            bwCacheFiles.DoWork -= new DoWorkEventHandler(bwCacheFiles_DoWork);
             bwCacheFiles.DoWork += new DoWorkEventHandler(bwCacheFiles_DoWork);
+            bwCacheFiles.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(bwCacheFiles_RunWorkerCompleted);
             bwCacheFiles.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwCacheFiles_RunWorkerCompleted);
 
             XPathNavigator navigator = xpathDoc.CreateNavigator();
@@ -74,6 +81,8 @@ namespace GARNOTRO.Base.Drawing.UI
                 this.ChannelTitle = titleNavigator.Value;
 
             XPathNodeIterator menuItems = navigator.Select("/rss/channel/item");
+
+            rssItems = new List<RssItem>();
 
             int i = 0;
             while (menuItems.MoveNext())
@@ -117,7 +126,8 @@ namespace GARNOTRO.Base.Drawing.UI
                 }
             }
 
-            bwCacheFiles.RunWorkerAsync();
+            if (!bwCacheFiles.IsBusy)
+                bwCacheFiles.RunWorkerAsync();
 
             if (ShowFeedItemsEvent != null)
             {
@@ -143,7 +153,6 @@ namespace GARNOTRO.Base.Drawing.UI
                             continue;
 
                         Uri uri = new Uri(ri.URL);
-                        WebClient wc = new WebClient();
                         string filename = Path.Combine(this.CacheDirectory, uri.Segments[uri.Segments.Length - 1]);
                         string tempfilename = filename + ".temp";
 
@@ -164,7 +173,8 @@ namespace GARNOTRO.Base.Drawing.UI
 
                         //Refresh cache
                         string hash1 = GetMD5HashFromFile(filename);
-                        wc.DownloadFile(ri.URL, tempfilename);
+                        using (WebClient wc = new WebClient())
+                            wc.DownloadFile(ri.URL, tempfilename);
 
                         //if file not equals then send refresh event
                         if (File.Exists(filename))
@@ -198,7 +208,7 @@ namespace GARNOTRO.Base.Drawing.UI
 
             try
             {
-                using (var file = new FileStream(fileName, FileMode.Open))
+                using (var file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     return CalculateMD5Hash(file);
             }
             catch
@@ -277,12 +287,14 @@ namespace GARNOTRO.Base.Drawing.UI
             try
             {
                 Uri uri = new Uri(feedURL);
-                WebClient wc = new WebClient();
+                string feedText;
+                using (WebClient wc = new WebClient())
+                {
+                    if (ForceEncoding != null)
+                        wc.Encoding = ForceEncoding;
 
-                if (ForceEncoding != null)
-                    wc.Encoding = ForceEncoding;
-
-                string feedText = wc.DownloadString(uri);
+                    feedText = wc.DownloadString(uri);
+                }
 
                 //If feed entry was updated we want to force a file refresh
                 if (File.Exists(FeedCacheFile))
