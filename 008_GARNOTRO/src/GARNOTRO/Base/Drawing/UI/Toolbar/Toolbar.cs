@@ -32,7 +32,7 @@ namespace GARNOTRO.Base.Drawing.UI.Toolbar
         /// <summary>
         /// A fixed toolbar is allowed
         /// </summary>
-        Fixed = 0x16,
+        Fixed = 0x10,
         /// <summary>
         /// All toolbar borders are allowed (same as defining Top, Bottom, Right and Left)
         /// </summary>
