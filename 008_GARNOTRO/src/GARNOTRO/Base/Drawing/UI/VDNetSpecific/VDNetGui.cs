@@ -19,6 +19,7 @@ namespace GARNOTRO.Base.Drawing.UI.VDNetSpecific {
                         includeByLayerByBlock);
 
             DialogResult dr = colorForm.ShowDialog();
+            colorForm.Dispose();
             if (dr == System.Windows.Forms.DialogResult.OK) {
                 vddoc.Redraw(true);
             }
