@@ -23,14 +23,14 @@ namespace GARNOTRO.Base.Drawing.UI
     [Category("Appearance")]
     public bool GetEnableXPTheme(Form f)
      {
-        return enabled;
+        return formStates.ContainsKey(f) ? (bool)formStates[f] : enabled;
      }
      public void SetEnableXPTheme(Form f, bool value)
      {
-        enabled = value;
+        formStates[f] = value;
         if (handler == null)
            handler = new EventHandler(FormLoad);
-        if (!enabled)
+        if (!value)
            f.Load -= handler;
         else
            f.Load += handler;
@@ -39,6 +39,7 @@ namespace GARNOTRO.Base.Drawing.UI
 
      private EventHandler handler;
      private bool enabled = true;
+     private System.Collections.Hashtable formStates = new System.Collections.Hashtable();
 
     public static void FormLoad(object o, EventArgs args)
     {
