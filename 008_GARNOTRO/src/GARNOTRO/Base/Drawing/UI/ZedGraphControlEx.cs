@@ -254,7 +254,7 @@ namespace GARNOTRO.Base.Drawing.UI
 
 		private void ShowToolBar( bool visible )
 		{
-			if ( this.toolBar1.Visible == visible )
+			if ( ( this.zedGraphControl1.Top == 24 ) == visible )
 				return;
 			this.toolBar1.Visible = visible;
 			if ( visible )
@@ -353,8 +353,15 @@ namespace GARNOTRO.Base.Drawing.UI
 					Stream filename = dlg.OpenFile();
 					if ( filename != null )
 					{
-						CreateBitmap((MasterPane) zedGraphControl1.MasterPane).Save( filename, format );
-						filename.Close();
+						try
+						{
+							using ( Bitmap bmp = CreateBitmap((MasterPane) zedGraphControl1.MasterPane) )
+								bmp.Save( filename, format );
+						}
+						finally
+						{
+							filename.Close();
+						}
 					}
 					return;
 				}
@@ -469,9 +476,11 @@ namespace GARNOTRO.Base.Drawing.UI
 		private void menuItem_Click(object sender,
 			EventArgs e)
 		{
-			GraphScaleForm dlg = new GraphScaleForm(pane);
-			if (dlg.ShowDialog() != DialogResult.OK)
-				return;
+			using (GraphScaleForm dlg = new GraphScaleForm(pane))
+			{
+				if (dlg.ShowDialog() != DialogResult.OK)
+					return;
+			}
 			zedGraphControl1.AxisChange();
 			zedGraphControl1.Invalidate(); 
 
