@@ -415,7 +415,11 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
             {
                 if (prompt != null) vddoc.Prompt(prompt); else vddoc.Prompt("Window selection: select corner");
                 jig = (double[])vddoc.ActionUtility.getUserPoint();
-                if (jig == null) return ids;
+                if (jig == null)
+                {
+                    vddoc.Selections.RemoveItem(sel);
+                    return ids;
+                }
             } 
             sel.ApplyFilter(fo);
 
@@ -514,7 +518,9 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
         {
             vdFigure fig = GetFigureFromObjId(objId);
             if (fig == null) return;
-            foreach (vdXProperty vdXprop in fig.XProperties)
+            List<vdXProperty> props = new List<vdXProperty>();
+            foreach (vdXProperty p in fig.XProperties) props.Add(p);
+            foreach (vdXProperty vdXprop in props)
             {
                 string xAppName;
                 string xpropName;
@@ -575,6 +581,7 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
                 ent.Deleted = true;
                 ent.Invalidate();
             }
+            vddoc.Selections.RemoveItem(sel);
 
             vddoc.GarbageCollector();
         }
@@ -601,15 +608,24 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
             System.Drawing.Graphics graphicsObj = ctrl.CreateGraphics();
             IntPtr hdc = graphicsObj.GetHdc();
             System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
-            System.Drawing.Imaging.Metafile mf = new System.Drawing.Imaging.Metafile(fs, hdc, new System.Drawing.Rectangle(0, 0, (int)pane.Rect.Width, (int)pane.Rect.Height), System.Drawing.Imaging.MetafileFrameUnit.Pixel, System.Drawing.Imaging.EmfType.EmfOnly, "graph");
-            graphicsObj.ReleaseHdc(hdc);
-            graphicsObj.Dispose();
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(mf);
-            pane.Draw(g);
-            g.Dispose();
-            fs.Close();
+            try
+            {
+                System.Drawing.Imaging.Metafile mf = new System.Drawing.Imaging.Metafile(fs, hdc, new System.Drawing.Rectangle(0, 0, (int)pane.Rect.Width, (int)pane.Rect.Height), System.Drawing.Imaging.MetafileFrameUnit.Pixel, System.Drawing.Imaging.EmfType.EmfOnly, "graph");
+                graphicsObj.ReleaseHdc(hdc);
+                graphicsObj.Dispose();
+                System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(mf);
+                pane.Draw(g);
+                g.Dispose();
+                mf.Dispose();
+            }
+            finally
+            {
+                fs.Close();
+                ctrl.Dispose();
+            }
             vddoc.CommandAction.CmdInsert(fileName, VDNetConvert.Conv(insertPt), xScale, yScale, 0);
             MakeAllImagesEmbedded();
+            System.IO.File.Delete(fileName);
             VectorDraw.Professional.vdPrimaries.vdBlock vblk = vddoc.Blocks.FindName(bName);
             foreach (VectorDraw.Professional.vdPrimaries.vdFigure figure in vblk.Entities)
             {
@@ -623,11 +639,14 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
             System.IO.File.Delete(fileName);
             fileName = System.IO.Path.ChangeExtension(fileName, "png");
 
-            System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
-            GARNOTRO.Base.Drawing.UI.ZedGraphControlEx.CreateBitmap(pane, 1600).Save(fs, System.Drawing.Imaging.ImageFormat.Png);
-            fs.Close();
+            using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create))
+            using (System.Drawing.Image bmp = GARNOTRO.Base.Drawing.UI.ZedGraphControlEx.CreateBitmap(pane, 1600))
+            {
+                bmp.Save(fs, System.Drawing.Imaging.ImageFormat.Png);
+            }
             vddoc.CommandAction.CmdInsert(fileName, VDNetConvert.Conv(insertPt), xScale, yScale, 0);
             MakeAllImagesEmbedded();
+            System.IO.File.Delete(fileName);
         }
 
         public DrawingExtends GetTextExtends(ObjectId textId)

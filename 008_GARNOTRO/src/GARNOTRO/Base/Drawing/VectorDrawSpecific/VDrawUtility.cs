@@ -545,11 +545,12 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
                 else
                     vdpro.Prompt("Window selection: select corner");
                 double[] pt = (double[])vdpro.Utility.GetPoint();
-                if (pt == null)
-                    return ids;
-                if (!selSet.StartSelectAtWindow(
+                if (pt == null || !selSet.StartSelectAtWindow(
                     pt, false))
+                {
+                    vdpro.ActiveDocument.Selections.RemoveItem(selSet);
                     return ids;
+                }
             }
 
             selSet.ApplyFilter(filterObj);
@@ -703,6 +704,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
                 fig.Erase();
                 fig.Invalidate();
             }
+            vdpro.ActiveDocument.Selections.RemoveItem(selSet);
             vdpro.ActiveDocument.GarbageCollector();
         }
 
@@ -747,13 +749,16 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
                 Graphics grMeta = Graphics.FromImage(meta);
                 pane.Draw(grMeta);
                 grMeta.Dispose();
+                meta.Dispose();
 
                 fs.Close();
             }
+            ctl.Dispose();
 
             vdpro.ActiveDocument.Entities.InsertBlock(insertPt.AsDoubleArray(), file, xScale, yScale, 0.0);
             // The block will not work if at least one image isn't embedded.
             MakeAllImagesEmbedded();
+            File.Delete(file);
             // Make sure the vectorized graph isn't rendered with a border.
             vdBlock block = vdpro.ActiveDocument.Blocks.FindName(vectorName);
             foreach (vdFigure fig in block)
@@ -766,14 +771,14 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             string file = Path.GetTempFileName();
             File.Delete(file);
             file = Path.ChangeExtension(file, "png");
-            FileStream fs = new FileStream(file, FileMode.Create);
-            Bitmap img = ZedGraphControlEx.CreateBitmap(pane, 1600.0);
-            img.Save(fs, ImageFormat.Png);
-            fs.Close();
+            using (FileStream fs = new FileStream(file, FileMode.Create))
+            using (Bitmap img = ZedGraphControlEx.CreateBitmap(pane, 1600.0))
+                img.Save(fs, ImageFormat.Png);
             vdpro.ActiveDocument.Entities.InsertBlock(insertPt.AsDoubleArray(), file,
                 xScale, yScale, 0.0);
             // The block will not work if at least one image isn't embedded.
             MakeAllImagesEmbedded();
+            File.Delete(file);
         }
 
         public DrawingExtends GetTextExtends(ObjectId textId)
