@@ -707,14 +707,20 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             {
                 try
                 {
-                    Microsoft.Win32.RegistryKey rk = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, "");
-                    string regPath = defaultsRegistryPath;
-                    rk = rk.OpenSubKey(regPath);
-                    if (rk == null) return false;
-                    object obj = rk.GetValue(defaultsRegistryKey);
-                    if (obj != null)
+                    using (Microsoft.Win32.RegistryKey baseKey = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, ""))
                     {
-                        xmlConfigFile = obj.ToString();
+                        string regPath = defaultsRegistryPath;
+                        using (Microsoft.Win32.RegistryKey rk = baseKey.OpenSubKey(regPath))
+                        {
+                            if (rk != null)
+                            {
+                                object obj = rk.GetValue(defaultsRegistryKey);
+                                if (obj != null)
+                                {
+                                    xmlConfigFile = obj.ToString();
+                                }
+                            }
+                        }
                     }
                 }
                 catch { }
@@ -739,8 +745,10 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
 
             // third, try to load it from embedded default
             {
-                Stream s = GetXmlFromManifestResourceStream(".VectorDrawSpecific.OptionsDefault.xml");
-                if (LoadConfig(s, ref options) == true) return true;
+                using (Stream s = GetXmlFromManifestResourceStream(".VectorDrawSpecific.OptionsDefault.xml"))
+                {
+                    if (LoadConfig(s, ref options) == true) return true;
+                }
             }
 
             // fourth, give up
