@@ -185,7 +185,7 @@ public partial class VectorCad : System.Windows.Forms.Form
 	private object prevValue;
 
     private void axVDrawProperties_PropertyValueChanged(string propertyName, ref object OldValue) {
-		bool repeat = prevPropertyName != null && prevPropertyName == propertyName &&  OldValue.Equals(prevValue);
+		bool repeat = prevPropertyName != null && prevPropertyName == propertyName &&  object.Equals(OldValue, prevValue);
 		if (repeat)
 			return;
 		prevPropertyName = propertyName;
@@ -896,10 +896,13 @@ public partial class VectorCad : System.Windows.Forms.Form
         VDPro.Redraw();
     }
 
+    private bool vdOnClosedRaised;
+
     private void VectorCad_Closed(object sender, System.EventArgs e)
     {
         if(VdOnClosed != null)
 				VdOnClosed();
+        vdOnClosedRaised = true;
     }
 
     private void mnuProperties_Click(object sender, System.EventArgs e)
@@ -1170,6 +1173,7 @@ public partial class VectorCad : System.Windows.Forms.Form
                     MenuCommandEnded();
                     return;
                 }
+                figures.Add(e1);
             }
             foreach (VDrawI5.vdFigure F in figures)
             {
@@ -1200,6 +1204,7 @@ public partial class VectorCad : System.Windows.Forms.Form
                     MenuCommandEnded();
                     return;
                 }
+                figures.Add(e1);
             }
             foreach (VDrawI5.vdFigure F in figures)
             {
@@ -1772,8 +1777,9 @@ public partial class VectorCad : System.Windows.Forms.Form
 
 
     private void VectorCad_FormClosed(object sender, FormClosedEventArgs e) {
-		if (VdOnClosed != null)
+		if (VdOnClosed != null && !vdOnClosedRaised)
 			VdOnClosed();
+		vdOnClosedRaised = false;
     }
 
 	private bool supressOnClosing;
