@@ -205,6 +205,7 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
                 form.MarkCalculationAsSaved += new FormSaveExit.MarkCalculationAsSavedHandler(form_MarkCalculationAsSaved);
 
                 DialogResult res = form.ShowDialog();
+                form.Dispose();
                 if (res == DialogResult.Cancel) return false;
             }
 
