@@ -40,10 +40,16 @@ internal class TransactionHelper : IDisposable
     {
         if (existingTr)
             return;
-        tr.Commit();
-        tr.Dispose();    
-        // Clearing the field lets the next new helper start a fresh transaction.
-        tr = null;
+        try
+        {
+            tr.Commit();
+        }
+        finally
+        {
+            tr.Dispose();
+            // Clearing the field lets the next new helper start a fresh transaction.
+            tr = null;
+        }
     }
 
     #endregion
