@@ -44,7 +44,6 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             // 
             // buttonAddProjectAdd
             // 
-            this.buttonAddProjectAdd.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonAddProjectAdd.Location = new System.Drawing.Point(71, 44);
             this.buttonAddProjectAdd.Name = "buttonAddProjectAdd";
             this.buttonAddProjectAdd.Size = new System.Drawing.Size(75, 23);

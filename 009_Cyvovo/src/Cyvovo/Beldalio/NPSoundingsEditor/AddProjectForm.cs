@@ -64,12 +64,15 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         }
 
         /// <summary>
-        /// The button's DialogResult closes the dialog whatever AddAndEdit returns; its result is
-        /// not used here.
+        /// Closes the dialog with OK only when AddAndEdit returns true; otherwise it stays open for
+        /// another id.
         /// </summary>
         private void buttonAddProjectAdd_Click(object sender, EventArgs e)
         {
-            AddAndEdit();
+            if (AddAndEdit())
+            {
+                DialogResult = DialogResult.OK;
+            }
             canClose = true;
             return;
         }
