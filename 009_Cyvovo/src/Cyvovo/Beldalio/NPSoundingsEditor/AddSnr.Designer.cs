@@ -280,6 +280,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             if (!ol.Connected)
             {
                 ErrorHandler.ShowStatic("B0000");
+                return;
             }
 
             if (dh.soundingTypeSelector.DataSet.Tables["SO_METADATA"].Rows.Count == 0)
@@ -287,6 +288,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 dh.topMostDisabler.Show("Tietokannassa ei ole yhtäkään metadatatunnusta.\nLisää vähintään yksi tunnus perustiedot välilehdeltä voidaksesi lisätä pisteitä");
                 this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 Close();
+                return;
             }
 
             if (this.comboBoxAddSnrMetaData.Text == "")
@@ -347,6 +349,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             }
             catch
             {
+                dh.topMostDisabler.Show("Sijaintia ei voitu lisätä.");
             }
         }
 
