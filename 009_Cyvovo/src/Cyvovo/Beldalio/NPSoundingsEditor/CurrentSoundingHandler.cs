@@ -137,8 +137,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                         {
                             DataRow[] drm = dtMeasure.Select("", "syvyys ASC", DataViewRowState.CurrentRows);
 
-                            DataRow drm_last = drm[drm.Length - 1];
-                            syvyys = NpConverter.StringToDecimal(drm_last["SYVYYS"].ToString());
+                            DataRow drm_last = drm.Length > 0 ? drm[drm.Length - 1] : null;
+                            syvyys = drm_last == null ? 0 : NpConverter.StringToDecimal(drm_last["SYVYYS"].ToString());
 
                             //IF EXISTS SYVYYS2 CHECK IF ITS GREATER FROM SYVYYS 
                             if (dtMeasure.Columns.Contains("SYVYYS2"))
@@ -162,8 +162,12 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                         else if (dtMeasure.Columns.Contains("TASO"))
                         {
                             DataRow[] drm = dtMeasure.Select("", "taso ASC", DataViewRowState.CurrentRows);
-                            DataRow drm_first = drm[0];
-                            if (NpConverter.StringToDouble(drm_first["TASO"].ToString()) < -999)
+                            DataRow drm_first = drm.Length > 0 ? drm[0] : null;
+                            if (drm_first == null)
+                            {
+                                syvyys = 0;
+                            }
+                            else if (NpConverter.StringToDouble(drm_first["TASO"].ToString()) < -999)
                             {
                                 syvyys = 999999.99m;
                             }
@@ -227,13 +231,13 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                         {
                             if (dtSounding.TableName.Contains("VP_") || dtSounding.TableName.Contains("VPK_") || dtSounding.TableName.Contains("VK_") || dtSounding.TableName.Contains("VO_") || dtSounding.TableName.Contains("HV_"))
                             {
-                                subjectDepth = Convert.ToDecimal(dtSounding.Rows[0]["PAATTYMISSYV"].ToString());
+                                subjectDepth = NpConverter.StringToDecimal(dtSounding.Rows[0]["PAATTYMISSYV"].ToString());
 
                                 decimal tilt = Convert.ToDecimal(dtSounding.Rows[0]["PYSTYKULMA"].ToString());
                                 if (tilt != 0)
                                 {
                                     DataTable dtMeasure = currentSounding.SoundingDataSet.Tables[meteringTable];
-                                    if (currentSounding.SoundingDataSet.Tables[meteringTable].Rows.Count > 0 && dtMeasure.Columns.Contains("TASO"))
+                                    if (dtMeasure.Select("", "", DataViewRowState.CurrentRows).Length > 0 && dtMeasure.Columns.Contains("TASO"))
                                     {
 
                                         DataRow[] drm = dtMeasure.Select("", "taso ASC", DataViewRowState.CurrentRows);
@@ -831,11 +835,11 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 // {DB} is replaced with {allowNull,maxLength}
                 regex = regex.Replace("{DB}", "{" + allowNull + "," + maxLength + "}");
 
-                // {DB_REQUIRED} is replaced with {0,MAX}
-                regex = regex.Replace("{DB_REQUIRED}", "{0," + maxLength + "}");
+                // {DB_REQUIRED} is replaced with {1,MAX}
+                regex = regex.Replace("{DB_REQUIRED}", "{1," + maxLength + "}");
                 
-                // {DB_OPTIONAL} is replaced with {1,MAX}
-                regex = regex.Replace("{DB_OPTIONAL}", "{1," + maxLength + "}");
+                // {DB_OPTIONAL} is replaced with {0,MAX}
+                regex = regex.Replace("{DB_OPTIONAL}", "{0," + maxLength + "}");
             }
             return regex;
         }
