@@ -75,6 +75,20 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
                 returnValue = mForm.ol.UpdateDataSet(queryList, new List<string>(), new List<string>());
 
+                if (!returnValue && dt.Columns.Contains("KARKIVASTUS"))
+                {
+                    // restore the values shown in the grid
+                    int k = dt.Columns["KARKIVASTUS"].Ordinal;
+                    foreach (DataRow row in dt.Rows)
+                    {
+                        if (row.RowState == DataRowState.Deleted)
+                            continue;
+                        double knifeBack = 0;
+                        NpConverter.StringToDouble2(row[k].ToString(), ref knifeBack);
+                        row[k] = Convert.ChangeType(knifeBack / 1000, dt.Columns["KARKIVASTUS"].DataType);
+                    }
+                }
+
                 TreeNode tempNode = null;
                 TreeNode soundingNode = null;
 
@@ -197,9 +211,10 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                returnvalue = false;
+                // returnvalue is true only if the update has already been committed
+                dh.topMostDisabler.Show(ex.Message);
             }
 
 
