@@ -76,7 +76,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             }
 
             string check = "select count(1) from " + soundingTable + " where projekti = '" +
-                EscapeSql(mForm.lastProject) + "' and snr = " + mForm.lastSnr;
+                EscapeSql(mForm.lastProject) + "' and snr = '" + EscapeSql(mForm.lastSnr) + "'";
 
             string result = mForm.ol.SelectSingleValue(check);
 
@@ -90,7 +90,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             mainFields += "projekti,snr,lahdetyo,tutkpvm";
             mainFields += additionalFields;
             mainFields += ") values (";
-            mainFields += "'" + EscapeSql(mForm.lastProject) + "'," + mForm.lastSnr + ",'0'," + NpConverter.ObjectToOracleString(DateTime.Now);
+            mainFields += "'" + EscapeSql(mForm.lastProject) + "','" + EscapeSql(mForm.lastSnr) + "','0'," + NpConverter.ObjectToOracleString(DateTime.Now);
             mainFields += additionalValues;
             mainFields += ")";
 

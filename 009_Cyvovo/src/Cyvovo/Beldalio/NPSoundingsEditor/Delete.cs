@@ -32,7 +32,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 				{
 					mess += " - " + node.Text + "\n";
 				}
-				string del = "delete from so_location where projekti = '" + SqlText(mForm.lastProject) + "' and snr = " + mForm.lastSnr;
+				string del = "delete from so_location where projekti = '" + SqlText(mForm.lastProject) + "' and snr = '" + SqlText(mForm.lastSnr) + "'";
 				mess += "\nHaluatko varmasti poistaa sijainnin tutkimuksineen?";
 				if(dh.topMostDisabler.Show(mess,"Poiston vahvistus",MessageBoxButtons.YesNo)== DialogResult.Yes)
 				{
@@ -71,7 +71,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     List<string> query = new List<string>();
                     string tableName = dh.currentSoundingHandler.SelectedSoundingTable;
                     string delUpdateHeader = "delete from " + tableName + " where projekti = '";
-                    delUpdateHeader += SqlText(mForm.lastProject) + "' and snr = " + mForm.lastSnr;
+                    delUpdateHeader += SqlText(mForm.lastProject) + "' and snr = '" + SqlText(mForm.lastSnr) + "'";
                     query.Add(delUpdateHeader);
 
                     if (mForm.ol.ExecuteUpdateQuery(query))                    

@@ -21,7 +21,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             Message = "";
 
             DrillingTypes = new List<string>();
-            string deleteLocationCommand = "delete from so_location where projekti = '" + EscapeSql(Project) + "' and snr = " + Snr;
+            string deleteLocationCommand = "delete from so_location where projekti = '" + EscapeSql(Project) + "' and snr = '" + EscapeSql(Snr) + "'";
 
             foreach (string dType in sts.ShortLabels.Values)
             {
