@@ -26,7 +26,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             }
             if (specific == "OracleLink")
             {
-                AddOutputErrors();
+                AddOracleLinkErrors(ref et);
             }
             errors = new List<string>();
         }
