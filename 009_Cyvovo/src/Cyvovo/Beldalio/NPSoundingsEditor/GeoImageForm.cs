@@ -324,6 +324,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
 		private void GeoImageForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
+			if (e.CloseReason != CloseReason.UserClosing) return;
 			mForm.toolBarButtonDrawGeoImage.Checked = false;
             mForm.toolBarButtonDrawGeoImageAtCad.Checked = false;
             this.Visible = false;
