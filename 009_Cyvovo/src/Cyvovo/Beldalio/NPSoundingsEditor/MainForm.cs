@@ -366,8 +366,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             foreach (Process process in processes)
             {
                 if (process.Id != current.Id &&
-                    process.MainModule.FileName.ToLower() == current.MainModule.FileName.ToLower() &&
-                    process.SessionId == current.SessionId)
+                    process.SessionId == current.SessionId &&
+                    process.MainModule.FileName.ToLower() == current.MainModule.FileName.ToLower())
                 {
                     return process;
                 }
