@@ -242,7 +242,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
             string orderByString = " order by snr";
 
-            GetTooManyPointsForm gtm = new GetTooManyPointsForm();
+            using (GetTooManyPointsForm gtm = new GetTooManyPointsForm())
+            {
             gtm.DialogResult = DialogResult.None;
 
             if (((decimal)locationCount > Config.General_DrawLimitedLowCount && Output.SoundingsFormatting == PointStyle.Style.All) ||
@@ -314,6 +315,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 return null;
             }
             return ds;
+            }
         }
 
         /// <summary>
