@@ -70,7 +70,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 return false;
             }
             
-            for (int j = 0; j < items.Count; j++)
+            int j = 0;
             {
                 foreach (object o in rightfulOwner.DropDownItems)
                 {
@@ -82,6 +82,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                             itemsHaveBeenCopied = true;
                             return false;
                         }
+
+                        j++;
                     }
 
                     if (o is ToolStripSeparator)
@@ -92,6 +94,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                             itemsHaveBeenCopied = true;
                             return false;
                         }
+
+                        j++;
                     }
                 }
             }
