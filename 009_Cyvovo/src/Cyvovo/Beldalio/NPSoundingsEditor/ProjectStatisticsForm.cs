@@ -291,6 +291,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     MessageBox.Show("Tiedoston kirjoitus ei onnistunut.\n\nVirheilmoitus:" + ex.Message);
                 }
             }
+            sfd.Dispose();
         }        
     }
 }
