@@ -65,7 +65,10 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             mForm.threadLocked = true;
 
             if (dh.TreeLevelIs(0) || dh.TreeLevelIs(1))
+            {
+                mForm.threadLocked = false;
                 return;
+            }
 
             if (dh.TreeLevelIs(2))
             {
