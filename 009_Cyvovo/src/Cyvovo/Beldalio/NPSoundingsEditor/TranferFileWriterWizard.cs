@@ -258,6 +258,11 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
 		private bool outputWriter_WriteOutProgressEvent(int cur, int total)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new Func<int, int, bool>(outputWriter_WriteOutProgressEvent), cur, total);
+				return !stopTransfer;
+			}
 			lock (this)
 			{
 				if (progressBarTransferWrite.Properties.Maximum != total)
@@ -313,6 +318,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 		private void wpCurrentLimits_ShowFromBack(object sender, System.EventArgs e)
 		{
 			TransferFileDataLink.InfraVersion prev = sts.InfraTransferMap.CurrentInfraVersion;
+			idb = null;
 			Init();
 			sts.InfraTransferMap.CurrentInfraVersion = prev;
 		}
@@ -327,6 +333,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 		private void wpCheckDrillings_ShowFromNext(object sender, System.EventArgs e)
 		{
 			List<IdbLocationRowPacket> rejectedPackets = new List<IdbLocationRowPacket>();
+			idb.ReIndexSupportedInSelectedInfraVersion(sts.InfraTransferMap.CurrentInfraVersion);
 			
 			foreach (IdbLocationRowPacket rp in idb.LocationRowPackets)
 			{
@@ -397,7 +404,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
 		public static void PrepareIdbForTransfer(InternalDatabase idb, SoundingTypeSelector sts, String project)
 		{
-			DataRow drProject = sts.DataSet.Tables["SO_PROJECT"].Select("projtunnus = '" + (project ?? "").Replace("'", "''") + "'")[0];
+			DataRow[] projectRows = sts.DataSet.Tables["SO_PROJECT"].Select("projtunnus = '" + (project ?? "").Replace("'", "''") + "'");
+			DataRow drProject = projectRows.Length > 0 ? projectRows[0] : null;
 
 			if (drProject != null) {
 				String coordinateSystem = drProject["KOORDJARJ"].ToString();
