@@ -2247,19 +2247,35 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
         {
             dtDroppedRows = new TransferFileDroppedLineHandler().GetLinesInDataTable();
 
+            DateTime missingDate = DateTime.MinValue;
+            string missingWorkNumber = "", missingIDBegin = "", targetProject = "";
+            int missingID = 0;
+            bool usePtunnus2AsPrimary = false, allowDuplicateDepths = false;
+            this.Invoke(new FuncToCall(delegate
+            {
+                missingDate = deMissingDate.DateTime;
+                missingWorkNumber = teMissingWorkNumber.Text;
+                missingIDBegin = teMissingIDBegin.Text;
+                missingID = (int)spinEditMissingID.Value;
+                usePtunnus2AsPrimary = checkEditUsePtunnus2AsPrimary.Checked;
+                allowDuplicateDepths = checkEditAllowDuplicateDepths.Checked;
+                targetProject = TargetProject;
+            }));
+
             if (fi.Extension.ToLower() == ".npx")
             {
                 // give dummy strings here so we dont break the output codes (TransferFileReader)
-                new Cyvovo.Beldalio.NPSoundings.Common.TransferFileReader("", deMissingDate.DateTime, teMissingWorkNumber.Text, Config.Transfer_ShowDuplicateErrorMode, dh.soundingTypeSelector, TargetProject);
+                new Cyvovo.Beldalio.NPSoundings.Common.TransferFileReader("", missingDate, missingWorkNumber, Config.Transfer_ShowDuplicateErrorMode, dh.soundingTypeSelector, targetProject);
                             
                 // No check no nothing, this should be "correct and consistent" XML.
+                soundingDs = new Cyvovo.Beldalio.NPSoundings.Common.InternalDatabase();
                 soundingDs.ReadXml(fi.FullName);
             }
             else
             {
                 // check file, show errors
                 // keep these two separate instances otherwice missing data may not be properly stored when doing workcontent comparison
-                TransferFileChecker tfc = new TransferFileChecker(dh.soundingTypeSelector, fi, teMissingIDBegin.Text, (int)spinEditMissingID.Value, deMissingDate.DateTime, checkEditUsePtunnus2AsPrimary.Checked);
+                TransferFileChecker tfc = new TransferFileChecker(dh.soundingTypeSelector, fi, missingIDBegin, missingID, missingDate, usePtunnus2AsPrimary);
                 Safe_SetProgressBarPosition(progressBarControlTekCheck, 0);
                 Safe_SetProgressBarMaximum(progressBarControlTekCheck, 10);
                 tfc.CheckProgressStepEvent += new TransferFileChecker.CheckProgressStepEventHandler(Worker_tfc_CheckProgressStepEvent);
@@ -2276,9 +2292,9 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                 writer.Close();
                 writer.Dispose();
 
-                TransferFileReader tfr = new Cyvovo.Beldalio.NPSoundings.Common.TransferFileReader(linesToRead, deMissingDate.DateTime, teMissingWorkNumber.Text, Config.Transfer_ShowDuplicateErrorMode, dh.soundingTypeSelector, TargetProject);
-                tfr.UsePtunnus2AsPrimary = checkEditUsePtunnus2AsPrimary.Checked;
-                tfr.AllowDuplicateDepths = checkEditAllowDuplicateDepths.Checked;
+                TransferFileReader tfr = new Cyvovo.Beldalio.NPSoundings.Common.TransferFileReader(linesToRead, missingDate, missingWorkNumber, Config.Transfer_ShowDuplicateErrorMode, dh.soundingTypeSelector, targetProject);
+                tfr.UsePtunnus2AsPrimary = usePtunnus2AsPrimary;
+                tfr.AllowDuplicateDepths = allowDuplicateDepths;
                 soundingDs = tfr.ReadEverything();
                 soundingDs.ProgramName = VersionInfo.AppName.Replace(" ", "_");
                 soundingDs.ReIndexSupportedInSelectedInfraVersion(sts.InfraTransferMap.CurrentInfraVersion);
@@ -2287,7 +2303,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
 
             //Possibly long to execute.
             SoilCheck();
-            SetSelectedCountText();
+            this.Invoke(new FuncToCall(SetSelectedCountText));
         }
 
         private void Worker_tfc_CheckProgressStepEvent()
@@ -2889,8 +2905,14 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
                     // But still a little ugly to change info here.
                     var prevVer = sts.InfraTransferMap.CurrentInfraVersion;
                     sts.InfraTransferMap.CurrentInfraVersion = TransferFileDataLink.FromInt(sfd.FilterIndex - 1);
-                    TransferFileWriter.WriteInfraFile(soundingDs, soundingsToWrite, sfd.FileName, sts, null);
-                    sts.InfraTransferMap.CurrentInfraVersion = prevVer;
+                    try
+                    {
+                        TransferFileWriter.WriteInfraFile(soundingDs, soundingsToWrite, sfd.FileName, sts, null);
+                    }
+                    finally
+                    {
+                        sts.InfraTransferMap.CurrentInfraVersion = prevVer;
+                    }
                 }
                 if (sfd.FilterIndex == 5)
                     gc.ExportToText(sfd.FileName);
