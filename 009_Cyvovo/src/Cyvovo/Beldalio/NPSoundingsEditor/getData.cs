@@ -140,6 +140,7 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             string dateQueryPart = dh.soundingTypeSelector.DateSubQuery(MainForm.SearchState.Interval, MainForm.SearchState.LastExport);
             if (dateQueryPart != "") { specialWhereParts.Add(dateQueryPart); }
 
+            specialWhereParts.RemoveAll(p => p == "()");
             where += String.Join(" and ", specialWhereParts.ToArray());
 
             where = where.Replace("where ()", "").Replace("and ()", ""); //in case symbolnames are empty
