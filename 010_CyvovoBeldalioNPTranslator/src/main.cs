@@ -64,7 +64,7 @@ namespace Cyvovo.Beldalio.NPTranslator
 			handledEvents = 0;
 			
 			formName = f.Name;
-			XmlNode fp = translations.SelectSingleNode(GetFormPath());
+			XmlNode fp = translations == null ? null : translations.SelectSingleNode(GetFormPath());
 
 			if (fp != null)
 			{
@@ -111,7 +111,7 @@ namespace Cyvovo.Beldalio.NPTranslator
 			handledEvents = 0;
 
 			formName = f.Name;
-			XmlNode fp = translations.SelectSingleNode(GetFormPath());
+			XmlNode fp = translations == null ? null : translations.SelectSingleNode(GetFormPath());
 			
 			if (fp != null)
 			{
@@ -159,6 +159,7 @@ namespace Cyvovo.Beldalio.NPTranslator
 		{
 			string path = "/" + nameSpace +
 				"/Translations/Strings/String[@Id=" + XPathLiteral(keystring) + "]";
+			if (translations == null) return keystring;
 			XmlNode fp = translations.SelectSingleNode(path);
 
 			if (fp == null) 
