@@ -38,7 +38,7 @@ namespace vdRegTLB
         ///wVerMinor: WORD->unsigned short
         ///lcid: LCID->DWORD->unsigned int
         ///syskind: SYSKIND
-        [DllImport("oleaut32.dll", EntryPoint = "UnRegisterTypeLib", CharSet = CharSet.Auto, PreserveSig=false)]
+        [DllImport("oleaut32.dll", EntryPoint = "UnRegisterTypeLib", CharSet = CharSet.Auto, PreserveSig=true)]
         static extern int UnRegisterTypeLib(
             [In()] ref System.Guid libID,
             short wVerMajor,
@@ -50,7 +50,7 @@ namespace vdRegTLB
         ///szFile: LPCOLESTR->OLECHAR*
         ///regKind: REGKIND
         ///TypeLib: ITypeLib**
-        [DllImportAttribute("oleaut32.dll", EntryPoint = "LoadTypeLibEx", CharSet = CharSet.Auto,PreserveSig=false)]
+        [DllImportAttribute("oleaut32.dll", EntryPoint = "LoadTypeLibEx", CharSet = CharSet.Auto,PreserveSig=true)]
         private static extern int LoadTypeLibEx(
             [In()] [MarshalAs(UnmanagedType.LPTStr)] string strTypeLibName, REGKIND regKind,
             [Out()] out ITypeLib TypeLib);
@@ -58,7 +58,7 @@ namespace vdRegTLB
 
         /// Return Type: HRESULT->LONG->int
         ///szFile: LPCOLESTR->OLECHAR*
-        [DllImportAttribute("oleaut32.dll", EntryPoint = "RegisterTypeLib", CharSet = CharSet.Auto, PreserveSig=false)]
+        [DllImportAttribute("oleaut32.dll", EntryPoint = "RegisterTypeLib", CharSet = CharSet.Auto, PreserveSig=true)]
         private static extern int RegisterTypeLib(
             [In()][MarshalAs(UnmanagedType.Interface)] ITypeLib TypeLib,
             [In()] [MarshalAs(UnmanagedType.LPTStr)] string szFullPath,
@@ -371,6 +371,7 @@ namespace vdRegTLB
                 IntPtr DllModule = LoadLibrary(found_filename);
                 if (DllModule == IntPtr.Zero)
                 {
+                    OleUninitialize();
                     return false;
                 }
 
@@ -419,6 +420,7 @@ namespace vdRegTLB
                 IntPtr DllModule = LoadLibrary(found_filename);
                 if (DllModule == IntPtr.Zero)
                 {
+                    OleUninitialize();
                     return false;
                 }
 
