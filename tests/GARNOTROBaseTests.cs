@@ -91,8 +91,10 @@ public class GARNOTROBaseTests
 		// A stored id that still opens is returned without a dialog; an unknown one asks again.
 		Assert.Equal(0, WithDialogs(() => Assert.Equal(id, Last("vnnp_checkdbs", id))));
 		Assert.Equal(1, WithDialogs(() => Assert.Equal("nil", Last("vnnp_checkdbs", "999")), (string[])null));
-		// A refused login is tried once more with the same entries, then gives up.
-		Assert.Equal(1, WithDialogs(() => Assert.Equal("nil", Last("vnnp_checkdbs")), new[] { "cyvovo", "wrong", "CYVOVO" }));
+		// A refused login shows the dialog again, three times at most.
+		string[] wrong = { "cyvovo", "wrong", "CYVOVO" };
+		Assert.Equal(3, WithDialogs(() => Assert.Equal("nil", Last("vnnp_checkdbs")), wrong, wrong, wrong));
+		Assert.Equal(2, WithDialogs(() => Assert.NotEqual("nil", Last("vnnp_checkdbs")), wrong, new[] { "cyvovo", "cyvovo", "CYVOVO" }));
 	}
 
 	[Fact]
