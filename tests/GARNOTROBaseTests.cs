@@ -343,4 +343,36 @@ public class GARNOTROBaseTests
 		finally { AcadApp.DocumentManager.MdiActiveDocument = first; }
 		Run("VNNPFVP_TOOLTIPS_DISABLE");
 	}
+
+	[Fact]
+	public void VidSqlFillsEveryCapturedValueAndKeepsNullsInMode8()
+	{
+		Last("checkdbs", Login, Login, "\"CYVOVO\"");
+		Assert.Equal("(((\"7\")) ((\"x\")) ((\"7\" \"x\")))", Last("vid_sql", "0", "(", "\"1100 select 7 from dual\"", ")",
+			"(", "\"1200 select 'x' from dual\"", ")", "(", "\"1001 select #1, '#2' from dual\"", ")"));
+		Assert.Equal("(((nil nil \"1\")))", Last("vid_sql", "8", "(", "\"1001 select cast(null as decimal(5)), null, 1 from dual\"", ")"));
+	}
+
+	[Fact]
+	public void VidSsprintfKeepsAPercentSignThatIsNoPlaceholder()
+	{
+		Assert.Equal("\"100% a\"", Last("vid_ssprintf", "\"100% %s\"", "\"a\""));
+		Assert.Equal("\"%d: a and b\"", Last("vid_ssprintf", "\"%d: %s and %s\"", "\"a\"", "\"b\""));
+	}
+
+	[Fact]
+	public void AdsGlrevpKeepsTheClosingArcAndTheWidths()
+	{
+		var pl = new Polyline();
+		pl.AddVertexAt(0, new Point2d(0, 0), 0, 1, 2);
+		pl.AddVertexAt(1, new Point2d(10, 0), 0, 0, 0);
+		pl.AddVertexAt(2, new Point2d(10, 10), 0.5, 3, 4);
+		pl.Closed = true;
+		ObjectId id = Append(pl);
+		Host.Load(Plugin);
+		Assert.Equal("1", Host.Call("ads_glrevp", new[] { "@1" }, new[] { id }));
+		var p = Open<Polyline>(id);
+		Assert.Equal(new[] { "10,10,0,0,0", "10,0,0,2,1", "0,0,-0.5,4,3" }, Enumerable.Range(0, p.NumberOfVertices)
+			.Select(i => p.GetPoint2dAt(i).X + "," + p.GetPoint2dAt(i).Y + "," + p.GetBulgeAt(i) + "," + p.GetStartWidthAt(i) + "," + p.GetEndWidthAt(i)));
+	}
 }
