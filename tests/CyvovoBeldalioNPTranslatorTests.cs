@@ -91,4 +91,17 @@ public class CyvovoBeldalioNPTranslatorTests
 		}
 		finally { File.Delete(file); }
 	}
+
+	[Fact]
+	public void AMissingTranslationsFileLeavesTheTextsAsTheyAre()
+	{
+		NpTranslator tr = new NpTranslator(Data("missing.xml"), "Np");
+		using (Form f = MakeForm(out Button ok, out MenuItem file, out ToolBarButton open))
+		{
+			tr.Translate(f, "English");
+			tr.Translate2(f, "Norwegian", "English");
+			Assert.Equal(new[] { "Kairaukset", "Hyväksy", "Tiedosto", "Avaa" }, new[] { f.Text, ok.Text, file.Text, open.ToolTipText });
+		}
+		Assert.Equal("Tallenna", tr.StrTranslate("Tallenna", "English"));
+	}
 }
