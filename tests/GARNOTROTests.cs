@@ -596,6 +596,33 @@ namespace GARNOTROTests
             Point3d p = vd.Utility.GetPoint(null);
             Assert.Equal(new[] { sx, sy }, new[] { p.X, p.Y });
         }
+
+        [Fact]
+        public void RssMenusRefreshWithoutRepeatingItems()
+        {
+            ToolStripMenuItem root = new ToolStripMenuItem("Help");
+            RssFeedViewToolStripMenu menu = new RssFeedViewToolStripMenu(new Uri(Data("feed.xml")).AbsoluteUri, root, Path.Combine(tmp, "cache"));
+            for (int i = 0; i < 2; i++)
+            {
+                menu.Controller.Fetch();
+                WaitFor(() => root.DropDownItems.Count > 1 && root.DropDownItems[root.DropDownItems.Count - 1].Text != "Updating...");
+            }
+            Assert.Equal(new[] { "Manual", "", "News" }, root.DropDownItems.Cast<ToolStripItem>().Select(i => i is ToolStripSeparator ? "" : i.Text));
+        }
+
+        [Fact]
+        public void SavesRecentFilesUnderABareFileName()
+        {
+            string start = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(tmp);
+            try
+            {
+                MruFiles mru = MruFiles.LoadFromXml("recent.xml");
+                mru.AddRecentFile("a.vdf");
+                Assert.Equal(new[] { "a.vdf" }, MruFiles.LoadFromXml(Path.Combine(tmp, "recent.xml")).Files);
+            }
+            finally { Directory.SetCurrentDirectory(start); }
+        }
     }
 }
 

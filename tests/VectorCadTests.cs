@@ -298,5 +298,17 @@ namespace VectorCadTests
             Assert.ThrowsAny<Exception>(() => u.GetObjectFromId(line));
             Assert.NotNull(u.GetObjectFromId(poly));
         }
+
+        [Fact]
+        public void ReadsBackTheAlignmentPointOfAnAlignedText()
+        {
+            GARNOTRO.Base.Drawing.AutocadInterface acad = new GARNOTRO.Base.Drawing.AutocadInterface();
+            GARNOTRO.Base.Drawing.Entity.Text text = new GARNOTRO.Base.Drawing.Entity.Text("Hello", new VidLibNet.Point3d(5, 5, 0), 2.0);
+            text.HorJustify = GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.ALIGNED;
+            text.AlignmentPoint = new VidLibNet.Point3d(15, 5, 0);
+            GARNOTRO.Base.Drawing.Entity.Text back = (GARNOTRO.Base.Drawing.Entity.Text)acad.Utility.GetObjectFromId(acad.Renderer.Draw(text, new GARNOTRO.Base.Drawing.RenderSettings("0")));
+            Assert.Equal(GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.ALIGNED, back.HorJustify);
+            Assert.Equal(new[] { 15.0, 5.0 }, new[] { back.AlignmentPoint.X, back.AlignmentPoint.Y });
+        }
     }
 }
