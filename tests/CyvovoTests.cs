@@ -1437,4 +1437,93 @@ public class CyvovoTests
 			Directory.Delete(dir, true);
 		}
 	}
+
+	// Add with an id that is taken keeps the dialog open with the editor's word on it; a free id then adds and closes it.
+	[Fact]
+	public void AddProjectFormStaysOpenOnTakenId()
+	{
+		using (MainForm mf = Editor())
+		{
+			DataHandler dh = mf.dh;
+			List<string> seen = new List<string>();
+			try
+			{
+				using (AddProjectForm f = new AddProjectForm(ref dh, true))
+				{
+					string[] ids = { "P1", "TST_ADD2" };
+					int step = 0, ticks = 0;
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+					user.Tick += delegate
+					{
+						Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(b => b.GetType().Name == "MessageBoxForm" && b.Visible);
+						if (++ticks > 150)   // 30 s: something went wrong; close rather than hang
+							(box ?? f).Close();
+						else if (box != null)
+						{
+							seen.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+							box.BeginInvoke((Action)((Button)box.Controls[0]).PerformClick);
+						}
+						else if (f.Visible && step < ids.Length)
+						{
+							seen.Add("open");
+							F<TextBox>(f, "textBoxAddProjectProjectId").Text = ids[step++];
+							f.BeginInvoke((Action)F<Button>(f, "buttonAddProjectAdd").PerformClick);
+						}
+					};
+					user.Start();
+					Assert.Equal(DialogResult.OK, dh.topMostDisabler.ShowDialog(f));
+					user.Stop();
+					Assert.Equal(new[] { "open", "Projekti tunnuksella P1 on jo olemassa. Valise jokin muu tunnus.", "open" }, seen);
+					Assert.Equal("TST_ADD2", f.addedProject);
+				}
+				Assert.True(dh.add.CheckIfProjectExists("TST_ADD2"));
+			}
+			finally
+			{
+				mf.ol.ExecuteUpdateQuery("delete from so_project where projtunnus = 'TST_ADD2'");
+			}
+		}
+	}
+
+	// Deleting every measurement row of the shown sounding sets its end depth to 0.
+	[Fact]
+	public void DeletingAllMeasurementRowsZeroesEndDepth()
+	{
+		using (MainForm mf = Editor())
+		{
+			TreeNode p = Node(mf.mainTree.Nodes, "P1");
+			mf.dh.guiOp.SelectSnrInTree(p);
+			TreeNode l = Node(p.Nodes, "1");
+			mf.dh.guiOp.SelectSnrInTree(l);
+			mf.dh.guiOp.SelectSnrInTree(l.Nodes[0]);
+			System.Data.DataSet ds = mf.dh.currentSoundingHandler.SelectedSounding.SoundingDataSet;
+			foreach (System.Data.DataRow r in ds.Tables[mf.dh.currentSoundingHandler.SelectedMeasurementTable].Rows.Cast<System.Data.DataRow>().ToList())
+				r.Delete();
+			Assert.Equal(0m, Convert.ToDecimal(mf.cardViewSoundingRow.GetRowCellValue(0, "PAATTYMISSYV")));
+		}
+	}
+
+	// A location whose number is no number goes when it is ticked for deletion.
+	[Fact]
+	public void LocationWithATextNumberIsDeleted()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_DLT', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_DLT', 'K1', 10, 20, 1)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				TreeNode p = Node(mf.mainTree.Nodes, "TST_DLT");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				LocationTreeTagObject l = (LocationTreeTagObject)Node(p.Nodes, "K1").Tag;
+				Assert.True(ol.ExecuteUpdateQuery(new DeleteSnrPacket("TST_DLT", l.LocationName, l.DataRow, mf.dh.soundingTypeSelector).DeleteCommand));
+			}
+			Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_DLT'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_DLT'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_DLT'" });
+		}
+	}
 }
