@@ -1526,4 +1526,38 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_DLT'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_DLT'" });
 		}
 	}
+
+	// A screen resistance typed in kN/m is stored once in N/m, also when the first commit is refused by the database
+	// and the user commits again.
+	[Fact]
+	public void ScreenResistanceIsStoredOnceAfterARefusedCommit()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_PMR', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_PMR', '1', 10, 20, 1)" }));
+		string log = Path.GetTempFileName();
+		ErrorHandler.LogFileOutput lfo = new ErrorHandler.LogFileOutput { LogFile = log };
+		ErrorHandler.AddOutput(lfo);
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				Pick(mf, Node(Pick(mf, Node(mf.mainTree.Nodes, "TST_PMR")).Nodes, "1"));
+				Assert.Empty(User(() => Menu(mf.menuItemAdd, "pm")));
+				Type(mf.gridViewMeasure, "KARKIVASTUS", "0.8");
+				Assert.True(ol.ExecuteUpdateQuery("create trigger TST_PMR_REFUSE before insert on PM_MEASURE for each row begin signal sqlstate '45000'; end"));
+				Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?", "Kaikkia muutoksia ei voitu tallentaa tietokantaan." }, Save(mf));
+				Assert.True(ol.ExecuteUpdateQuery("drop trigger TST_PMR_REFUSE"));
+				Assert.Single(Save(mf));
+			}
+			Assert.Equal("800.000", ol.SelectSingleValue("select M.KARKIVASTUS from PM_MEASURE M join PM_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_PMR'"));
+		}
+		finally
+		{
+			ErrorHandler.RemoveOutput(lfo);
+			File.Delete(log);
+			ol.ExecuteUpdateQuery(new List<string> { "drop trigger if exists TST_PMR_REFUSE", "delete from SO_LOCATION where PROJEKTI = 'TST_PMR'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_PMR'" });
+		}
+	}
 }
