@@ -9,6 +9,7 @@ using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdCollections;
 using Xunit;
 
 public class talveRiaTests
@@ -60,6 +61,13 @@ public class talveRiaTests
 		}
 		if (f is vdPolyhatch) { vdPolyhatch h = (vdPolyhatch)f; return s + h.HatchProperties.FillMode + " " + h.PolyCurves.Count + " " + P(h.GetSamplePoints(4, 0).GetBox().Max); }
 		return s;
+	}
+
+	/// <summary>The group/value pairs of a text DXF file, as "code=value".</summary>
+	static List<string> Pairs(string path)
+	{
+		string[] l = File.ReadAllLines(path);
+		return Enumerable.Range(0, l.Length / 2).Select(i => l[2 * i].Trim() + "=" + l[2 * i + 1].Trim()).ToList();
 	}
 
 	[Fact]
@@ -246,5 +254,122 @@ public class talveRiaTests
 		vdCircle proxyCircle = (vdCircle)figs[6];
 		Assert.Equal("1;2;0", P(proxyCircle.Center));
 		Assert.Equal(3.0, proxyCircle.Radius);
+	}
+
+	[Fact]
+	public void SaveDXF_WritesEachLayoutsStyleSheetAndOrderedLimitsAndExtents()
+	{
+		vdDocument doc = Open(Data("sample.dxf"));
+		doc.Model.Limits = new Box(new gPoint(0, 0, 0), new gPoint(420, 297, 0));
+		doc.Model.XProperties.Add("VD_EX_PRINTER_DWG_STYLE_SHEET").PropValue = "model.ctb";
+		foreach (string name in new[] { "A", "B" })
+		{
+			vdLayout sheet = doc.LayOuts.Add(name);
+			sheet.XProperties.Add("VD_EX_PRINTER_DWG_STYLE_SHEET").PropValue = name + ".ctb";
+			vdLine line = new vdLine();
+			line.SetUnRegisterDocument(doc);
+			line.setDocumentDefaults();
+			line.StartPoint = new gPoint(10, 20, 0);
+			line.EndPoint = new gPoint(30, 40, 0);
+			sheet.Entities.AddItem(line);
+		}
+		doc.ActiveLayOut = doc.LayOuts.FindName("A");
+		string path = Path.Combine(Path.GetTempPath(), "talveRia_stylesheets.dxf");
+		Assert.True(new vdDXFSAVE().SaveDXF(doc, path));
+
+		List<string> pairs = Pairs(path);
+		Func<string, string, string> group = (layout, code) =>
+			pairs.Skip(pairs.IndexOf("1=" + layout, pairs.IndexOf("100=AcDbLayout"))).First(g => g.StartsWith(code + "="));
+		Assert.Equal(new[] { "10=0.00000000", "11=420.00000000", "14=0.00000000", "15=44.00000000" }, new[] { "10", "11", "14", "15" }.Select(c => group("Model", c)).ToArray());
+		Assert.Equal(new[] { "14=10.00000000", "24=20.00000000", "15=30.00000000", "25=40.00000000" }, new[] { "14", "24", "15", "25" }.Select(c => group("A", c)).ToArray());
+
+		vdDocument back = Open(path);
+		Assert.Equal("model.ctb", back.Model.XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET").PropValue);
+		Assert.Equal("A.ctb", back.LayOuts.FindName("A").XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET").PropValue);
+		Assert.Equal("B.ctb", back.LayOuts.FindName("B").XProperties.FindName("VD_EX_PRINTER_DWG_STYLE_SHEET").PropValue);
+	}
+
+	[Fact]
+	public void SaveDXF_WritesHatchArcEdgesCounterClockwiseWhenTheyFollowOnFromTheLastEnd()
+	{
+		vdDocument doc = new vdDocument();
+		vdPolyhatch h = new vdPolyhatch();
+		h.SetUnRegisterDocument(doc);
+		h.setDocumentDefaults();
+		h.HatchProperties = new vdHatchProperties(VdConstFill.VdFillModeSolid);
+		vdCurves loop = new vdCurves();
+		// a quarter circle from (1,0) to (0,1), then one back from (0,1) to (1,0)
+		loop.Add(new vdArc { Center = new gPoint(0, 0, 0), Radius = 1, StartAngle = 0, EndAngle = Math.PI / 2 });
+		loop.Add(new vdArc { Center = new gPoint(1, 1, 0), Radius = 1, StartAngle = Math.PI, EndAngle = 1.5 * Math.PI });
+		h.PolyCurves.Add(loop);
+		doc.Model.Entities.AddItem(h);
+		string path = Path.Combine(Path.GetTempPath(), "talveRia_hatcharcs.dxf");
+		Assert.True(new vdDXFSAVE().SaveDXF(doc, path));
+
+		List<string> hatch = Pairs(path).SkipWhile(g => g != "0=HATCH").Skip(1).TakeWhile(g => !g.StartsWith("0=")).ToList();
+		Assert.Equal(new[] { "73=1", "73=1" }, hatch.Where(g => g.StartsWith("73=")).ToArray());
+	}
+
+	[Fact]
+	public void LoadDXF_ReadsTraceOutlineLeaderAndMtextDefaults()
+	{
+		string dxf = string.Join("\n", new[] {
+			"0", "SECTION", "2", "ENTITIES",
+			"0", "TRACE", "8", "0", "10", "0", "20", "0", "30", "0", "11", "4", "21", "0", "31", "0",
+			"12", "0", "22", "1", "32", "0", "13", "4", "23", "1", "33", "0",
+			"0", "LEADER", "8", "0", "3", "NOSUCHSTYLE", "71", "1", "72", "0", "76", "2",
+			"10", "0", "20", "0", "30", "0", "10", "5", "20", "5", "30", "0",
+			"0", "MTEXT", "8", "0", "10", "1", "20", "1", "30", "0", "40", "0.5", "1", "Note",
+			"0", "MTEXT", "8", "0", "10", "1", "20", "3", "30", "0", "40", "0.5", "73", "2", "1", "Exact",
+			"0", "ENDSEC", "0", "EOF" });
+		vdDocument doc = new vdDocument();
+		Assert.True(new vdDXFopen().LoadDXF(doc, Encoding.ASCII.GetBytes(dxf)));
+		vdFigure[] figs = doc.Model.Entities.ToArray();
+
+		vdPolyline trace = (vdPolyline)figs[0];
+		Assert.Equal("0;0;0 4;0;0 4;1;0 0;1;0", string.Join(" ", trace.VertexList.Select(v => P(v))));
+
+		vdLeader leader = (vdLeader)figs[1];
+		Assert.Equal("0;0;1", P(new gPoint(leader.ExtrusionVector.x, leader.ExtrusionVector.y, leader.ExtrusionVector.z)));
+		Assert.Equal(2, leader.VertexList.Count);
+
+		Assert.Equal(vdMText.LineSpaceFlag.AtLeast, ((vdMText)figs[2]).LineSpaceStyle);
+		Assert.Equal(vdMText.LineSpaceFlag.Exact, ((vdMText)figs[3]).LineSpaceStyle);
+	}
+
+	[Fact]
+	public void LoadDXF_ReadsBinaryChunksAndUtf8StringsOfABinaryFile()
+	{
+		MemoryStream ms = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(ms);
+		w.Write(Encoding.ASCII.GetBytes("AutoCAD Binary DXF\r\n\u001a\0"));
+		Action<short, string> str = (code, value) => { w.Write(code); w.Write(Encoding.UTF8.GetBytes(value + "\0")); };
+		Action<short, double> dbl = (code, value) => { w.Write(code); w.Write(value); };
+		str(0, "SECTION"); str(2, "ENTITIES");
+		str(0, "ACAD_PROXY_ENTITY"); str(8, "0"); w.Write((short)92); w.Write(68);
+		string hex = "4400000002000000" + "2C00000002000000" + "000000000000F03F" + "0000000000000040" +
+			"0000000000000000" + "0000000000000840" + "0000000000000000" + "0000000000000000" + "000000000000F03F";
+		byte[] graphics = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();
+		w.Write((short)310); w.Write((byte)graphics.Length); w.Write(graphics);
+		str(0, "TEXT"); str(8, "0"); dbl(10, 1); dbl(20, 2); dbl(30, 0); dbl(40, 0.5); str(1, "Kivi Ä 2°");
+		str(0, "LINE"); str(8, "0"); dbl(10, 0); dbl(20, 0); dbl(30, 0); dbl(11, 10); dbl(21, 0); dbl(31, 0);
+		str(0, "ENDSEC"); str(0, "EOF");
+		string path = Path.Combine(Path.GetTempPath(), "talveRia_chunks.dxf");
+		File.WriteAllBytes(path, ms.ToArray());
+
+		List<string> c = Content(Open(path));
+		Assert.Equal(new[] { "vdCircle 0 256 1;2;0 3", "vdText 0 256 Kivi Ä 2° 1;2;0 0.5 Standard", "vdLine 0 256 0;0;0 10;0;0" }, c.Where(s => !s.StartsWith("layer")).ToArray());
+	}
+
+	[Fact]
+	public void FailedLoad_LeavesTheDocumentUnfrozenWithUndoOn()
+	{
+		string text = File.ReadAllText(Data("sample.dxf"));
+		string path = Path.Combine(Path.GetTempPath(), "talveRia_truncated2.dxf");
+		File.WriteAllText(path, text.Substring(0, text.IndexOf("LWPOLYLINE") + 60));
+		vdDocument doc = new vdDocument();
+		Assert.False(new vdDXFopen().LoadDXF(doc, path));
+		Assert.False(doc.FreezeActions);
+		Assert.True(doc.UndoHistory.Enable);
 	}
 }
