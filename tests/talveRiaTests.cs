@@ -319,7 +319,7 @@ public class talveRiaTests
 			"12", "0", "22", "1", "32", "0", "13", "4", "23", "1", "33", "0",
 			"0", "LEADER", "8", "0", "3", "NOSUCHSTYLE", "71", "1", "72", "0", "76", "2",
 			"10", "0", "20", "0", "30", "0", "10", "5", "20", "5", "30", "0",
-			"0", "MTEXT", "8", "0", "10", "1", "20", "1", "30", "0", "40", "0.5", "1", "Note",
+			"0", "MTEXT", "8", "0", "10", "1", "20", "1", "30", "0", "40", "0.5", "11", "0", "21", "1", "31", "0", "1", "Note",
 			"0", "MTEXT", "8", "0", "10", "1", "20", "3", "30", "0", "40", "0.5", "73", "2", "1", "Exact",
 			"0", "ENDSEC", "0", "EOF" });
 		vdDocument doc = new vdDocument();
@@ -333,7 +333,10 @@ public class talveRiaTests
 		Assert.Equal("0;0;1", P(new gPoint(leader.ExtrusionVector.x, leader.ExtrusionVector.y, leader.ExtrusionVector.z)));
 		Assert.Equal(2, leader.VertexList.Count);
 
-		Assert.Equal(vdMText.LineSpaceFlag.AtLeast, ((vdMText)figs[2]).LineSpaceStyle);
+		vdMText note = (vdMText)figs[2];
+		Assert.Equal("0;0;1", P(new gPoint(note.ExtrusionVector.x, note.ExtrusionVector.y, note.ExtrusionVector.z)));
+		Assert.Equal(Math.Round(Math.PI / 2, 6), Math.Round(note.Rotation, 6));
+		Assert.Equal(vdMText.LineSpaceFlag.AtLeast, note.LineSpaceStyle);
 		Assert.Equal(vdMText.LineSpaceFlag.Exact, ((vdMText)figs[3]).LineSpaceStyle);
 	}
 
