@@ -1560,4 +1560,85 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery(new List<string> { "drop trigger if exists TST_PMR_REFUSE", "delete from SO_LOCATION where PROJEKTI = 'TST_PMR'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_PMR'" });
 		}
 	}
+
+	// Going back from the soundings' list to pick an Infra version that carries them all puts back those that the
+	// version picked before leaves out; the file gets them all.
+	[Fact]
+	public void ExportWizardTakesBackSoundingsOfTheVersionPickedAgain()
+	{
+		string file = Path.GetTempFileName();
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.lastProject = "P1";
+				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+				Func<TranferFileWriterWizard, int, string> pick = (w, version) =>
+				{
+					F<DevExpress.XtraEditors.ComboBoxEdit>(w, "comboBoxEditInfraVersion").SelectedIndex = version;
+					Pages(w).Next();
+					return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "InspectionType", "Selected");
+				};
+				List<string> seen = null;
+				User(() => seen = Wizard<TranferFileWriterWizard>(() => mf.menuItemDataTransferExport.PerformClick(),
+					w => pick(w, 0),
+					w =>
+					{
+						Pages(w).Back();
+						return pick(w, 3);
+					},
+					w =>
+					{
+						Pages(w).Next();
+						w.GetType().GetMethod("SetFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file });
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + F<Label>(w, "label1").Text;
+					},
+					w =>
+					{
+						Pages(w).Next();
+						return w.Visible ? "open" : "closed";
+					}));
+				Assert.Equal(new[] {
+					"wpCheckDrillings: pa True; no True; pm False; vp False; tu False",
+					"wpCheckDrillings: pa True; no True; pm True; vp True; tu True",
+					"wpFinish: Siirretty 5 tutkimusta tiedostoon.",
+					"closed" }, seen);
+			}
+			Assert.Equal(5, File.ReadAllLines(file).Count(l => l.StartsWith("TT ")));
+		}
+		finally
+		{
+			File.Delete(file);
+		}
+	}
+
+	// A transfer kept as the data set's XML (.npx) goes into the project as it is.
+	[Fact]
+	public void ImportWizardReadsTransferKeptAsXml()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_NPX', 'x')"));
+		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".npx");
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				new TransferFileReader("FO 2.1 Testi\nXY 6673020.000 386020.000 9.800 T3\nTT VP 14.06.2021 W-23\n14.06.2021 9.00 0.80\n-1\n", DateTime.MinValue, "W0",
+					Config.Transfer_ShowDuplicateErrorMode, mf.dh.soundingTypeSelector, "").ReadEverything().WriteXml(file, System.Data.XmlWriteMode.WriteSchema);
+				Assert.Equal(new[] {
+					"wpTransferFileCheck: T3 vp 14.06.2021 W-23 ",
+					"wpDbConfirm: Valmiina siirtämään 1 tutkimusta tietokantaan.",
+					"wpFinish: 1 tutkimus lisätty.",
+					"closed" }, Import(mf, file, "TST_NPX"));
+			}
+			Assert.Equal("2021-06-14/9.00", ol.SelectSingleValue("select to_char(M.PVM, 'YYYY-MM-DD') || '/' || M.VEDENPINTA from VP_MEASURE M, VP_SOUNDING S "
+				+ "where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_NPX'"));
+		}
+		finally
+		{
+			File.Delete(file);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_NPX'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_NPX'" });
+		}
+	}
 }
