@@ -1641,4 +1641,17 @@ public class CyvovoTests
 			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_NPX'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_NPX'" });
 		}
 	}
+
+	// A metadata search with no sounding type ticked lists the projects whose locations have that metadata.
+	[Fact]
+	public void MetadataSearchWithNoSoundingTypeListsProjects()
+	{
+		using (MainForm mf = Editor())
+		{
+			MainForm.SearchState.SearchSoundingTypes = new System.ComponentModel.BindingList<string>();
+			MainForm.SearchState.Meta = "META1";
+			Assert.Empty(User(mf.dh.load.RefreshTree));
+			Assert.Equal(new[] { "P1" }, mf.mainTree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+		}
+	}
 }
