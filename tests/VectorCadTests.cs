@@ -250,6 +250,30 @@ namespace VectorCadTests
             Assert.Equal(1, raised);
             Assert.Equal(5, Entities().Count);
         }
+
+        // with nothing selected, Bring to front and Send to back reorder the figure picked at the prompt
+        [Fact]
+        public void BringsAPickedFigureToFrontAndSendsItBack()
+        {
+            View();
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 0), P(10, 0), null);
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 5), P(10, 5), null);
+            object first = Entities()[0];
+            Run(() => Menu("mnuBringToFront").PerformClick(), P(5, 0));
+            Assert.Same(first, Entities().Last());
+            Run(() => Menu("mnuSendToBack").PerformClick(), P(5, 0));
+            Assert.Same(first, Entities().First());
+        }
+
+        // closing the window tells VdOnClosed once
+        [Fact]
+        public void TellsOfClosingOnce()
+        {
+            int closed = 0;
+            cad.VdOnClosed += () => closed++;
+            cad.Close();
+            Assert.Equal(1, closed);
+        }
     }
 
     // the AutoCAD backend of the drawing interface, on the AutoCAD stand-in's active document
