@@ -623,6 +623,22 @@ namespace GARNOTROTests
             }
             finally { Directory.SetCurrentDirectory(start); }
         }
+
+        // a graph whose toolbar is turned off before its window shows has no toolbar, and the graph takes its room
+        [Fact]
+        public void GraphHidesItsToolBarBeforeItShows()
+        {
+            using (Form f = new Form())
+            {
+                ZedGraphControlEx z = new ZedGraphControlEx();
+                f.Controls.Add(z);
+                z.ToolBarVisible = false;
+                f.Show();
+                Application.DoEvents();
+                Assert.False(AllControls(z).OfType<ToolBar>().First().Visible);
+                Assert.Equal(0, z.Graph.Top);
+            }
+        }
     }
 }
 
