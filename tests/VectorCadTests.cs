@@ -274,6 +274,16 @@ namespace VectorCadTests
             cad.Close();
             Assert.Equal(1, closed);
         }
+
+        // a property changed twice from an empty value is reported once, without an error
+        [Fact]
+        public void ReportsAPropertyChangedTwiceFromNothingOnce()
+        {
+            MethodInfo changed = typeof(VectorCad).GetMethod("axVDrawProperties_PropertyValueChanged", Any);
+            changed.Invoke(cad, new object[] { "Color", null });
+            changed.Invoke(cad, new object[] { "Color", null });
+            Assert.Single(Field<ListBox>("textWindowList").Items.Cast<string>().Where(x => x.Contains("\"Color\"")));
+        }
     }
 
     // the AutoCAD backend of the drawing interface, on the AutoCAD stand-in's active document
