@@ -1437,4 +1437,221 @@ public class CyvovoTests
 			Directory.Delete(dir, true);
 		}
 	}
+
+	// Add with an id that is taken keeps the dialog open with the editor's word on it; a free id then adds and closes it.
+	[Fact]
+	public void AddProjectFormStaysOpenOnTakenId()
+	{
+		using (MainForm mf = Editor())
+		{
+			DataHandler dh = mf.dh;
+			List<string> seen = new List<string>();
+			try
+			{
+				using (AddProjectForm f = new AddProjectForm(ref dh, true))
+				{
+					string[] ids = { "P1", "TST_ADD2" };
+					int step = 0, ticks = 0;
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 200 };
+					user.Tick += delegate
+					{
+						Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(b => b.GetType().Name == "MessageBoxForm" && b.Visible);
+						if (++ticks > 150)   // 30 s: something went wrong; close rather than hang
+							(box ?? f).Close();
+						else if (box != null)
+						{
+							seen.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+							box.BeginInvoke((Action)((Button)box.Controls[0]).PerformClick);
+						}
+						else if (f.Visible && step < ids.Length)
+						{
+							seen.Add("open");
+							F<TextBox>(f, "textBoxAddProjectProjectId").Text = ids[step++];
+							f.BeginInvoke((Action)F<Button>(f, "buttonAddProjectAdd").PerformClick);
+						}
+					};
+					user.Start();
+					Assert.Equal(DialogResult.OK, dh.topMostDisabler.ShowDialog(f));
+					user.Stop();
+					Assert.Equal(new[] { "open", "Projekti tunnuksella P1 on jo olemassa. Valise jokin muu tunnus.", "open" }, seen);
+					Assert.Equal("TST_ADD2", f.addedProject);
+				}
+				Assert.True(dh.add.CheckIfProjectExists("TST_ADD2"));
+			}
+			finally
+			{
+				mf.ol.ExecuteUpdateQuery("delete from so_project where projtunnus = 'TST_ADD2'");
+			}
+		}
+	}
+
+	// Deleting every measurement row of the shown sounding sets its end depth to 0.
+	[Fact]
+	public void DeletingAllMeasurementRowsZeroesEndDepth()
+	{
+		using (MainForm mf = Editor())
+		{
+			TreeNode p = Node(mf.mainTree.Nodes, "P1");
+			mf.dh.guiOp.SelectSnrInTree(p);
+			TreeNode l = Node(p.Nodes, "1");
+			mf.dh.guiOp.SelectSnrInTree(l);
+			mf.dh.guiOp.SelectSnrInTree(l.Nodes[0]);
+			System.Data.DataSet ds = mf.dh.currentSoundingHandler.SelectedSounding.SoundingDataSet;
+			foreach (System.Data.DataRow r in ds.Tables[mf.dh.currentSoundingHandler.SelectedMeasurementTable].Rows.Cast<System.Data.DataRow>().ToList())
+				r.Delete();
+			Assert.Equal(0m, Convert.ToDecimal(mf.cardViewSoundingRow.GetRowCellValue(0, "PAATTYMISSYV")));
+		}
+	}
+
+	// A location whose number is no number goes when it is ticked for deletion.
+	[Fact]
+	public void LocationWithATextNumberIsDeleted()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_DLT', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_DLT', 'K1', 10, 20, 1)" }));
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				TreeNode p = Node(mf.mainTree.Nodes, "TST_DLT");
+				mf.dh.guiOp.SelectSnrInTree(p);
+				LocationTreeTagObject l = (LocationTreeTagObject)Node(p.Nodes, "K1").Tag;
+				Assert.True(ol.ExecuteUpdateQuery(new DeleteSnrPacket("TST_DLT", l.LocationName, l.DataRow, mf.dh.soundingTypeSelector).DeleteCommand));
+			}
+			Assert.Equal("0", ol.SelectSingleValue("select count(*) from SO_LOCATION where PROJEKTI = 'TST_DLT'"));
+		}
+		finally
+		{
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_DLT'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_DLT'" });
+		}
+	}
+
+	// A screen resistance typed in kN/m is stored once in N/m, also when the first commit is refused by the database
+	// and the user commits again.
+	[Fact]
+	public void ScreenResistanceIsStoredOnceAfterARefusedCommit()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery(new List<string> { "insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_PMR', 'x')",
+			"insert into SO_LOCATION (PROJEKTI, SNR, XKOORD, YKOORD, ZKOORD) values ('TST_PMR', '1', 10, 20, 1)" }));
+		string log = Path.GetTempFileName();
+		ErrorHandler.LogFileOutput lfo = new ErrorHandler.LogFileOutput { LogFile = log };
+		ErrorHandler.AddOutput(lfo);
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				User(mf.toolStripButtonEditModeToggle.PerformClick);
+				Pick(mf, Node(Pick(mf, Node(mf.mainTree.Nodes, "TST_PMR")).Nodes, "1"));
+				Assert.Empty(User(() => Menu(mf.menuItemAdd, "pm")));
+				Type(mf.gridViewMeasure, "KARKIVASTUS", "0.8");
+				Assert.True(ol.ExecuteUpdateQuery("create trigger TST_PMR_REFUSE before insert on PM_MEASURE for each row begin signal sqlstate '45000'; end"));
+				Assert.Equal(new[] { "Haluatko varmasti tallentaa tekemäsi muutokset tietokantaan?", "Kaikkia muutoksia ei voitu tallentaa tietokantaan." }, Save(mf));
+				Assert.True(ol.ExecuteUpdateQuery("drop trigger TST_PMR_REFUSE"));
+				Assert.Single(Save(mf));
+			}
+			Assert.Equal("800.000", ol.SelectSingleValue("select M.KARKIVASTUS from PM_MEASURE M join PM_SOUNDING S on S.TTKEYID = M.TTKEYID where S.PROJEKTI = 'TST_PMR'"));
+		}
+		finally
+		{
+			ErrorHandler.RemoveOutput(lfo);
+			File.Delete(log);
+			ol.ExecuteUpdateQuery(new List<string> { "drop trigger if exists TST_PMR_REFUSE", "delete from SO_LOCATION where PROJEKTI = 'TST_PMR'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_PMR'" });
+		}
+	}
+
+	// Going back from the soundings' list to pick an Infra version that carries them all puts back those that the
+	// version picked before leaves out; the file gets them all.
+	[Fact]
+	public void ExportWizardTakesBackSoundingsOfTheVersionPickedAgain()
+	{
+		string file = Path.GetTempFileName();
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				mf.lastProject = "P1";
+				mf.dh.guiOp.SelectSnrInTree(Node(mf.mainTree.Nodes, "P1"));
+				Func<TranferFileWriterWizard, int, string> pick = (w, version) =>
+				{
+					F<DevExpress.XtraEditors.ComboBoxEdit>(w, "comboBoxEditInfraVersion").SelectedIndex = version;
+					Pages(w).Next();
+					return Pages(w).Page.Name + ": " + Rows((System.Data.DataTable)F<DevExpress.XtraGrid.GridControl>(w, "gcDrillings").DataSource, "InspectionType", "Selected");
+				};
+				List<string> seen = null;
+				User(() => seen = Wizard<TranferFileWriterWizard>(() => mf.menuItemDataTransferExport.PerformClick(),
+					w => pick(w, 0),
+					w =>
+					{
+						Pages(w).Back();
+						return pick(w, 3);
+					},
+					w =>
+					{
+						Pages(w).Next();
+						w.GetType().GetMethod("SetFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w, new object[] { file });
+						Pages(w).Next();
+						return Pages(w).Page.Name + ": " + F<Label>(w, "label1").Text;
+					},
+					w =>
+					{
+						Pages(w).Next();
+						return w.Visible ? "open" : "closed";
+					}));
+				Assert.Equal(new[] {
+					"wpCheckDrillings: pa True; no True; pm False; vp False; tu False",
+					"wpCheckDrillings: pa True; no True; pm True; vp True; tu True",
+					"wpFinish: Siirretty 5 tutkimusta tiedostoon.",
+					"closed" }, seen);
+			}
+			Assert.Equal(5, File.ReadAllLines(file).Count(l => l.StartsWith("TT ")));
+		}
+		finally
+		{
+			File.Delete(file);
+		}
+	}
+
+	// A transfer kept as the data set's XML (.npx) goes into the project as it is.
+	[Fact]
+	public void ImportWizardReadsTransferKeptAsXml()
+	{
+		OracleLink ol = Link(new ErrorHandler());
+		Assert.True(ol.ExecuteUpdateQuery("insert into SO_PROJECT (PROJTUNNUS, NIMI) values ('TST_NPX', 'x')"));
+		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".npx");
+		try
+		{
+			using (MainForm mf = Editor())
+			{
+				new TransferFileReader("FO 2.1 Testi\nXY 6673020.000 386020.000 9.800 T3\nTT VP 14.06.2021 W-23\n14.06.2021 9.00 0.80\n-1\n", DateTime.MinValue, "W0",
+					Config.Transfer_ShowDuplicateErrorMode, mf.dh.soundingTypeSelector, "").ReadEverything().WriteXml(file, System.Data.XmlWriteMode.WriteSchema);
+				Assert.Equal(new[] {
+					"wpTransferFileCheck: T3 vp 14.06.2021 W-23 ",
+					"wpDbConfirm: Valmiina siirtämään 1 tutkimusta tietokantaan.",
+					"wpFinish: 1 tutkimus lisätty.",
+					"closed" }, Import(mf, file, "TST_NPX"));
+			}
+			Assert.Equal("2021-06-14/9.00", ol.SelectSingleValue("select to_char(M.PVM, 'YYYY-MM-DD') || '/' || M.VEDENPINTA from VP_MEASURE M, VP_SOUNDING S "
+				+ "where M.TTKEYID = S.TTKEYID and S.PROJEKTI = 'TST_NPX'"));
+		}
+		finally
+		{
+			File.Delete(file);
+			ol.ExecuteUpdateQuery(new List<string> { "delete from SO_LOCATION where PROJEKTI = 'TST_NPX'", "delete from SO_PROJECT where PROJTUNNUS = 'TST_NPX'" });
+		}
+	}
+
+	// A metadata search with no sounding type ticked lists the projects whose locations have that metadata.
+	[Fact]
+	public void MetadataSearchWithNoSoundingTypeListsProjects()
+	{
+		using (MainForm mf = Editor())
+		{
+			MainForm.SearchState.SearchSoundingTypes = new System.ComponentModel.BindingList<string>();
+			MainForm.SearchState.Meta = "META1";
+			Assert.Empty(User(mf.dh.load.RefreshTree));
+			Assert.Equal(new[] { "P1" }, mf.mainTree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+		}
+	}
 }

@@ -250,6 +250,40 @@ namespace VectorCadTests
             Assert.Equal(1, raised);
             Assert.Equal(5, Entities().Count);
         }
+
+        // with nothing selected, Bring to front and Send to back reorder the figure picked at the prompt
+        [Fact]
+        public void BringsAPickedFigureToFrontAndSendsItBack()
+        {
+            View();
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 0), P(10, 0), null);
+            Run(() => Menu("mnuLine").PerformClick(), P(0, 5), P(10, 5), null);
+            object first = Entities()[0];
+            Run(() => Menu("mnuBringToFront").PerformClick(), P(5, 0));
+            Assert.Same(first, Entities().Last());
+            Run(() => Menu("mnuSendToBack").PerformClick(), P(5, 0));
+            Assert.Same(first, Entities().First());
+        }
+
+        // closing the window tells VdOnClosed once
+        [Fact]
+        public void TellsOfClosingOnce()
+        {
+            int closed = 0;
+            cad.VdOnClosed += () => closed++;
+            cad.Close();
+            Assert.Equal(1, closed);
+        }
+
+        // a property changed twice from an empty value is reported once, without an error
+        [Fact]
+        public void ReportsAPropertyChangedTwiceFromNothingOnce()
+        {
+            MethodInfo changed = typeof(VectorCad).GetMethod("axVDrawProperties_PropertyValueChanged", Any);
+            changed.Invoke(cad, new object[] { "Color", null });
+            changed.Invoke(cad, new object[] { "Color", null });
+            Assert.Single(Field<ListBox>("textWindowList").Items.Cast<string>().Where(x => x.Contains("\"Color\"")));
+        }
     }
 
     // the AutoCAD backend of the drawing interface, on the AutoCAD stand-in's active document
@@ -297,6 +331,18 @@ namespace VectorCadTests
             // an erased entity cannot be opened any more, as in AutoCAD
             Assert.ThrowsAny<Exception>(() => u.GetObjectFromId(line));
             Assert.NotNull(u.GetObjectFromId(poly));
+        }
+
+        [Fact]
+        public void ReadsBackTheAlignmentPointOfAnAlignedText()
+        {
+            GARNOTRO.Base.Drawing.AutocadInterface acad = new GARNOTRO.Base.Drawing.AutocadInterface();
+            GARNOTRO.Base.Drawing.Entity.Text text = new GARNOTRO.Base.Drawing.Entity.Text("Hello", new VidLibNet.Point3d(5, 5, 0), 2.0);
+            text.HorJustify = GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.ALIGNED;
+            text.AlignmentPoint = new VidLibNet.Point3d(15, 5, 0);
+            GARNOTRO.Base.Drawing.Entity.Text back = (GARNOTRO.Base.Drawing.Entity.Text)acad.Utility.GetObjectFromId(acad.Renderer.Draw(text, new GARNOTRO.Base.Drawing.RenderSettings("0")));
+            Assert.Equal(GARNOTRO.Base.Drawing.Entity.Text.HorJustifyType.ALIGNED, back.HorJustify);
+            Assert.Equal(new[] { 15.0, 5.0 }, new[] { back.AlignmentPoint.X, back.AlignmentPoint.Y });
         }
     }
 }
