@@ -848,7 +848,7 @@ public class CyvovoTests
 				Func<string, List<VDrawI5.vdFigure>> on = layer => entities.Cast<VDrawI5.vdFigure>().Where(f => f.LayerName == layer).ToList();
 				List<string> texts = on("GEOIMAGE_TEXT").Cast<VDrawI5.vdText>().Select(t => t.TextString).ToList();
 				Assert.Subset(new HashSet<string>(texts), new HashSet<string> { "Paino", "Puolikierrokset", "200", "Karkivastus", "Vaippakitka", "100", "Sa", "Hk", "NO1001  #0.063 35 %", "KI", "TI" });
-				Assert.Equal(3, texts.Count(t => t == "A1"));		// #25: the location's point id above each type's diagram
+				Assert.Equal(3, texts.Count(t => t == "A1"));		// the location's point id above each type's diagram
 				// the half-turns: 10 ... 200 at 0.2 ... 6.0 m on a 4-unit axis to 200, 2 units a metre
 				double[][] halfTurns = on("GEOIMAGE_CURVE").Cast<VDrawI5.vdPolyline>().Select(c => (double[,])c.VertexList)
 					.Select(v => new[] { v[3, 0] - v[0, 0], v[0, 1] - v[3, 1] }).ToArray();
@@ -1045,7 +1045,7 @@ public class CyvovoTests
 					},
 					w =>
 					{
-						Action done = AnswerFileDialog(file + ".csv");		// #25: the log names the VP whose readings were saved
+						Action done = AnswerFileDialog(file + ".csv");		// the log names the VP whose readings were saved
 						F<DevExpress.XtraEditors.SimpleButton>(w, "simpleButtonSaveLogFile").PerformClick();
 						done();
 						Pages(w).Next();
@@ -1329,7 +1329,7 @@ public class CyvovoTests
 			string pdf = Path.Combine(dir, "diagram_1.pdf");
 			Assert.True(File.Exists(pdf));
 			Assert.True(DarkPixels(pdf) > 100, "the page shows no diagram");
-			Assert.Equal(3, Run("pdftotext", "\"" + pdf + "\" -").Split(new[] { "A1" }, StringSplitOptions.None).Length - 1);		// #25: the location's point id on each diagram
+			Assert.Equal(3, Run("pdftotext", "\"" + pdf + "\" -").Split(new[] { "A1" }, StringSplitOptions.None).Length - 1);		// the location's point id on each diagram
 		}
 		finally
 		{
@@ -1370,7 +1370,7 @@ public class CyvovoTests
 		}
 	}
 
-	// #27 item: P1 written by the export wizard and read into another project by the import wizard keeps each sounding's
+	// P1 written by the export wizard and read into another project by the import wizard keeps each sounding's
 	// end depth as the editor gives it: a sample's or layer's lower end where the last row is a range.
 	[Fact]
 	public void ImportWizardKeepsEndDepthOfRangeSoundings()
@@ -1397,7 +1397,7 @@ public class CyvovoTests
 		}
 	}
 
-	// #27 item: the command-line export with -singlefiles writes a second PA of a point into a file of its own, and counts
+	// the command-line export with -singlefiles writes a second PA of a point into a file of its own, and counts
 	// what it wrote.
 	[Fact]
 	public void CommandLineSingleFilesKeepEverySounding()

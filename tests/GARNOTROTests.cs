@@ -562,7 +562,7 @@ namespace GARNOTROTests
             Assert.StartsWith("Error: Could not download URL", root2.DropDownItems[0].Text);
         }
 
-        // #26 item: a DXF block file keeps its attribute definitions for the insert's values, and its own SOUND insert its attributes
+        // a DXF block file keeps its attribute definitions for the insert's values, and its own SOUND insert its attributes
         [Fact]
         public void InsertsADxfBlockWithAttributes()
         {
@@ -581,7 +581,7 @@ namespace GARNOTROTests
             Assert.Equal("K-17", sound.GetAttribValue("ID"));
         }
 
-        // #26 item: with end point snap a click 3 pixels from an arc's start gives the start point
+        // with end point snap a click 3 pixels from an arc's start gives the start point
         [Fact]
         public void SnapsToAnArcsEndPoints()
         {

@@ -200,7 +200,7 @@ namespace VectorCadTests
             return () => { if (made && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop); };
         }
 
-        // #26 item: File > Open of a .dxf shows its figures and the insert's attribute values; an unreadable file leaves the drawing
+        // File > Open of a .dxf shows its figures and the insert's attribute values; an unreadable file leaves the drawing
         [Fact]
         public void OpensADxfDrawing()
         {
@@ -217,7 +217,7 @@ namespace VectorCadTests
             Assert.Equal(dxf, ax.ActiveDocument.FileName);
         }
 
-        // #26 item: a drawing opened from a .dxf and saved as .dxf, .vdf and .vdi is written by the plug-ins and reads back the same
+        // a drawing opened from a .dxf and saved as .dxf, .vdf and .vdi is written by the plug-ins and reads back the same
         [Fact]
         public void SavesDxfVdfAndVdiDrawings()
         {
@@ -236,7 +236,7 @@ namespace VectorCadTests
             }
         }
 
-        // #26 item: with a template, File > Open raises AfterOpenDocument once, though its handler opens the template
+        // with a template, File > Open raises AfterOpenDocument once, though its handler opens the template
         [Fact]
         public void OpensWithATemplateOnce()
         {
