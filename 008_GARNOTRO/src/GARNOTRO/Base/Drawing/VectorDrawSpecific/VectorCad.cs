@@ -341,7 +341,7 @@ public partial class VectorCad : System.Windows.Forms.Form
 
 			MenuCommandStarted(sender);
 
-			// Note: Patch for issue AN-1326 (when command is running & X - close was clicked -
+			// Note: Cancels the running command explicitly (when command is running & X - close was clicked -
 		    // command is canceled explicitly but  the CancelEvent doesn't sent to command properly.)
 		    //
 			VDPro.CommandAction.Cancel();
