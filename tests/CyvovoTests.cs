@@ -284,7 +284,7 @@ public class CyvovoTests
 		}
 	}
 
-	// issue 18: the editor's data jobs through its menus, dialogs and handlers on the test database
+	// the editor's data jobs through its menus, dialogs and handlers on the test database
 
 	// The user's part while the editor runs job: each message box is answered with its first button (Yes, OK)
 	// and its text kept; each other window that shows is handed to dialog once per showing.
@@ -569,7 +569,7 @@ public class CyvovoTests
 		}
 	}
 
-	// issue 22: Web publishing and its administration
+	// Web publishing and its administration
 	// Tiedonsiirto > Soundings Web -julkaisu publishes the ticked projects (one without coordinates is logged as an
 	// error instead); the administration window opens on that error, clears the log and removes a selected project.
 	[Fact]
@@ -647,7 +647,7 @@ public class CyvovoTests
 		}
 	}
 
-	// Issue 21 [editor-search-map]
+	// the editor's search and its map
 
 	// Alue...: a rectangle picked on the map (two clicks) and OK limit the project tree at once to the locations inside it.
 	[Fact]
@@ -739,7 +739,7 @@ public class CyvovoTests
 		}
 	}
 
-	// issue 20: sounding diagrams, grain size and water graphs
+	// sounding diagrams, grain size and water graphs
 	static TreeNode Sounding(MainForm mf, string snr, string type)
 	{
 		TreeNode p = Node(mf.mainTree.Nodes, "P1");
@@ -889,7 +889,7 @@ public class CyvovoTests
 		}
 	}
 
-	// issue 19: Infra transfer files through the import and export wizards and the command-line export.
+	// Infra transfer files through the import and export wizards and the command-line export.
 	static readonly string Kolme = Path.Combine(Path.GetDirectoryName(typeof(CyvovoTests).Assembly.Location), "data", "cyvovo", "kolme.npinf");
 
 	// The user's part in a wizard that open shows modally: on the form's own thread, one step a tick on the shown wizard;
@@ -1197,7 +1197,7 @@ public class CyvovoTests
 		}
 	}
 
-	// follow-up of issue 20: grain size of a new sample, text rows of two soundings
+	// grain size of a new sample, text rows of two soundings
 	// A sample whose LABOR has no curve yet gets one in edit mode: the rows the grid adds for the mesh sizes are
 	// keyed by the database to the sample's sounding, saved, and shown again after the sounding is picked anew.
 	[Fact]
@@ -1258,7 +1258,7 @@ public class CyvovoTests
 		}
 	}
 
-	// issue 17: the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
+	// the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
 
 	// Answers the next file dialog with the path once it shows, as the user would type it and press its button. The
 	// dialog starts in the desktop folder when the folder it last showed is gone: a desktop folder is made for it

@@ -247,7 +247,7 @@ public class NPSoundingsCommonTests
 		Assert.Equal("1203", Common.RemoveEverythingButMatching("NO-12/03", "[0-9]+"));
 	}
 
-	// issue 19: an Infra transfer file read into an InternalDatabase and written back holds the same lines: a TT after
+	// an Infra transfer file read into an InternalDatabase and written back holds the same lines: a TT after
 	// -1 is a sounding of its own at the same location, text lines and end codes stay with their sounding, measurement
 	// lines fill the value columns; the file has no byte-order mark, and a progress answer false stops the write.
 	[Fact]

@@ -215,7 +215,7 @@ public class VectorDrawProfessionalControlTests
 		Assert.Empty(doc.Selections);
 	}
 
-	// issue 16: the control saves the formats its save filter offers through the engine's plug-ins
+	// the control saves the formats its save filter offers through the engine's plug-ins
 	[Fact]
 	public void DrawingSavedAsPdfShowsOnItsPage()
 	{
@@ -246,7 +246,7 @@ public class VectorDrawProfessionalControlTests
 		Directory.Delete(dir, true);
 	}
 
-	// issue 15: the .vdf/.vdi format keeps every record kind that OpenVDF.ObjectCode names
+	// the .vdf/.vdi format keeps every record kind that OpenVDF.ObjectCode names
 	static T Put<T>(vdDocument doc, vdEntities list, T f) where T : vdFigure
 	{
 		f.SetUnRegisterDocument(doc);
