@@ -246,8 +246,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "40");
-                AddRecord((int)1040, mylead.ScaleOverall);
+                AddRecord(1070, "40");
+                AddRecord(1040, mylead.ScaleOverall);
             }
             if (mylead.ArrowSize != 0.2)
             {
@@ -255,8 +255,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "41"); //$DIMASZ
-                AddRecord((int)1040, mylead.ArrowSize);
+                AddRecord(1070, "41"); //$DIMASZ
+                AddRecord(1040, mylead.ArrowSize);
             }
             if (mylead.TextOffset!=0.09)
             {
@@ -264,8 +264,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "147"); //$DIMGAP
-                AddRecord((int)1040, mylead.TextOffset);
+                AddRecord(1070, "147"); //$DIMGAP
+                AddRecord(1040, mylead.TextOffset);
             }
             //save textisabove property
             if (mylead.TextIsAbove == VdConstDimTextVerJust.DimVerJustCenter)
@@ -274,10 +274,10 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "77"); //$DIMTAD
-                AddRecord((int)1070, "0");
+                AddRecord(1070, "77"); //$DIMTAD
+                AddRecord(1070, "0");
             }
-            if (writespecial) AddRecord((int)1002, "}");
+            if (writespecial) AddRecord(1002, "}");
         }
         private void addDimOvewriteValues(vdDimension mydim)
 	    {
@@ -286,8 +286,8 @@ namespace talveRia
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_SCALEFACTOR)))
             {
                 adddimovewriteheader(); writespecial = true;
-		        AddRecord((int)1070, "40");
-                AddRecord((int)1040, mydim.ScaleFactor);
+		        AddRecord(1070, "40");
+                AddRecord(1040, mydim.ScaleFactor);
             }
             //$DIMASZ          41
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_ARROWSZ)))
@@ -296,8 +296,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "41");
-                AddRecord((int)1040, mydim.ArrowSize);
+                AddRecord(1070, "41");
+                AddRecord(1040, mydim.ArrowSize);
             }
             //$DIMTXT         140
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTHEIGHT)))
@@ -306,8 +306,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "140");
-                AddRecord((int)1040, mydim.TextHeight);
+                AddRecord(1070, "140");
+                AddRecord(1040, mydim.TextHeight);
             }
             //$DIMGAP         147
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTDIST)))
@@ -316,8 +316,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "147");
-                AddRecord((int)1040, mydim.TextDist);
+                AddRecord(1070, "147");
+                AddRecord(1040, mydim.TextDist);
             }
             //$DIMTIH        280
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTHORROTATION)))
@@ -326,8 +326,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "280");
-                AddRecord((int)1070, mydim.TextHorRotation.GetHashCode().ToString());
+                AddRecord(1070, "280");
+                AddRecord(1070, mydim.TextHorRotation.GetHashCode().ToString());
             }
             //$DIMTAD   77
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTVERJUST)))
@@ -336,8 +336,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "77");
-                AddRecord((int)1070, mydim.TextVerJust.GetHashCode().ToString());
+                AddRecord(1070, "77");
+                AddRecord(1070, mydim.TextVerJust.GetHashCode().ToString());
             }
             //$DIMTOH        73
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTLINEALIGNED)))
@@ -346,8 +346,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "73");
-                AddRecord((int)1070, mydim.TextHorRotation.GetHashCode().ToString());
+                AddRecord(1070, "73");
+                AddRecord(1070, mydim.TextHorRotation.GetHashCode().ToString());
             }
             //$DIMCLRT       178
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TEXTCOLOR)))
@@ -356,8 +356,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "178");
-                AddRecord((int)1070, fixColor(mydim.TextColor));
+                AddRecord(1070, "178");
+                AddRecord(1070, fixColor(mydim.TextColor));
             }
             //$DIMCLRE       177 
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_EXTLINECOLOR)))
@@ -366,8 +366,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "177");
-                AddRecord((int)1070, fixColor(mydim.ExtLineColor));
+                AddRecord(1070, "177");
+                AddRecord(1070, fixColor(mydim.ExtLineColor));
             }
             //$DIMEXE       44
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_EXTLINE1POINTDIST)))
@@ -376,8 +376,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "44");
-                AddRecord((int)1040, mydim.ExtLineDist1);
+                AddRecord(1070, "44");
+                AddRecord(1040, mydim.ExtLineDist1);
             }
             //$DIME 42
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_EXTLINE2POINTDIST)))
@@ -386,8 +386,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "42");
-                AddRecord((int)1040, mydim.ExtLineDist2);
+                AddRecord(1070, "42");
+                AddRecord(1040, mydim.ExtLineDist2);
             }
             //$DIMSE1 75
             //$DIMSE2 76
@@ -398,11 +398,11 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "75");
-                AddRecord((int)1070, mydim.ExtLineVisible.GetHashCode().ToString());
+                AddRecord(1070, "75");
+                AddRecord(1070, mydim.ExtLineVisible.GetHashCode().ToString());
 
-                AddRecord((int)1070, "76");
-                AddRecord((int)1070, mydim.ExtLineVisible.GetHashCode().ToString());
+                AddRecord(1070, "76");
+                AddRecord(1070, mydim.ExtLineVisible.GetHashCode().ToString());
             }
             //$DIMDEC 271
             //$DIMTDEC 272
@@ -412,11 +412,11 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "271");
-                AddRecord((int)1070, mydim.DecimalPrecision.ToString());
+                AddRecord(1070, "271");
+                AddRecord(1070, mydim.DecimalPrecision.ToString());
 
-                AddRecord((int)1070, "272");
-                AddRecord((int)1070, mydim.DecimalPrecision.ToString());
+                AddRecord(1070, "272");
+                AddRecord(1070, mydim.DecimalPrecision.ToString());
             }
             //$DIMLFAC 144
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_DISTSCALEFACTOR)))
@@ -425,8 +425,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "144");
-                AddRecord((int)1040, mydim.LinearScaleFactor);
+                AddRecord(1070, "144");
+                AddRecord(1040, mydim.LinearScaleFactor);
             }
             //$DIMLWD 282
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_LINEVISIBLE)))
@@ -435,8 +435,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "282");
-                AddRecord((int)1070, mydim.LineIsInvisible.GetHashCode().ToString());
+                AddRecord(1070, "282");
+                AddRecord(1070, mydim.LineIsInvisible.GetHashCode().ToString());
             }
             //$DIMLUNIT 277
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_UNITS)))
@@ -445,8 +445,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "277");
-                AddRecord((int)1070, mydim.DimLunit.GetHashCode().ToString());
+                AddRecord(1070, "277");
+                AddRecord(1070, mydim.DimLunit.GetHashCode().ToString());
             }
             //$DIMAUNIT 275
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_ANGLEUNITS)))
@@ -455,8 +455,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "275");
-                AddRecord((int)1070, mydim.DimAunit.GetHashCode().ToString());
+                AddRecord(1070, "275");
+                AddRecord(1070, mydim.DimAunit.GetHashCode().ToString());
             }
             //$DIMADEC 179
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_ANGLEDECIMALPRECISION)))
@@ -465,8 +465,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "179");
-                AddRecord((int)1070, mydim.DimAdec.ToString());
+                AddRecord(1070, "179");
+                AddRecord(1070, mydim.DimAdec.ToString());
             }
             //$DIMTOL 71
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TOLERANCE)))
@@ -475,8 +475,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "71");
-                AddRecord((int)1070, mydim.DimTol.GetHashCode().ToString());
+                AddRecord(1070, "71");
+                AddRecord(1070, mydim.DimTol.GetHashCode().ToString());
             }
             //$DIMTP 47
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TOLERANCEPOS)))
@@ -485,8 +485,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "47");
-                AddRecord((int)1040, mydim.DimTp);
+                AddRecord(1070, "47");
+                AddRecord(1040, mydim.DimTp);
             }
             //$DIMTM 48
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_TOLERANCENEG)))
@@ -495,8 +495,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "48");
-                AddRecord((int)1040, mydim.DimTm);
+                AddRecord(1070, "48");
+                AddRecord(1040, mydim.DimTm);
             }
             //$DIMZIN 78, 284
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_SUPRESSZEROES)))
@@ -505,10 +505,10 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "78");
-                AddRecord((int)1070, mydim.DimZin.GetHashCode().ToString());
-                AddRecord((int)1070, "284");
-                AddRecord((int)1070, mydim.DimZin.GetHashCode().ToString());
+                AddRecord(1070, "78");
+                AddRecord(1070, mydim.DimZin.GetHashCode().ToString());
+                AddRecord(1070, "284");
+                AddRecord(1070, mydim.DimZin.GetHashCode().ToString());
             }
             //$DIMAZIN 79
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_SUPRESSANGLEZERO)))
@@ -517,8 +517,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "79");
-                AddRecord((int)1070, mydim.DimaZin.GetHashCode().ToString());
+                AddRecord(1070, "79");
+                AddRecord(1070, mydim.DimaZin.GetHashCode().ToString());
             }
             //$DIMPOST 3, 7
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_POSTSTRING)))
@@ -527,8 +527,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "3");
-                AddRecord((int)1000, mydim.PostString);
+                AddRecord(1070, "3");
+                AddRecord(1000, mydim.PostString);
             }
             //$DIMCLRD 176
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_LINECOLOR)))
@@ -537,8 +537,8 @@ namespace talveRia
                 {
                     adddimovewriteheader(); writespecial = true;
                 }
-                AddRecord((int)1070, "176");
-                AddRecord((int)1070, fixColor(mydim.PenColor));
+                AddRecord(1070, "176");
+                AddRecord(1070, fixColor(mydim.PenColor));
             }
             //$DIMBLK    342
             if ((mydim.HasOverwritevalue(vdDimension.DimOverWrite.OVERWRITE_ARROWBLOCK)) && (mydim.ArrowBlock != null))
@@ -548,15 +548,15 @@ namespace talveRia
                     adddimovewriteheader(); writespecial = true;
                 }
 
-                AddRecord((int)1070, "342");
+                AddRecord(1070, "342");
                 string handle;
                 handle = BlockHandles.FindHandleFromBlockTable(mydim.ArrowBlock.Name);
                 if (handle == "")
                     handle = BlockHandles.FindHandleFromBlockTable("VDDIM_NONE");
 
-                AddRecord((int)1005, handle);
+                AddRecord(1005, handle);
             }
-            if (writespecial) AddRecord((int)1002, "}");
+            if (writespecial) AddRecord(1002, "}");
 	    }
 
         private long calcall()

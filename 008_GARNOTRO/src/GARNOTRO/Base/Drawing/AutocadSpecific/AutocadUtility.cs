@@ -200,7 +200,7 @@ namespace GARNOTRO.Base.Drawing.AutocadSpecific
 
                 foreach (string appName in filter.XdataAppNames)
                 {
-                    acadFilter.Add(new TypedValue((int)1001, appName));
+                    acadFilter.Add(new TypedValue(1001, appName));
                 }
 
                 acadFilter.Add(new TypedValue((int)DxfCode.Operator, "OR>"));
