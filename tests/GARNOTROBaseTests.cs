@@ -11,7 +11,7 @@ using Host = AcadHost.Host;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of 007_GARNOTROBase, called through the host example (AcadHost) with the AutoCAD stand-in.
+// The jobs of GARNOTROBase, called through the host example (AcadHost) with the AutoCAD stand-in.
 // The database tests need the MariaDB server of stubs/OracleClient/mariadb.sh (TNS_ADMIN, else out/mariadb).
 public class GARNOTROBaseTests
 {
