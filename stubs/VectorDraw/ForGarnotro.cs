@@ -1,4 +1,4 @@
-// Stands in for the parts of the .NET drawing engine that 008_GARNOTRO calls: the print object (vdPrint), the
+// Stands in for the parts of the .NET drawing engine that GARNOTRO calls: the print object (vdPrint), the
 // image definition's bytes (vdImageDef),
 // the colour dialog (Dialogs.frmColor) and the
 // property grid control (vdPropertyGrid.vdPropertyGrid).
