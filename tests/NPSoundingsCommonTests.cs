@@ -8,7 +8,7 @@ using Cyvovo.Beldalio.NPSoundings.Common;
 using Xunit;
 
 // The data layer against the MariaDB server of stubs/OracleClient/mariadb.sh (TNS_ADMIN, else
-// out/mariadb) with the schema and sample data of 009_Cyvovo/db. SQL strings marked "009" are
+// out/mariadb) with the schema and sample data of Cyvovo/db. SQL strings marked "009" are
 // the editor's own.
 public class NPSoundingsCommonTests
 {

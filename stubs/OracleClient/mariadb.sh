@@ -49,7 +49,7 @@ CREATE USER IF NOT EXISTS '$user'@'127.0.0.1' IDENTIFIED BY '$pass';
 GRANT ALL ON $db.* TO '$user'@'localhost';
 GRANT ALL ON $db.* TO '$user'@'127.0.0.1';
 SQL
-	for f in "$root"/009_Cyvovo/db/*.sql; do
+	for f in "$root"/Cyvovo/db/*.sql; do
 		[ -f "$f" ] || continue
 		mariadb --no-defaults -S "$sock" -u root "$db" <"$f"
 	done
