@@ -215,11 +215,9 @@ namespace GARNOTRO.Base {
                     DBConnInfo conninfo = connections[connectionId];
                     ResultBuffer p = new ResultBuffer();
                     p.Add(new TypedValue((int)LispDataType.ListBegin));
-                    // 5005 is the code of LispDataType.Text, so each value reaches Lisp as a
-                    // string.
-                    p.Add(new TypedValue(5005, conninfo.user));
-                    p.Add(new TypedValue(5005, conninfo.password));
-                    p.Add(new TypedValue(5005, conninfo.datasource));
+                    p.Add(new TypedValue((int)LispDataType.Text, conninfo.user));
+                    p.Add(new TypedValue((int)LispDataType.Text, conninfo.password));
+                    p.Add(new TypedValue((int)LispDataType.Text, conninfo.datasource));
                     p.Add(new TypedValue((int)LispDataType.ListEnd));
                     return p;
                 } else {
@@ -336,8 +334,8 @@ namespace GARNOTRO.Base {
                 } else {
                     ResultBuffer p = new ResultBuffer();
                     p.Add(new TypedValue((int)LispDataType.ListBegin));
-                    p.Add(new TypedValue(5005, viduser));
-                    p.Add(new TypedValue(5005, vidpasswd));
+                    p.Add(new TypedValue((int)LispDataType.Text, viduser));
+                    p.Add(new TypedValue((int)LispDataType.Text, vidpasswd));
                     p.Add(new TypedValue((int)LispDataType.ListEnd));
                     return p;
                 }
