@@ -140,10 +140,8 @@ namespace Cyvovo.Beldalio.NPSoundingsEditor
             string dateQueryPart = dh.soundingTypeSelector.DateSubQuery(MainForm.SearchState.Interval, MainForm.SearchState.LastExport);
             if (dateQueryPart != "") { specialWhereParts.Add(dateQueryPart); }
 
-            specialWhereParts.RemoveAll(p => p == "()");
+            specialWhereParts.RemoveAll(p => p == "()"); //in case symbolnames are empty
             where += String.Join(" and ", specialWhereParts.ToArray());
-
-            where = where.Replace("where ()", "").Replace("and ()", ""); //in case symbolnames are empty
 
             // cant return "where" without anything to go with it
             if (where.Length < 7) { return ""; }
