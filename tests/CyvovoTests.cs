@@ -1263,7 +1263,7 @@ public class CyvovoTests
 	// Answers the next file dialog with the path once it shows, as the user would type it and press its button. The
 	// dialog starts in the desktop folder when the folder it last showed is gone: a desktop folder is made for it
 	// when there is none (and the returned action removes it again).
-	static Action AnswerFileDialog(string path)
+	internal static Action AnswerFileDialog(string path)
 	{
 		string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 		bool made = !Directory.Exists(desktop);

@@ -180,32 +180,12 @@ namespace VectorCadTests
             return file;
         }
 
-        // answers the file dialog that opens next with the path; the dialog falls back to the desktop folder, made for it
-        // when missing, and the returned action removes it again
-        static Action AnswerFileDialog(string path)
-        {
-            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-            bool made = !Directory.Exists(desktop);
-            Directory.CreateDirectory(desktop);
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.OfType<Form>().LastOrDefault(x => x.Visible && x.Controls.OfType<ComboBox>().Any(c => c.DropDownStyle == ComboBoxStyle.DropDown));
-                if (f == null) return;
-                t.Dispose();
-                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick);
-            };
-            t.Start();
-            return () => { if (made && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop); };
-        }
-
         // File > Open of a .dxf shows its figures and the insert's attribute values; an unreadable file leaves the drawing
         [Fact]
         public void OpensADxfDrawing()
         {
             string dxf = SoundDxf();
-            Action done = AnswerFileDialog(dxf);
+            Action done = CyvovoTests.AnswerFileDialog(dxf);
             Menu("mnuOpen").PerformClick();
             done();
             Assert.Equal(new[] { "VDLINE", "VDCIRCLE", "VDARC", "VDTEXT", "VDINSERT" }, Entities().Cast<VDrawI5.vdFigure>().Select(f => f.Type));
@@ -244,7 +224,7 @@ namespace VectorCadTests
             cad.TemplateFiles.Add(dxf);
             int raised = 0;
             cad.AfterOpenCadDocument += (s, e) => raised++;
-            Action done = AnswerFileDialog(dxf);
+            Action done = CyvovoTests.AnswerFileDialog(dxf);
             Menu("mnuOpen").PerformClick();
             done();
             Assert.Equal(1, raised);
