@@ -94,7 +94,6 @@ namespace GARNOTRO.Base
                     using (StreamWriter file = new StreamWriter(filename, app, Encoding.GetEncoding(1252)))
                     {
                         file.Write(sb.ToString());
-                        file.Close();
                     }
                     return 1;
                 }
