@@ -375,4 +375,49 @@ public class talveRiaTests
 		Assert.False(doc.FreezeActions);
 		Assert.True(doc.UndoHistory.Enable);
 	}
+
+	[Fact]
+	public void LoadDXF_ReadsTheHatchPathAfterASplineEdge()
+	{
+		string dxf = string.Join("\n", new[] {
+			"0", "SECTION", "2", "ENTITIES",
+			"0", "HATCH", "8", "0", "10", "0", "20", "0", "30", "0", "2", "SOLID", "70", "1", "71", "1", "91", "2",
+			"92", "1", "93", "2", "72", "1", "10", "0", "20", "0", "11", "4", "21", "0",
+			"72", "4", "94", "2", "73", "0", "74", "0", "95", "6", "96", "3",
+			"40", "0", "40", "0", "40", "0", "40", "1", "40", "1", "40", "1", "10", "4", "20", "0", "10", "4", "20", "4", "10", "0", "20", "0",
+			"97", "1", "330", "1F",
+			"92", "2", "72", "0", "73", "1", "93", "3", "10", "10", "20", "0", "10", "14", "20", "0", "10", "12", "20", "3", "97", "0",
+			"75", "0", "76", "1", "98", "0",
+			"0", "ENDSEC", "0", "EOF" });
+		vdDocument doc = new vdDocument();
+		Assert.True(new vdDXFopen().LoadDXF(doc, Encoding.ASCII.GetBytes(dxf)));
+		vdPolyhatch h = doc.Model.Entities.OfType<vdPolyhatch>().Single();
+		Assert.Equal(2, h.PolyCurves.Count);
+		Assert.Equal(new[] { "vdLine", "vdPolyline" }, h.PolyCurves[0].Select(c => c.GetType().Name).ToArray());
+	}
+
+	[Fact]
+	public void LoadDXF_ReadsDimensionKindsOrdinateAxesAndTheAngularSector()
+	{
+		Func<int, string[], string[]> dim = (type, points) => new[] { "0", "DIMENSION", "8", "0", "3", "Standard", "70", type.ToString() }.Concat(points).ToArray();
+		string[] ordinate = { "13", "0", "23", "0", "33", "0", "15", "10", "25", "5", "35", "0", "14", "10", "24", "5", "34", "0", "42", "10" };
+		string dxf = string.Join("\n", new[] { "0", "SECTION", "2", "ENTITIES" }
+			.Concat(dim(3, new[] { "10", "0", "20", "0", "30", "0", "14", "5", "24", "0", "34", "0" }))
+			.Concat(dim(4, new[] { "10", "0", "20", "0", "30", "0", "14", "5", "24", "0", "34", "0" }))
+			// rays at 45, 135, 225 and 315 degrees; the arc point at about 6 degrees lies in the sector from 315 to 45
+			.Concat(dim(2, new[] { "13", "0", "23", "0", "33", "0", "15", "1", "25", "1", "35", "0", "10", "0", "20", "0", "30", "0", "14", "-1", "24", "1", "34", "0", "11", "1", "21", "0.1", "31", "0" }))
+			.Concat(dim(70, ordinate)).Concat(dim(134, ordinate))
+			.Concat(new[] { "0", "ENDSEC", "0", "EOF" }));
+		vdDocument doc = new vdDocument();
+		Assert.True(new vdDXFopen().LoadDXF(doc, Encoding.ASCII.GetBytes(dxf)));
+		vdDimension[] dims = doc.Model.Entities.OfType<vdDimension>().ToArray();
+		Assert.Equal(new[] { VdConstDimType.vdDiametric, VdConstDimType.vdRadius, VdConstDimType.vdAngular }, dims.Select(d => d.dimType).ToArray());
+		Assert.True(dims[2].DefPoint3.x > 0 && dims[2].DefPoint3.y < 0, "first ray at 315 degrees: " + P(dims[2].DefPoint3));
+		Assert.True(dims[2].DefPoint4.x > 0 && dims[2].DefPoint4.y > 0, "second ray at 45 degrees: " + P(dims[2].DefPoint4));
+		// an X-type ordinate (bit 64) has its text turned a quarter and its leader along y; a Y-type one, with bit 128 only, along x
+		vdText[] texts = doc.Model.Entities.OfType<vdText>().ToArray();
+		Assert.Equal(new[] { Math.Round(Math.PI / 2, 6), 0 }, texts.Select(t => Math.Round(t.Rotation, 6)).ToArray());
+		vdPolyline[] leaders = doc.Model.Entities.OfType<vdPolyline>().ToArray();
+		Assert.Equal(0, leaders[1].VertexList[2].y - leaders[1].VertexList[3].y, 9);
+	}
 }

@@ -466,7 +466,7 @@ namespace talveRia
 						}
 					}
 				}
-				ReadCurrentRecord();
+				if (rc.CodeStr!=97) ReadCurrentRecord();
 				if (rc.CodeStr==97)
 				{
 					ReadCurrentRecord();

@@ -206,13 +206,13 @@ namespace talveRia
                         sa[2] = VectorDraw.Geometry.Globals.GetAngle(Point13, Point15);
                         sa[3] = VectorDraw.Geometry.Globals.FixAngle(sa[2] + 3.1415926535898);
                         // After sorting, adjacent entries bound the four sectors; the loop picks
-                        // the first pair where ang1 - sa[i] is smaller than that sector's width.
+                        // the first pair where ang1 is at or past sa[i] by less than that sector's width.
                         // Example: rays at 0, pi/2, pi and 3pi/2 with point 16 at pi/4 give i = 0,
                         // so DefPoint3 is placed at angle 0 and DefPoint4 at pi/2.
                         Array.Sort(sa);
                         bool isAssign = false;
                         for (int i = 0; i < 3; i++)
-                            if ((ang1 - sa[i]) < (sa[i + 1] - sa[i]))
+                            if (ang1 >= sa[i] && (ang1 - sa[i]) < (sa[i + 1] - sa[i]))
                             {
                                 myDimension.DefPoint3 = gPoint.Polar(interP, sa[i], len);
                                 myDimension.DefPoint4 = gPoint.Polar(interP, sa[i + 1], len);
@@ -221,7 +221,7 @@ namespace talveRia
                             }
                         // When no pair matched, the sector that wraps through zero is used, from
                         // the largest angle sa[3] to the smallest sa[0]; point 16 at 7pi/4 in the
-                        // example above lands here.
+                        // example above lands here, as does one below sa[0].
                         if (!isAssign)
                         {
                             myDimension.DefPoint3 = gPoint.Polar(interP, sa[3], len);
@@ -235,9 +235,9 @@ namespace talveRia
                 case 35:
                 case 131:
                 case 163:
-                    // Radius and diameter dimensions share one mapping: point 10 becomes DefPoint1
+                    // Diameter and radius dimensions share one mapping: point 10 becomes DefPoint1
                     // and the transformed point 14 becomes the line position.
-                    myDimension.dimType = VdConstDimType.vdRadius;
+                    myDimension.dimType = VdConstDimType.vdDiametric;
                     myDimension.DefPoint1 = Point10;
                     myDimension.LinePosition = Point14;
                     break;
@@ -245,7 +245,7 @@ namespace talveRia
                 case 36:
                 case 132:
                 case 164:
-                    myDimension.dimType = VdConstDimType.vdDiametric;
+                    myDimension.dimType = VdConstDimType.vdRadius;
                     myDimension.DefPoint1 = Point10;
                     myDimension.LinePosition = Point14;
                     break;
@@ -318,9 +318,9 @@ namespace talveRia
                         // is used as the length of the leader's last segment under the text.
                         double dimlen = pts[0].Distance2D(pts[1]);
 
-                        // Values above 64 rotate the text a quarter turn and lay the leader out
-                        // along y; otherwise it runs along x.
-                        if (dimtype > 64)
+                        // Bit 64 (an X-type ordinate) rotates the text a quarter turn and lays the
+                        // leader out along y; otherwise it runs along x.
+                        if ((dimtype & 64) == 64)
                         {
                             myTextLeader.Rotation = 1.5707963267949;
                             // The leader jogs from point 13 toward point 15, with bends at four
