@@ -181,4 +181,35 @@ public class RenderFormatsTests
 			using (Bitmap b = new Bitmap(Path.Combine(dir, "p-" + i + ".png")))
 				Assert.True(Near(b.GetPixel(50, 35), 255, 0, 0), "red square on page " + i);
 	}
+
+	[Fact]
+	public void PdfGlyphsFollowTheFlattenedOutlineAndStylesOfOneFontShareTheirResource()
+	{
+		grTextStyle small = new grTextStyle("Arial"), large = new grTextStyle("Arial");
+		Action<vdRender> page = r =>
+		{
+			r.DrawString(null, small, null, "O", null);
+			Matrix m = new Matrix();
+			m.ScaleMatrix(2, 2, 1);
+			r.PushMatrix(m);
+			r.DrawString(null, large, null, "O\u00e4", null);
+			r.PopMatrix();
+		};
+		string dir = TempDir(), pdf = Path.Combine(dir, "g.pdf");
+		Assert.True(new PdfRender().RenderToFile(pdf, new Box(new gPoint(0, -200), new gPoint(400, 200)), 200, 200, Color.White, new[] { page }));
+		string text = File.ReadAllText(pdf, System.Text.Encoding.GetEncoding(28591));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, @"_Custom 140\d+ 0 R").Cast<System.Text.RegularExpressions.Match>());
+		Run("pdftoppm", "-r 10 -png " + pdf + " " + Path.Combine(dir, "p"));
+
+		// the glyph of O has a vertex every few units along its curves, not its bezier control points
+		string streams = PdfStreams(pdf);
+		string glyph = streams.Substring(streams.IndexOf(" d1"));
+		glyph = glyph.Substring(0, glyph.IndexOf("\nf"));
+		int vertices = glyph.Split('\n').Count(l => l.EndsWith(" l") || l.EndsWith(" m"));
+		using (System.Drawing.Drawing2D.GraphicsPath outline = new System.Drawing.Drawing2D.GraphicsPath())
+		{
+			outline.AddString("O", small.FontFamily, 0, small.EmHeight, new PointF(0, 0), new StringFormat());
+			Assert.True(vertices > 2 * outline.PointCount, vertices + " vertices for " + outline.PointCount + " outline points");
+		}
+	}
 }

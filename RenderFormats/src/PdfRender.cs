@@ -452,7 +452,7 @@ namespace RenderFormats
             {
                 return style;
             }
-            string str = CharDesriptor.getFontFileName(style) + "_Custom";
+            string str = CharDesriptor.getFontFileName(style);
             foreach (KeyValuePair<grTextStyle, CharDesriptor[]> pair in this.mShapes)
             {
                 if (string.Compare(CharDesriptor.getFontFileName(pair.Key), str, true) == 0)
@@ -1601,10 +1601,6 @@ namespace RenderFormats
                     return;
                 }
 
-                types = path.PathTypes;
-                pathPoints = path.PathPoints;
-
-
                 System.Drawing.RectangleF rect = path.GetBounds();
                 TopLeftOffsetX = rect.Left;
                 System.Drawing.Drawing2D.GraphicsPath path2=new GraphicsPath();
@@ -1617,6 +1613,8 @@ namespace RenderFormats
                 float num = (float)(render.PixelSize / ((gPoint)render.CurrentMatrix.Properties.Scales).y) * render.DpiY * 0.025F / 25.4F;
                 num = Math.Max(0.25F, num);
                 path.Flatten(new System.Drawing.Drawing2D.Matrix(), num);
+                types = path.PathTypes;
+                pathPoints = path.PathPoints;
 
                 for (int i = 0; i < types.Length; i++)
                 {
