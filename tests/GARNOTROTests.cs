@@ -79,7 +79,7 @@ namespace GARNOTROTests
         }
 
         // runs the action once the current call starts to wait (for a click or a dialog)
-        static void Later(Action a, int ms = 50)
+        internal static void Later(Action a, int ms = 50)
         {
             Timer t = new Timer { Interval = ms };
             t.Tick += (s, e) => { t.Stop(); t.Dispose(); a(); };
@@ -97,7 +97,7 @@ namespace GARNOTROTests
             }, 300);
         }
 
-        static Form TopForm()
+        internal static Form TopForm()
         {
             return OpenForm<Form>();
         }
@@ -341,13 +341,13 @@ namespace GARNOTROTests
             Assert.Null(ax.ActiveDocument.GetBoundExtends());
         }
 
-        static void ClickButtonWithText(Form f, string startsWith)
+        internal static void ClickButtonWithText(Form f, string startsWith)
         {
             Button b = AllControls(f).OfType<Button>().First(x => x.Text.Replace("&", "").StartsWith(startsWith, StringComparison.OrdinalIgnoreCase));
             b.PerformClick();
         }
 
-        static IEnumerable<Control> AllControls(Control c)
+        internal static IEnumerable<Control> AllControls(Control c)
         {
             foreach (Control x in c.Controls)
             {
@@ -792,6 +792,33 @@ namespace GARNOTROTests
             double val = 0;
             Assert.False(vd.Utility.GetReal(ref val, null));   // nothing queued: cancelled
             Assert.Null(vd.Utility.GetPoint(null));
+        }
+
+        [Fact]
+        public void SelectsByAWindowThatTheUserPicks()
+        {
+            ObjectId inside = vd.Renderer.Draw(new Line(new Point3d(1, 1, 0), new Point3d(4, 4, 0)), new RenderSettings("0"));
+            vd.Renderer.Draw(new Line(new Point3d(1, 1, 0), new Point3d(9, 4, 0)), new RenderSettings("0"));
+            doc.ActionUtility.Input.Enqueue(new gPoint(5, 0, 0));
+            doc.ActionUtility.Input.Enqueue(new gPoint(0, 5, 0));
+            Assert.Equal(new[] { inside }, vd.Utility.GetFilterSelectionSet(new SelectionFilter(), false, null));
+            doc.ActionUtility.Input.Enqueue(new gPoint(5, 0, 0));
+            Assert.Empty(vd.Utility.GetFilterSelectionSet(new SelectionFilter(), false, null));   // no second corner: cancelled
+        }
+
+        [Fact]
+        public void ChoosesAColourInTheDialog()
+        {
+            GARNOTROTests.Later(() =>
+            {
+                Form f = GARNOTROTests.TopForm();
+                Control pink = GARNOTROTests.AllControls(f).First(c => c.GetType().Name == "SmallColorControl" && c.Location.Y == 15);
+                pink.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pink, new object[] { EventArgs.Empty });
+                GARNOTROTests.ClickButtonWithText(f, "OK");
+            }, 300);
+            RenderColor result = new RenderColor(1, 2, 3);
+            Assert.Equal(DialogResult.OK, new GARNOTRO.Base.Drawing.UI.VDNetSpecific.VDNetGui(doc).ChooseColorDialog(ref result, false, result, false));
+            Assert.Equal(new[] { 255, 128, 128 }, new[] { (int)result.Red, (int)result.Green, (int)result.Blue });
         }
     }
 }

@@ -20,7 +20,7 @@ namespace VectorDraw.Render
 {
 	public partial class RenderSelect
 	{
-		public enum SelectingMode { All = 0 }
+		public enum SelectingMode { All = 0, Window = 1 }
 	}
 }
 
@@ -158,6 +158,13 @@ namespace VectorDraw.Professional.vdCollections
 		{
 			Clear();
 			if (Document != null) AddRange(Document.ActiveLayOut.Entities.GetNotDeletedItems());
+		}
+		/// <summary>Selects the figures of the active layout that are not deleted and lie wholly inside the window of the two corners.</summary>
+		public void Select(VectorDraw.Render.RenderSelect.SelectingMode mode, gPoints corners)
+		{
+			Select(mode);
+			Box window = corners.GetBox();
+			RemoveAll(f => { Box b = f.BoundingBox; return b.Left < window.Left || b.Right > window.Right || b.Bottom < window.Bottom || b.Top > window.Top; });
 		}
 		/// <summary>Keeps the figures that pass the filter.</summary>
 		public void ApplyFilter(vdFilterObject filter) { RemoveAll(f => !filter.Passes(f)); }

@@ -406,7 +406,7 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
             //create a new selection
             vdSelection sel = vddoc.Selections.Add("FILTERSEL");
 
-            double[] jig = null;
+            gPoint jig = null;
             if (silent)
             {
                 sel.Select(VectorDraw.Render.RenderSelect.SelectingMode.All);
@@ -414,12 +414,14 @@ namespace GARNOTRO.Base.Drawing.VDNetSpecific
             else
             {
                 if (prompt != null) vddoc.Prompt(prompt); else vddoc.Prompt("Window selection: select corner");
-                jig = (double[])vddoc.ActionUtility.getUserPoint();
-                if (jig == null)
+                jig = vddoc.ActionUtility.getUserPoint() as gPoint;
+                gPoint corner = jig == null ? null : vddoc.ActionUtility.getUserRect(jig) as gPoint;
+                if (corner == null)
                 {
                     vddoc.Selections.RemoveItem(sel);
                     return ids;
                 }
+                sel.Select(VectorDraw.Render.RenderSelect.SelectingMode.Window, new gPoints(new[] { jig, new gPoint(corner.y + jig.x, corner.z + jig.y, corner.x + jig.z) }));
             } 
             sel.ApplyFilter(fo);
 

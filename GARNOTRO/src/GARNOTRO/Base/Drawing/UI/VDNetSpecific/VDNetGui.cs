@@ -14,13 +14,15 @@ namespace GARNOTRO.Base.Drawing.UI.VDNetSpecific {
 
         public DialogResult ChooseColorDialog(ref RenderColor result, 
             bool includeByLayerByBlock, RenderColor current, bool trueColor) {
+            VectorDraw.Professional.vdPrimaries.vdColor color = VDNetConvert.Conv(current, vddoc);
             VectorDraw.Professional.Dialogs.frmColor colorForm =
-                    new VectorDraw.Professional.Dialogs.frmColor(VDNetConvert.Conv(current, vddoc),
+                    new VectorDraw.Professional.Dialogs.frmColor(color,
                         includeByLayerByBlock);
 
             DialogResult dr = colorForm.ShowDialog();
             colorForm.Dispose();
             if (dr == System.Windows.Forms.DialogResult.OK) {
+                result = VDNetConvert.Conv(color);
                 vddoc.Redraw(true);
             }
             return dr;
