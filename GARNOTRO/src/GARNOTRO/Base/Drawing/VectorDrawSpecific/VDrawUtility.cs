@@ -652,7 +652,9 @@ namespace GARNOTRO.Base.Drawing.VectorDrawSpecific
             VDrawI5.vdFigure fig = GetFigureFromObjId(objId);
             if (fig == null)
                 return;
-            foreach (VDrawI5.vdXProperty vdXprop in fig.XProperties)
+            List<VDrawI5.vdXProperty> props = new List<VDrawI5.vdXProperty>();
+            foreach (VDrawI5.vdXProperty p in fig.XProperties) props.Add(p);
+            foreach (VDrawI5.vdXProperty vdXprop in props)
             {
                 string[] names = vdXprop.Name.Split(
                     new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
