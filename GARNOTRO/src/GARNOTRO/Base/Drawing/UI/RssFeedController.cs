@@ -337,8 +337,8 @@ namespace GARNOTRO.Base.Drawing.UI
                     {
                         if (filename != null)
                         {
-                            //Even if we can't find the file we want to try opening it online.
-                            if (File.Exists(filename))
+                            //Only a cached PDF is opened from the disk; anything else, or a file we can't find, is opened online.
+                            if (File.Exists(filename) && Path.GetExtension(filename).Equals(".pdf", StringComparison.OrdinalIgnoreCase))
                             {
                                 Process.Start(filename);
                                 return;
