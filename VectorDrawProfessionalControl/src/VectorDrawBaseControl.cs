@@ -25,7 +25,7 @@ namespace VectorDraw.Professional.Control
 	[System.Drawing.ToolboxBitmapAttribute(typeof(VectorDraw.Professional.Resources.toolboximage))]
 	[LicenseProviderAttribute(typeof(VectorDraw.Professional.Components.MyLicFileLicenseProvider))]
 	[System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Assert,UnmanagedCode=true)]	
-	[System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Assert,Name="FullTrust")]
+	[System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand,Name="FullTrust")]
 	[System.Security.Permissions.UIPermissionAttribute(System.Security.Permissions.SecurityAction.Assert,Window=System.Security.Permissions.UIPermissionWindow.AllWindows)]
 	[System.Security.Permissions.UIPermissionAttribute(System.Security.Permissions.SecurityAction.Assert,Clipboard=System.Security.Permissions.UIPermissionClipboard.AllClipboard)]
 	public sealed class VectorDrawBaseControl : System.Windows.Forms.UserControl
