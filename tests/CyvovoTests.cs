@@ -1260,7 +1260,8 @@ public class CyvovoTests
 
 	// the diagram window prints a PDF, a DXF base map shows on the map, picked points snap to locations
 
-	// Answers the next file dialog with the path once it shows, as the user would type it and press its button. The
+	// Answers the next file dialog with the path once it shows, as the user would type it and press its button, and
+	// again while it stays open (the dialog may clear the name while it still fills its file list). The
 	// dialog starts in the desktop folder when the folder it last showed is gone: a desktop folder is made for it
 	// when there is none (and the returned action removes it again).
 	internal static Action AnswerFileDialog(string path)
@@ -1270,12 +1271,18 @@ public class CyvovoTests
 		if (made)
 			Directory.CreateDirectory(desktop);
 		System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+		Form dialog = null;
 		t.Tick += delegate
 		{
-			Form f = Application.OpenForms.OfType<Form>().FirstOrDefault(x => x.Visible && x.Controls.OfType<Control>().Any(c => c is ComboBox && c.Visible && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown));
+			Form f = dialog ?? Application.OpenForms.OfType<Form>().FirstOrDefault(x => x.Visible && x.Controls.OfType<Control>().Any(c => c is ComboBox && c.Visible && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown));
 			if (f == null)
 				return;
-			t.Stop();
+			if (!f.Visible)
+			{
+				t.Stop();
+				return;
+			}
+			dialog = f;
 			f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
 			f.BeginInvoke((Action)f.Controls.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick);
 		};

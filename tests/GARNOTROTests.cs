@@ -89,12 +89,7 @@ namespace GARNOTROTests
         // types the file name into the file dialog that opens next and presses Save
         static void AnswerFileDialog(string path)
         {
-            Later(() =>
-            {
-                Form f = TopForm();
-                AllControls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                ClickButtonWithText(f, "Save");
-            }, 300);
+            CyvovoTests.AnswerFileDialog(path);
         }
 
         internal static Form TopForm()
